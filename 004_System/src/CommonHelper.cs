@@ -1,0 +1,53 @@
+/*
+ * Holds process-wide static state: one logging instance created when the type initializes and
+ * returned by Logger, plus two public cache stores shared by every caller.
+ */
+#region Using Directives
+namespace System;
+using CALTAVIA.Buffer;
+using CALTAVIA.Entity;
+using CALTAVIA.Logger;
+using System.Runtime.CompilerServices;
+#endregion
+
+public class CommonHelper
+{
+    #region Public And Internal And Protected And Private Variables
+
+    /// <summary>
+    /// Readonly, so Logger always returns this same instance.
+    /// </summary>
+    private static readonly ILogging logging = new Logging();
+    #endregion
+
+    #region Public And Internal And Protected And Private Methods
+
+    public static string CliParseResult<T>(Result<T> result)
+    {
+        return null;
+    }
+    #endregion
+
+    #region ILog Notify Methods
+    public static ILogging Logger
+    {
+        // Stops the JIT from inlining the getter, so it stays a separate call frame.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get
+        {
+            return logging;
+        }
+    }
+    #endregion
+
+    #region Callback operator
+
+    /// <summary>
+    /// These fields are public and not readonly, so any code can replace either store, and every
+    /// reader then sees the replacement.
+    /// </summary>
+    public static LocalCacheRuntime cacheMemory = new();
+    public static InnerCacheVessel cacheInstance = new();
+    #endregion
+
+}

@@ -1,0 +1,26 @@
+/*
+ * Holds a process-wide font family, starting as the generic monospace family, alongside a private
+ * font collection.
+ */
+using System.Drawing;
+using System.Drawing.Text;
+
+namespace System;
+
+public class FontCusPicker
+{
+    private static PrivateFontCollection _privateFontCollectionInstance = new();
+    private static FontFamily _fontFamily = new FontFamily(GenericFontFamilies.Monospace);
+    private static PrivateFontCollection _PrivateFontCollectionInstance { get => _privateFontCollectionInstance; set => _privateFontCollectionInstance = value; }
+    public static FontFamily FontFamily { get => _fontFamily; set => _fontFamily = value; }
+
+    /// <summary>
+    /// Replaces the collection with a new, empty one and switches FontFamily to the generic
+    /// sans-serif family.
+    /// </summary>
+    public static void Initialize(string fontPath)
+    {
+        _PrivateFontCollectionInstance = new();
+        FontFamily = new FontFamily(GenericFontFamilies.SansSerif);
+    }
+}

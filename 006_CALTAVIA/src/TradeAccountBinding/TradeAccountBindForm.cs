@@ -1,0 +1,327 @@
+/*
+ * Lets the user build a list of symbol and order-type pairs for one trading account. The caller
+ * sets AccountSymbols, and optionally BindSymbols and CurrentBinding, before the form loads. On
+ * load, FilteredSymbols is seeded from BindSymbols, the symbol combo box is filled and
+ * originalBindSymbols is built. Adding, double-click removal and clearing all edit FilteredSymbols
+ * and then call RefreshSymbolList. Disposal hands originalBindSymbols to OnBindingsChanged.
+ */
+using CALTAVIA.AppShare.App;
+using CALTAVIA.Entity;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using ControlHelpers;
+using System.Text.RegularExpressions;
+using CALTAVIA.Common.Core.MethodTool;
+namespace TradeAccountBinding
+{
+    internal partial class TradeAccountBindForm : Form
+    {
+
+        #region 委托与事件
+        //负责窗体关闭时触发的事件
+        private Action<List<T_L_TradeAccountBindSyb>> bindingsChangedHandler;
+        /// <summary>
+        /// Invoked from Dispose with originalBindSymbols; when it is null, no one is notified.
+        /// </summary>
+        internal Action<List<T_L_TradeAccountBindSyb>> OnBindingsChanged { get => bindingsChangedHandler; set => bindingsChangedHandler = value; }
+        #endregion
+
+        #region 字段
+        /// <summary>
+        /// Its Id is stamped as TradeAccountId on every binding built in the Load handler; when it
+        /// is null, originalBindSymbols stays unset and BindSymbols is left as passed in.
+        /// </summary>
+        internal T_L_TradeAccountBind CurrentBinding;
+        /// <summary>
+        /// 组合品种数据列表
+        /// </summary>
+        internal List<T_L_TradeAccountBindSyb> BindSymbols;
+        /// <summary>
+        /// 原始组合列表数据
+        /// </summary>
+        private List<T_L_TradeAccountBindSyb> originalBindSymbols;
+        /// <summary>
+        /// 交易账户品种数据
+        /// </summary>
+        private List<T_L_TradeAccountSymbol> accountSymbols;
+        /// <summary>
+        /// 自定义数据
+        /// </summary>
+        private List<T_L_TradeAccountSymbol> filteredSymbols;
+        /// <summary>
+        /// 组合品种数据列表
+        /// </summary>
+        internal List<T_L_TradeAccountSymbol> AccountSymbols { get => accountSymbols; set => accountSymbols = value; }
+        /// <summary>
+        /// 自定义数据
+        /// </summary>
+        internal List<T_L_TradeAccountSymbol> FilteredSymbols { get => filteredSymbols; set => filteredSymbols = value; }
+        #endregion
+
+
+        #region 构造函数
+        /// <summary>
+        /// 环境变量在父窗体传进来
+        /// </summary>
+        internal TradeAccountBindForm()
+        {
+            //窗体设计器依赖
+            InitializeComponent();
+        }
+        #endregion
+        #region 事件
+
+        private void CloseButton_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// 检查表单
+        /// </summary>
+        /// <returns></returns>
+        private (bool, string) ValidateForm(List<string> symbolList_src, string errorMessage)
+        {
+
+            // Fails when the list is empty or every entry is null or empty; one non-empty entry is
+            // enough to pass.
+            if (!symbolList_src.Any() || symbolList_src.All(s => string.IsNullOrEmpty(s))) return (false, "绑定品种列表不能为空");
+            // A missing order type returns the message the caller passed in rather than a fixed
+            // text.
+            if (orderTypeComboBox.SelectedItem == null) return (false, errorMessage);
+
+            return (true, "校验通过");
+
+        }
+
+
+        /// <summary>
+        /// 添加品种
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void AddSymbolButton_Click(object sender, EventArgs e)
+        {
+
+            var idText = symbolIdTextBox.Text;
+            // An empty box is valid and yields a null id, which becomes Id 0 below; text the
+            // pattern rejects ends the add without any message.
+            var (isValid, symbolId) = ParseSymbolId(idText);
+            if (isValid == false) return;
+
+
+            T_L_TradeAccountSymbol symbol = new T_L_TradeAccountSymbol();
+            symbol.Id = ((symbolId == null) ? 0 : symbolId.Value);
+            // Assumes an item is selected in both the order-type and symbol combo boxes.
+            symbol.OrderType = Convert.ToInt32((orderTypeComboBox.SelectedItem as Type_ForFollowTypeCMbx).OrderType);
+            symbol.Symbol = (symbolComboBox.SelectedItem as Symbol_ForFollowSymbolCMbx).Symbol;
+            symbol.Status = 0;
+
+            //检测数据能否添加
+            if (FilteredSymbols.Exists(symbolMap => symbolMap.Symbol.Equals(symbol.Symbol) && symbolMap.OrderType == symbol.OrderType))
+            {
+                // A duplicate needs both the same symbol text and the same order type, so one
+                // symbol can be added once with order type 0 and again with order type 1.
+                MessageBox.Show("组合品种已添加:" + symbol.Symbol);
+                return;
+            }
+
+
+            FilteredSymbols.Add(symbol);
+            // Emptying the id box after a successful add means the next add starts without an id.
+            symbolIdTextBox.Text = null;
+
+            //刷新列表
+            RefreshSymbolList();
+
+            ImageListHelper.ApplyImages(this.symbolListView, ImageList_Enum.symbol);
+
+
+        }
+
+        //正则表达式验证输入数据
+        private (bool, decimal?) ParseSymbolId(string text)
+        {
+
+            // Empty input means no id was typed, and it is accepted rather than rejected.
+            if (string.IsNullOrEmpty(text))
+            {
+                return (true, null);
+            }
+
+            // decimal.Parse below runs only on text this pattern has matched.
+            Regex idRegex = new Regex(StringDecoder.Decode(new byte[]
+            {
+                67,
+                48,
+                54,
+                49,
+                56,
+                51
+            }), RegexOptions.Singleline | RegexOptions.IgnoreCase);
+
+            if (idRegex.IsMatch(text) == false)
+            {
+                return (false, null);
+            }
+
+            return (true, decimal.Parse(text));
+        }
+
+        /// <summary>
+        /// 双击子菜单
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void SymbolListView_DoubleClick(object sender, EventArgs e)
+        {
+            // A double-click with no row selected has nothing to remove.
+            if (this.symbolListView.SelectedItems.Count == 0)
+            {
+                return;
+            }
+
+            // The row's Tag is read as the binding it shows; RemoveSymbol matches on its Symbol
+            // alone.
+            T_L_TradeAccountBindSyb binding = (T_L_TradeAccountBindSyb)symbolListView.SelectedItems[0].Tag;
+
+            //删除
+            RemoveSymbol(binding);
+        }
+
+        /// <summary>
+        /// 关闭事件
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+
+            if (disposing && components != null)
+            {
+                components.Dispose();
+
+            }
+            //强制垃圾回收
+            GC.Collect();
+            // Passes originalBindSymbols, not FilteredSymbols, so the caller receives whatever
+            // that list holds at disposal.
+            OnBindingsChanged?.Invoke(originalBindSymbols);
+
+            this.Close();
+
+            base.Dispose(disposing);
+        }
+        #endregion
+
+        #region 周期函数
+        /// <summary>
+        /// 显示前处理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void TradeAccountBindForm_Load(object sender, EventArgs e)
+        {
+            // Carries TradeAccountSymbolId over as Id; without BindSymbols, FilteredSymbols keeps
+            // whatever the caller assigned.
+            if (BindSymbols != null)
+            {
+                FilteredSymbols = BindSymbols.Select(c => new T_L_TradeAccountSymbol
+                {
+                    Id = c.TradeAccountSymbolId,
+                    Symbol = c.Symbol,
+                    OrderType = c.OrderType
+                }).ToList();
+            }
+            // A symbol already present in the combo box is not added a second time; both Title and
+            // Symbol get the symbol text.
+            var existingItems = ImageListHelper.GetItems(symbolComboBox, ImageList_Enum.symbol);
+            foreach (var accountSymbol in AccountSymbols)
+            {
+                if (existingItems.Any(c => ((Symbol_ForFollowSymbolCMbx)c.Tag).Symbol.Equals(accountSymbol.Symbol)))
+                {
+                    continue;
+                }
+                Symbol_ForFollowSymbolCMbx item = new Symbol_ForFollowSymbolCMbx();
+                item.Symbol = accountSymbol.Symbol;
+                item.Title = accountSymbol.Symbol;
+                this.symbolComboBox.Items.Add(item);
+
+            }
+
+            if (CurrentBinding != null)
+            {
+                // Builds one normal-status binding per account symbol, then copies OrderType from
+                // the account symbol with the same Id and Symbol; a binding with no match keeps
+                // its default OrderType.
+                originalBindSymbols = accountSymbols.Select(c => new T_L_TradeAccountBindSyb
+                {
+                    TradeAccountId = CurrentBinding.Id,
+                    TradeAccountSymbolId = c.Id,
+                    Symbol = c.Symbol,
+                    Status = (int)EnumStatus.normal
+                }).ToList();
+                //绑定
+                originalBindSymbols.ForEach(symbolMap =>
+                {
+                    var matches = AccountSymbols.Where(c => c.Id == symbolMap.TradeAccountSymbolId && c.Symbol.Equals(symbolMap.Symbol)).ToList();
+                    if (!matches.Any())
+                    {
+                        return;
+                    }
+
+                    symbolMap.OrderType = matches.First().OrderType;
+                });
+
+
+                // Rebuilds BindSymbols from FilteredSymbols so every entry carries this account's
+                // Id, the normal status and its chosen order type.
+                BindSymbols = FilteredSymbols.Select(c => new T_L_TradeAccountBindSyb
+                {
+                    TradeAccountId = CurrentBinding.Id,
+                    TradeAccountSymbolId = c.Id,
+                    Symbol = c.Symbol,
+                    Status = (int)EnumStatus.normal,
+                    OrderType = c.OrderType
+                }).ToList();
+            }
+            //刷新品种列表
+            RefreshSymbolList();
+        }
+
+
+        /// <summary>
+        /// 删除列表行事件
+        /// </summary>
+        /// <param name="binding"></param>
+        private void RemoveSymbol(T_L_TradeAccountBindSyb binding)
+        {
+            // Removes only the first entry with a matching symbol, whatever its order type; with
+            // no match, null is passed to Remove and the list stays unchanged.
+            if (this.FilteredSymbols != null)
+                this.FilteredSymbols.Remove(this.FilteredSymbols.Where(symbolMap => symbolMap.Symbol.Equals(binding.Symbol)).ToList().FirstOrDefault());
+            //刷新列表
+            //刷新品种列表            
+            this.RefreshSymbolList();
+        }
+
+        /// <summary>
+        /// Removes each cleared symbol from originalBindSymbols as well as from FilteredSymbols,
+        /// then disposes the form so OnBindingsChanged receives the reduced list.
+        /// </summary>
+        private void ClearButton_Click(object sender, EventArgs e)
+        {
+            //取消所有组合品种
+            FilteredSymbols?.ForEach(symbolMap => originalBindSymbols.RemoveAll(item => item.Symbol.Equals(symbolMap.Symbol)));
+            FilteredSymbols?.Clear();
+
+            //刷新列表，以便系统检测到FilteredSymbols有更改
+            RefreshSymbolList();
+
+            //触发关闭事件
+            Dispose(false);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,934 @@
+/*
+ * Implements the local data service with Dapper. Each public method opens its own connection
+ * through CreateConnection, runs SQL built by helpers such as GetSelectSql, GetDeleteSql and
+ * GetUpdateSql, and wraps the outcome in a Result. Reads use Database._bind. A single-row lookup
+ * that finds nothing fails with Err_NotExistObject; otherwise the rows are handed to strong.
+ * Multi-step writes use Database._blwc with one transaction per call, and every write passes
+ * through throw_if_non_write. Any exception inside the try rolls back the whole call and its
+ * message goes to fail. No connection or transaction is kept between calls.
+ */
+using Dapper;
+using CALTAVIA.Buffer;
+using CALTAVIA.Common;
+using CALTAVIA.Common.Tools;
+using CALTAVIA.Entity;
+using CALTAVIA.Logger;
+using CALTAVIA.Repository.IDatabase;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.EnumData_.Convert;
+using System.Linq;
+using static CALTAVIA.Entity.Table;
+using static CALTAVIA.Repository.IDatabase.DbLibrary;
+using EnumTable = System.EnumData_.Table;
+
+namespace CALTAVIA.Servicer
+{
+    public partial class LocalService : BaseService<object>, ILocalService
+    {
+        /// <summary>
+        /// These fields are static, so any value stored in them is shared by every LocalService
+        /// instance and every part of this partial class.
+        /// </summary>
+        private static object[] lockObjects;
+        private static InnerCacheVessel cacheVessel;
+        private static IDbConnection dbConnection;
+
+        #region 平台管理
+        /// <summary>
+        /// Looks up one platform by ID and sends ZTai = true along with the ID as query parameters.
+        /// QuerySingleOrDefault gives null when no row comes back, which becomes an
+        /// Err_NotExistObject failure. More than one row makes Dapper throw, and with no try/catch
+        /// that exception reaches the caller.
+        /// </summary>
+        public virtual Result<T_L_Platform> GetPlatform(string id)
+        {
+            Result<T_L_Platform> result = new Result<T_L_Platform>();
+
+            T_L_Platform entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_Platform>(GetSelectSql<T_L_Platform>(), new { ID = id, ZTai = true });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity);
+            return result;
+        }
+
+        /// <summary>
+        /// Reads the platforms with ZTai = true as parameter. An empty table gives a successful
+        /// result holding an empty list, never a failure.
+        /// </summary>
+        public virtual Result<List<T_L_Platform>> GetPlatformList()
+        {
+            Result<List<T_L_Platform>> result = new Result<List<T_L_Platform>>();
+            List<T_L_Platform> entitys = null;
+            // ToList runs inside the using block, so every row is read before the connection is
+            // disposed.
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_Platform>(GetSelectSql<T_L_Platform>(), new { ZTai = true }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Inserts one platform inside its own transaction. The using declarations dispose the
+        /// transaction first and then the connection when the method returns, after Commit or
+        /// Rollback has run.
+        /// </summary>
+        public virtual Result<object> AddPlatform(T_L_Platform entity)
+        {
+            Result<object> result = new Result<object>();
+            using var db_c = CreateConnection(Database._blwc);
+            using var tasc = db_c.BeginTransaction();
+            try
+            {
+                throw_if_non_write(result, db_c.Insert(entity, tasc));
+
+                tasc.Commit();
+            }
+            catch (Exception ex)
+            {
+                // Rollback undoes the insert and the exception text becomes the failure message,
+                // so callers get a failed Result instead of an exception.
+                tasc.Rollback();
+                result.fail(ex.Message);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Single write with no transaction and no try/catch. Any exception from the connection or
+        /// from LightUpdate reaches the caller instead of becoming a failed Result.
+        /// </summary>
+        public virtual Result<object> UpdatePlatform(T_L_Platform entity)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.LightUpdate(entity));
+        }
+
+        /// <summary>
+        /// Deletes a platform, its servers and their detail rows, the last two matched by
+        /// PlatformID. All three deletes share one transaction: if any of them throws, the earlier
+        /// ones are rolled back, so the platform never disappears while its servers remain.
+        /// </summary>
+        public virtual Result<object> DelPlatform(string id)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_Platform>(), new { ID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { PlatformID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { PlatformID = id }, tasc));
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Unlike GetPlatform and GetTradeAccount, only the ID is passed here, with no ZTai value.
+        /// </summary>
+        public virtual Result<T_L_PlatServer> GetPlatServer(string id)
+        {
+            Result<T_L_PlatServer> result = new Result<T_L_PlatServer>();
+
+            T_L_PlatServer entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { ID = id });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the server rows read with no parameters at all.
+        /// </summary>
+        public virtual Result<List<T_L_PlatServer>> GetPlatServerList()
+        {
+            Result<List<T_L_PlatServer>> result = new Result<List<T_L_PlatServer>>();
+            List<T_L_PlatServer> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>()).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Same read as the overload above, with the platform ID passed as the PlatformID
+        /// parameter.
+        /// </summary>
+        public virtual Result<List<T_L_PlatServer>> GetPlatServerList(string platformId)
+        {
+            Result<List<T_L_PlatServer>> result = new Result<List<T_L_PlatServer>>();
+            List<T_L_PlatServer> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { PlatformID = platformId }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Deletes one server and, in the same transaction, the detail rows whose PlatServerID
+        /// equals that server's ID. A failure in either delete leaves both tables as they were.
+        /// </summary>
+        public virtual Result<object> DelPlatServer(string id)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { ID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { PlatServerID = id }, tasc));
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Synchronises a platform's servers and their symbol details with the given lists in one
+        /// transaction. It upserts the incoming servers, deletes the platform's stored servers that
+        /// are missing from serverList, then upserts and prunes details for the incoming servers.
+        /// Example: stored A, B, C and incoming A, D gives A an updated AccountServer, D inserted
+        /// with PlatformID set, and B and C deleted. A null serverList throws at the first foreach
+        /// inside the try, so the call rolls back and fails.
+        /// </summary>
+        public virtual Result<object> ImportPlatServerPartial(string platformId, List<T_L_PlatServer> serverList, List<T_L_PlatSerDetail> serverDetailList)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+
+                    #region 增量
+                    // Matching is by server ID only. A new server is inserted with PlatformID
+                    // forced to platformId. An existing one keeps every stored field except
+                    // AccountServer, which is copied from the incoming item, so its stored
+                    // PlatformID is left as it was.
+                    foreach (var items in serverList)
+                    {
+                        var eta = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { ID = items.ID }, tasc);
+                        if (eta == null)
+                        {
+                            items.PlatformID = platformId;
+                            throw_if_non_write(result, db_c.Insert(items, tasc));
+                        }
+                        else
+                        {
+                            eta.AccountServer = items.AccountServer;
+                            throw_if_non_write(result, db_c.Update(eta, tasc));
+
+                        }
+                    }
+                    #endregion
+
+                    #region 差量，比对列表移除，剩余的需要删除
+                    // Re-reads the platform's servers after the upserts, so newly inserted ones
+                    // are included. It keeps only those whose ID is absent from serverList and
+                    // deletes each by ID. An empty serverList therefore deletes every server read
+                    // for the platform. The Exists scan costs stored rows times serverList.Count.
+                    var entitysA = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { PlatformID = platformId }, tasc)
+                        .Where(e => !serverList.Exists(s => s.ID == e.ID)).ToList();
+                    foreach (var eta in entitysA)
+                        throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { ID = eta.ID }, tasc));
+                    #endregion
+
+
+                    #region 明细导入
+                    // Set of incoming server IDs, used to filter the details. Assigning through
+                    // the indexer instead of Add means a repeated server ID overwrites its entry
+                    // rather than throwing.
+                    var prid_ids = new Dictionary<string, string>();
+                    serverList.ForEach(e => prid_ids[e.ID] = e.ID);
+
+                    // When serverDetailList is null or empty, the whole detail step is skipped,
+                    // and existing detail rows are left unchanged rather than cleared.
+                    if (serverDetailList != null && serverDetailList.Count > 0)
+                    {
+                        foreach (var items in serverDetailList)
+                        {
+                            // A detail whose PlatServerID is not among the incoming servers is
+                            // neither inserted nor updated.
+                            if (!prid_ids.ContainsKey(items.PlatServerID))
+                                continue;
+
+                            // Upserts by detail ID. A new detail is inserted as given and keeps
+                            // its own PlatServerID. An existing one gets only MarkerID,
+                            // SrcMarkerID, SrcFullCode and SrcSymbol replaced.
+                            var eta = db_c.QuerySingleOrDefault<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(), new { ID = items.ID }, tasc);
+                            if (eta == null)
+                            {
+                                throw_if_non_write(result, db_c.Insert(items, tasc));
+                            }
+                            else
+                            {
+                                eta.MarkerID = items.MarkerID;
+                                eta.SrcMarkerID = items.SrcMarkerID;
+                                eta.SrcFullCode = items.SrcFullCode;
+                                eta.SrcSymbol = items.SrcSymbol;
+                                throw_if_non_write(result, db_c.Update(eta, tasc));
+                            }
+                        }
+
+                        #region 差量，比对列表移除，剩余的需要删除
+                        // For each incoming server, deletes its stored details whose ID does not
+                        // appear anywhere in serverDetailList. Example: server A stores d1 and d3
+                        // while the list holds only d1, so d3 is deleted. Matching is by ID
+                        // against the whole list, not per server.
+                        foreach (var prid in prid_ids.Keys)
+                        {
+                            var entitysB = db_c.Query<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(), new { PlatServerID = prid }, tasc)
+                                .Where(e => !serverDetailList.Exists(d => d.ID == e.ID)).ToList();
+                            foreach (var eta in entitysB)
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { ID = eta.ID }, tasc));
+                        }
+                        #endregion
+                    }
+                    // Commit runs only after servers and details are both synchronised. An
+                    // exception at any earlier step rolls back the server changes as well.
+                    tasc.Commit();
+
+                    #endregion
+
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Returns one server's detail rows, passing the server ID as PlatServerID.
+        /// </summary>
+        public virtual Result<List<T_L_PlatSerDetail>> GetPlatSerDetailList(string serverId)
+        {
+            Result<List<T_L_PlatSerDetail>> result = new Result<List<T_L_PlatSerDetail>>();
+            List<T_L_PlatSerDetail> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(), new { PlatServerID = serverId }).ToList();
+            result.strong(entitys);
+            return result;
+        }
+        #endregion
+
+        #region 账户管理
+
+        /// <summary>
+        /// Looks up one account by ID with ZTai = true. No row gives Err_NotExistObject, and
+        /// several rows make Dapper throw to the caller.
+        /// </summary>
+        public virtual Result<T_L_TradeAccount> GetTradeAccount(string id)
+        {
+            var result = new Result<T_L_TradeAccount>();
+
+            T_L_TradeAccount entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>(), new { ID = id, ZTai = true });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity);
+
+            return result;
+        }
+
+        /// <summary>
+        /// The enum is passed as-is as the Type parameter, while the update methods below cast
+        /// their enums to int before sending them.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccount>> GetTradeAccountList(EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<List<T_L_TradeAccount>> result = new Result<List<T_L_TradeAccount>>();
+            List<T_L_TradeAccount> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>(), new { Type = type }).ToList();
+            result.strong(entitys);
+            return result;
+        }
+        public virtual Result<List<T_L_TradeAccount>> GetTradeAccountList()
+        {
+            Result<List<T_L_TradeAccount>> result = new Result<List<T_L_TradeAccount>>();
+            List<T_L_TradeAccount> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>()).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+
+        public virtual Result<List<T_L_TradeAccountRisk>> GetTradeAccountRiskList()
+        {
+            Result<List<T_L_TradeAccountRisk>> result = new Result<List<T_L_TradeAccountRisk>>();
+            List<T_L_TradeAccountRisk> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>()).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Risk rows are looked up by account number (Account), not by account ID, together with
+        /// ZTai = true.
+        /// </summary>
+        public virtual Result<T_L_TradeAccountRisk> GetTradeAccountRisk(int account)
+        {
+            var result = new Result<T_L_TradeAccountRisk>();
+
+            T_L_TradeAccountRisk entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(), new { Account = account, ZTai = true });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity);
+
+            return result;
+        }
+        public virtual Result<List<T_L_TradeAccountSymbol>> GetTradeAccountSymbolList()
+        {
+            Result<List<T_L_TradeAccountSymbol>> result = new Result<List<T_L_TradeAccountSymbol>>();
+            List<T_L_TradeAccountSymbol> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>()).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Same symbol read as the unfiltered overload, with the account type passed as Type.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountSymbol>> GetTradeAccountSymbolList(EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<List<T_L_TradeAccountSymbol>> result = new Result<List<T_L_TradeAccountSymbol>>();
+            List<T_L_TradeAccountSymbol> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>(), new { Type = type }).ToList();
+            result.strong(entitys);
+            return result;
+        }
+        /// <summary>
+        /// Returns the symbols of one account, matched through AccountID.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountSymbol>> GetTradeAccountSymbolList(string accountId)
+        {
+            Result<List<T_L_TradeAccountSymbol>> result = new Result<List<T_L_TradeAccountSymbol>>();
+            List<T_L_TradeAccountSymbol> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>(), new { AccountID = accountId }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Inserts through a raw Execute, with Dapper binding the entity's properties to the
+        /// parameters of the statement from GetInsertSql. There is no transaction or try/catch, so
+        /// database errors reach the caller.
+        /// </summary>
+        public virtual Result<object> AddTradeAccount(T_L_TradeAccount entity)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetInsertSql<T_L_TradeAccount>(), entity));
+        }
+        /// <summary>
+        /// Creates an account and, in one transaction, writes its risk row and replaces its symbol
+        /// list. The risk row is keyed by account number: an existing row for entity_risk.Account
+        /// is updated with LightUpdate, otherwise a new one is inserted. Re-adding an account
+        /// number therefore reuses its old risk row. A null entity_risk throws at the lookup,
+        /// before any write, and the call fails.
+        /// </summary>
+        public virtual Result<object> AddTradeAccountWithExSymbols(T_L_TradeAccount entity, T_L_TradeAccountRisk entity_risk, List<T_L_TradeAccountSymbol> entity_symbls)
+        {
+            var result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    var eta_uta = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(), new { Account = entity_risk.Account }, tasc);
+                    throw_if_non_write(result, db_c.Insert(entity, tasc));
+
+                    if (eta_uta == null)
+                        throw_if_non_write(result, db_c.Insert(entity_risk, tasc));
+                    else
+                        throw_if_non_write(result, db_c.LightUpdate(entity_risk, tasc));
+
+
+                    // Deleting the symbols stored under entity.ID before InsertAll makes the
+                    // stored list end up equal to entity_symbls. InsertAll writes the symbols as
+                    // given; nothing here sets their AccountID to entity.ID.
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(), new { AccountID = entity.ID }, tasc));
+                    throw_if_non_write(result, db_c.InsertAll(entity_symbls, tasc));
+
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Removes the bindings and binding symbols of a signal or follower account in one
+        /// transaction. It returns the bindings that were read before the deletes ran.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountBind>> DelTradeAccount(string id, EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<List<T_L_TradeAccountBind>> result = new Result<List<T_L_TradeAccountBind>>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    switch (type)
+                    {
+                        // The bindings are queried first, inside the transaction, so the returned
+                        // list reflects the state before the deletes.
+                        case EnumTable.T_L_TradeAccount.Type.Signal: //信号源移除
+                            {
+                                var entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Signal = id }, tasc).ToList();
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(), new { ID = id }, tasc));
+                                // Binding symbols are matched here by TradeAccountID_Signal, but
+                                // by TradeAccountBindID_Follow in the follower case below.
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(), new { TradeAccountID_Signal = id }, tasc));
+                                result.strong(entitys);
+                                tasc.Commit();
+                                break;
+                            }
+                        case EnumTable.T_L_TradeAccount.Type.Follow: //跟单账户移除
+                            {
+
+                                var entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Follow = id }, tasc).ToList();
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(), new { ID = id }, tasc));
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(), new { TradeAccountBindID_Follow = id }, tasc));
+                                result.strong(entitys);
+                                tasc.Commit();
+                                break;
+                            }
+                        // Any other type fails without committing. No write has run, and the using
+                        // declaration disposes the open transaction.
+                        default:
+                            result.fail();
+                            break;
+                    }
+
+
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Rewrites the take-profit, stop-loss and margin-level limits and their update time. The
+        /// update is keyed through WhereField on Account, the account number, not on ID.
+        /// </summary>
+        public virtual Result<object> UpdateTradeAccountRisk(int account, decimal limitTakeProfit, decimal limitStopLoss, decimal limitMarginLevel, DateTime limitUpdateTime)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>(null, WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, LimitTakeProfit = limitTakeProfit, LimitStopLoss = limitStopLoss, LimitMarginLevel = limitMarginLevel, LimitUpdateTime = limitUpdateTime }));
+        }
+        /// <summary>
+        /// Same limit update as the overload above, plus RiskStatus, which is cast to int before it
+        /// is sent.
+        /// </summary>
+        public virtual Result<object> UpdateTradeAccountRisk(int account, decimal limitTakeProfit, decimal limitStopLoss, decimal limitMarginLevel, DateTime limitUpdateTime, EnumTable.T_L_TradeAccountRisk.RiskStatus riskStatus)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>(null, WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, LimitTakeProfit = limitTakeProfit, LimitStopLoss = limitStopLoss, LimitMarginLevel = limitMarginLevel, LimitUpdateTime = limitUpdateTime, RiskStatus = (int)riskStatus }));
+        }
+        /// <summary>
+        /// Records a risk event: status and type (both cast to int), the event time, the value that
+        /// triggered it, a remark, and the three limits in force at that moment. Only the Snap_
+        /// copies of the limits are passed, not the Limit fields.
+        /// </summary>
+        public virtual Result<object> UpdateTradeAccountRisk(int account, EnumTable.T_L_TradeAccountRisk.RiskStatus riskStatus, EnumTable.T_L_TradeAccountRisk.RiskType riskType, DateTime riskTime, decimal snap_Value, string snap_Remark, decimal snap_LimitTakeProfit, decimal snap_LimitStopLoss, decimal snap_LimitMarginLevel)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>(null, WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, RiskStatus = (int)riskStatus, RiskType = (int)riskType, RiskTime = riskTime, Snap_Value = snap_Value, Snap_Remark = snap_Remark, Snap_LimitTakeProfit = snap_LimitTakeProfit, Snap_LimitStopLoss = snap_LimitStopLoss, Snap_LimitMarginLevel = snap_LimitMarginLevel }));
+        }
+        /// <summary>
+        /// Changes only the password. GetUpdateSql is called here with no where field and receives
+        /// only ID and Pwd.
+        /// </summary>
+        public virtual Result<object> UpdateTradeAccountPwd(string id, string pwd)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(), new { ID = id, Pwd = pwd }));
+        }
+
+        /// <summary>
+        /// Replaces an account's symbol list by deleting every row with AccountID = id and then
+        /// running InsertAll with the new list, in one transaction. A failed insert restores the
+        /// previous list instead of leaving the account with none.
+        /// </summary>
+        public virtual Result<object> ExTradeAccountSymbols(string id, List<T_L_TradeAccountSymbol> entity_symbls)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(), new { AccountID = id }, tasc));
+                    throw_if_non_write(result, db_c.InsertAll(entity_symbls, tasc));
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Same replacement as ExTradeAccountSymbols, with the password update as the first step of
+        /// the same transaction. If any later step fails, the password change is rolled back too.
+        /// </summary>
+        public virtual Result<object> ExTradeAccountPwdWithExSymbols(string id, string pwd, List<T_L_TradeAccountSymbol> entity_symbls)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(), new { ID = id, Pwd = pwd }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(), new { AccountID = id }, tasc));
+                    throw_if_non_write(result, db_c.InsertAll(entity_symbls, tasc));
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Sets InnerStatus (cast to int), Remark and UpdateTime on the account whose ID equals
+        /// accountId. The update is keyed through WhereField on ID.
+        /// </summary>
+        public virtual Result<object> UpdateTradeAccountStatus(string accountId, EnumTable.T_L_TradeAccount.InnerStatus status, string remark, DateTime updateTime)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(null, WhereField(nameof(T_L_TradeAccount.ID))), new { ID = accountId, InnerStatus = (int)status, Remark = remark, UpdateTime = updateTime }));
+        }
+        /// <summary>
+        /// Same status update, which also stores the latest Equity and Balance figures.
+        /// </summary>
+        public virtual Result<object> UpdateTradeAccountStatus(string accountId, EnumTable.T_L_TradeAccount.InnerStatus status, string remark, decimal equity, decimal balance, DateTime updateTime)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._bind))
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(null, WhereField(nameof(T_L_TradeAccount.ID))), new { ID = accountId, InnerStatus = (int)status, Remark = remark, Equity = equity, Balance = balance, UpdateTime = updateTime }));
+        }
+        #endregion
+        #region 关联管理
+        /// <summary>
+        /// Returns every binding row, read with no parameters.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountBind>> GetTradeAccountBindList()
+        {
+            Result<List<T_L_TradeAccountBind>> result = new Result<List<T_L_TradeAccountBind>>();
+            List<T_L_TradeAccountBind> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>()).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Chooses the filter column from the account type: Signal matches
+        /// TradeAccountBindID_Signal and Follow matches TradeAccountBindID_Follow. For any other
+        /// type no query runs, entitys stays null, and that null is what strong receives.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountBind>> GetTradeAccountBindList(string accountId, EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<List<T_L_TradeAccountBind>> result = new Result<List<T_L_TradeAccountBind>>();
+            List<T_L_TradeAccountBind> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                switch (type)
+                {
+                    case EnumTable.T_L_TradeAccount.Type.Signal:
+                        entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Signal = accountId }).ToList();
+                        break;
+                    case EnumTable.T_L_TradeAccount.Type.Follow:
+                        entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Follow = accountId }).ToList();
+                        break;
+                }
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Finds bindings by account number instead of account ID, using a scratch
+        /// T_L_TradeAccountBind to hold the value. For Signal it goes into
+        /// TradeAccountSignalAccount, for Follow into TradeAccountFollowAccount. Only these two
+        /// account fields are sent as parameters, and the unset one keeps the entity's default
+        /// value. Any other type fails with Err_NotExistType formatted with the type, and no query
+        /// runs.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountBind>> GetTradeAccountBindListByAccount(int account, EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<List<T_L_TradeAccountBind>> result = new Result<List<T_L_TradeAccountBind>>();
+
+            List<T_L_TradeAccountBind> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+            {
+                var eta_ptea = new T_L_TradeAccountBind();
+                switch (type)
+                {
+                    case EnumTable.T_L_TradeAccount.Type.Signal:
+                        eta_ptea.TradeAccountSignalAccount = account;
+                        eta_ptea.TradeAccountBindID_Follow = string.Empty;
+                        break;
+                    case EnumTable.T_L_TradeAccount.Type.Follow:
+                        eta_ptea.TradeAccountFollowAccount = account;
+                        eta_ptea.TradeAccountBindID_Signal = string.Empty;
+                        break;
+                    default:
+                        result.fail(Lang.Err_NotExistType.GetDescription(new { type }));
+                        return result;
+                }
+                entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { eta_ptea.TradeAccountSignalAccount, eta_ptea.TradeAccountFollowAccount }).ToList();
+            }
+            result.strong(entitys);
+            return result;
+        }
+
+        /// <summary>
+        /// Lists binding-symbol rows for an account. For Follow it is a plain filter on
+        /// TradeAccountBindID_Follow. For Signal it first checks whether any binding names this
+        /// account as TradeAccountBindID_Signal, then picks one of two joins. Any other type leaves
+        /// entitys null. This read uses Database._blwc but opens no transaction.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountBindSyb>> GetTradeAccountBindSymbolAllList(string accountId, EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<List<T_L_TradeAccountBindSyb>> result = new Result<List<T_L_TradeAccountBindSyb>>();
+
+            List<T_L_TradeAccountBindSyb> entitys = null;
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                switch (type)
+                {
+                    // binds is the existence check. Its Count() is evaluated twice below, once to
+                    // pick the SQL text and once to pick the parameter object. Both calls see the
+                    // same rows, because Dapper's Query buffers its results by default.
+                    case EnumTable.T_L_TradeAccount.Type.Signal:
+                        {
+                            //由於產品上需求所有單量需要為設剛開始有信號時全部跟隨所以補全算法
+                            var binds = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountBindID_Signal)), new { TradeAccountBindID_Signal = accountId });
+                            // With bindings present, the join links each symbol row B to its
+                            // binding S and requires both to name the same follower A and signal
+                            // account A1. It then joins A1's server P1 and details D1 so that
+                            // B.MarkerID equals D1.MarkerID and the binding's signal account
+                            // number equals D1.SrcMarkerID, and it limits S to accountId. The
+                            // fallback keeps only the account joins, with no accountId filter.
+                            // Both queries require A and A1 to have the passed Type. The (object)
+                            // cast gives the two anonymous parameter types a common type for the
+                            // ternary.
+                            entitys = db_c.Query<T_L_TradeAccountBindSyb>(binds.Count() != 0 ? "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindID_Follow = S.ID INNER JOIN T_L_TradeAccount A ON B.TradeAccountID_Follow = A.ID AND S.TradeAccountID_Follow = A.ID INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountID_Signal = A1.ID AND S.TradeAccountID_Signal = A1.ID INNER JOIN T_L_PlatServer P1 ON A1.PlatServerId = P1.ID INNER JOIN T_L_PlatSerDetail D1 ON P1.ID = D1.PlatServerID AND " + BracketsWhere("B", nameof(T_L_TradeAccountBindSyb.MarkerID), true) + " ANd S." + nameof(T_L_TradeAccountBind.TradeAccountBindID_Signal) + " = @" + nameof(T_L_TradeAccountBind.TradeAccountBindID_Signal) + " AND B." + nameof(T_L_TradeAccountBindSyb.MarkerID) + " = D1.MarkerID AND S." + nameof(T_L_TradeAccountBind.TradeAccountSignalAccount) + " = D1.SrcMarkerID WHERE A.Type = @Type AND A1.Type = @Type" : "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindID_Follow = S.ID INNER JOIN T_L_TradeAccount A ON B.TradeAccountID_Follow = A.ID AND S.TradeAccountID_Follow = A.ID INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountID_Signal = A1.ID AND S.TradeAccountID_Signal = A1.ID WHERE A.Type = @Type AND A1.Type = @Type", binds.Count() != 0 ? (object)new { TradeAccountBindID_Signal = accountId, Type = type } : new { Type = type }).ToList();
+                        }
+                        break;
+                    case EnumTable.T_L_TradeAccount.Type.Follow:
+                        // Literal query on TradeAccountBindID_Follow, with accountId as its only
+                        // parameter.
+                        entitys = db_c.Query<T_L_TradeAccountBindSyb>("SELECT * FROM T_L_TradeAccountBindSyb WHERE TradeAccountBindID_Follow = @TradeAccountBindID_Follow", new { TradeAccountBindID_Follow = accountId }).ToList();
+                        break;
+                }
+
+            }
+            result.strong(entitys);
+            return result;
+        }
+        /// <summary>
+        /// Reads one binding's symbol rows, passing the binding ID as TradeAccountBindID.
+        /// </summary>
+        public virtual Result<List<T_L_TradeAccountBindSyb>> GetTradeAccountBindSymbolList(string tradeAccountBindId)
+        {
+            Result<List<T_L_TradeAccountBindSyb>> result = new Result<List<T_L_TradeAccountBindSyb>>();
+            List<T_L_TradeAccountBindSyb> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_TradeAccountBindSyb>(GetSelectSql<T_L_TradeAccountBindSyb>(), new { TradeAccountBindID = tradeAccountBindId }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Rebuilds a follower's bindings in one transaction. First every binding-symbol row with
+        /// TradeAccountBindID_Follow = id_follow is deleted, then the new bindings are inserted,
+        /// then their symbol rows. A failure at any step keeps the old symbol rows.
+        /// </summary>
+        public virtual Result<object> ExTradeAccountBind(string id_follow, List<T_L_TradeAccountBind> newAccountBindSignals, List<T_L_TradeAccountBindSyb> newAccountBindSignalsSymbols)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    //再移除当前跟随账号中所有的信号源标识符
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(), new { TradeAccountBindID_Follow = id_follow }, tasc));
+
+                    //重新添加勾选账户
+                    throw_if_non_write(result, db_c.Insert(newAccountBindSignals, tasc, false));
+
+                    throw_if_non_write(result, db_c.Insert(newAccountBindSignalsSymbols, tasc, false));
+
+                    tasc.Commit();
+
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        public virtual Result<string> GenTradeAccountFp()
+        {
+            Result<string> result = new Result<string>();
+
+
+
+            result.fail("无实现");
+
+            return result;
+        }
+        #endregion
+
+
+        #region 订单管理
+
+        /// <summary>
+        /// For Signal, ExecuteScalar runs the statement from GetSelectSql&lt;T_L_OrderSignal&gt;
+        /// and converts the first column of the first row to int. For Follow the count is always 0
+        /// without touching the database. Other types fail with Err_NotExistType.
+        /// </summary>
+        public virtual Result<int> GetTradeOrderCount(EnumTable.T_L_TradeAccount.Type type)
+        {
+            Result<int> result = new Result<int>();
+            int count = 0;
+            using (var db_c = CreateConnection(Database._bind))
+            {
+                switch (type)
+                {
+                    case EnumTable.T_L_TradeAccount.Type.Signal:
+                        count = db_c.ExecuteScalar<int>(GetSelectSql<T_L_OrderSignal>());
+                        break;
+                    case EnumTable.T_L_TradeAccount.Type.Follow:
+                        count = 0;
+                        break;
+                    default:
+                        result.fail(Lang.Err_NotExistType.GetDescription(new { type }));
+                        return result;
+                }
+            }
+            result.strong(count);
+            return result;
+        }
+        /// <summary>
+        /// Returns the signal orders of one account and order type. The where fields are given as
+        /// the literal names "Account" and "Type", and type is the order-type enum, not the
+        /// account-type enum used elsewhere.
+        /// </summary>
+        public virtual Result<List<T_L_OrderSignal>> GetTradeOrderList_Signal(int account, EnumTable.T_L_OrderCommon.Type type)
+        {
+            Result<List<T_L_OrderSignal>> result = new Result<List<T_L_OrderSignal>>();
+            List<T_L_OrderSignal> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(null, "Account", "Type"), new { Account = account, Type = type }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Looks up one signal order by order ID and ticket, holding both values in a scratch
+        /// T_L_OrderSignal. The ticket is also sent as the string ID: ticket 1024 gives ID "1024",
+        /// OrderID orderId, Ticket 1024 and ZTai true. No row gives Err_NotExistObject, and several
+        /// rows make QuerySingleOrDefault throw to the caller.
+        /// </summary>
+        public virtual Result<T_L_OrderSignal> GetTradeOrder_Signal(string orderId, int ticket)
+        {
+            Result<T_L_OrderSignal> result = new Result<T_L_OrderSignal>();
+            var signalx = new T_L_OrderSignal() { OrderID = orderId, Ticket = ticket };
+
+            T_L_OrderSignal entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(), new { ID = signalx.Ticket.ToString(), OrderID = signalx.OrderID, Ticket = signalx.Ticket, ZTai = true });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity);
+
+            return result;
+        }
+        #endregion
+    }
+}

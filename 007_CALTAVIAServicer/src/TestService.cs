@@ -1,0 +1,21 @@
+/*
+ * Answers connectivity checks with a success result and touches no data.
+ */
+using CALTAVIA.Entity;
+using CALTAVIA.Entity.Service;
+using CALTAVIA.Servicer.Service.Core;
+
+namespace CALTAVIA.Servicer
+{
+    public class TestService : BaseService<object>, ITestService 
+    {
+        /// <summary>
+        /// 测试连通性
+        /// </summary>
+        /// <returns></returns>
+        public virtual Result<object> ConnectTest()
+        {
+            return Result<object>.CreateSuccessResult();
+        }
+    }
+}

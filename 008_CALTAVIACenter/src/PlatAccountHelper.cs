@@ -1,0 +1,345 @@
+/*
+ * Checks whether an MT4 account can log in on any of a set of broker servers, and refreshes cached
+ * server delay records. TestLoginAccountAsync sorts the servers by measured delay and tries
+ * QcOpHelper.LoginValidate on each through TryAtLeastOne_Easy. It returns a per-server success
+ * list plus the first connected QuoteClientReal with its balance and equity. ExServerDelayAttach
+ * groups cached server details by the name Serv_extract_serv_mean gives and copies groups that
+ * already have a delay into the caller's list. The remaining groups are re-tested in parallel:
+ * each server either reuses a live cached client or has its time updated and its tables synced
+ * with the new client.
+ */
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CALTAVIA.Buffer.Cache;
+using CALTAVIA.Common.Core;
+using CALTAVIA.Common.Fabric;
+using CALTAVIA.Entity;
+using CALTAVIA.Entity.DbModel;
+using CALTAVIA.Entity.Exchange.Core;
+using CALTAVIA.Entity.Exchange.Fabric;
+using CALTAVIA.BriroNor.Service.Core.Control;
+using CALTAVIA.BriroNor.Service.Fabric.Control;
+using CALTAVIA.Infrastructure.Core;
+using CALTAVIA.Infrastructure.Mapper;
+using CALTAVIA.Logger.ILog;
+using TradingAPI.MT4Server;
+
+namespace CALTAVIA.Center
+{
+	public class PlatAccountHelper
+	{
+		#region Test Connect
+
+		/// <summary>
+		/// The Result code is ServerConfigEmpty with no data for an empty list, All_Failed when no
+		/// attempt yields a client, and Success otherwise, with balance and equity cast to decimal;
+		/// be_success_list holds one (server name, flag) pair per success or failure callback.
+		/// </summary>
+		public static async Task<Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>> TestLoginAccountAsync(
+			int account,
+			string password,
+			List<CALTAVIA.Entity.ServerDetail> serverDetailList,
+			int limitLoginServerCount,
+			Action<(int sIndex, int serverCount)>? loopStart,
+			bool useManualThread)
+		{
+			// Task.Run moves the blocking per-server logins to the thread pool, so the awaiting
+			// caller's thread is free while servers are tried.
+			return await Task.Run(() => TestLoginAccount_sync(account, password, serverDetailList, limitLoginServerCount, loopStart, useManualThread));
+
+			Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)> TestLoginAccount_sync(
+				int account,
+				string password,
+				List<ServerDetail> serverDetailList_raw,
+				int limitLoginServerCount,
+				Action<(int sIndex, int serverCount)>? loopStart,
+				bool useManualThread)
+			{
+				var serverDetailList = serverDetailList_raw;
+				if(serverDetailList.Count == 0)
+				{
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>("没有配置服务器", ResultCode.ServerConfigEmpty);
+				}
+				// OrderBy returns a new, stably sorted list, so the caller's list keeps its order
+				// and equal delays keep input order; delays 80, 20 and 50 are tried as 20, 50, 80.
+				serverDetailList = serverDetailList.OrderBy(c => c.SyncDelayMS).ToList();//按延迟排序
+
+
+				string ret_desc = $"账号[{account}]设置失败";
+
+				var all_result = new List<(string botip, bool be_success)>();
+				var loginResultSet = serverDetailList.TryAtLeastOne_Easy(
+					(c, m) =>
+					{
+						return QcOpHelper.LoginValidate(out var qc_resut, m, c.ServerName, c.IPList, c.TradePort, account, password);
+					},
+					(o, r, s) =>
+					{
+						return false;
+					},
+					limitLoginServerCount,
+					loopStart,
+					(data) =>
+					{
+						// s_index indexes the sorted list, so the recorded name is the server
+						// actually tried.
+						all_result.Add((serverDetailList[data.s_index].ServerName, true));
+					},
+					(data) =>
+					{
+						var s = serverDetailList[data.s_index];
+						all_result.Add((s.ServerName, false));
+
+						return false;
+					});
+
+				QuoteClientReal? qc_result = null;
+				// Only the first entry is looked at, and the as-cast makes any data that isn't a
+				// QuoteClientReal count as failure.
+				if(loginResultSet.Count > 0)
+					qc_result = loginResultSet[0].Value.data as QuoteClientReal;
+
+				if(qc_result == null)
+				{
+					//所有都失败了
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.All_Failed, (false, default, default, all_result, ret_desc, default));
+				}
+				else
+				{
+					ret_desc = $"账号[{account}]设置成功";
+					// The client stays connected and passes to the caller; ExServerDelayAttach
+					// schedules its disconnect.
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.Success, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
+				}
+			}
+		}
+		#endregion
+
+		#region Test Connect Inner
+
+		/// <summary>
+		/// Runs the same login loop with !r.isOK as the second callback and summarizes the set:
+		/// successCount counts entries whose result isOK, srvIndex is the first such entry's
+		/// s_index, and exception is the first failed entry's data cast to Exception.
+		/// FirstOrDefault gives srvIndex 0 when nothing succeeded, the same as the first server, so
+		/// check isOK first.
+		/// </summary>
+		static (bool isOK, QuoteClientReal? qc_result, int successCount, int srvIndex, Exception? exception) TestLoginAccount_ServerInner(
+			int account,
+			string password,
+			List<CALTAVIA.Entity.ServerDetail> serverDetailList,
+			int limitLoginServerCount,
+			Action<(int sIndex, int serverCount)>? loopStart = null,
+			Action<(int s_index, int server_count, QuoteClientReal qc)>? loopSuccess = null,
+			Func<(int s_index, int server_count, Exception exception), bool>? loopFailed = null
+			)
+		{
+			if(loopFailed == null)
+				loopFailed = (data) => true;
+
+			var result_set = serverDetailList.TryAtLeastOne_Easy(
+				(c, m) => QcOpHelper.LoginValidate(out var qc, m, c.ServerName, c.IPList, c.TradePort, account, password),
+				(o, r, s) => !r.isOK,
+				limitLoginServerCount,
+				loopStart,
+				loopSuccess,
+				loopFailed
+				);
+
+			QuoteClientReal? qc_result = null;
+			if(result_set.Count > 0)
+				qc_result = result_set[0].Value.data as QuoteClientReal;
+
+			var successCount = result_set.Where(c => c.Value.m_Result.isOK).Count();
+			var srvIndex = result_set.Where(c => c.Value.m_Result.isOK).Select(c => c.Value.s_index).FirstOrDefault();
+			Exception? exp = result_set.Where(c => !c.Value.m_Result.isOK).Select(c => c.Value.m_Result.data as Exception).FirstOrDefault();
+			return (qc_result != null, qc_result, successCount, srvIndex, exp);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// 延迟断开连接
+		/// <para>一个服务器一个账号，只能连接一次，同时连接两个QC，将导致数据出现问题</para>
+		/// </summary>
+		/// <param name="qc"></param>
+		/// <param name="delayMS"></param>
+		public static void TryDisConnectInner(
+			QuoteClientReal qc,
+			int delayMS)
+		{
+			// The call returns at once; the disconnect runs later on the thread pool, and an
+			// exception inside that task is never observed by the caller.
+			Task.Run(async () =>
+			{
+				await Task.Delay(delayMS);
+				QcOpHelper.Disconnect(qc);
+			});
+		}
+		/// <summary>
+		/// 服务器延迟同步(异步)
+		/// </summary>
+		/// <param name="serverDetails_toUpdate"></param>
+		/// <param name="progressNotice"></param>
+		/// <returns></returns>
+		public static async Task ExServerDelayAttach(
+			List<T_L_PlatSerDetail> serverDetails_toUpdate,
+			Action<string>? progressNotice = null
+			)
+		{
+			// Awaiting an already completed task doesn't yield, so the whole body, including the
+			// final Task.WaitAll, runs on the caller's thread.
+			await Task.CompletedTask;
+
+			var srvInfo_list = BuffLocalUtil.Buff_ServerDetail.ListAll();
+			//分组
+			var gpA = srvInfo_list.GroupBy(c => ReadyOpt.Serv_extract_serv_mean(c.ServerName)).ToList();
+			var gpB = gpA.Select(c =>
+			{
+				// Groups with an empty extracted name are tagged 1 and are neither copied nor
+				// re-tested.
+				if(string.IsNullOrEmpty(c.Key))
+				{
+					return (1, c.AsEnumerable());
+				}
+
+				var serverDetail_selected = c.FirstOrDefault(c => c.IsHasDelay).IsNullOrDefault_B(c.FirstOrDefault());//如果有的话，默认缓存里的都是正确的
+				if(serverDetail_selected == null)
+				{
+					return (0, c.AsEnumerable());//说明这所有的都是错误的，全部重查
+				}
+				else
+				{
+					// Tag 2 keeps every entry except the selected one, compared by
+					// FK_ServerDetailID.
+					return (2, c.Where(d => d.FK_ServerDetailID != serverDetail_selected.FK_ServerDetailID));//缓存里的都是正确的
+				}
+			}).ToList();
+
+			var gpB_0 = gpB.Where(c => c.Item1 == 0).Select(c => c.Item2).ToList();//需要重查的
+			var gpB_1 = gpB.Where(c => c.Item1 == 1).Select(c => c.Item2).ToList();//没有匹配的服务器名字
+			var gpB_2 = gpB.Where(c => c.Item1 == 2).Select(c => c.Item2).ToList();
+			var gpB_2_2 = gpB_2.Select(c => c.ToList()).ToList();
+			//写入
+			foreach(var fastDetails in gpB_2_2)
+			{
+				foreach(var fastDetail in fastDetails)
+				{
+					var newS = fastDetail.ProtoClone<T_L_PlatSerDetail>();
+					newS.IsHasDelay = true;
+					//直接去除相同的ServerName就可以了
+
+					serverDetails_toUpdate.RemoveAll(c => c.ServerName == newS.ServerName || c.FK_CenterServerID == newS.FK_CenterServerID);
+					serverDetails_toUpdate.Add(newS);
+				}
+			}
+			//需要重查的
+			List<Task> taskList = new List<Task>();
+			foreach(var group in gpB_0)
+			{
+				// Each group that needs re-testing gets its own task; they run in parallel and are
+				// joined by Task.WaitAll.
+				Task actTask = Task.Run(
+					 () =>
+					 {
+						 // Logs in with account 0, an empty password and no server limit, blocking
+						 // this pool thread on .Result; a failed Result or data.isOK of false
+						 // leaves the group unchanged.
+						 var loginData = TestLoginAccountAsync(
+							 0,
+							 "",
+							 group.Select(c => c.ToServerDetail()).ToList(),
+							 int.MaxValue,
+							 (tupleArr) =>
+							 {
+								 progressNotice?.Invoke($"第[{tupleArr.sIndex}/{tupleArr.serverCount}]个服务器");
+							 },
+							 true).Result;
+						 if(!loginData.isSuccess)
+							 return;
+						 if(!loginData.data.isOK)//首先就要是true
+							 return;
+
+						 var result_ServerDetails = group.OrderBy(c => c.SyncDelayMS).ToList();//延迟排序
+
+						 T_L_PlatSerDetail? serverDetail_selected = null;
+						 QuoteClientReal? qc_old = null;
+						 // ToList runs the lambda in list order; serverDetail_selected and qc_old
+						 // are set only by the first server with a live cached client, after which
+						 // later servers skip UpdateServerTime and hand that client to
+						 // SyncAllTable.
+						 var ret_set = result_ServerDetails.Select((serverDetail, index) =>
+						 {
+							 if(SdkCacheUtil.TryGet(serverDetail.FK_CenterServerID!.Value, 0, out var qc_xx) && qc_xx != null)
+							 {
+								 if(QcOpHelper.CheckConnected(qc_xx))//如果是存在的，就不用操作了
+								 {
+									 if(serverDetail_selected == null)
+									 {
+										 serverDetail_selected = serverDetail;//找到最快的那个
+										 qc_old = qc_xx;
+									 }
+
+									 // A live cached client already exists, so the new client is
+									 // disconnected after this server's SyncDelayMS and the entry
+									 // is flagged false.
+									 TryDisConnectInner(loginData.data.qc!, serverDetail.SyncDelayMS);
+									 return (serverDetail, loginData, false);//不管连接结果如何，都认为这个是成功的，因为之前已经进来过了
+								 }
+							 }
+							 if(serverDetail_selected == null)
+							 {
+								 // A failed time update flags this server false and skips its
+								 // table sync.
+								 Result<(string IP, DateTime newDate)> updateResult = Common.QcOpHelper.UpdateServerTime(loginData.data.qc!, serverDetail.ServerName!);
+								 if(updateResult.isSuccess == false)
+									 return (serverDetail, loginData, false);//断开这个失败的ip
+							 }
+
+							 {
+								 // SyncAllTable gets the cached detail with the same
+								 // FK_ServerDetailID, or an empty ServerDetail when none matches.
+								 var exportResult = Common.QcOpHelper.SyncAllTable(serverDetail.FK_CenterServerID!.Value!,
+									  loginData.data.qc!,
+									  srvInfo_list.FirstOrDefault(c => c.FK_ServerDetailID == serverDetail.FK_ServerDetailID)?.ToServerDetail() ?? new CALTAVIA.Entity.ServerDetail(),
+									  qc_old,
+									  serverDetail_selected != null);
+								 return (serverDetail, loginData, true);
+							 }
+						 }).ToList();
+					 }
+				);//Task.Run(
+				taskList.Add(actTask);
+			}//foreach(var group in gpB_0)
+			// Blocks until every re-test task ends; an exception from any of them surfaces here
+			// wrapped in an AggregateException.
+			Task.WaitAll(taskList.ToArray());
+
+		}
+
+		/// <summary>
+		///  加密
+		/// </summary>
+		/// <param name="src"></param>
+		/// <returns></returns>
+		public static Result<string> Encrypt_AccountPwd(string src)
+		{
+			// The AES key is the integer setting AppSetKey_XorKey written as a decimal string;
+			// Decrypt_AccountPwd reads the same setting, so changing it makes stored passwords
+			// undecryptable.
+			return CALTAVIA.Common.Core.SecurityUtils.Encrypt_AES256(src, Convert.ToString(AppSettingUtil.GetValue_Int(AppSettingDefin.AppSetKey_XorKey)));
+		}
+		/// <summary>
+		/// 解密
+		/// </summary>
+		/// <param name="src"></param>
+		/// <returns></returns>
+		public static Result<string> Decrypt_AccountPwd(string src)
+		{
+			return CALTAVIA.Common.Core.SecurityUtils.Decrypt_AES256(src, Convert.ToString(AppSettingUtil.GetValue_Int(AppSettingDefin.AppSetKey_XorKey)));
+		}
+	}
+}

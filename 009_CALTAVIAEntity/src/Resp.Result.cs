@@ -1,0 +1,71 @@
+/*
+ * Wraps any response payload with a status flag, a code and an optional remark. Either constructor
+ * sets Status and stores code.ToString() as Code, and the second constructor also sets Data.
+ * Success and Message are computed when read: Success maps Status to "Success" or "Error", and
+ * Message just returns Code.
+ */
+using System;
+
+namespace CALTAVIA.Entity
+{
+    /// <summary>
+    /// 全局HTTP返回模型
+    /// </summary>
+    [Serializable]
+    public class Result<T>
+    {
+        #region 构造
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="status">请求状态</param>
+        /// <param name="code">返回业务代码</param>
+        public Result(bool status, ResultCode code)
+        {
+            this.Status = status;
+            // Only the string form is stored, so the ResultCode value itself is not kept on the
+            // object.
+            this.Code = code.ToString();
+        }
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="status">请求状态</param>
+        /// <param name="code">返回业务代码</param>
+        /// <param name="data">数据模型</param>
+        public Result(bool status, ResultCode code,T data)
+        {
+            this.Status = status;
+            this.Code = code.ToString();
+            // Under the other constructor, Data stays at default(T), which is null for reference
+            // types.
+            this.Data = data;
+        }
+
+        #endregion
+        /// <summary>
+        /// 状态字段（成功 true / 失败 false）
+        /// </summary>
+        public bool Status { get; set; } = true;
+        /// <summary>
+        /// 成功字段（成功 Success/ 失败 Error）
+        /// </summary>
+        public string Success { get { return this.Status ? "Success" : "Error"; } }
+        /// <summary>
+        /// 响应代码
+        /// </summary>
+        public string Code { get; set; }
+        /// <summary>
+        /// 提示信息
+        /// </summary>
+        public string Message { get { return this.Code; } }
+        /// <summary>
+        /// 数据主体
+        /// </summary>
+        public T Data { get; set; }
+        /// <summary>
+        /// 其他信息
+        /// </summary>
+        public string Remark { get; set; }
+    }
+}
