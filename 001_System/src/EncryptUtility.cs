@@ -466,6 +466,15 @@ public partial class EncryptUtility
         return s;
     }
 
+    // ExDecodeStr's pieces: the text they would restore is hidden, so they decode nothing.
+    private static string Reg_Dehtml(string s) => throw new NotSupportedException("The text of Reg_Dehtml is hidden.");
+
+    private static string Au0AtMxEt(string s, int n) => throw new NotSupportedException("The text of Au0AtMxEt is hidden.");
+
+    private static string Au0AtMxEt2(string s, int n) => throw new NotSupportedException("The text of Au0AtMxEt2 is hidden.");
+
+    private static string Au0AtMxEt3(string s, int n) => throw new NotSupportedException("The text of Au0AtMxEt3 is hidden.");
+
     public static string MyDecode(string encodeText)
     {
         // Every '$' is skipped and every other character is passed through GetNextChar2 with 3.
@@ -623,6 +632,28 @@ public partial class EncryptUtility
 
         }
         return returnStr;
+    }
+
+    /// <summary>
+    /// 0-15 转十六进制字符 0-9、A-F
+    /// </summary>
+    public static char ByteToChar(int value)
+    {
+        return (char)(value < 10 ? '0' + value : 'A' + value - 10);
+    }
+
+    /// <summary>
+    /// 十六进制字符 0-9、A-F、a-f 转 0-15
+    /// </summary>
+    public static int CharToInt(char c)
+    {
+        if (c >= '0' && c <= '9')
+            return c - '0';
+        if (c >= 'A' && c <= 'F')
+            return c - 'A' + 10;
+        if (c >= 'a' && c <= 'f')
+            return c - 'a' + 10;
+        throw new FormatException($"'{c}' is not a hex digit.");
     }
 
     public static byte[] HexStringToByte(string hexString)

@@ -212,6 +212,7 @@ public partial class InnerLockerStorage
     {
         // Const.N_128 fixes the number of slots, and the array is never resized.
         _lockers = new object[Const.N_128];
+        _lockExpirationMS = lockExpirationMS;
         _cleanupTimer = new Timer(intervalMS);
         _cleanupTimer.Elapsed += delegate (object s, ElapsedEventArgs evt)
         {

@@ -143,13 +143,9 @@ namespace System
 
             private static SysStatus currentStatus;
 
-            /// <summary>
-            /// The getter returns null, which compiles only because SysStatus is a reference or
-            /// nullable type.
-            /// </summary>
             public static SysStatus SystemStatus
             {
-                get { return null; }
+                get { return currentStatus; }
                 set { }
             }
 

@@ -18,6 +18,12 @@ namespace CALTAVIA.Entity
         /// <summary>
         /// 构造函数
         /// </summary>
+        public Result()
+        {
+        }
+        /// <summary>
+        /// 构造函数
+        /// </summary>
         /// <param name="status">请求状态</param>
         /// <param name="code">返回业务代码</param>
         public Result(bool status, ResultCode code)
@@ -55,6 +61,14 @@ namespace CALTAVIA.Entity
         /// 响应代码
         /// </summary>
         public string Code { get; set; }
+        /// <summary>
+        /// 响应代码（Code 所存名称的枚举值；未赋值时为 C_SUCCESS）
+        /// </summary>
+        public ResultCode code
+        {
+            get { return Enum.TryParse(this.Code, out ResultCode value) ? value : default; }
+            set { this.Code = value.ToString(); }
+        }
         /// <summary>
         /// 提示信息
         /// </summary>

@@ -11,6 +11,14 @@ namespace System;
 
 public class EnumData_
 {
+    /// <summary>
+    /// SUCCESS is 0, the value of ResultCode.C_SUCCESS.
+    /// </summary>
+    public enum CODE
+    {
+        SUCCESS = 0
+    }
+
     public class Free
     {
         public class FreeXX

@@ -7,6 +7,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq.Expressions;
+using CALTAVIA.Entity.Base.Abstract;
 
 namespace CALTAVIA.Entity.DbModel
 {
@@ -55,6 +56,15 @@ namespace CALTAVIA.Entity.DbModel
         }
 
         /// <summary>
+        /// 验证实体是否合法：无无效结果即合法
+        /// </summary>
+        public virtual bool IsValid_(TEntity filter)
+        {
+            bool isCloned = false;
+            return IsValid_(filter, ref isCloned) == null;
+        }
+
+        /// <summary>
         /// 验证数据列是否有效
         /// </summary>
         /// <param name="filter">过虑规则</param>
@@ -63,6 +73,14 @@ namespace CALTAVIA.Entity.DbModel
         {
             // The default returns null and leaves isCloned as the caller set it.
             return null;
+        }
+
+        /// <summary>
+        /// 数据库时间（本地库即本机时间）
+        /// </summary>
+        protected static class Database
+        {
+            public static DateTime GetDate() => DateTime.Now;
         }
     }
 }

@@ -1,8 +1,7 @@
 /*
- * Builds a Result whose code is System.EnumData.CODE.SUCCESS cast to int.
+ * Builds a Result whose code is EnumData_.CODE.SUCCESS cast to int.
  */
 using CALTAVIA.Entity;
-using CALTAVIA.Infrastructure.Config;
 
 namespace CALTAVIA.Common;
 
@@ -10,6 +9,6 @@ public class CommonCacheHelper
 {
     public static Result<object> ConnectTest()
     {
-        return new Result<object>() { code=(int)System.EnumData.CODE.SUCCESS};
+        return new Result<object>() { code=(int)EnumData_.CODE.SUCCESS};
     }
 }
