@@ -45,5 +45,6 @@ namespace CALTAVIA.Entity
         public int ServerType { get { return _serverType; } set { _serverType = value; } }
         public int ServerLevel { get { return _serverLevel; } set { _serverLevel = value; } }
         public int Delay { get { return _delay; } set { _delay = value; } }
+        public string ServerName { get; set; }
     }
 }

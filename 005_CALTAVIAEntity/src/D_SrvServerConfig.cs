@@ -32,6 +32,21 @@ namespace CALTAVIA.Entity
         public string ConfigSign { get { return _configSign; } set { _configSign = value; } }
         public string ConfigPath { get { return _configPath; } set { _configPath = value; } }
         public List<D_ServerDetail> ServerDetailList { get { return _serverDetailList; } set { _serverDetailList = value; } }
+        /// <summary>
+        /// srv 文件中的登录帐号
+        /// </summary>
+        public long AccountNo { get; set; }
+
+        public D_SrvServerConfig()
+        {
+        }
+
+        public D_SrvServerConfig(string serverName, long accountNo, List<D_ServerDetail> serverDetailList)
+        {
+            _serverName = serverName;
+            AccountNo = accountNo;
+            _serverDetailList = serverDetailList;
+        }
     }
 
     [Serializable()]
@@ -53,5 +68,6 @@ namespace CALTAVIA.Entity
         public int Port { get { return _port; } set { _port = value; } }
         public int Type { get { return _type; } set { _type = value; } }
         public int Level { get { return _level; } set { _level = value; } }
+        public string ServerName { get; set; }
     }
 }

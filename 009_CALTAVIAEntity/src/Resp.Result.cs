@@ -47,6 +47,27 @@ namespace CALTAVIA.Entity
             // types.
             this.Data = data;
         }
+        /// <summary>
+        /// 构造函数：状态由代码得出（C_SUCCESS 为成功）
+        /// </summary>
+        /// <param name="code">返回业务代码</param>
+        public Result(ResultCode code) : this(code == ResultCode.C_SUCCESS, code)
+        {
+        }
+        /// <summary>
+        /// 构造函数：说明 + 代码（C_SUCCESS 为成功）
+        /// </summary>
+        public Result(string desc, ResultCode code) : this(code == ResultCode.C_SUCCESS, code)
+        {
+            this.Remark = desc;
+        }
+        /// <summary>
+        /// 构造函数：说明 + 代码 + 数据（C_SUCCESS 为成功）
+        /// </summary>
+        public Result(string desc, ResultCode code, T data) : this(code == ResultCode.C_SUCCESS, code, data)
+        {
+            this.Remark = desc;
+        }
 
         #endregion
         /// <summary>
@@ -76,7 +97,32 @@ namespace CALTAVIA.Entity
         /// <summary>
         /// 数据主体
         /// </summary>
-        public T Data { get; set; }
+        public T Data { get { return data; } set { data = value; } }
+        /// <summary>
+        /// 数据主体（Data 的字段形式，值类型数据可逐项赋值）
+        /// </summary>
+        public T data;
+        /// <summary>
+        /// 是否成功（Status）
+        /// </summary>
+        public bool isSuccess { get { return this.Status; } set { this.Status = value; } }
+        /// <summary>
+        /// 说明（Remark）
+        /// </summary>
+        public string desc { get { return this.Remark; } set { this.Remark = value; } }
+        /// <summary>
+        /// 说明（Remark）
+        /// </summary>
+        public string msg { get { return this.Remark; } set { this.Remark = value; } }
+        /// <summary>
+        /// 记为失败：说明、代码，及异常的信息
+        /// </summary>
+        public void SetErr(string desc, ResultCode code, Exception ex = null)
+        {
+            this.Status = false;
+            this.code = code;
+            this.Remark = ex == null ? desc : $"{desc}: {ex.Message}";
+        }
         /// <summary>
         /// 其他信息
         /// </summary>

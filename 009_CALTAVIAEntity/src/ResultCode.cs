@@ -1,7 +1,7 @@
 /*
  * Maps each outcome of a trade-copying operation to a fixed integer, with a Chinese message
  * attached through the Display attribute from the imported namespace. The values run without gaps
- * from 0 to 42. Each number is written out explicitly, so reordering members leaves the integer
+ * from 0 to 46. Each number is written out explicitly, so reordering members leaves the integer
  * for each code unchanged.
  */
 using CALTAVIA.Infrastructure;
@@ -149,11 +149,19 @@ namespace CALTAVIA.Entity
         [Display("获取持仓订单出错")]
         C_GET_OPEN_ORDER_ERROR = 41,
 
-        /// <summary>
-        /// As the last member it has no trailing comma, so one must be added here before a new code
-        /// is appended.
-        /// </summary>
         [Display("获取持仓-账号已离线")]
-        C_GET_OPEN_ORDER_OFFLINE = 42
+        C_GET_OPEN_ORDER_OFFLINE = 42,
+
+        [Display("服务器出错")]
+        ServerError = 43,
+
+        [Display("没有数据")]
+        Not_Data = 44,
+
+        [Display("没有配置服务器")]
+        ServerConfigEmpty = 45,
+
+        [Display("全部失败")]
+        All_Failed = 46
     }
 }

@@ -85,6 +85,14 @@ namespace CALTAVIA.Entity
 			set{ _createTime=value;}
 			get{return _createTime;}
 		}
+		/// <summary>
+		/// 服务器名称（srv 文件中 IP 后的名称）
+		/// </summary>
+		public string ServerName { get; set; }
+		/// <summary>
+		/// 已测得延迟
+		/// </summary>
+		public bool IsHasDelay { get; set; }
 		#endregion Model
 
 	}

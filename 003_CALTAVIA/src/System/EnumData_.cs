@@ -102,7 +102,9 @@ public class EnumData_
         {
             USER_MANUAL = 0,
             SERVER_TICK = 1,
-            OFFLINE_TRYSTART = 2
+            OFFLINE_TRYSTART = 2,
+            Start = 3,
+            PauseAccount = 4
         }
     }
 
@@ -138,8 +140,8 @@ public class EnumData_
         public class T_L_TradeAccount
         {
             /// <summary>
-            /// Codes run from 0 to 5 in the order of the labels: initial, starting, running,
-            /// stopping, paused, stopped.
+            /// Codes run from 0 to 8 in the order of the labels: initial, starting, running,
+            /// stopping, paused, stopped, login pending, opened (notice), opened (active).
             /// </summary>
             public enum InnerStatus
             {
@@ -148,7 +150,10 @@ public class EnumData_
                 [CALTAVIA.Infrastructure.Display("已启动")] RUNNING = 2,
                 [CALTAVIA.Infrastructure.Display("暂停中")] STOPPING = 3,
                 [CALTAVIA.Infrastructure.Display("已暂停")] PAUSED = 4,
-                [CALTAVIA.Infrastructure.Display("已停止")] STOPPED = 5
+                [CALTAVIA.Infrastructure.Display("已停止")] STOPPED = 5,
+                [CALTAVIA.Infrastructure.Display("登录中")] Opened_Login_Pendding = 6,
+                [CALTAVIA.Infrastructure.Display("已开启-通知")] Opened_Notice = 7,
+                [CALTAVIA.Infrastructure.Display("已开启-活络中")] Opened_Sub_Start = 8
             }
 
             public enum Type
