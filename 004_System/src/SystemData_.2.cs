@@ -47,10 +47,11 @@ namespace System
                     {
                         get
                         {
-                            return null;
+                            return categoryDefaultCache;
                         }
                         set
                         {
+                            categoryDefaultCache = value;
                         }
                     }
                 }
@@ -85,10 +86,11 @@ namespace System
                     {
                         get
                         {
-                            return null;
+                            return loginMemberCache;
                         }
                         set
                         {
+                            loginMemberCache = value;
                         }
                     }
 
@@ -96,10 +98,11 @@ namespace System
                     {
                         get
                         {
-                            return null;
+                            return validateTokenCache;
                         }
                         set
                         {
+                            validateTokenCache = value;
                         }
                     }
 
@@ -107,10 +110,11 @@ namespace System
                     {
                         get
                         {
-                            return null;
+                            return removeTokenCache;
                         }
                         set
                         {
+                            removeTokenCache = value;
                         }
                     }
                 }
@@ -119,10 +123,11 @@ namespace System
                 {
                     get
                     {
-                        return null;
+                        return authDomainCache;
                     }
                     set
                     {
+                        authDomainCache = value;
                     }
                 }
 
@@ -149,10 +154,11 @@ namespace System
                 {
                     get
                     {
-                        return null;
+                        return merchantAccountCache;
                     }
                     set
                     {
+                        merchantAccountCache = value;
                     }
                 }
 
@@ -160,10 +166,11 @@ namespace System
                 {
                     get
                     {
-                        return null;
+                        return merchantCodeCache;
                     }
                     set
                     {
+                        merchantCodeCache = value;
                     }
                 }
 
@@ -171,10 +178,11 @@ namespace System
                 {
                     get
                     {
-                        return null;
+                        return merchantIvCache;
                     }
                     set
                     {
+                        merchantIvCache = value;
                     }
                 }
 
@@ -182,10 +190,11 @@ namespace System
                 {
                     get
                     {
-                        return null;
+                        return merchantSecretCache;
                     }
                     set
                     {
+                        merchantSecretCache = value;
                     }
                 }
 
@@ -221,10 +230,11 @@ namespace System
                         {
                             get
                             {
-                                return 0;
+                                return accountLoginStartCache;
                             }
                             set
                             {
+                                accountLoginStartCache = value;
                             }
                         }
 
@@ -232,10 +242,11 @@ namespace System
                         {
                             get
                             {
-                                return 0;
+                                return accountLoginIntervalCache;
                             }
                             set
                             {
+                                accountLoginIntervalCache = value;
                             }
                         }
 
@@ -243,10 +254,11 @@ namespace System
                         {
                             get
                             {
-                                return 0;
+                                return accountSynchronizeStartCache;
                             }
                             set
                             {
+                                accountSynchronizeStartCache = value;
                             }
                         }
 
@@ -254,10 +266,11 @@ namespace System
                         {
                             get
                             {
-                                return 0;
+                                return accountSynchronizeIntervalCache;
                             }
                             set
                             {
+                                accountSynchronizeIntervalCache = value;
                             }
                         }
 
@@ -285,10 +298,11 @@ namespace System
                 {
                     get
                     {
-                        return 0;
+                        return recvSignCache;
                     }
                     set
                     {
+                        recvSignCache = value;
                     }
                 }
             }
@@ -318,10 +332,11 @@ namespace System
                 {
                     get
                     {
-                        return null;
+                        return specialMtAccountCache;
                     }
                     set
                     {
+                        specialMtAccountCache = value;
                     }
                 }
                 
@@ -329,10 +344,11 @@ namespace System
                 {
                     get
                     {
-                        return true;
+                        return enableOnQuoteCache;
                     }
                     set
                     {
+                        enableOnQuoteCache = value;
                     }
                 }
 

@@ -1,10 +1,8 @@
 /*
  * Holds cluster settings as static members of nested classes, so every caller in the process sees
  * one shared copy and no instance is ever created. Each setting pairs a private static field with
- * a public static property. The properties never read or write their fields. A getter returns a
- * fixed literal: null for strings and SysStatus, true for flags, and 0 for integers. A setter
- * discards the value it is given, so the order of assignments and reads never changes what callers
- * observe.
+ * a public static property: the getter returns the field and the setter stores into it, so a value
+ * set once (at start, from the config file) is what every later reader sees.
  */
 namespace System
 {
@@ -39,106 +37,91 @@ namespace System
 
             public static string DomainServer
             {
-                // Callers get null here even right after assigning a value, so code that
-                // concatenates or parses DomainServer must handle null.
-                get { return null; }
-                set { }
+                get { return domainServer; }
+                set { domainServer = value; }
             }
 
             private static bool enableOfficial;
 
             public static bool EnableOfficial
             {
-                // Every boolean getter in ServerInfo returns true, so branches guarded by
-                // EnableOfficial, EnableInitialMapping, EnableTrackRequest and the other switches
-                // are always taken, whatever was assigned.
-                get { return true; }
-                set { }
+                get { return enableOfficial; }
+                set { enableOfficial = value; }
             }
 
             private static bool enableInitialMapping;
 
             public static bool EnableInitialMapping
             {
-                get { return true; }
-                set { }
+                get { return enableInitialMapping; }
+                set { enableInitialMapping = value; }
             }
 
             private static bool enableTrackRequest;
 
             public static bool EnableTrackRequest
             {
-                get { return true; }
-                set { }
+                get { return enableTrackRequest; }
+                set { enableTrackRequest = value; }
             }
 
             /// <summary>
-            /// The field starts false, yet EnableServerMaintain reads true from the first access
-            /// because its getter never consults the field.
+            /// Starts false: maintenance is off until a setting switches it on.
             /// </summary>
             private static bool enableServerMaintain = false;
 
             public static bool EnableServerMaintain
             {
-                get { return true; }
-                set { }
+                get { return enableServerMaintain; }
+                set { enableServerMaintain = value; }
             }
 
             private static string maintainLocalContent = string.Empty;
 
             public static string MaintainLocalContent
             {
-                // Readers receive null rather than the field's initial value.
-                get { return null; }
-                set { }
+                get { return maintainLocalContent; }
+                set { maintainLocalContent = value; }
             }
 
             private static bool enableUpdateUserLoginInfo = false;
 
             public static bool EnableUpdateUserLoginInfo
             {
-                get { return true; }
-                set { }
+                get { return enableUpdateUserLoginInfo; }
+                set { enableUpdateUserLoginInfo = value; }
             }
 
             private static string fileServer = string.Empty;
 
-            /// <summary>
-            /// FileServer and FileDefaultFolder both read null, so a caller passing them to
-            /// Path.Combine would get an ArgumentNullException.
-            /// </summary>
             public static string FileServer
             {
-                get { return null; }
-                set { }
+                get { return fileServer; }
+                set { fileServer = value; }
             }
 
             private static string fileDefaultFolder = string.Empty;
 
             public static string FileDefaultFolder
             {
-                get { return null; }
-                set { }
+                get { return fileDefaultFolder; }
+                set { fileDefaultFolder = value; }
             }
 
             private static bool enableAntiLeech = false;
 
             public static bool EnableAntiLeech
             {
-                get { return true; }
-                set { }
+                get { return enableAntiLeech; }
+                set { enableAntiLeech = value; }
             }
 
             private static string antiLeechDefaultImgUrl = string.Empty;
 
-            /// <summary>
-            /// EnableAntiLeech reads true while AntiLeechDefaultImgUrl reads null, so a caller that
-            /// substitutes a default image when the switch is on gets no URL to use.
-            /// </summary>
             public static string AntiLeechDefaultImgUrl
             {
-                get { return null; }
-                set { }
+                get { return antiLeechDefaultImgUrl; }
+                set { antiLeechDefaultImgUrl = value; }
             }
 
             private static SysStatus currentStatus;
@@ -146,7 +129,7 @@ namespace System
             public static SysStatus SystemStatus
             {
                 get { return currentStatus; }
-                set { }
+                set { currentStatus = value; }
             }
 
             #endregion
@@ -160,21 +143,20 @@ namespace System
 
                 /// <summary>
                 /// The two Service strings are exposed under names that differ from their fields:
-                /// groupKey sits behind GroupSign and appKey behind AppSign. Both properties read
-                /// null.
+                /// groupKey sits behind GroupSign and appKey behind AppSign.
                 /// </summary>
                 public static string GroupSign
                 {
-                    get { return null; }
-                    set { }
+                    get { return groupKey; }
+                    set { groupKey = value; }
                 }
 
                 private static string appKey = string.Empty;
 
                 public static string AppSign
                 {
-                    get { return null; }
-                    set { }
+                    get { return appKey; }
+                    set { appKey = value; }
                 }
             }
 
@@ -185,54 +167,42 @@ namespace System
             {
                 private static int sessionTime = 0;
 
-                /// <summary>
-                /// Time and Time_Offset both read 0 regardless of assignment, so a sum such as Time
-                /// + Time_Offset is 0 + 0 = 0.
-                /// </summary>
                 public static int Time
                 {
-                    get { return 0; }
-                    set { }
+                    get { return sessionTime; }
+                    set { sessionTime = value; }
                 }
 
                 private static int timeOffsetSeconds = 0;
 
                 public static int Time_Offset
                 {
-                    get { return 0; }
-                    set { }
+                    get { return timeOffsetSeconds; }
+                    set { timeOffsetSeconds = value; }
                 }
 
                 private static bool inlineRedisEnabled;
 
-                /// <summary>
-                /// EnableInlineRedis reads true while InlineRedisConn reads null, so a caller that
-                /// opens the inline connection only when the flag is set reaches that step with a
-                /// null connection string.
-                /// </summary>
                 public static bool EnableInlineRedis
                 {
-                    get { return true; }
-                    set { }
+                    get { return inlineRedisEnabled; }
+                    set { inlineRedisEnabled = value; }
                 }
 
                 private static string inlineRedisConnString = string.Empty;
 
                 public static string InlineRedisConn
                 {
-                    get { return null; }
-                    set { }
+                    get { return inlineRedisConnString; }
+                    set { inlineRedisConnString = value; }
                 }
 
                 private static bool singleStateEnabled = false;
 
-                /// <summary>
-                /// EnableSingleState reads true even though its field is initialised to false.
-                /// </summary>
                 public static bool EnableSingleState
                 {
-                    get { return true; }
-                    set { }
+                    get { return singleStateEnabled; }
+                    set { singleStateEnabled = value; }
                 }
             }
 
@@ -244,37 +214,37 @@ namespace System
                 private static string masterConn = string.Empty;
 
                 /// <summary>
-                /// Each of the four Database properties reads null, and none of them falls back to
-                /// Master or to another property.
+                /// Each of the four Database properties holds its own connection string; none of
+                /// them falls back to Master or to another property.
                 /// </summary>
                 public static string Master
                 {
-                    get { return null; }
-                    set { }
+                    get { return masterConn; }
+                    set { masterConn = value; }
                 }
 
                 private static string masterBizFront = string.Empty;
 
                 public static string Master_Biz_Front
                 {
-                    get { return null; }
-                    set { }
+                    get { return masterBizFront; }
+                    set { masterBizFront = value; }
                 }
 
                 private static string masterLocalBaseSys = string.Empty;
 
                 public static string Master_Local_Base_Sys
                 {
-                    get { return null; }
-                    set { }
+                    get { return masterLocalBaseSys; }
+                    set { masterLocalBaseSys = value; }
                 }
 
                 private static string masterLocalBaseBiz = string.Empty;
 
                 public static string Master_Local_Base_Biz
                 {
-                    get { return null; }
-                    set { }
+                    get { return masterLocalBaseBiz; }
+                    set { masterLocalBaseBiz = value; }
                 }
             }
 
@@ -287,28 +257,28 @@ namespace System
 
                 /// <summary>
                 /// Cache.Master shares its simple name with Database.Master and Queue.Master, so
-                /// callers must qualify it by class. All three read null.
+                /// callers must qualify it by class.
                 /// </summary>
                 public static string Master
                 {
-                    get { return null; }
-                    set { }
+                    get { return cacheMaster; }
+                    set { cacheMaster = value; }
                 }
 
                 private static string cacheMasterCon = string.Empty;
 
                 public static string Master_Con
                 {
-                    get { return null; }
-                    set { }
+                    get { return cacheMasterCon; }
+                    set { cacheMasterCon = value; }
                 }
 
                 private static string cacheMasterHis = string.Empty;
 
                 public static string Master_His
                 {
-                    get { return null; }
-                    set { }
+                    get { return cacheMasterHis; }
+                    set { cacheMasterHis = value; }
                 }
             }
 
@@ -321,26 +291,24 @@ namespace System
 
                 public static bool BeEnabled
                 {
-                    // BeEnabled reads true, so code gated on it goes on to use Master and
-                    // Exchange, which both read null.
-                    get { return true; }
-                    set { }
+                    get { return queueBeEnabled; }
+                    set { queueBeEnabled = value; }
                 }
 
                 private static string queueMaster = string.Empty;
 
                 public static string Master
                 {
-                    get { return null; }
-                    set { }
+                    get { return queueMaster; }
+                    set { queueMaster = value; }
                 }
 
                 private static string queueExchange = string.Empty;
 
                 public static string Exchange
                 {
-                    get { return null; }
-                    set { }
+                    get { return queueExchange; }
+                    set { queueExchange = value; }
                 }
 
                 /// <summary>
@@ -357,22 +325,22 @@ namespace System
                         /// Bind nests one class per role, SessionClient, Recorder and Copier, each
                         /// holding the same Queue and Sign pair. Inside these classes the simple
                         /// name Queue resolves to the property, so the enclosing Queue class has to
-                        /// be reached by its qualified name. Every property in Bind reads null.
+                        /// be reached by its qualified name.
                         /// </summary>
                         private static string clientQueue = string.Empty;
 
                         public static string Queue
                         {
-                            get { return null; }
-                            set { }
+                            get { return clientQueue; }
+                            set { clientQueue = value; }
                         }
 
                         private static string clientSign = string.Empty;
 
                         public static string Sign
                         {
-                            get { return null; }
-                            set { }
+                            get { return clientSign; }
+                            set { clientSign = value; }
                         }
                     }
 
@@ -384,22 +352,20 @@ namespace System
                         private static string recorderQueue = string.Empty;
 
                         /// <summary>
-                        /// Recorder's Queue and Sign are separate fields from SessionClient's, but
-                        /// the properties behave the same way: both read null and ignore
-                        /// assignment.
+                        /// Recorder's Queue and Sign are separate fields from SessionClient's.
                         /// </summary>
                         public static string Queue
                         {
-                            get { return null; }
-                            set { }
+                            get { return recorderQueue; }
+                            set { recorderQueue = value; }
                         }
 
                         private static string recorderSign = string.Empty;
 
                         public static string Sign
                         {
-                            get { return null; }
-                            set { }
+                            get { return recorderSign; }
+                            set { recorderSign = value; }
                         }
                     }
 
@@ -411,21 +377,20 @@ namespace System
                         private static string copierQueue = string.Empty;
 
                         /// <summary>
-                        /// Copier follows the same pattern, so all three roles report identical
-                        /// null queue and sign values.
+                        /// Copier follows the same pattern, with fields of its own.
                         /// </summary>
                         public static string Queue
                         {
-                            get { return null; }
-                            set { }
+                            get { return copierQueue; }
+                            set { copierQueue = value; }
                         }
 
                         private static string copierSign = string.Empty;
 
                         public static string Sign
                         {
-                            get { return null; }
-                            set { }
+                            get { return copierSign; }
+                            set { copierSign = value; }
                         }
                     }
                 }
@@ -438,22 +403,18 @@ namespace System
             {
                 private static string resourceDomain = string.Empty;
 
-                /// <summary>
-                /// Domain and RootDir both read null, so any path a caller builds from them starts
-                /// from null.
-                /// </summary>
                 public static string Domain
                 {
-                    get { return null; }
-                    set { }
+                    get { return resourceDomain; }
+                    set { resourceDomain = value; }
                 }
 
                 private static string resourceRootDir = string.Empty;
 
                 public static string RootDir
                 {
-                    get { return null; }
-                    set { }
+                    get { return resourceRootDir; }
+                    set { resourceRootDir = value; }
                 }
 
                 /// <summary>
@@ -469,21 +430,21 @@ namespace System
                     private static string actionKeyPrimary;
 
                     /// <summary>
-                    /// actionKeyPrimary and actionKeySecondary have no initialiser, so both start
-                    /// as null, and the Save and Remove properties also read null.
+                    /// actionKeyPrimary sits behind Save and actionKeySecondary behind Remove; the
+                    /// static constructor in SystemData_.2.cs starts both as empty strings.
                     /// </summary>
                     public static string Save
                     {
-                        get { return null; }
-                        set { }
+                        get { return actionKeyPrimary; }
+                        set { actionKeyPrimary = value; }
                     }
 
                     private static string actionKeySecondary;
 
                     public static string Remove
                     {
-                        get { return null; }
-                        set { }
+                        get { return actionKeySecondary; }
+                        set { actionKeySecondary = value; }
                     }
                 }
             }

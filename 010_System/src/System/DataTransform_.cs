@@ -1,6 +1,6 @@
 /*
  * Extension methods that turn a DataTable into a typed list and a sequence of entities back into a
- * DataTable; as written, both return null for any input.
+ * DataTable, over the property list of EntityPropColMap_ (cached per type unless nocache).
  */
 using System.Collections.Generic;
 using System.Data;
@@ -16,19 +16,49 @@ namespace System
     public static class DataTransform_
     {
         /// <summary>
-        /// The new() constraint requires T to have a public parameterless constructor; nocache does
-        /// not change the null result.
+        /// The new() constraint requires T to have a public parameterless constructor; column i
+        /// fills the entity's property i, a DBNull leaves it as the constructor set it.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> ToListWithNew<T>(this DataTable dt, bool nocache = false) where T : new()
         {
-            return null;
+            var props = EntityPropColMap_.Get(typeof(T), nocache);
+            int count = Math.Min(props.Count, dt.Columns.Count);
+            var list = new List<T>(dt.Rows.Count);
+            foreach (DataRow row in dt.Rows)
+            {
+                object en = new T();
+                for (int i = 0; i < count; i++)
+                {
+                    if (!row.IsNull(i))
+                        props[i].Prop.SetValue(en, Convert.ChangeType(row[i], props[i].Prop_Type_Col));
+                }
+                list.Add((T)en);
+            }
+            return list;
         }
 
+        /// <summary>
+        /// One column per property of T, in property order and typed as EntityPropCol.Prop_Type_Col;
+        /// ignoreKey leaves out the [Key] properties, ignoreProps the properties it names.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DataTable ToTableWithNew<T>(this IEnumerable<T> entityList, bool ignoreKey = false,
             List<string> ignoreProps = null, bool nocache = false)
         {
-            return null;}
+            var cols = EntityPropColMap_.Get(typeof(T), nocache)
+                .Where(c => !(ignoreKey && c.IsKeyMark) && (ignoreProps == null || !ignoreProps.Contains(c.Prop.Name))).ToList();
+            var dt = new DataTable(typeof(T).Name);
+            foreach (var c in cols)
+                dt.Columns.Add(c.Prop.Name, c.Prop_Type_Col);
+            foreach (T en in entityList)
+            {
+                DataRow row = dt.NewRow();
+                foreach (var c in cols)
+                    row[c.Prop.Name] = c.Prop.GetValue(en) ?? DBNull.Value;
+                dt.Rows.Add(row);
+            }
+            return dt;
+        }
     }
 }

@@ -1,12 +1,13 @@
 /*
  * System.Text.Json converters for DateTime and DateTime?, each carrying an output format string;
  * the serializer calls Read when deserializing, with the reader on the value's token, and Write
- * when serializing. As written, Read yields default(DateTime) or null, Write emits nothing, and
- * the TimeToStringFormat getters return null.
+ * when serializing. Read takes a formatted date, a number or a "/Date(ms)/" string (through
+ * DateTimeParse_.StringToTime); Write emits the date as a string in TimeToStringFormat.
  */
 namespace System
 {
     using System;
+    using System.Globalization;
     using System.Runtime.CompilerServices;
     using System.Text.Json;
     using System.Text.Json.Serialization;
@@ -14,25 +15,30 @@ namespace System
     {
         private string timeToStringFormat;
         /// <summary>
-        /// JsonMapperOptions_ assigns DateTime_Str6 here when it builds its options, but the getter
-        /// returns null, so that format is never read back.
+        /// JsonMapperOptions_ assigns DateTime_Str6 here when it builds its options.
         /// </summary>
         public string TimeToStringFormat
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return timeToStringFormat; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { timeToStringFormat = value; }
         }
 
+        /// <summary>
+        /// A JSON null reads as default(DateTime).
+        /// </summary>
         public override DateTime Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
         {
-            return default;
+            if (reader.TokenType == JsonTokenType.Null)
+                return default;
+            string src = reader.TokenType == JsonTokenType.Number ? reader.GetInt64().ToString(CultureInfo.InvariantCulture) : reader.GetString();
+            return DateTimeParse_.StringToTime(ref src);
         }
 
         public override void Write(Utf8JsonWriter writer, DateTime value, JsonSerializerOptions options)
         {
-            
+            writer.WriteStringValue(value.ToString(TimeToStringFormat, CultureInfo.InvariantCulture));
         }
     }
 
@@ -54,21 +60,27 @@ namespace System
         public string TimeToStringFormat
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return timeToStringFormat; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { timeToStringFormat = value; }
         }
 
         /// <summary>
-        /// Returns null for every token, so a DateTime? property always deserializes to null.
+        /// A JSON null or an empty string reads as null.
         /// </summary>
         public override DateTime? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
         {
-            return null;
+            if (reader.TokenType == JsonTokenType.Null)
+                return null;
+            string src = reader.TokenType == JsonTokenType.Number ? reader.GetInt64().ToString(CultureInfo.InvariantCulture) : reader.GetString();
+            return string.IsNullOrWhiteSpace(src) ? null : DateTimeParse_.StringToTime(ref src);
         }
         public override void Write(Utf8JsonWriter writer, DateTime? value, JsonSerializerOptions options)
         {
-           
+            if (value.HasValue)
+                writer.WriteStringValue(value.Value.ToString(TimeToStringFormat, CultureInfo.InvariantCulture));
+            else
+                writer.WriteNullValue();
         }
     }
 }

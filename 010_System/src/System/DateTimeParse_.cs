@@ -1,8 +1,11 @@
 /*
- * Parses a JSON date string passed by ref, so the method may replace the caller's variable; as
- * written it returns default(DateTime).
+ * Parses a JSON date string passed by ref, so the method may replace the caller's variable (it
+ * leaves it as given). The numeric encoding is the JSON "/Date(ms[+zone])/" form or the bare
+ * number: milliseconds since 1970-01-01 UTC, read back as local time.
  */
+using System.Globalization;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 
 namespace System
 {
@@ -17,7 +20,11 @@ namespace System
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime StringToTime(ref string srcStr)
         {
-            return default;
+            // 数字编码: "/Date(ms[+zone])/" 或纯数字; 时区仅说明写入方所在时区，毫秒数本身为 UTC
+            Match num = Regex.Match(srcStr.Trim(), @"^(?:/Date\()?(-?\d+)(?:[+-]\d{4})?(?:\)/)?$");
+            if (num.Success)
+                return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(long.Parse(num.Groups[1].Value, CultureInfo.InvariantCulture)).ToLocalTime();
+            return DateTime.Parse(srcStr, CultureInfo.InvariantCulture);
         }
     }
 }

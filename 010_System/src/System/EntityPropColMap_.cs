@@ -1,7 +1,8 @@
 /*
  * Describes entity properties as a per-type list of entries, each pairing a property, its column
- * type and a key flag, with one thread-safe dictionary shared by all callers. Get and the private
- * EntityProp_Register both return null as written, so nothing in the code fills the dictionary.
+ * type and a key flag, with one thread-safe dictionary shared by all callers. Get registers a type
+ * on its first call (public read/write instance properties, in declaration order; a [Key] property
+ * is a key mark; a Nullable<T> property maps to a column of T) and reads the cache after that.
  */
 using System;
 using System.Collections.Concurrent;
@@ -18,8 +19,7 @@ namespace System
     public class EntityPropColMap_
     {
         /// <summary>
-        /// Describes one entity property; every accessor ignores its backing field, with the
-        /// getters returning fixed values and the setters discarding what they receive.
+        /// Describes one entity property; each accessor reads and writes its backing field.
         /// </summary>
         public class EntityPropCol
         {
@@ -30,9 +30,9 @@ namespace System
             public PropertyInfo Prop
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return null; }
+                get { return prop; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { }
+                set { prop = value; }
             }
 
             private Type propTypeCol;
@@ -42,9 +42,9 @@ namespace System
             public Type Prop_Type_Col
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return null; }
+                get { return propTypeCol; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { }
+                set { propTypeCol = value; }
             }
 
             private bool isKeyMark;
@@ -53,11 +53,10 @@ namespace System
             /// </summary>
             public bool IsKeyMark
             {
-                // Reads as true for every entry, whatever was assigned.
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return true; }
+                get { return isKeyMark; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { }
+                set { isKeyMark = value; }
             }
         }
 
@@ -69,13 +68,27 @@ namespace System
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<EntityPropColMap_.EntityPropCol> Get(Type ty, bool nocache = false)
         {
-            return null;
+            if (nocache)
+                return EntityProp_Register(ty);
+            return typeDictionary.GetOrAdd(ty.TypeHandle, _ => EntityProp_Register(ty));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<EntityPropColMap_.EntityPropCol> EntityProp_Register(Type o)
         {
-            return null;
+            var list = new List<EntityPropColMap_.EntityPropCol>();
+            foreach (PropertyInfo p in o.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!p.CanRead || !p.CanWrite || p.GetIndexParameters().Length > 0)
+                    continue;
+                list.Add(new EntityPropCol
+                {
+                    Prop = p,
+                    Prop_Type_Col = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType,
+                    IsKeyMark = p.IsDefined(typeof(KeyAttribute), true),
+                });
+            }
+            return list;
         }
     }
 }

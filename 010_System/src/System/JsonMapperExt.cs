@@ -2,8 +2,7 @@
  * Provides relaxed JSON extension methods and one shared static options object. The options omit
  * null-valued properties when writing, leave characters such as < and > and non-ASCII text
  * unescaped, and format DateTime through DateTimeJsonConverter_. System.Text.Json rejects changes
- * to an options instance once it has been used, so add settings before the first serialization. As
- * written, both extension methods return null or default without reading these options.
+ * to an options instance once it has been used, so add settings before the first serialization.
  */
 using System;
 using System.Runtime.CompilerServices;
@@ -21,13 +20,13 @@ namespace System
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string SerializeRelaxed(this object data)
         {
-            return null;
+            return JsonSerializer.Serialize(data, JsonMapperOptions_.commonSerializerOptionsWithRelaxed);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T DeserializeRelaxed<T>(this string jsonString)
         {
-            return default;
+            return JsonSerializer.Deserialize<T>(jsonString, JsonMapperOptions_.commonSerializerOptionsWithRelaxed);
         }
     }
 
@@ -46,7 +45,8 @@ namespace System
         {
             DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull, //属性读写阶段中忽略null属性 -- 强推
             Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, //html不被转义，为了防止行为, 网站端-基础过滤器做兜底
-            Converters = {new DateTimeJsonConverter_{TimeToStringFormat =DateTimeFormat.DateTime_Str6 }}, //定制 DateTime 序列化/反序列化过程，统一格式化
+            Converters = {new DateTimeJsonConverter_{TimeToStringFormat =DateTimeFormat.DateTime_Str6 },
+                new DateTimeNullableJsonConverter_{TimeToStringFormat =DateTimeFormat.DateTime_Str6 }}, //定制 DateTime 序列化/反序列化过程，统一格式化
         };
     }
 }

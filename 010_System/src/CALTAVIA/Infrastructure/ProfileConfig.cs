@@ -1,6 +1,6 @@
 /*
  * AutoMapper profile nested in a generic class, so each TSource/TDestination pair gets its own
- * empty profile type.
+ * profile type, which registers that pair's map by AutoMapper's default rules (same-named members).
  */
 using AutoMapper;
 using AutoMapper.Configuration;
@@ -14,6 +14,10 @@ namespace CALTAVIA.Infrastructure
     {
         public class ProfileNormal : Profile
         {
+            public ProfileNormal()
+            {
+                CreateMap<TSource, TDestination>();
+            }
         }
     }
 }
