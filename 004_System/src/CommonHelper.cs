@@ -7,6 +7,7 @@ namespace System;
 using CALTAVIA.Buffer;
 using CALTAVIA.Entity;
 using CALTAVIA.Logger;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 #endregion
 
@@ -15,16 +16,28 @@ public class CommonHelper
     #region Public And Internal And Protected And Private Variables
 
     /// <summary>
-    /// Readonly, so Logger always returns this same instance.
+    /// Readonly, so Logger always returns this same instance. The program's start sets it up once
+    /// (Logger.Initialize) and closes it at exit (Logger.FinalShutdown).
     /// </summary>
     private static readonly ILogging logging = new Logging();
     #endregion
 
     #region Public And Internal And Protected And Private Methods
 
+    /// <summary>
+    /// One console line for a result: [Success|Error] Code(display name): remark => data as JSON.
+    /// </summary>
     public static string CliParseResult<T>(Result<T> result)
     {
-        return null;
+        var display = typeof(ResultCode).GetField(result.Code ?? string.Empty)?.GetCustomAttribute<CALTAVIA.Infrastructure.DisplayAttribute>()?.Name;
+        var line = $"[{result.Success}] {result.Code}";
+        if (!string.IsNullOrEmpty(display))
+            line += $"({display})";
+        if (!string.IsNullOrEmpty(result.Remark))
+            line += $": {result.Remark}";
+        if (result.Data != null)
+            line += $" => {result.Data.SerializeRelaxed()}";
+        return line;
     }
     #endregion
 

@@ -60,7 +60,24 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void Initialize(string _subRoot = null, FileDivType _fileDivType = FileDivType.Day, int _expireMinutes = -1, int _cleanIntervalMS = 600000, bool _debugLogger = false)
     {
+        // A rooted _subRoot is taken as it is (Path.Combine drops the base).
+        root_th = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _subRoot ?? "logs");
+        div_sign = _fileDivType.ToString();
+        expTk = _expireMinutes;
+        cleanTk = _cleanIntervalMS;
+        debug_on = _debugLogger;
+        CurrentThreadId = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+        Directory.CreateDirectory(root_th);
+        m_cpath = false;
+        m_runrunning = 1;
+        root_th_ok = true;
+        RunCleaner();
     }
+
+    /// <summary>
+    /// Whether Trace and Debug lines are written.
+    /// </summary>
+    private static bool debug_on;
 
     /// <summary>
     /// Final to shutdown logger access.
@@ -68,12 +85,30 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void FinalShutdown()
     {
+        root_th_ok = false;
+        m_runrunning = 0;
+        // Queued writers are served first in order, so taking each level's semaphore waits for them.
+        foreach (var m in isyst)
+        {
+            m.FileLocker.WaitAsync().Wait();
+            m.FileLocker.Release();
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static string MakeFilePath(string _signStr)
     {
-        return default;
+        // One folder per division: yyyyMMdd, yyyyMMddHH or yyyyMMddHHmm.
+        var div = DateTime.Now.ToString(div_sign == nameof(FileDivType.Minute) ? "yyyyMMddHHmm" : div_sign == nameof(FileDivType.Hour) ? "yyyyMMddHH" : "yyyyMMdd");
+        var path = Path.Combine(root_th, div);
+        if (!m_cpath || div != s_divpath)
+        {
+            Directory.CreateDirectory(path);
+            s_cpath = path;
+            s_divpath = div;
+            m_cpath = true;
+        }
+        return Path.Combine(path, _signStr + ".log");
     }
 
     /// <summary>
@@ -152,12 +187,13 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static string MakeShowFormat(string p)
     {
-        return default;
+        return $"[{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}] [{CurrentThreadId}] {p}";
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void WriteFileFrameDo(LogFileEntry m, string filePath, string content)
     {
+        WriteLogInFile(m.FileLocker, filePath, content);
     }
 
     /// <summary>
@@ -166,16 +202,33 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void LogInner(KindSign sign, string content)
     {
+        if (!root_th_ok || (!debug_on && sign < KindSign.Info))
+            return;
+        // Errors and fatals are on disk when the call returns; the other levels are queued.
+        if (sign == KindSign.Error || sign == KindSign.Fatal)
+            WriteLogInFile(sign, content);
+        else
+            AppendSignLog(sign, content);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void WriteLogInFile(SemaphoreSlim fileLockerSlim, string filePath, string content)
     {
+        fileLockerSlim.Wait();
+        try
+        {
+            File.AppendAllText(filePath, content + Environment.NewLine, System.Text.Encoding.UTF8);
+        }
+        finally
+        {
+            fileLockerSlim.Release();
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void WriteLogInFile(KindSign sign, string content)
     {
+        WriteFileFrameDo(GetKsv(sign), MakeFilePath(sign.ToString()), MakeShowFormat(content));
     }
 
     /// <summary>
@@ -186,6 +239,16 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static async Task WriteLogInFileAsync(SemaphoreSlim fileLockerSlim, string filePath, string content)
     {
+        await fileLockerSlim.WaitAsync().ConfigureAwait(false);
+        try
+        {
+            using var writer = new StreamWriter(filePath, true, System.Text.Encoding.UTF8);
+            await writer.WriteLineAsync(content).ConfigureAwait(false);
+        }
+        finally
+        {
+            fileLockerSlim.Release();
+        }
     }
 
     /// <summary>
@@ -194,6 +257,7 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static async Task WriteLogInFileAsync(KindSign sign, string content)
     {
+        await WriteLogInFileAsync(GetKsv(sign).FileLocker, MakeFilePath(sign.ToString()), MakeShowFormat(content)).ConfigureAwait(false);
     }
 
     /// <summary>
@@ -202,20 +266,65 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void RunCleaner()
     {
+        if (expTk <= 0 || cleanTk <= 0)
+            return;
+        lock (isyst)
+        {
+            // One cleaner at a time.
+            if (m_cleanrunning == 1)
+                return;
+            m_cleanrunning = 1;
+        }
+        Task.Run(async () =>
+        {
+            try
+            {
+                while (m_runrunning == 1)
+                {
+                    Cleaner();
+                    await Task.Delay(cleanTk).ConfigureAwait(false);
+                }
+            }
+            finally
+            {
+                m_cleanrunning = 0;
+            }
+        });
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void Cleaner()
     {
+        var deadline = DateTime.Now.AddMinutes(-expTk);
+        try
+        {
+            foreach (var file in Directory.GetFiles(root_th, "*.log", SearchOption.AllDirectories))
+            {
+                if (File.GetLastWriteTime(file) < deadline)
+                    File.Delete(file);
+            }
+            foreach (var dir in Directory.GetDirectories(root_th))
+            {
+                // An emptied folder goes, except the current division's.
+                if (dir != s_cpath && Directory.GetFileSystemEntries(dir).Length == 0)
+                    Directory.Delete(dir);
+            }
+        }
+        catch (IOException) { }
+        catch (UnauthorizedAccessException) { }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void AppendSignLog(KindSign kind, string content)
     {
+        ProduceMsgTeskFileFrame(GetKsv(kind), content);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void ProduceMsgTeskFileFrame(LogFileEntry m, string content)
     {
+        // The entry's index in isyst is its level (see GetKsv). The writer takes its place in the
+        // semaphore's queue before this returns, so lines keep their order.
+        _ = WriteLogInFileAsync((KindSign)Array.IndexOf(isyst, m), content);
     }
 }

@@ -34,6 +34,9 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public InnerLogTempUtility(string globalFolder = null)
         {
+            root_d = globalFolder ?? AppDomain.CurrentDomain.BaseDirectory;
+            root_path = getFullPath(root_d);
+            _queueMsg = new InnerQueueUtility<LogItem>();
         }
 
         /// <summary>
@@ -42,16 +45,28 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLogStandard(string msg, string fileNameSign = "")
         {
+            WriteLogAsync($"[{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}] {msg}", fileNameSign);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLogAsync(string msg, string fileNameSign = "")
         {
+            var item = new LogItem();
+            item.SetMessage(msg);
+            item.SetFileNameSign(fileNameSign);
+            _queueMsg.ProduceMsg(item);
+            RunConsumeTask();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLog(string msg, string fileNameSign = "")
         {
+            // One file per sign and day under the global folder: 20240131_sign.log (20240131.log without a sign).
+            var file = Path.Combine(root_path, $"{DateTime.Now:yyyyMMdd}{(string.IsNullOrEmpty(fileNameSign) ? "" : "_" + fileNameSign)}.log");
+            lock (__c_lck)
+            {
+                File.AppendAllText(file, msg + Environment.NewLine, System.Text.Encoding.UTF8);
+            }
         }
 
         /// <summary>
@@ -60,6 +75,14 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RunConsumeTask()
         {
+            lock (__c_lck)
+            {
+                if (r_tid != null)
+                    return;
+                // The thread that started the consumer.
+                r_tid = Environment.CurrentManagedThreadId.ToString();
+            }
+            _queueMsg.ConsumeMsgTask(WriteAsProduceMsgCore);
         }
 
         /// <summary>
@@ -69,12 +92,15 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string getFullPath(string root_d)
         {
-            return default;
+            var path = Path.Combine(Path.GetFullPath(root_d), "logs");
+            Directory.CreateDirectory(path);
+            return path;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WriteAsProduceMsgCore(LogItem obj)
         {
+            WriteLog(obj.GetMessage(), obj.GetFileNameSign());
         }
 
         /// <summary>
@@ -89,28 +115,32 @@ namespace CALTAVIA.Logger
             [MethodImpl(MethodImplOptions.NoInlining)]
             public string GetMessage()
             {
-                return default;
+                return _msg;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetMessage(string value)
             {
+                _msg = value;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public string GetFileNameSign()
             {
-                return default;
+                return _fName;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void SetFileNameSign(string value)
             {
+                _fName = value;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public LogItem()
             {
+                _msg = string.Empty;
+                _fName = string.Empty;
             }
 
         }

@@ -26,11 +26,30 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void _ConsumeDeal(T msg)
         {
+            // A message its consumer failed on goes back to the tail, for the next round.
+            _queue.Enqueue(msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void _TryDeal(Action<T> call)
         {
+            while (true)
+            {
+                _event.WaitOne();
+                _event.Reset();
+                // Only what is queued now: a message put back waits for the next produce.
+                for (var n = _queue.Count; n > 0 && _queue.TryDequeue(out var msg); n--)
+                {
+                    try
+                    {
+                        call(msg);
+                    }
+                    catch
+                    {
+                        _ConsumeDeal(msg);
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -40,6 +59,8 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ProduceMsg(T msg)
         {
+            _queue.Enqueue(msg);
+            _event.Set();
             // Always returns true.
             return true;
         }
@@ -51,6 +72,14 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConsumeMsgTask(Action<T> call)
         {
+            lock (_queue)
+            {
+                // One consumer per queue.
+                if (_daemonThr != null)
+                    return;
+                _daemonThr = new Thread(() => _TryDeal(call)) { IsBackground = true, Name = nameof(InnerQueueUtility<T>) };
+                _daemonThr.Start();
+            }
         }
     }
 }

@@ -21,16 +21,41 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize(string? confDir = null, string? subRoot = null, bool autoWrap = false, int expireDays = 20, bool debugLogger = false)
         {
+            var root = Path.Combine(confDir ?? AppDomain.CurrentDomain.BaseDirectory, subRoot ?? "logs");
+            if (debugLogger)
+            {
+                // NLog's own faults go beside the logs.
+                InternalLogger.LogFile = Path.Combine(root, "nlog-internal.log");
+                InternalLogger.LogLevel = LogLevel.Warn;
+            }
+            // One file per logger name and day: Log_2024-01-31.log, Text_..., Inner_..., AppRuntime_...
+            var target = new FileTarget(TargetName)
+            {
+                FileName = Path.Combine(root, "${logger}_${shortdate}.log"),
+                Layout = autoWrap ? "${message} [${longdate}] [${level:uppercase=true}]" : "[${longdate}] [${level:uppercase=true}] ${message}",
+                Encoding = System.Text.Encoding.UTF8,
+                // NLog removes the files of this name pattern last written more than expireDays ago when it opens a new one.
+                MaxArchiveDays = Math.Max(expireDays, 0),
+            };
+            var config = LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
+            config.RemoveTarget(TargetName);
+            config.AddRule(debugLogger ? LogLevel.Trace : LogLevel.Info, LogLevel.Fatal, target);
+            LogManager.Configuration = config;
+            LogManager.ReconfigExistingLoggers();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FinalShutdown()
         {
+            LogManager.Flush();
+            LogManager.Shutdown();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Log(string msg, Sign sign = Sign.INFO, bool isConnServer = false)
         {
+            // Sign's members follow NLog's level ordinals, TRACE = 0 to FATAL = 5.
+            GetLogger("Log", isConnServer).Log(LogLevel.FromOrdinal((int)sign), msg);
         }
 
         /// <summary>
@@ -40,11 +65,20 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Log(string msg, SignSymbol sign = SignSymbol.Text, bool isConnServer = false)
         {
+            GetLogger(sign.ToString(), isConnServer).Info(msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Log_Inner(string msg, bool isConnServer = false)
         {
+            GetLogger("Inner", isConnServer).Info(msg);
         }
+
+        private const string TargetName = nameof(Logging);
+
+        /// <summary>
+        /// The logger, and so the file, of a kind of line; lines about a server connection go to its "_Server" file.
+        /// </summary>
+        private static NLog.Logger GetLogger(string name, bool isConnServer) => LogManager.GetLogger(isConnServer ? name + "_Server" : name);
     }
 }

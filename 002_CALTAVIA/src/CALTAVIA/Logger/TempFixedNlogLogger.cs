@@ -28,12 +28,22 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Initialize(string? _confDir = null, string? _subRoot = null, bool autoWrap = false, bool _debugLogger = false)
         {
-
+            paint_logger(_confDir, _subRoot, autoWrap, _debugLogger);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void FinalShutdown()
         {
+            LogManager.Flush();
+            var config = LogManager.Configuration;
+            var target = config?.FindTargetByName(nameof(TempFixedNlogLogger));
+            if (target != null)
+            {
+                config.RemoveTarget(target.Name);
+                LogManager.ReconfigExistingLoggers();
+                target.Dispose();
+            }
+            _logger = null;
         }
 
         /// <summary>
@@ -42,7 +52,22 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void paint_logger(string? _confDir = null, string? _subRoot = null, bool autoWrap = false, bool _debugLogger = false)
         {
-
+            var root = Path.Combine(_confDir ?? AppDomain.CurrentDomain.BaseDirectory, _subRoot ?? "logs");
+            const string exception = "${onexception:${newline}${exception:format=tostring}}";
+            var target = new FileTarget(nameof(TempFixedNlogLogger))
+            {
+                FileName = Path.Combine(root, "Temp_${shortdate}.log"),
+                Layout = (autoWrap ? "${message} [${longdate}] [${level:uppercase=true}]" : "[${longdate}] [${level:uppercase=true}] ${message}") + exception,
+                Encoding = System.Text.Encoding.UTF8,
+            };
+            var config = LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
+            config.RemoveTarget(target.Name);
+            config.AddTarget(target);
+            // First and final, so that the program's own rules (Logging) do not write these lines again.
+            config.LoggingRules.Insert(0, new NLog.Config.LoggingRule(nameof(TempFixedNlogLogger), _debugLogger ? LogLevel.Trace : LogLevel.Info, target) { Final = true });
+            LogManager.Configuration = config;
+            LogManager.ReconfigExistingLoggers();
+            _logger = LogManager.GetLogger(nameof(TempFixedNlogLogger));
         }
 
 
@@ -53,26 +78,31 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogTrace(string msg, Exception? ex = null)
         {
+            _logger?.Trace(ex, msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogDebug(string msg, Exception? ex = null)
         {
+            _logger?.Debug(ex, msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogInfo(string msg, Exception? ex = null)
         {
+            _logger?.Info(ex, msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogWarn(string msg, Exception? ex = null)
         {
+            _logger?.Warn(ex, msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogError(string msg, Exception? ex = null)
         {
+            _logger?.Error(ex, msg);
         }
 
         /// <summary>
@@ -81,6 +111,7 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogFatal(string msg, Exception? ex = null)
         {
+            _logger?.Fatal(ex, msg);
         }
     }
 }
