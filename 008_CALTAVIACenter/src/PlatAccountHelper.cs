@@ -14,17 +14,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CALTAVIA.Buffer.Cache;
+using CALTAVIA.Common;
 using CALTAVIA.Common.Core;
-using CALTAVIA.Common.Fabric;
 using CALTAVIA.Entity;
 using CALTAVIA.Entity.DbModel;
-using CALTAVIA.Entity.Exchange.Core;
-using CALTAVIA.Entity.Exchange.Fabric;
-using CALTAVIA.BriroNor.Service.Core.Control;
-using CALTAVIA.BriroNor.Service.Fabric.Control;
 using CALTAVIA.Infrastructure.Core;
-using CALTAVIA.Infrastructure.Mapper;
-using CALTAVIA.Logger.ILog;
 using TradingAPI.MT4Server;
 
 namespace CALTAVIA.Center
@@ -65,7 +59,7 @@ namespace CALTAVIA.Center
 				}
 				// OrderBy returns a new, stably sorted list, so the caller's list keeps its order
 				// and equal delays keep input order; delays 80, 20 and 50 are tried as 20, 50, 80.
-				serverDetailList = serverDetailList.OrderBy(c => c.SyncDelayMS).ToList();//按延迟排序
+				serverDetailList = serverDetailList.OrderBy(c => c.Delay).ToList();//按延迟排序
 
 
 				string ret_desc = $"账号[{account}]设置失败";
@@ -74,7 +68,7 @@ namespace CALTAVIA.Center
 				var loginResultSet = serverDetailList.TryAtLeastOne_Easy(
 					(c, m) =>
 					{
-						return QcOpHelper.LoginValidate(out var qc_resut, m, c.ServerName, c.IPList, c.TradePort, account, password);
+						return QcOpHelper.LoginValidate(out var qc_resut, m, c.ServerName, c.ServerHost, c.ServerPort, account, password);
 					},
 					(o, r, s) =>
 					{
@@ -112,7 +106,7 @@ namespace CALTAVIA.Center
 					ret_desc = $"账号[{account}]设置成功";
 					// The client stays connected and passes to the caller; ExServerDelayAttach
 					// schedules its disconnect.
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.Success, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.C_SUCCESS, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
 				}
 			}
 		}
@@ -141,7 +135,7 @@ namespace CALTAVIA.Center
 				loopFailed = (data) => true;
 
 			var result_set = serverDetailList.TryAtLeastOne_Easy(
-				(c, m) => QcOpHelper.LoginValidate(out var qc, m, c.ServerName, c.IPList, c.TradePort, account, password),
+				(c, m) => QcOpHelper.LoginValidate(out var qc, m, c.ServerName, c.ServerHost, c.ServerPort, account, password),
 				(o, r, s) => !r.isOK,
 				limitLoginServerCount,
 				loopStart,
@@ -214,8 +208,8 @@ namespace CALTAVIA.Center
 				else
 				{
 					// Tag 2 keeps every entry except the selected one, compared by
-					// FK_ServerDetailID.
-					return (2, c.Where(d => d.FK_ServerDetailID != serverDetail_selected.FK_ServerDetailID));//缓存里的都是正确的
+					// PlatSerDetailId.
+					return (2, c.Where(d => d.PlatSerDetailId != serverDetail_selected.PlatSerDetailId));//缓存里的都是正确的
 				}
 			}).ToList();
 
@@ -232,7 +226,7 @@ namespace CALTAVIA.Center
 					newS.IsHasDelay = true;
 					//直接去除相同的ServerName就可以了
 
-					serverDetails_toUpdate.RemoveAll(c => c.ServerName == newS.ServerName || c.FK_CenterServerID == newS.FK_CenterServerID);
+					serverDetails_toUpdate.RemoveAll(c => c.ServerName == newS.ServerName || c.PlatServerId == newS.PlatServerId);
 					serverDetails_toUpdate.Add(newS);
 				}
 			}
@@ -263,7 +257,7 @@ namespace CALTAVIA.Center
 						 if(!loginData.data.isOK)//首先就要是true
 							 return;
 
-						 var result_ServerDetails = group.OrderBy(c => c.SyncDelayMS).ToList();//延迟排序
+						 var result_ServerDetails = group.OrderBy(c => c.Delay).ToList();//延迟排序
 
 						 T_L_PlatSerDetail? serverDetail_selected = null;
 						 QuoteClientReal? qc_old = null;
@@ -273,7 +267,7 @@ namespace CALTAVIA.Center
 						 // SyncAllTable.
 						 var ret_set = result_ServerDetails.Select((serverDetail, index) =>
 						 {
-							 if(SdkCacheUtil.TryGet(serverDetail.FK_CenterServerID!.Value, 0, out var qc_xx) && qc_xx != null)
+							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_xx) && qc_xx != null)
 							 {
 								 if(QcOpHelper.CheckConnected(qc_xx))//如果是存在的，就不用操作了
 								 {
@@ -284,9 +278,9 @@ namespace CALTAVIA.Center
 									 }
 
 									 // A live cached client already exists, so the new client is
-									 // disconnected after this server's SyncDelayMS and the entry
+									 // disconnected after this server's Delay and the entry
 									 // is flagged false.
-									 TryDisConnectInner(loginData.data.qc!, serverDetail.SyncDelayMS);
+									 TryDisConnectInner(loginData.data.qc!, serverDetail.Delay);
 									 return (serverDetail, loginData, false);//不管连接结果如何，都认为这个是成功的，因为之前已经进来过了
 								 }
 							 }
@@ -301,10 +295,10 @@ namespace CALTAVIA.Center
 
 							 {
 								 // SyncAllTable gets the cached detail with the same
-								 // FK_ServerDetailID, or an empty ServerDetail when none matches.
-								 var exportResult = Common.QcOpHelper.SyncAllTable(serverDetail.FK_CenterServerID!.Value!,
+								 // PlatSerDetailId, or an empty ServerDetail when none matches.
+								 var exportResult = Common.QcOpHelper.SyncAllTable(serverDetail.PlatServerId,
 									  loginData.data.qc!,
-									  srvInfo_list.FirstOrDefault(c => c.FK_ServerDetailID == serverDetail.FK_ServerDetailID)?.ToServerDetail() ?? new CALTAVIA.Entity.ServerDetail(),
+									  srvInfo_list.FirstOrDefault(c => c.PlatSerDetailId == serverDetail.PlatSerDetailId)?.ToServerDetail() ?? new CALTAVIA.Entity.ServerDetail(),
 									  qc_old,
 									  serverDetail_selected != null);
 								 return (serverDetail, loginData, true);

@@ -70,7 +70,7 @@ namespace CALTAVIA.Center
 				// the row's SText3, the name fallback below.
 				var serv_arr = GetBrokerConfig(Convert.ToString(accountNo), 1);
 				if(!serv_arr.status)
-					return new Result<D_SrvServerConfig>(serv_arr.desc, ResultCode.Fail);
+					return new Result<D_SrvServerConfig>(serv_arr.desc, ResultCode.C_FAILED);
 
 				// Every entry built from <ip> tags gets port 443; only the <dmzftt> path reads its
 				// port from the file.
@@ -109,14 +109,14 @@ namespace CALTAVIA.Center
 						new D_ServerDetail
 						{
 							ServerName = server_name,
-							IPList = ip ?? "",
-							TradePort = Convert.ToInt32(port1),
+							Host = ip ?? "",
+							Port = Convert.ToInt32(port1),
 						}
 					);
 					result.data = new D_SrvServerConfig(server_name, accountNo, detailList);
 
 
-					result.code = ResultCode.Success;
+					result.code = ResultCode.C_SUCCESS;
 					return result;
 				}
 
@@ -137,7 +137,7 @@ namespace CALTAVIA.Center
 				if(isDistinct)
 				{
 					result.desc = "根据IP去重";
-					result.code = ResultCode.Success;
+					result.code = ResultCode.C_SUCCESS;
 
 					List<string> ips = new List<string>();
 					foreach(Match item in matchList)
@@ -161,9 +161,9 @@ namespace CALTAVIA.Center
 								qdList.Add(
 									new D_ServerDetail
 									{
-										IPList = infos[0].Split(':')[0],
+										Host = infos[0].Split(':')[0],
 										ServerName = String.Join(' ', infos.ToList().GetRange(1, infos.Length - 1)),
-										TradePort = port,
+										Port = port,
 									});
 								return true;
 							}
@@ -178,7 +178,7 @@ namespace CALTAVIA.Center
 
 				var (status, broker, area) = GetBrokerConfig(Convert.ToString(accountNo), 1);
 				if(!status)
-					return new Result<D_SrvServerConfig>(broker, ResultCode.Fail);
+					return new Result<D_SrvServerConfig>(broker, ResultCode.C_FAILED);
 
 				// With isLocal true only tags whose text contains area as a string are kept,
 				// otherwise only those that don't.
@@ -244,9 +244,9 @@ namespace CALTAVIA.Center
 									qdList.Add(
 										new D_ServerDetail
 										{
-											IPList = ip,
+											Host = ip,
 											ServerName = String.Join(' ', infos.ToList().GetRange(1, infos.Length - 1)),
-											TradePort = port,
+											Port = port,
 										});
 									return true;
 								}
@@ -259,7 +259,7 @@ namespace CALTAVIA.Center
 					}//foreach(Match item in matchList)
 
 					result.data = new D_SrvServerConfig(server_name, accountNo, qdList);
-					result.code = ResultCode.Success;
+					result.code = ResultCode.C_SUCCESS;
 					result.isSuccess = true;
 				}
 				else

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using CALTAVIA.Buffer.Cache;
 using System.Threading;
 using CALTAVIA.Common.Core;
+using ServerAPIExtend;
 
 namespace CALTAVIA.Center
 {
@@ -66,7 +67,9 @@ namespace CALTAVIA.Center
 
 		public static string GenerateComment(string preStr, int accountSrc, int ticketSrc, int no, char sign)
 		{
-			return $"{no}.{preStr}.{BuffConfigUtil.SdkConfig.AccountMask(accountSrc, accountSrc.ToString().Length)}.{ticketSrc},{sign}";
+			// The number opens with COMMENT_CONST.IB_COMMENT_CST and the sign, as ParseCommentNo
+			// reads it: "IB+3.pre.mask.ticket,+".
+			return $"{COMMENT_CONST.IB_COMMENT_CST}{sign}{no}.{preStr}.{BuffConfigUtil.SdkConfig.AccountMask(accountSrc, accountSrc.ToString().Length)}.{ticketSrc},{sign}";
 		}
 
 		public static string GenerateComment_Mid(int accountSrc, int ticketSrc)

@@ -11,9 +11,8 @@ using CALTAVIA.Common;
 using CALTAVIA.Common.Extension;
 using CALTAVIA.Entity;
 using System;
-using System.EnumData_;
-using System.EnumData_.Free;
-using System.EnumComm;
+using static System.EnumData_.Free;
+using EnumTable = System.EnumData_.Table;
 using CALTAVIA.Servicer;
 using TradingAPI.MT4Server;
 using System.Threading.Tasks;
@@ -54,12 +53,12 @@ namespace CALTAVIA.Center
         /// <summary>
         /// 通知給外部的主線程
         /// </summary>
-        public static Action<(string msg, T_L_TradeAccount.Type account_type, T_L_TradeAccount.InnerStatus? innerStatus,
-            string title_add, T_L_TradeAccountRisk.RiskStatus? riskStatus)>? progressNotice_global_temp = null;
+        public static Action<(string msg, EnumTable.T_L_TradeAccount.Type account_type, EnumTable.T_L_TradeAccount.InnerStatus? innerStatus,
+            string title_add, EnumTable.T_L_TradeAccountRisk.RiskStatus? riskStatus)>? progressNotice_global_temp = null;
         /// <summary>
         /// 帳號開啟/暫停的交易帳戶
         /// </summary>
-        public static Action<(string msg, T_L_TradeAccount.Type account_type, LoginExeType exeType)>? AccountStart_global_temp = null;
+        public static Action<(string msg, EnumTable.T_L_TradeAccount.Type account_type, LoginExeType exeType)>? AccountStart_global_temp = null;
         /// <summary>
         /// 進場執行中~
         /// </summary>
@@ -86,14 +85,14 @@ namespace CALTAVIA.Center
         /// <param name="loginExeType"></param>
         /// <returns></returns>
         public static async Task<Result<object>> AccountStartAsync(T_L_TradeAccount accountEn, LoginExeType loginExeType,
-            Action<(T_L_TradeAccount.InnerStatus? innerStatus, string progressMsg)>? progressNotice = null,
+            Action<(EnumTable.T_L_TradeAccount.InnerStatus? innerStatus, string progressMsg)>? progressNotice = null,
             Action<(int token, int loop_max)>? loginLoopStart = null)
         {
             // Any value other than Start falls through to the pause branch.
             if (loginExeType == LoginExeType.Start)
             {
                 /*開啟帳號*/
-                Action<(T_L_TradeAccount.InnerStatus innerStatus, string progressMsg)> progressNotice_loginStart = (m) =>
+                Action<(EnumTable.T_L_TradeAccount.InnerStatus innerStatus, string progressMsg)> progressNotice_loginStart = (m) =>
                 {
                     /*更新DB*/
                     if (true)
@@ -106,8 +105,8 @@ namespace CALTAVIA.Center
                         {
                             var loginInfo_en = new T_L_TradeAccountLog()
                             {
-                                account = accountEn.account,
-                                type = accountEn.type,
+                                account = accountEn.Account,
+                                type = accountEn.Type,
                                 progressNoticeMsg = progressMsgDb,
                                 innerStatus = m.innerStatus,
                             };
@@ -116,22 +115,22 @@ namespace CALTAVIA.Center
                             DataLoggerMap<T_L_TradeAccountLog>.Add(loginInfo_en, db);
 
                             var account_en = accountEn;
-                            account_en.innerStatus = m.innerStatus;
-                            account_en.progressNoticeMsg = progressMsgDb;
-                            account_en.progressNoticeUtcTicks = DateTime.UtcNow.Ticks;
+                            account_en.InnerStatus = (int)m.innerStatus;
+                            account_en.Remark = progressMsgDb;
+                            account_en.TryTime = DateTime.UtcNow;
                             UpdateFieldsResult result = db.Update(account_en, ff => new
                             {
-                                ff.innerStatus,
-                                ff.progressNoticeMsg,
-                                ff.progressNoticeUtcTicks,
-                                ff.utcTicks,
+                                ff.InnerStatus,
+                                ff.Remark,
+                                ff.TryTime,
+                                ff.UpdateTime,
                             }, wcc =>
                             {
                                 // Only lets the stored status move forward. For example, with a
                                 // stored status of 3 and a new one of 5 the row is updated, but
                                 // with a stored status of 5 and a new one of 3 no row matches, so
                                 // the result does not report success.
-                                wcc.Where(a => a.id == account_en.id && a.Binary_innerStatus < (int)m.innerStatus);
+                                wcc.Where(a => a.TradeAccountId == account_en.TradeAccountId && a.InnerStatus < (int)m.innerStatus);
                             });
                             // Reaching this branch means the status was not advanced, usually
                             // because a later step has already been written.
@@ -139,29 +138,29 @@ namespace CALTAVIA.Center
                             {
                                 // Only these two statuses get a second attempt. Any other rejected
                                 // status is just logged as a failed transition.
-                                if (loginInfo_en.innerStatus == T_L_TradeAccount.InnerStatus.Opened_Notice ||
-                                       loginInfo_en.innerStatus == T_L_TradeAccount.InnerStatus.Opened_Sub_Start)
+                                if (loginInfo_en.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Notice ||
+                                       loginInfo_en.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Sub_Start)
                                 {
                                     /*下面這2個狀態，無條件更新 --------------------------------🔴*/
                                     if (true)
                                     {
                                         var account_en_new = accountEn;
-                                        account_en_new.innerStatus = m.innerStatus;
-                                        account_en_new.progressNoticeMsg = progressMsgDb;
-                                        account_en_new.progressNoticeUtcTicks = DateTime.UtcNow.Ticks;
+                                        account_en_new.InnerStatus = (int)m.innerStatus;
+                                        account_en_new.Remark = progressMsgDb;
+                                        account_en_new.TryTime = DateTime.UtcNow;
                                         UpdateFieldsResult result_final = db.Update(account_en_new, ff => new
                                         {
-                                            ff.innerStatus,
-                                            ff.progressNoticeMsg,
-                                            ff.progressNoticeUtcTicks,
-                                            ff.utcTicks,
+                                            ff.InnerStatus,
+                                            ff.Remark,
+                                            ff.TryTime,
+                                            ff.UpdateTime,
                                         }, wcc =>
                                         {
                                             // Repeats the same field update but passes false as
                                             // the first argument to Where along with the same
                                             // predicate. Whatever the outcome, it is only logged
                                             // together with the account as JSON.
-                                            wcc.Where(false, a => a.id == account_en_new.id && a.Binary_innerStatus < (int)m.innerStatus);
+                                            wcc.Where(false, a => a.TradeAccountId == account_en_new.TradeAccountId && a.InnerStatus < (int)m.innerStatus);
                                         });
                                         if (result_final == null || !result_final.HasSuccess)
                                         {
@@ -180,7 +179,7 @@ namespace CALTAVIA.Center
                                     /*其餘: 不用特別處理
                                      * 👉因為現狀連線一定是比較晚，所以很可能已經有更後面的狀態了
                                      */
-                                    LogTrace.Log($"id:{account_en.id}, {account_en.innerStatus.ToName()} -> {m.innerStatus.ToName()}, false.");
+                                    LogTrace.Log($"id:{account_en.TradeAccountId}, {((EnumTable.T_L_TradeAccount.InnerStatus)account_en.InnerStatus).ToName()} -> {m.innerStatus.ToName()}, false.");
                                 }
                             }
 
@@ -189,15 +188,15 @@ namespace CALTAVIA.Center
                             // Forwards the step to the host's global listener, with a title prefix
                             // marking it as opening progress and the account's risk status
                             // attached.
-                            progressNotice_global_temp?.Invoke((progressMsgDb, accountEn.type/*實單..*/, accountEn.innerStatus, "開啟處理進度 ", accountEn.riskStatus));
+                            progressNotice_global_temp?.Invoke((progressMsgDb, (EnumTable.T_L_TradeAccount.Type)accountEn.Type/*實單..*/, (EnumTable.T_L_TradeAccount.InnerStatus)accountEn.InnerStatus, "開啟處理進度 ", (EnumTable.T_L_TradeAccountRisk.RiskStatus?)accountEn.riskStatus));
                         }
                     }
 
                     /*登入中..並塞暫時的TK- 【然後回吐至外面】*/
-                    if (m.innerStatus == T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
+                    if (m.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
                     {
                         /*如果發送"登出帳號"請求 - 可知登入中的連線還沒有等級.. 必須持久的TK*/
-                        clientMap.UpdateMapPending_login_TK(accountEn.account, accountEn.type, account_user: null, mt4ServerHost: accountEn.mt4ServerHost);
+                        clientMap.UpdateMapPending_login_TK(accountEn.Account, accountEn.Type, account_user: null, mt4ServerHost: accountEn.ServerName);
                         // Registers the account as a pending login in clientMap, so a logout
                         // request arriving during login can find it. The host first gets the
                         // pending token and its loop maximum, then a (0, 0) pair straight after.
@@ -226,18 +225,18 @@ namespace CALTAVIA.Center
                     var innerStatus = LoginExeType.PauseAccount.TransInnerStatus();
 
                     /*關閉帳號 - 無條件*/
-                    account_en.innerStatus = innerStatus;
-                    account_en.progressNoticeMsg = "已收到要關閉帳號之請求....";
+                    account_en.InnerStatus = (int)innerStatus;
+                    account_en.Remark = "已收到要關閉帳號之請求....";
                     // An empty callback is passed, so the host is notified once after the pause
                     // finishes rather than per step.
                     result_close = await AccountPauseAsync(account_en, (m) => { });
                 }
 
                 /*通知給外部的主線程/UI/日誌 - 帳戶會選擇活絡中(opened_sub_start) / or 警示中(駕駛模式~)(opened_tip) ..等狀態*/
-                progressNotice?.Invoke((accountEn.innerStatus, result_close.msg));
+                progressNotice?.Invoke(((EnumTable.T_L_TradeAccount.InnerStatus)accountEn.InnerStatus, result_close.msg));
                 // Sends the pause outcome message to the global listener with a prefix marking it
                 // as closing progress.
-                progressNotice_global_temp?.Invoke((result_close.msg, accountEn.type/*實單..*/, accountEn.innerStatus, "關閉處理進度 ", accountEn.riskStatus));
+                progressNotice_global_temp?.Invoke((result_close.msg, (EnumTable.T_L_TradeAccount.Type)accountEn.Type/*實單..*/, (EnumTable.T_L_TradeAccount.InnerStatus)accountEn.InnerStatus, "關閉處理進度 ", (EnumTable.T_L_TradeAccountRisk.RiskStatus?)accountEn.riskStatus));
                 return result_close;
             }
         }
@@ -249,11 +248,11 @@ namespace CALTAVIA.Center
         /// <param name="progressNotice"></param>
         /// <returns></returns>
         public static async Task<Result<object>> AccountPauseAsync(T_L_TradeAccount accountEn,
-            Action<(T_L_TradeAccount.InnerStatus? innerStatus, string progressMsg)>? progressNotice = null)
+            Action<(EnumTable.T_L_TradeAccount.InnerStatus? innerStatus, string progressMsg)>? progressNotice = null)
         {
             // Looks in both the active and the pending entries of clientMap, so an account still
             // logging in can also be paused.
-            var quoteClientReal = clientMap.GetMapOrPending(accountEn.account, accountEn.type);
+            var quoteClientReal = clientMap.GetMapOrPending(accountEn.Account, accountEn.Type);
             if (quoteClientReal == null)
             {
                 // With no connection found, nothing is logged out, and a success result marked
@@ -263,7 +262,7 @@ namespace CALTAVIA.Center
 
             // The false argument is passed straight through to quoteReal_logout_async along with
             // the account, type and caller's callback.
-            return await quoteReal_logout_async(accountEn.account, accountEn.type, false, progressNotice);
+            return await quoteReal_logout_async(accountEn.Account, accountEn.Type, false, progressNotice);
         }
         /// <summary>
         /// 一開始的夢魘，必須將系統連線 搶在 用戶第1次連線 之前
@@ -273,8 +272,8 @@ namespace CALTAVIA.Center
             // Logs the connection's user and login type. The result reports Success with data set
             // to "SystemConnect_Priority", so callers can tell this case apart from a real logout
             // by the data value.
-            LogTrace.Log($"account(account_user:{c.account_user}, loginType:{c.loginType.ToName()}), 被系統搶先連線. 讓它先跑一次.");
-            Result<object> res = new Result<object>(ResultCode.Success);
+            LogTrace.Log($"account(account_user:{c.__AccountUser}, loginType:{((EnumTable.T_L_TradeAccount.Type)c.__Type).ToName()}), 被系統搶先連線. 讓它先跑一次.");
+            Result<object> res = new Result<object>(ResultCode.C_SUCCESS);
             res.data = "SystemConnect_Priority";
             return res;
         }
@@ -287,7 +286,7 @@ namespace CALTAVIA.Center
         /// <param name="account_user"></param>
         /// <param name="ticketNo"></param>
         /// <returns></returns>
-        static string BuildOrderComment(int account_user, int ticketNo, int? token, int ticketSrc, T_L_OrderCommon.Type? ota_type, string symbol, T_L_OrderCommon.Dire? dire, decimal? openPrice, string fromPage = "")
+        static string BuildOrderComment(int account_user, int ticketNo, int? token, int ticketSrc, EnumTable.T_L_OrderCommon.Type? ota_type, string symbol, EnumTable.T_L_OrderCommon.Dire? dire, decimal? openPrice, string fromPage = "")
         {
             // Adds the "來自" prefix only when fromPage has a value, so an empty page adds nothing
             // to the text.
@@ -312,7 +311,7 @@ namespace CALTAVIA.Center
 
             // Finds the grouped order by the connection's user and the event's ticket. It also
             // yields the index that is stored on the order below.
-            var orderNow = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.account_user, m.Ticket), out int index_new);
+            var orderNow = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, m.Ticket), out int index_new);
             if (orderNow != null)
             {/*高中低: 事件回報最新引數*/
                 // Keeps the latest event details on the grouped order, stamping UTC time and
@@ -332,7 +331,7 @@ namespace CALTAVIA.Center
                 {/*信號 👉打開用戶的開單請求 51351*/
                     // The login type decides whether the connection is a signal account or a
                     // follower.
-                    if (sender.loginType == T_L_TradeAccount.Type.登入實單)
+                    if (sender.__Type == (int)EnumTable.T_L_TradeAccount.Type.Signal)
                     {/*🔵信號 開單*/
                         /*write log*/
                         if (progressNotice_order != null)
@@ -340,8 +339,8 @@ namespace CALTAVIA.Center
                             // The log entry takes its source ticket, order type, symbol, direction
                             // and price from the grouped order found above, and its token from the
                             // event's srcToken.
-                            var info = BuildOrderComment(sender.account_user, m.Ticket, m.srcToken.Value, orderNow.source_ticket, orderNow.order_type, orderNow.Symbol, orderNow.Cmd, orderNow.OpenPrice,
-                                fromPage: $"帳號{sender.account_user}之開單事件");
+                            var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow.source_ticket, orderNow.order_type, orderNow.Symbol, orderNow.Cmd, orderNow.OpenPrice,
+                                fromPage: $"帳號{sender.__AccountUser}之開單事件");
                             progressNotice_order((info, TracingSign.Normal_SIGNALLER));
                         }
                     }
@@ -358,8 +357,8 @@ namespace CALTAVIA.Center
                             /*write log*/
                             if (progressNotice_order != null)
                             {
-                                var info = BuildOrderComment(sender.account_user, m.Ticket, m.srcToken.Value, orderNow.source_ticket, orderNow.order_type, orderNow.Symbol, orderNow.Cmd, orderNow.OpenPrice,
-                                    fromPage: $"帳號{sender.account_user}之開單事件");
+                                var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow.source_ticket, orderNow.order_type, orderNow.Symbol, orderNow.Cmd, orderNow.OpenPrice,
+                                    fromPage: $"帳號{sender.__AccountUser}之開單事件");
                                 progressNotice_order((info, TracingSign.Normal_FOLLOWER));
                             }
                         }
@@ -368,7 +367,7 @@ namespace CALTAVIA.Center
                 else
                 {
                     /*關閉*/
-                    if (sender.loginType == T_L_TradeAccount.Type.登入實單)
+                    if (sender.__Type == (int)EnumTable.T_L_TradeAccount.Type.Signal)
                     {/*🔵信號 關單*/
                         // Started without waiting, so the event handler returns before the
                         // follower risk check finishes.
@@ -398,13 +397,13 @@ namespace CALTAVIA.Center
             {
                 // Only a signal order with Opened status goes ahead. It runs the fixed-order
                 // comparison for its symbol and returns Success whatever count comes back.
-                if (orderDb_src.ota_status == T_L_OrderSignal.Status.Opened)
+                if (orderDb_src.Type == (int)EnumTable.T_L_OrderCommon.Type.OPEN)
                 {
-                    var count = await CompareAllFixedOrder_Follow_withSymbol_act(orderDb_src.symbol);
-                    return new Result<object>(ResultCode.Success);
+                    var count = await CompareAllFixedOrder_Follow_withSymbol_act(orderDb_src.Symbol);
+                    return new Result<object>(ResultCode.C_SUCCESS);
                 }
                 // Any other status is rejected as invalid data, and no comparison is run.
-                return new Result<object>(ResultCode.Fail_ValidateData);
+                return new Result<object>(ResultCode.C_PARAM_ERROR);
             }
         }
         #endregion

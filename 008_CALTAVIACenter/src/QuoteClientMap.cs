@@ -12,6 +12,7 @@ namespace CALTAVIA.Center
 	public class QuoteClientMap
 	{
 		ReaderWriterLockSlim _rwFlag = new ReaderWriterLockSlim();
+		Dictionary<int, QuoteClientReal> _map = new Dictionary<int, QuoteClientReal>();
 
 		public QuoteClientMap()
 		{
@@ -24,7 +25,7 @@ namespace CALTAVIA.Center
 			try
 			{
 				_rwFlag.EnterReadLock();
-
+				rv = _map.TryGetValue(key, out val!);
 			}
 			catch
 			{
@@ -41,7 +42,7 @@ namespace CALTAVIA.Center
 			try
 			{
 				_rwFlag.EnterWriteLock();
-
+				_map.Remove(key);
 			}
 			catch
 			{
@@ -59,7 +60,7 @@ namespace CALTAVIA.Center
 			try
 			{
 				_rwFlag.EnterReadLock();
-
+				rv = _map.ContainsKey(key);
 			}
 			catch
 			{
@@ -80,7 +81,8 @@ namespace CALTAVIA.Center
 			try
 			{
 				_rwFlag.EnterReadLock();
-
+				foreach(var item in _map)
+					rv.Add((item.Key, item.Value));
 			}
 			catch
 			{
@@ -92,6 +94,20 @@ namespace CALTAVIA.Center
 			}
 			return rv;
 		}
+		#region 登录中 (written by the next issue: "Accounts start and pause, signal orders are copied to followers, follower risk is checked")
+		public int Pending_login_TK => throw new NotImplementedException(QuoteClientManage.Issue8);
+		public int Pending_login_TK_SYS_LOOP_MAX => throw new NotImplementedException(QuoteClientManage.Issue8);
+
+		public void UpdateMapPending_login_TK(int account, int type, QuoteClientReal? account_user, string mt4ServerHost)
+			=> throw new NotImplementedException(QuoteClientManage.Issue8);
+
+		public QuoteClientReal? GetMapOrPending(int account, int type)
+			=> throw new NotImplementedException(QuoteClientManage.Issue8);
+
+		public GroupMap.QC_order? GetOrderFromGroup(GroupMap.QC_order key, out int index)
+			=> throw new NotImplementedException(QuoteClientManage.Issue8);
+		#endregion
+
 		public int AddOrSet(int key, QuoteClientReal value)
 		{
 			var rv = -1;
@@ -99,7 +115,9 @@ namespace CALTAVIA.Center
 			try
 			{
 				_rwFlag.EnterWriteLock();
-
+				// 1: added, 0: an existing entry replaced; -1 stays only if the write failed.
+				rv = _map.ContainsKey(key) ? 0 : 1;
+				_map[key] = value;
 			}
 			catch
 			{

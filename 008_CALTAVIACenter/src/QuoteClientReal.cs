@@ -1,6 +1,3 @@
-using CALTAVIA.Center.Fabric;
-using CALTAVIA.Entity.Exchange.Core;
-using CALTAVIA.Infrastructure.Core.Enums;
 using ServerAPIExtend;
 using TradingAPI.MT4Server;
 
@@ -37,5 +34,15 @@ namespace CALTAVIA.Center
 
         //下单Api对象
         public OrderClient OrderChannel { get; set; }
+
+        /// <summary>
+        /// 最近处理的报价时间（服务器时间）
+        /// </summary>
+        public DateTime LastProcessTime { get; set; }
+
+        /// <summary>
+        /// 找不到连接时代替它的空连接（不连任何服务器）
+        /// </summary>
+        public static readonly QuoteClientReal Disable_Connecter = new QuoteClientReal();
     }
 }

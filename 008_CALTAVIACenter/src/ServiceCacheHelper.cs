@@ -1,12 +1,16 @@
 /*
- * Each kind of record gets a pair of static methods: a discard and an async lookup. As shown,
- * every one of them returns null. All members are static, so one service client and five locker
- * stores are created at type initialization and shared by every caller for the life of the
- * process. Each locker store is built with the same two arguments. Callers should expect null from
- * every call and check for it before use.
+ * Each kind of record gets a pair of static methods: a discard and an async lookup. A lookup
+ * answers from the process cache (CommonHelper.cacheMemory, keyed by the ServiceCacheKey prefix
+ * and the id) or, under its locker store's lock for that key, reads the local service and caches a
+ * successful answer; a failed read is returned as it is and not cached. A discard drops the cached
+ * entry so that the next lookup reads again. All members are static, so one service client and
+ * five locker stores are created at type initialization and shared by every caller for the life
+ * of the process. Each locker store is built with the same two arguments.
  */
 using CALTAVIA.Entity;
 using CALTAVIA.Servicer;
+using System.Text.Json;
+using static System.EnumData_.Free;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -31,9 +35,7 @@ namespace CALTAVIA.Center
         /// <param name="settingKey"></param>
         public static Result<object> Abandon_SysSetting(string settingKey)
         {
-            // Yields a null Result rather than an empty one, so callers must null-check before
-            // reading any member.
-            return null;
+            return Abandon(ServiceCacheKey.PRE_SYSTEM + settingKey);
         }
 
 
@@ -50,9 +52,18 @@ namespace CALTAVIA.Center
         /// <returns></returns>
         public static async Task<Result<R>> Search_SysSettingAsync<R>(string settingKey, bool useManualThread)
         {
-            // Because the method is async, this produces a completed task whose result is null,
-            // not a null task; awaiting it does not throw and gives null.
-            return null;
+            // The stored text becomes R: as it is for string, converted for simple values, read
+            // as JSON otherwise.
+            return await Search(DispatchToAssign_SysSettingLock, ServiceCacheKey.PRE_SYSTEM + settingKey, async () =>
+            {
+                var setting = await _client.GetSysSettingAsync(settingKey, useManualThread);
+                if (!setting.isSuccess)
+                    return new Result<R>(setting.msg, setting.code);
+                object value = typeof(R) == typeof(string) ? setting.data
+                    : typeof(IConvertible).IsAssignableFrom(typeof(R)) ? Convert.ChangeType(setting.data, typeof(R), System.Globalization.CultureInfo.InvariantCulture)
+                    : JsonSerializer.Deserialize<R>(setting.data);
+                return new Result<R>(true, ResultCode.C_SUCCESS, (R)value);
+            });
         }
 
         #endregion
@@ -64,7 +75,7 @@ namespace CALTAVIA.Center
         /// <param name="serverId"></param>
         public static Result<object> Abandon_Server(string serverId)
         {
-            return null;
+            return Abandon(ServiceCacheKey.PRE_SEVER + serverId);
         }
         /// <summary>
         /// A separate store from the settings one, with the same 1,800,000 and 600,000 arguments.
@@ -78,9 +89,8 @@ namespace CALTAVIA.Center
         /// <returns></returns>
         public static async Task<Result<List<T_L_PlatSerDetail>>> Search_ServerAsync(string serverId, bool useManualThread)
         {
-            // As with the settings lookup, the awaited list is null, so check it before
-            // enumerating or counting.
-            return null;
+            return await Search(DispatchToAssign_ServerLock, ServiceCacheKey.PRE_SEVER + serverId,
+                () => _client.GetPlatSerDetailListAsync(serverId, useManualThread));
         }
         #endregion
 
@@ -91,7 +101,7 @@ namespace CALTAVIA.Center
         /// <param name="accountBindId"></param>
         public static Result<object> Abandon_AccountSymbolMaps(string accountBindId)
         {
-            return null;
+            return Abandon(ServiceCacheKey.PRE_ACC_SYMBOLMAPS + accountBindId);
         }
         static InnerLockerStorage DispatchToAssign_AccountSymbolMapsLock = new InnerLockerStorage(30 * 60 * 1000, 10 * 60 * 1000);
         /// <summary>
@@ -102,9 +112,8 @@ namespace CALTAVIA.Center
         /// <returns></returns>
         public static async Task<Result<List<T_L_TradeAccountBindSyb>>> Search_AccountSymbolMapsAsync(string accountBindId, bool useManualThread)
         {
-            // The awaited list of symbol mappings is null; enumerating it unchecked throws.
-            return null;
-
+            return await Search(DispatchToAssign_AccountSymbolMapsLock, ServiceCacheKey.PRE_ACC_SYMBOLMAPS + accountBindId,
+                () => _client.GetTradeAccountBindSymbolListAsync(accountBindId, useManualThread));
         }
         #endregion
 
@@ -115,7 +124,7 @@ namespace CALTAVIA.Center
         /// <param name="signalAccountId"></param>
         public static Result<object> Abandon_AccountBinds(string signalAccountId)
         {
-            return null;
+            return Abandon(ServiceCacheKey.PRE_ACC_BINDS + signalAccountId);
         }
         static InnerLockerStorage DispatchToAssign_AccountBindLock = new InnerLockerStorage(30 * 60 * 1000, 10 * 60 * 1000);
         /// <summary>
@@ -126,10 +135,8 @@ namespace CALTAVIA.Center
         /// <returns></returns>
         public static async Task<Result<List<T_L_TradeAccountBind>>> Search_AccountBindsAsync(string signalAccountId, bool useManualThread)
         {
-            // The awaited binding list is null here as well; callers must null-check it before
-            // use.
-            return null;
-
+            return await Search(DispatchToAssign_AccountBindLock, ServiceCacheKey.PRE_ACC_BINDS + signalAccountId,
+                () => _client.GetTradeAccountBindListAsync(signalAccountId, EnumData_.Table.T_L_TradeAccount.Type.Signal, useManualThread));
         }
         #endregion
 
@@ -140,7 +147,7 @@ namespace CALTAVIA.Center
         /// <param name="accountUser"></param>
         public static Result<object> Abandon_AccountRisk(int accountUser)
         {
-            return null;
+            return Abandon(ServiceCacheKey.PRE_ACC_RISK + accountUser);
         }
         /// <summary>
         /// This is the only store whose matching lookup and discard take an int key; the others
@@ -155,9 +162,38 @@ namespace CALTAVIA.Center
         /// <returns></returns>
         public static async Task<Result<T_L_TradeAccountRisk>> Search_AccountRiskAsync(int accountUser, bool useManualThread)
         {
-            // Awaiting gives null rather than an object, so check before reading any property.
-            return null;
+            return await Search(DispatchToAssign_AccountRiskLock, ServiceCacheKey.PRE_ACC_RISK + accountUser,
+                () => _client.GetTradeAccountRiskAsync(accountUser, useManualThread));
+        }
+        #endregion
 
+        #region 缓存
+        /// <summary>
+        /// 缓存中有则返回；否则在该键的锁内再查一次缓存，仍没有则读取并缓存成功的结果
+        /// </summary>
+        static async Task<Result<T>> Search<T>(InnerLockerStorage locker, string cacheKey, Func<Task<Result<T>>> read)
+        {
+            if (CommonHelper.cacheMemory.TryGet<T>(cacheKey, out var cached))
+                return new Result<T>(true, ResultCode.C_SUCCESS, cached);
+
+            return await locker.LockAsync(cacheKey, async () =>
+            {
+                if (CommonHelper.cacheMemory.TryGet<T>(cacheKey, out var cachedInLock))
+                    return new Result<T>(true, ResultCode.C_SUCCESS, cachedInLock);
+
+                var result = await read();
+                if (result.isSuccess)
+                    CommonHelper.cacheMemory.Set(cacheKey, result.data!);
+                return result;
+            });
+        }
+
+        /// <summary>
+        /// 丢弃缓存项：data 为是否确有该项
+        /// </summary>
+        static Result<object> Abandon(string cacheKey)
+        {
+            return new Result<object>(true, ResultCode.C_SUCCESS, CommonHelper.cacheMemory.Remove(cacheKey));
         }
         #endregion
     }

@@ -68,6 +68,11 @@ namespace CALTAVIA.Entity
         public DateTime TryTime { get; set; }
 
         public DateTime UpdateTime { get; set; }
+
+        /// <summary>
+        /// 帐号当前的风控状态（EnumData_.Table.T_L_TradeAccountRisk.RiskStatus），未风控检查时为 null
+        /// </summary>
+        public int? riskStatus { get; set; }
         #endregion
     }
 }

@@ -1,0 +1,87 @@
+/*
+ * Small value extensions the trading library calls: text to int, null-or-default tests with a
+ * fallback, rounding a decimal up at a decimal place, a deep copy through JSON, and a stored server
+ * detail as the connection form ServerDetail.
+ */
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using CALTAVIA.Entity;
+
+namespace CALTAVIA.Infrastructure.Core
+{
+    public static class CoreExtension
+    {
+        /// <summary>
+        /// 文本转整数（不是整数时为 0）
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static int ToInt(this string src)
+        {
+            return int.TryParse(src?.Trim(), out var value) ? value : 0;
+        }
+
+        /// <summary>
+        /// 为 null 或类型默认值
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool IsNullOrDefault<T>(this T src)
+        {
+            return src == null || EqualityComparer<T>.Default.Equals(src, default!);
+        }
+
+        /// <summary>
+        /// 为 null 或类型默认值时取 other
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static T IsNullOrDefault_B<T>(this T src, T other)
+        {
+            return src.IsNullOrDefault() ? other : src;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool IsNullOrEmpty(this string? src)
+        {
+            return string.IsNullOrEmpty(src);
+        }
+
+        /// <summary>
+        /// 在第 digits 位小数处向上取整（digits 为负时取整到 10 的 -digits 次方）
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static decimal MarginRadixMove_Ceiling2(this decimal src, int digits)
+        {
+            decimal radix = 1;
+            for (int i = 0; i < Math.Abs(digits); i++)
+                radix *= 10;
+            return digits >= 0 ? Math.Ceiling(src * radix) / radix : Math.Ceiling(src / radix) * radix;
+        }
+
+        /// <summary>
+        /// 深拷贝（按公开属性经 JSON 复制）
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static T ProtoClone<T>(this object src)
+        {
+            return JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(src, src.GetType()))!;
+        }
+
+        /// <summary>
+        /// 存储的服务器明细 → 连接用的 ServerDetail
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ServerDetail ToServerDetail(this T_L_PlatSerDetail src)
+        {
+            return new ServerDetail
+            {
+                ServerName = src.ServerName,
+                ServerHost = src.ServerHost,
+                ServerPort = src.ServerPort,
+                ServerType = src.ServerType,
+                ServerLevel = src.ServerLevel,
+                Delay = src.Delay,
+            };
+        }
+    }
+}
