@@ -785,10 +785,13 @@ namespace CALTAVIA.Center
 				}
 				catch(Exception ex)
 				{
-					// With retries off, the first exception returns the result as created, with no
-					// order, ticket or error set.
+					// With retries off, the first exception returns the result as a failure with
+					// its message, and no order or ticket.
 					if(enableTry == false)
+					{
+						result.SetErr(ex.Message, ResultCode.C_ORDER_CLOSE_QC_ERROR, ex);
 						return result;
+					}
 
 					if(ex.Message == "Invalid price")
 					{

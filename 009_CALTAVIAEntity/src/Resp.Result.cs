@@ -83,12 +83,12 @@ namespace CALTAVIA.Entity
         /// </summary>
         public string Code { get; set; }
         /// <summary>
-        /// 响应代码（Code 所存名称的枚举值；未赋值时为 C_SUCCESS）
+        /// 响应代码（Code 所存名称的枚举值；未赋值时为 C_SUCCESS）；赋值时状态随之（C_SUCCESS 为成功）
         /// </summary>
         public ResultCode code
         {
             get { return Enum.TryParse(this.Code, out ResultCode value) ? value : default; }
-            set { this.Code = value.ToString(); }
+            set { this.Code = value.ToString(); this.Status = value == ResultCode.C_SUCCESS; }
         }
         /// <summary>
         /// 提示信息
