@@ -1,7 +1,7 @@
 /*
- * Small value extensions the trading library calls: text to int, null-or-default tests with a
- * fallback, rounding a decimal up at a decimal place, a deep copy through JSON, and a stored server
- * detail as the connection form ServerDetail.
+ * Small value extensions the trading library calls: text to int, null-or-default tests (of one
+ * value or of two), rounding a decimal up at a decimal place, a deep copy through JSON, and a
+ * stored server detail as the connection form ServerDetail.
  */
 using System;
 using System.Collections.Generic;
@@ -32,12 +32,12 @@ namespace CALTAVIA.Infrastructure.Core
         }
 
         /// <summary>
-        /// 为 null 或类型默认值时取 other
+        /// src 与 other 都有值（非 null、非默认值）时为 src，否则为默认值
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T IsNullOrDefault_B<T>(this T src, T other)
         {
-            return src.IsNullOrDefault() ? other : src;
+            return src.IsNullOrDefault() || other.IsNullOrDefault() ? default! : src;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
