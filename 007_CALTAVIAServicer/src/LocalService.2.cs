@@ -10,13 +10,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CALTAVIA.Entity;
-using CALTAVIA.Entity.Service;
-using FF.Repository.IDatabase;
 using CALTAVIA.Common;
-using FF.Buffer.Cache;
-using System.EnumData_;
-using CALTAVIA.Common.Fabric;
-using CALTAVIA.Servicer.Service.Core;
+using static System.EnumData_;
 
 namespace CALTAVIA.Servicer
 {

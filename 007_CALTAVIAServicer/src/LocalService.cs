@@ -10,16 +10,13 @@
 using Dapper;
 using CALTAVIA.Buffer;
 using CALTAVIA.Common;
-using CALTAVIA.Common.Tools;
 using CALTAVIA.Entity;
 using CALTAVIA.Logger;
 using CALTAVIA.Repository.IDatabase;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.EnumData_.Convert;
 using System.Linq;
-using static CALTAVIA.Entity.Table;
 using static CALTAVIA.Repository.IDatabase.DbLibrary;
 using EnumTable = System.EnumData_.Table;
 
@@ -48,7 +45,7 @@ namespace CALTAVIA.Servicer
 
             T_L_Platform entity = null;
             using (var db_c = CreateConnection(Database._bind))
-                entity = db_c.QuerySingleOrDefault<T_L_Platform>(GetSelectSql<T_L_Platform>(), new { ID = id, ZTai = true });
+                entity = db_c.QuerySingleOrDefault<T_L_Platform>(GetSelectSql<T_L_Platform>(null, nameof(T_L_Platform.PlatformId)), new { PlatformId = id, ZTai = true });
 
             if (entity == null)
             {
@@ -126,9 +123,9 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_Platform>(), new { ID = id }, tasc));
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { PlatformID = id }, tasc));
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { PlatformID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_Platform>(), new { PlatformId = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(nameof(T_L_PlatServer.PlatformId)), new { PlatformId = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(nameof(T_L_PlatSerDetail.PlatformId)), new { PlatformId = id }, tasc));
                     tasc.Commit();
                 }
                 catch (Exception ex)
@@ -149,7 +146,7 @@ namespace CALTAVIA.Servicer
 
             T_L_PlatServer entity = null;
             using (var db_c = CreateConnection(Database._bind))
-                entity = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { ID = id });
+                entity = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(null, nameof(T_L_PlatServer.PlatServerId)), new { PlatServerId = id });
 
             if (entity == null)
             {
@@ -184,7 +181,7 @@ namespace CALTAVIA.Servicer
             Result<List<T_L_PlatServer>> result = new Result<List<T_L_PlatServer>>();
             List<T_L_PlatServer> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
-                entitys = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { PlatformID = platformId }).ToList();
+                entitys = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(null, nameof(T_L_PlatServer.PlatformId)), new { PlatformId = platformId }).ToList();
             result.strong(entitys);
 
             return result;
@@ -202,8 +199,8 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { ID = id }, tasc));
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { PlatServerID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { PlatServerId = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(nameof(T_L_PlatSerDetail.PlatServerId)), new { PlatServerId = id }, tasc));
                     tasc.Commit();
                 }
                 catch (Exception ex)
@@ -239,15 +236,15 @@ namespace CALTAVIA.Servicer
                     // PlatformID is left as it was.
                     foreach (var items in serverList)
                     {
-                        var eta = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { ID = items.ID }, tasc);
+                        var eta = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(null, nameof(T_L_PlatServer.PlatServerId)), new { PlatServerId = items.PlatServerId }, tasc);
                         if (eta == null)
                         {
-                            items.PlatformID = platformId;
+                            items.PlatformId = platformId;
                             throw_if_non_write(result, db_c.Insert(items, tasc));
                         }
                         else
                         {
-                            eta.AccountServer = items.AccountServer;
+                            eta.ServerName = items.ServerName;
                             throw_if_non_write(result, db_c.Update(eta, tasc));
 
                         }
@@ -259,10 +256,10 @@ namespace CALTAVIA.Servicer
                     // are included. It keeps only those whose ID is absent from serverList and
                     // deletes each by ID. An empty serverList therefore deletes every server read
                     // for the platform. The Exists scan costs stored rows times serverList.Count.
-                    var entitysA = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(), new { PlatformID = platformId }, tasc)
-                        .Where(e => !serverList.Exists(s => s.ID == e.ID)).ToList();
+                    var entitysA = db_c.Query<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(null, nameof(T_L_PlatServer.PlatformId)), new { PlatformId = platformId }, tasc)
+                        .Where(e => !serverList.Exists(s => s.PlatServerId == e.PlatServerId)).ToList();
                     foreach (var eta in entitysA)
-                        throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { ID = eta.ID }, tasc));
+                        throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatServer>(), new { PlatServerId = eta.PlatServerId }, tasc));
                     #endregion
 
 
@@ -271,7 +268,7 @@ namespace CALTAVIA.Servicer
                     // the indexer instead of Add means a repeated server ID overwrites its entry
                     // rather than throwing.
                     var prid_ids = new Dictionary<string, string>();
-                    serverList.ForEach(e => prid_ids[e.ID] = e.ID);
+                    serverList.ForEach(e => prid_ids[e.PlatServerId] = e.PlatServerId);
 
                     // When serverDetailList is null or empty, the whole detail step is skipped,
                     // and existing detail rows are left unchanged rather than cleared.
@@ -281,15 +278,16 @@ namespace CALTAVIA.Servicer
                         {
                             // A detail whose PlatServerID is not among the incoming servers is
                             // neither inserted nor updated.
-                            if (!prid_ids.ContainsKey(items.PlatServerID))
+                            if (!prid_ids.ContainsKey(items.PlatServerId))
                                 continue;
 
                             // Upserts by detail ID. A new detail is inserted as given and keeps
                             // its own PlatServerID. An existing one gets only MarkerID,
                             // SrcMarkerID, SrcFullCode and SrcSymbol replaced.
-                            var eta = db_c.QuerySingleOrDefault<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(), new { ID = items.ID }, tasc);
+                            var eta = db_c.QuerySingleOrDefault<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(null, nameof(T_L_PlatSerDetail.PlatSerDetailId)), new { PlatSerDetailId = items.PlatSerDetailId }, tasc);
                             if (eta == null)
                             {
+                                items.PlatformId = platformId;
                                 throw_if_non_write(result, db_c.Insert(items, tasc));
                             }
                             else
@@ -309,10 +307,10 @@ namespace CALTAVIA.Servicer
                         // against the whole list, not per server.
                         foreach (var prid in prid_ids.Keys)
                         {
-                            var entitysB = db_c.Query<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(), new { PlatServerID = prid }, tasc)
-                                .Where(e => !serverDetailList.Exists(d => d.ID == e.ID)).ToList();
+                            var entitysB = db_c.Query<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(null, nameof(T_L_PlatSerDetail.PlatServerId)), new { PlatServerId = prid }, tasc)
+                                .Where(e => !serverDetailList.Exists(d => d.PlatSerDetailId == e.PlatSerDetailId)).ToList();
                             foreach (var eta in entitysB)
-                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { ID = eta.ID }, tasc));
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_PlatSerDetail>(), new { PlatSerDetailId = eta.PlatSerDetailId }, tasc));
                         }
                         #endregion
                     }
@@ -339,7 +337,7 @@ namespace CALTAVIA.Servicer
             Result<List<T_L_PlatSerDetail>> result = new Result<List<T_L_PlatSerDetail>>();
             List<T_L_PlatSerDetail> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
-                entitys = db_c.Query<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(), new { PlatServerID = serverId }).ToList();
+                entitys = db_c.Query<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(null, nameof(T_L_PlatSerDetail.PlatServerId)), new { PlatServerId = serverId }).ToList();
             result.strong(entitys);
             return result;
         }
@@ -357,7 +355,7 @@ namespace CALTAVIA.Servicer
 
             T_L_TradeAccount entity = null;
             using (var db_c = CreateConnection(Database._bind))
-                entity = db_c.QuerySingleOrDefault<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>(), new { ID = id, ZTai = true });
+                entity = db_c.QuerySingleOrDefault<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>(null, nameof(T_L_TradeAccount.TradeAccountId)), new { TradeAccountId = id, ZTai = true });
 
             if (entity == null)
             {
@@ -379,7 +377,7 @@ namespace CALTAVIA.Servicer
             Result<List<T_L_TradeAccount>> result = new Result<List<T_L_TradeAccount>>();
             List<T_L_TradeAccount> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
-                entitys = db_c.Query<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>(), new { Type = type }).ToList();
+                entitys = db_c.Query<T_L_TradeAccount>(GetSelectSql<T_L_TradeAccount>(null, nameof(T_L_TradeAccount.Type)), new { Type = type }).ToList();
             result.strong(entitys);
             return result;
         }
@@ -414,7 +412,7 @@ namespace CALTAVIA.Servicer
 
             T_L_TradeAccountRisk entity = null;
             using (var db_c = CreateConnection(Database._bind))
-                entity = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(), new { Account = account, ZTai = true });
+                entity = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(null, nameof(T_L_TradeAccountRisk.Account)), new { Account = account, ZTai = true });
 
             if (entity == null)
             {
@@ -444,7 +442,7 @@ namespace CALTAVIA.Servicer
             Result<List<T_L_TradeAccountSymbol>> result = new Result<List<T_L_TradeAccountSymbol>>();
             List<T_L_TradeAccountSymbol> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
-                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>(), new { Type = type }).ToList();
+                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>(null, nameof(T_L_TradeAccountSymbol.Type)), new { Type = type }).ToList();
             result.strong(entitys);
             return result;
         }
@@ -456,7 +454,7 @@ namespace CALTAVIA.Servicer
             Result<List<T_L_TradeAccountSymbol>> result = new Result<List<T_L_TradeAccountSymbol>>();
             List<T_L_TradeAccountSymbol> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
-                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>(), new { AccountID = accountId }).ToList();
+                entitys = db_c.Query<T_L_TradeAccountSymbol>(GetSelectSql<T_L_TradeAccountSymbol>(null, nameof(T_L_TradeAccountSymbol.TradeAccountId)), new { TradeAccountId = accountId }).ToList();
             result.strong(entitys);
 
             return result;
@@ -488,19 +486,23 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
-                    var eta_uta = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(), new { Account = entity_risk.Account }, tasc);
+                    var eta_uta = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(null, nameof(T_L_TradeAccountRisk.Account)), new { Account = entity_risk.Account }, tasc);
                     throw_if_non_write(result, db_c.Insert(entity, tasc));
 
                     if (eta_uta == null)
                         throw_if_non_write(result, db_c.Insert(entity_risk, tasc));
                     else
+                    {
+                        // The stored row keeps its key, so the update lands on it.
+                        entity_risk.TradeAccountRiskId = eta_uta.TradeAccountRiskId;
                         throw_if_non_write(result, db_c.LightUpdate(entity_risk, tasc));
+                    }
 
 
                     // Deleting the symbols stored under entity.ID before InsertAll makes the
                     // stored list end up equal to entity_symbls. InsertAll writes the symbols as
-                    // given; nothing here sets their AccountID to entity.ID.
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(), new { AccountID = entity.ID }, tasc));
+                    // given; nothing here sets their TradeAccountId to entity.TradeAccountId.
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(nameof(T_L_TradeAccountSymbol.TradeAccountId)), new { TradeAccountId = entity.TradeAccountId }, tasc));
                     throw_if_non_write(result, db_c.InsertAll(entity_symbls, tasc));
 
                     tasc.Commit();
@@ -532,11 +534,12 @@ namespace CALTAVIA.Servicer
                         // list reflects the state before the deletes.
                         case EnumTable.T_L_TradeAccount.Type.Signal: //信号源移除
                             {
-                                var entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Signal = id }, tasc).ToList();
-                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(), new { ID = id }, tasc));
-                                // Binding symbols are matched here by TradeAccountID_Signal, but
-                                // by TradeAccountBindID_Follow in the follower case below.
-                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(), new { TradeAccountID_Signal = id }, tasc));
+                                var entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountSignalId)), new { TradeAccountSignalId = id }, tasc).ToList();
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(nameof(T_L_TradeAccountBind.TradeAccountSignalId)), new { TradeAccountSignalId = id }, tasc));
+                                // Binding symbols are matched here by TradeAccountSignalId, but
+                                // by TradeAccountFollowId in the follower case below.
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(nameof(T_L_TradeAccountBindSyb.TradeAccountSignalId)), new { TradeAccountSignalId = id }, tasc));
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccount>(), new { TradeAccountId = id }, tasc));
                                 result.strong(entitys);
                                 tasc.Commit();
                                 break;
@@ -544,9 +547,10 @@ namespace CALTAVIA.Servicer
                         case EnumTable.T_L_TradeAccount.Type.Follow: //跟单账户移除
                             {
 
-                                var entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Follow = id }, tasc).ToList();
-                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(), new { ID = id }, tasc));
-                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(), new { TradeAccountBindID_Follow = id }, tasc));
+                                var entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountFollowId)), new { TradeAccountFollowId = id }, tasc).ToList();
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(nameof(T_L_TradeAccountBind.TradeAccountFollowId)), new { TradeAccountFollowId = id }, tasc));
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(nameof(T_L_TradeAccountBindSyb.TradeAccountFollowId)), new { TradeAccountFollowId = id }, tasc));
+                                throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccount>(), new { TradeAccountId = id }, tasc));
                                 result.strong(entitys);
                                 tasc.Commit();
                                 break;
@@ -577,7 +581,7 @@ namespace CALTAVIA.Servicer
         {
             Result<object> result = new Result<object>();
             using (var db_c = CreateConnection(Database._bind))
-                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>(null, WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, LimitTakeProfit = limitTakeProfit, LimitStopLoss = limitStopLoss, LimitMarginLevel = limitMarginLevel, LimitUpdateTime = limitUpdateTime }));
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>("LimitTakeProfit,LimitStopLoss,LimitMarginLevel,LimitUpdateTime", WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, LimitTakeProfit = limitTakeProfit, LimitStopLoss = limitStopLoss, LimitMarginLevel = limitMarginLevel, LimitUpdateTime = limitUpdateTime }));
         }
         /// <summary>
         /// Same limit update as the overload above, plus RiskStatus, which is cast to int before it
@@ -587,7 +591,7 @@ namespace CALTAVIA.Servicer
         {
             Result<object> result = new Result<object>();
             using (var db_c = CreateConnection(Database._bind))
-                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>(null, WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, LimitTakeProfit = limitTakeProfit, LimitStopLoss = limitStopLoss, LimitMarginLevel = limitMarginLevel, LimitUpdateTime = limitUpdateTime, RiskStatus = (int)riskStatus }));
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>("LimitTakeProfit,LimitStopLoss,LimitMarginLevel,LimitUpdateTime,RiskStatus", WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, LimitTakeProfit = limitTakeProfit, LimitStopLoss = limitStopLoss, LimitMarginLevel = limitMarginLevel, LimitUpdateTime = limitUpdateTime, RiskStatus = (int)riskStatus }));
         }
         /// <summary>
         /// Records a risk event: status and type (both cast to int), the event time, the value that
@@ -598,17 +602,16 @@ namespace CALTAVIA.Servicer
         {
             Result<object> result = new Result<object>();
             using (var db_c = CreateConnection(Database._bind))
-                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>(null, WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, RiskStatus = (int)riskStatus, RiskType = (int)riskType, RiskTime = riskTime, Snap_Value = snap_Value, Snap_Remark = snap_Remark, Snap_LimitTakeProfit = snap_LimitTakeProfit, Snap_LimitStopLoss = snap_LimitStopLoss, Snap_LimitMarginLevel = snap_LimitMarginLevel }));
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccountRisk>("RiskStatus,RiskType,RiskTime,Snap_Value,Snap_Remark,Snap_LimitTakeProfit,Snap_LimitStopLoss,Snap_LimitMarginLevel", WhereField(nameof(T_L_TradeAccountRisk.Account))), new { Account = account, RiskStatus = (int)riskStatus, RiskType = (int)riskType, RiskTime = riskTime, Snap_Value = snap_Value, Snap_Remark = snap_Remark, Snap_LimitTakeProfit = snap_LimitTakeProfit, Snap_LimitStopLoss = snap_LimitStopLoss, Snap_LimitMarginLevel = snap_LimitMarginLevel }));
         }
         /// <summary>
-        /// Changes only the password. GetUpdateSql is called here with no where field and receives
-        /// only ID and Pwd.
+        /// Changes only the password, on the account whose TradeAccountId is id.
         /// </summary>
         public virtual Result<object> UpdateTradeAccountPwd(string id, string pwd)
         {
             Result<object> result = new Result<object>();
             using (var db_c = CreateConnection(Database._bind))
-                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(), new { ID = id, Pwd = pwd }));
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(nameof(T_L_TradeAccount.TradePwd)), new { TradeAccountId = id, TradePwd = pwd }));
         }
 
         /// <summary>
@@ -624,7 +627,7 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(), new { AccountID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(nameof(T_L_TradeAccountSymbol.TradeAccountId)), new { TradeAccountId = id }, tasc));
                     throw_if_non_write(result, db_c.InsertAll(entity_symbls, tasc));
                     tasc.Commit();
                 }
@@ -648,8 +651,8 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
-                    throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(), new { ID = id, Pwd = pwd }, tasc));
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(), new { AccountID = id }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(nameof(T_L_TradeAccount.TradePwd)), new { TradeAccountId = id, TradePwd = pwd }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(nameof(T_L_TradeAccountSymbol.TradeAccountId)), new { TradeAccountId = id }, tasc));
                     throw_if_non_write(result, db_c.InsertAll(entity_symbls, tasc));
                     tasc.Commit();
                 }
@@ -670,7 +673,7 @@ namespace CALTAVIA.Servicer
         {
             Result<object> result = new Result<object>();
             using (var db_c = CreateConnection(Database._bind))
-                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(null, WhereField(nameof(T_L_TradeAccount.ID))), new { ID = accountId, InnerStatus = (int)status, Remark = remark, UpdateTime = updateTime }));
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>("InnerStatus,Remark,UpdateTime", WhereField(nameof(T_L_TradeAccount.TradeAccountId))), new { TradeAccountId = accountId, InnerStatus = (int)status, Remark = remark, UpdateTime = updateTime }));
         }
         /// <summary>
         /// Same status update, which also stores the latest Equity and Balance figures.
@@ -679,7 +682,7 @@ namespace CALTAVIA.Servicer
         {
             Result<object> result = new Result<object>();
             using (var db_c = CreateConnection(Database._bind))
-                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>(null, WhereField(nameof(T_L_TradeAccount.ID))), new { ID = accountId, InnerStatus = (int)status, Remark = remark, Equity = equity, Balance = balance, UpdateTime = updateTime }));
+                return throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_TradeAccount>("InnerStatus,Remark,Equity,Balance,UpdateTime", WhereField(nameof(T_L_TradeAccount.TradeAccountId))), new { TradeAccountId = accountId, InnerStatus = (int)status, Remark = remark, Equity = equity, Balance = balance, UpdateTime = updateTime }));
         }
         #endregion
         #region 关联管理
@@ -709,10 +712,10 @@ namespace CALTAVIA.Servicer
                 switch (type)
                 {
                     case EnumTable.T_L_TradeAccount.Type.Signal:
-                        entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Signal = accountId }).ToList();
+                        entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountSignalId)), new { TradeAccountSignalId = accountId }).ToList();
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:
-                        entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { TradeAccountBindID_Follow = accountId }).ToList();
+                        entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountFollowId)), new { TradeAccountFollowId = accountId }).ToList();
                         break;
                 }
             result.strong(entitys);
@@ -738,18 +741,18 @@ namespace CALTAVIA.Servicer
                 switch (type)
                 {
                     case EnumTable.T_L_TradeAccount.Type.Signal:
-                        eta_ptea.TradeAccountSignalAccount = account;
-                        eta_ptea.TradeAccountBindID_Follow = string.Empty;
+                        eta_ptea.AccountSignal = account;
+                        eta_ptea.TradeAccountFollowId = string.Empty;
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:
-                        eta_ptea.TradeAccountFollowAccount = account;
-                        eta_ptea.TradeAccountBindID_Signal = string.Empty;
+                        eta_ptea.AccountFollow = account;
+                        eta_ptea.TradeAccountSignalId = string.Empty;
                         break;
                     default:
                         result.fail(Lang.Err_NotExistType.GetDescription(new { type }));
                         return result;
                 }
-                entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(), new { eta_ptea.TradeAccountSignalAccount, eta_ptea.TradeAccountFollowAccount }).ToList();
+                entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, type == EnumTable.T_L_TradeAccount.Type.Signal ? nameof(T_L_TradeAccountBind.AccountSignal) : nameof(T_L_TradeAccountBind.AccountFollow)), new { eta_ptea.AccountSignal, eta_ptea.AccountFollow }).ToList();
             }
             result.strong(entitys);
             return result;
@@ -776,7 +779,7 @@ namespace CALTAVIA.Servicer
                     case EnumTable.T_L_TradeAccount.Type.Signal:
                         {
                             //由於產品上需求所有單量需要為設剛開始有信號時全部跟隨所以補全算法
-                            var binds = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountBindID_Signal)), new { TradeAccountBindID_Signal = accountId });
+                            var binds = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, nameof(T_L_TradeAccountBind.TradeAccountSignalId)), new { TradeAccountSignalId = accountId });
                             // With bindings present, the join links each symbol row B to its
                             // binding S and requires both to name the same follower A and signal
                             // account A1. It then joins A1's server P1 and details D1 so that
@@ -786,13 +789,13 @@ namespace CALTAVIA.Servicer
                             // Both queries require A and A1 to have the passed Type. The (object)
                             // cast gives the two anonymous parameter types a common type for the
                             // ternary.
-                            entitys = db_c.Query<T_L_TradeAccountBindSyb>(binds.Count() != 0 ? "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindID_Follow = S.ID INNER JOIN T_L_TradeAccount A ON B.TradeAccountID_Follow = A.ID AND S.TradeAccountID_Follow = A.ID INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountID_Signal = A1.ID AND S.TradeAccountID_Signal = A1.ID INNER JOIN T_L_PlatServer P1 ON A1.PlatServerId = P1.ID INNER JOIN T_L_PlatSerDetail D1 ON P1.ID = D1.PlatServerID AND " + BracketsWhere("B", nameof(T_L_TradeAccountBindSyb.MarkerID), true) + " ANd S." + nameof(T_L_TradeAccountBind.TradeAccountBindID_Signal) + " = @" + nameof(T_L_TradeAccountBind.TradeAccountBindID_Signal) + " AND B." + nameof(T_L_TradeAccountBindSyb.MarkerID) + " = D1.MarkerID AND S." + nameof(T_L_TradeAccountBind.TradeAccountSignalAccount) + " = D1.SrcMarkerID WHERE A.Type = @Type AND A1.Type = @Type" : "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindID_Follow = S.ID INNER JOIN T_L_TradeAccount A ON B.TradeAccountID_Follow = A.ID AND S.TradeAccountID_Follow = A.ID INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountID_Signal = A1.ID AND S.TradeAccountID_Signal = A1.ID WHERE A.Type = @Type AND A1.Type = @Type", binds.Count() != 0 ? (object)new { TradeAccountBindID_Signal = accountId, Type = type } : new { Type = type }).ToList();
+                            entitys = db_c.Query<T_L_TradeAccountBindSyb>(binds.Count() != 0 ? "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId INNER JOIN T_L_PlatServer P1 ON A1.PlatServerId = P1.PlatServerId INNER JOIN T_L_PlatSerDetail D1 ON P1.PlatServerId = D1.PlatServerId AND " + BracketsWhere("B", nameof(T_L_TradeAccountBindSyb.MarkerID), true) + " ANd S." + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " = @" + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " AND B." + nameof(T_L_TradeAccountBindSyb.MarkerID) + " = D1.MarkerID AND S." + nameof(T_L_TradeAccountBind.AccountSignal) + " = D1.SrcMarkerID WHERE A.Type <> @Type AND A1.Type = @Type" : "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId WHERE A.Type <> @Type AND A1.Type = @Type", binds.Count() != 0 ? (object)new { TradeAccountSignalId = accountId, Type = type } : new { Type = type }).ToList();
                         }
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:
                         // Literal query on TradeAccountBindID_Follow, with accountId as its only
                         // parameter.
-                        entitys = db_c.Query<T_L_TradeAccountBindSyb>("SELECT * FROM T_L_TradeAccountBindSyb WHERE TradeAccountBindID_Follow = @TradeAccountBindID_Follow", new { TradeAccountBindID_Follow = accountId }).ToList();
+                        entitys = db_c.Query<T_L_TradeAccountBindSyb>("SELECT * FROM T_L_TradeAccountBindSyb WHERE TradeAccountFollowId = @TradeAccountFollowId", new { TradeAccountFollowId = accountId }).ToList();
                         break;
                 }
 
@@ -808,7 +811,7 @@ namespace CALTAVIA.Servicer
             Result<List<T_L_TradeAccountBindSyb>> result = new Result<List<T_L_TradeAccountBindSyb>>();
             List<T_L_TradeAccountBindSyb> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
-                entitys = db_c.Query<T_L_TradeAccountBindSyb>(GetSelectSql<T_L_TradeAccountBindSyb>(), new { TradeAccountBindID = tradeAccountBindId }).ToList();
+                entitys = db_c.Query<T_L_TradeAccountBindSyb>(GetSelectSql<T_L_TradeAccountBindSyb>(null, nameof(T_L_TradeAccountBindSyb.TradeAccountBindId)), new { TradeAccountBindId = tradeAccountBindId }).ToList();
             result.strong(entitys);
 
             return result;
@@ -827,8 +830,10 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
+                    //先移除当前跟随账号的绑定
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBind>(nameof(T_L_TradeAccountBind.TradeAccountFollowId)), new { TradeAccountFollowId = id_follow }, tasc));
                     //再移除当前跟随账号中所有的信号源标识符
-                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(), new { TradeAccountBindID_Follow = id_follow }, tasc));
+                    throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountBindSyb>(nameof(T_L_TradeAccountBindSyb.TradeAccountFollowId)), new { TradeAccountFollowId = id_follow }, tasc));
 
                     //重新添加勾选账户
                     throw_if_non_write(result, db_c.Insert(newAccountBindSignals, tasc, false));
@@ -876,7 +881,7 @@ namespace CALTAVIA.Servicer
                 switch (type)
                 {
                     case EnumTable.T_L_TradeAccount.Type.Signal:
-                        count = db_c.ExecuteScalar<int>(GetSelectSql<T_L_OrderSignal>());
+                        count = db_c.ExecuteScalar<int>(GetSelectSql<T_L_OrderSignal>("COUNT(*)"));
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:
                         count = 0;
@@ -913,11 +918,11 @@ namespace CALTAVIA.Servicer
         public virtual Result<T_L_OrderSignal> GetTradeOrder_Signal(string orderId, int ticket)
         {
             Result<T_L_OrderSignal> result = new Result<T_L_OrderSignal>();
-            var signalx = new T_L_OrderSignal() { OrderID = orderId, Ticket = ticket };
+            var signalx = new T_L_OrderSignal() { OrderSignalId = orderId, Ticket = ticket };
 
             T_L_OrderSignal entity = null;
             using (var db_c = CreateConnection(Database._bind))
-                entity = db_c.QuerySingleOrDefault<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(), new { ID = signalx.Ticket.ToString(), OrderID = signalx.OrderID, Ticket = signalx.Ticket, ZTai = true });
+                entity = db_c.QuerySingleOrDefault<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(null, nameof(T_L_OrderSignal.OrderSignalId), nameof(T_L_OrderSignal.Ticket)), new { ID = signalx.Ticket.ToString(), OrderSignalId = signalx.OrderSignalId, Ticket = signalx.Ticket, ZTai = true });
 
             if (entity == null)
             {
@@ -927,6 +932,248 @@ namespace CALTAVIA.Servicer
             else
                 result.strong(entity);
 
+            return result;
+        }
+        /// <summary>
+        /// Looks up one signal order by account and ticket.
+        /// </summary>
+        public virtual Result<T_L_OrderSignal> GetTradeOrder_Signal(int account, int ticket)
+        {
+            Result<T_L_OrderSignal> result = new Result<T_L_OrderSignal>();
+
+            T_L_OrderSignal entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(null, nameof(T_L_OrderSignal.Account), nameof(T_L_OrderSignal.Ticket)), new { Account = account, Ticket = ticket });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity);
+
+            return result;
+        }
+        public virtual Result<object> AddTradeOrder_Signal(T_L_OrderSignal entity)
+        {
+            Result<object> result = new Result<object>();
+            using var db_c = CreateConnection(Database._blwc);
+            using var tasc = db_c.BeginTransaction();
+            try
+            {
+                throw_if_non_write(result, db_c.Insert(entity, tasc));
+
+                tasc.Commit();
+            }
+            catch (Exception ex)
+            {
+                tasc.Rollback();
+                result.fail(ex.Message);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Writes the close of a signal order (sign only when given) and, when type_src is given,
+        /// the source type of its follow orders, in one transaction. Data holds the count of
+        /// signal rows written; no such order gives Err_NotExistObject.
+        /// </summary>
+        public virtual Result<int?> UpdateTradeOrder_Signal(string orderSignalId, decimal closePrice, DateTime closeTime, long closeT, int type, decimal commission, decimal swap, decimal profit, int? sign, DateTime exTime, int? type_src)
+        {
+            Result<int?> result = new Result<int?>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    var count = db_c.Execute(GetUpdateSql<T_L_OrderSignal>("ClosePrice,CloseTime,CloseT,Type,Commission,Swap,Profit,ExTime" + (sign == null ? "" : ",Sign")), new { OrderSignalId = orderSignalId, ClosePrice = closePrice, CloseTime = closeTime, CloseT = closeT, Type = type, Commission = commission, Swap = swap, Profit = profit, Sign = sign, ExTime = exTime }, tasc);
+                    throw_if_non_write(result, count);
+                    if (type_src != null)
+                        throw_if_non_write(result, db_c.Execute(GetUpdateSql<T_L_OrderFollow>(nameof(T_L_OrderFollow.TypeSrc), WhereField(nameof(T_L_OrderFollow.OrderSignalIdSrc))), new { OrderSignalIdSrc = orderSignalId, TypeSrc = type_src }, tasc));
+                    tasc.Commit();
+                    if (count == 0)
+                        result.fail(Lang.Err_NotExistObject.GetDescription());
+                    else
+                        result.strong(count);
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Returns the follow orders of one account and order type.
+        /// </summary>
+        public virtual Result<List<T_L_OrderFollow>> GetTradeOrderList_Follow(int account, EnumTable.T_L_OrderCommon.Type type)
+        {
+            Result<List<T_L_OrderFollow>> result = new Result<List<T_L_OrderFollow>>();
+            List<T_L_OrderFollow> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_OrderFollow>(GetSelectSql<T_L_OrderFollow>(null, nameof(T_L_OrderFollow.Account), nameof(T_L_OrderFollow.Type)), new { Account = account, Type = type }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        /// <summary>
+        /// Returns the follow orders of one account that copy the signal ticket ticketSrc.
+        /// </summary>
+        public virtual Result<List<T_L_OrderFollow>> GetTradeOrderMatch_Follow(int account, int ticketSrc)
+        {
+            Result<List<T_L_OrderFollow>> result = new Result<List<T_L_OrderFollow>>();
+            List<T_L_OrderFollow> entitys = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entitys = db_c.Query<T_L_OrderFollow>(GetSelectSql<T_L_OrderFollow>(null, nameof(T_L_OrderFollow.Account), nameof(T_L_OrderFollow.TicketSrc)), new { Account = account, TicketSrc = ticketSrc }).ToList();
+            result.strong(entitys);
+
+            return result;
+        }
+        public virtual Result<object> AddTradeOrder_Follow(T_L_OrderFollow entity)
+        {
+            Result<object> result = new Result<object>();
+            using var db_c = CreateConnection(Database._blwc);
+            using var tasc = db_c.BeginTransaction();
+            try
+            {
+                throw_if_non_write(result, db_c.Insert(entity, tasc));
+
+                tasc.Commit();
+            }
+            catch (Exception ex)
+            {
+                tasc.Rollback();
+                result.fail(ex.Message);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Writes the open of a follow order.
+        /// </summary>
+        public virtual Result<int?> UpdateTradeOrder_Follow(string orderFollowId, int ticket, decimal openPrice, DateTime openTime, long openT, decimal commission, decimal swap, decimal profit, int? sign, DateTime exTime, int exStatus, int? type_src, int? exStatus_src)
+        {
+            return UpdateTradeOrder_Follow("Ticket,OpenPrice,OpenTime,OpenT", new DynamicParameters(new { Ticket = ticket, OpenPrice = openPrice, OpenTime = openTime, OpenT = openT }), orderFollowId, commission, swap, profit, sign, exTime, exStatus, type_src, exStatus_src);
+        }
+        /// <summary>
+        /// Writes the close of a follow order.
+        /// </summary>
+        public virtual Result<int?> UpdateTradeOrder_Follow(string orderFollowId, decimal closePrice, DateTime closeTime, long closeT, int type, decimal commission, decimal swap, decimal profit, int? sign, DateTime exTime, int exStatus, int? type_src, int? exStatus_src)
+        {
+            return UpdateTradeOrder_Follow("ClosePrice,CloseTime,CloseT,Type", new DynamicParameters(new { ClosePrice = closePrice, CloseTime = closeTime, CloseT = closeT, Type = type }), orderFollowId, commission, swap, profit, sign, exTime, exStatus, type_src, exStatus_src);
+        }
+        /// <summary>
+        /// Writes the open and the close of a follow order at once.
+        /// </summary>
+        public virtual Result<int?> UpdateTradeOrder_Follow(string orderFollowId, int ticket, decimal openPrice, DateTime openTime, long openT, decimal closePrice, DateTime closeTime, long closeT, int type, decimal commission, decimal swap, decimal profit, int? sign, DateTime exTime, int exStatus, int? type_src, int? exStatus_src)
+        {
+            return UpdateTradeOrder_Follow("Ticket,OpenPrice,OpenTime,OpenT,ClosePrice,CloseTime,CloseT,Type", new DynamicParameters(new { Ticket = ticket, OpenPrice = openPrice, OpenTime = openTime, OpenT = openT, ClosePrice = closePrice, CloseTime = closeTime, CloseT = closeT, Type = type }), orderFollowId, commission, swap, profit, sign, exTime, exStatus, type_src, exStatus_src);
+        }
+        /// <summary>
+        /// The common part of the three follow updates: fields and args carry the open and / or
+        /// close values; sign, type_src and exStatus_src are written only when given. Data holds
+        /// the count of rows written; no such order gives Err_NotExistObject.
+        /// </summary>
+        private Result<int?> UpdateTradeOrder_Follow(string fields, DynamicParameters args, string orderFollowId, decimal commission, decimal swap, decimal profit, int? sign, DateTime exTime, int exStatus, int? type_src, int? exStatus_src)
+        {
+            Result<int?> result = new Result<int?>();
+            args.AddDynamicParams(new { OrderFollowId = orderFollowId, Commission = commission, Swap = swap, Profit = profit, Sign = sign, ExTime = exTime, ExStatus = exStatus, TypeSrc = type_src, ExStatusSrc = exStatus_src });
+            fields += ",Commission,Swap,Profit,ExTime,ExStatus" + (sign == null ? "" : ",Sign") + (type_src == null ? "" : ",TypeSrc") + (exStatus_src == null ? "" : ",ExStatusSrc");
+            int count;
+            using (var db_c = CreateConnection(Database._bind))
+                count = db_c.Execute(GetUpdateSql<T_L_OrderFollow>(fields), args);
+            throw_if_non_write(result, count);
+            if (count == 0)
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+            else
+                result.strong(count);
+            return result;
+        }
+        /// <summary>
+        /// Deletes the closed signal and follow orders whose close time is before delTime, in one
+        /// transaction.
+        /// </summary>
+        public virtual Result<object> ClearTradeOrder(DateTime delTime)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    throw_if_non_write(result, db_c.Execute("DELETE FROM T_L_OrderSignal WHERE Type = @Type AND CloseTime < @DelTime", new { Type = EnumTable.T_L_OrderCommon.Type.CLOSE, DelTime = delTime }, tasc));
+                    throw_if_non_write(result, db_c.Execute("DELETE FROM T_L_OrderFollow WHERE Type = @Type AND CloseTime < @DelTime", new { Type = EnumTable.T_L_OrderCommon.Type.CLOSE, DelTime = delTime }, tasc));
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+        #endregion
+
+        #region 系统设置
+
+        /// <summary>
+        /// The value stored under key in T_L_Dictionary; no such key gives Err_NotExistObject.
+        /// </summary>
+        public virtual Result<string> GetSysSetting(string key)
+        {
+            Result<string> result = new Result<string>();
+
+            T_L_Dictionary entity = null;
+            using (var db_c = CreateConnection(Database._bind))
+                entity = db_c.QuerySingleOrDefault<T_L_Dictionary>(GetSelectSql<T_L_Dictionary>(null, nameof(T_L_Dictionary.Key)), new { Key = key });
+
+            if (entity == null)
+            {
+                result.fail(Lang.Err_NotExistObject.GetDescription());
+                return result;
+            }
+            else
+                result.strong(entity.Value);
+            return result;
+        }
+
+        /// <summary>
+        /// Stores value under key: the stored row's value is replaced, or a new row is added.
+        /// </summary>
+        public virtual Result<object> UpdateSysSetting(string key, string value)
+        {
+            Result<object> result = new Result<object>();
+            using (var db_c = CreateConnection(Database._blwc))
+            {
+                using var tasc = db_c.BeginTransaction();
+                try
+                {
+                    var count = db_c.Execute(GetUpdateSql<T_L_Dictionary>(nameof(T_L_Dictionary.Value), WhereField(nameof(T_L_Dictionary.Key))), new { Key = key, Value = value }, tasc);
+                    throw_if_non_write(result, count);
+                    if (count == 0)
+                        throw_if_non_write(result, db_c.Insert(new T_L_Dictionary { Key = key, Value = value, CreateTime = DateTime.Now }, tasc));
+                    tasc.Commit();
+                }
+                catch (Exception ex)
+                {
+                    if (tasc != null) tasc.Rollback();
+                    result.fail(ex.Message);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Lets go of the database: the pooled connections close, so the file is free.
+        /// </summary>
+        public virtual Result<Object> Close()
+        {
+            Result<object> result = new Result<object>();
+            dbConnection?.Dispose();
+            dbConnection = null;
+            ClearPool();
+            result.strong(null);
             return result;
         }
         #endregion

@@ -2,8 +2,6 @@
  * Answers connectivity checks with a success result and touches no data.
  */
 using CALTAVIA.Entity;
-using CALTAVIA.Entity.Service;
-using CALTAVIA.Servicer.Service.Core;
 
 namespace CALTAVIA.Servicer
 {

@@ -127,5 +127,32 @@ namespace CALTAVIA.Entity
         /// 其他信息
         /// </summary>
         public string Remark { get; set; }
+        /// <summary>
+        /// 是否成功（Status）
+        /// </summary>
+        public bool IsSucceed { get { return this.Status; } }
+        /// <summary>
+        /// 记为失败（C_FAILED），说明存入 Remark
+        /// </summary>
+        public void fail(string desc = null)
+        {
+            this.code = ResultCode.C_FAILED;
+            this.Remark = desc;
+        }
+        /// <summary>
+        /// 记为成功（C_SUCCESS）并存入数据
+        /// </summary>
+        public void strong(T data)
+        {
+            this.code = ResultCode.C_SUCCESS;
+            this.data = data;
+        }
+        /// <summary>
+        /// 成功结果（C_SUCCESS）
+        /// </summary>
+        public static Result<T> CreateSuccessResult()
+        {
+            return new Result<T>(ResultCode.C_SUCCESS);
+        }
     }
 }

@@ -447,5 +447,13 @@ namespace CALTAVIA.Entity {
                 this._Remark = value;
             }
         }
+        /// <summary>
+        /// 信号源订单类型
+        /// </summary>
+        public int TypeSrc { get; set; }
+        /// <summary>
+        /// 信号源执行状态
+        /// </summary>
+        public int ExStatusSrc { get; set; }
     }
 }

@@ -86,6 +86,14 @@ namespace CALTAVIA.Entity
 			get{return _createTime;}
 		}
 		/// <summary>
+		/// 平台ID（导入时设为所属平台）
+		/// </summary>
+		public string PlatformId { get; set; }
+		public string MarkerID { get; set; }
+		public int SrcMarkerID { get; set; }
+		public string SrcFullCode { get; set; }
+		public string SrcSymbol { get; set; }
+		/// <summary>
 		/// 服务器名称（srv 文件中 IP 后的名称）
 		/// </summary>
 		public string ServerName { get; set; }

@@ -54,6 +54,9 @@ namespace CALTAVIA.Entity
         public int FollowMode { get; set; }
 
         public DateTime CreateTime { get; set; }
+        public string TradeAccountSignalId { get; set; }
+        public string TradeAccountFollowId { get; set; }
+        public string MarkerID { get; set; }
         #endregion
     }
 }
