@@ -32,6 +32,17 @@ namespace CALTAVIA.Servicer
         private static InnerCacheVessel cacheVessel;
         private static IDbConnection dbConnection;
 
+        #region 结构
+        /// <summary>
+        /// Creates in the local database (Master_Local_Base_Biz) the table of every entity this
+        /// service reads or writes, where missing; the program's start calls it once.
+        /// </summary>
+        public static void EnsureSchema()
+        {
+            DbLibrary.EnsureSchema(Database._bind, typeof(T_L_Dictionary), typeof(T_L_Platform), typeof(T_L_PlatServer), typeof(T_L_PlatSerDetail), typeof(T_L_TradeAccount), typeof(T_L_TradeAccountRisk), typeof(T_L_TradeAccountSymbol), typeof(T_L_TradeAccountBind), typeof(T_L_TradeAccountBindSyb), typeof(T_L_OrderSignal), typeof(T_L_OrderFollow));
+        }
+        #endregion
+
         #region 平台管理
         /// <summary>
         /// Looks up one platform by ID and sends ZTai = true along with the ID as query parameters.
