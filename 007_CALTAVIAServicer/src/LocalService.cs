@@ -123,7 +123,7 @@ namespace CALTAVIA.Servicer
 
         /// <summary>
         /// Deletes a platform, its servers and their detail rows, the last two matched by
-        /// PlatformID. All three deletes share one transaction: if any of them throws, the earlier
+        /// PlatformId. All three deletes share one transaction: if any of them throws, the earlier
         /// ones are rolled back, so the platform never disappears while its servers remain.
         /// </summary>
         public virtual Result<object> DelPlatform(string id)
@@ -199,7 +199,7 @@ namespace CALTAVIA.Servicer
         }
 
         /// <summary>
-        /// Deletes one server and, in the same transaction, the detail rows whose PlatServerID
+        /// Deletes one server and, in the same transaction, the detail rows whose PlatServerId
         /// equals that server's ID. A failure in either delete leaves both tables as they were.
         /// </summary>
         public virtual Result<object> DelPlatServer(string id)
@@ -227,8 +227,9 @@ namespace CALTAVIA.Servicer
         /// Synchronises a platform's servers and their symbol details with the given lists in one
         /// transaction. It upserts the incoming servers, deletes the platform's stored servers that
         /// are missing from serverList, then upserts and prunes details for the incoming servers.
-        /// Example: stored A, B, C and incoming A, D gives A an updated AccountServer, D inserted
-        /// with PlatformID set, and B and C deleted. A null serverList throws at the first foreach
+        /// Example: stored A, B, C and incoming A, D gives A an updated ServerName, D inserted
+        /// with PlatformId set, and B and C deleted (their detail rows stay until DelPlatform).
+        /// A new detail gets PlatformId set too. A null serverList throws at the first foreach
         /// inside the try, so the call rolls back and fails.
         /// </summary>
         public virtual Result<object> ImportPlatServerPartial(string platformId, List<T_L_PlatServer> serverList, List<T_L_PlatSerDetail> serverDetailList)
@@ -241,10 +242,10 @@ namespace CALTAVIA.Servicer
                 {
 
                     #region 增量
-                    // Matching is by server ID only. A new server is inserted with PlatformID
+                    // Matching is by server ID only. A new server is inserted with PlatformId
                     // forced to platformId. An existing one keeps every stored field except
-                    // AccountServer, which is copied from the incoming item, so its stored
-                    // PlatformID is left as it was.
+                    // ServerName, which is copied from the incoming item, so its stored
+                    // PlatformId is left as it was.
                     foreach (var items in serverList)
                     {
                         var eta = db_c.QuerySingleOrDefault<T_L_PlatServer>(GetSelectSql<T_L_PlatServer>(null, nameof(T_L_PlatServer.PlatServerId)), new { PlatServerId = items.PlatServerId }, tasc);
@@ -287,13 +288,13 @@ namespace CALTAVIA.Servicer
                     {
                         foreach (var items in serverDetailList)
                         {
-                            // A detail whose PlatServerID is not among the incoming servers is
+                            // A detail whose PlatServerId is not among the incoming servers is
                             // neither inserted nor updated.
                             if (!prid_ids.ContainsKey(items.PlatServerId))
                                 continue;
 
                             // Upserts by detail ID. A new detail is inserted as given and keeps
-                            // its own PlatServerID. An existing one gets only MarkerID,
+                            // its own PlatServerId. An existing one gets only MarkerID,
                             // SrcMarkerID, SrcFullCode and SrcSymbol replaced.
                             var eta = db_c.QuerySingleOrDefault<T_L_PlatSerDetail>(GetSelectSql<T_L_PlatSerDetail>(null, nameof(T_L_PlatSerDetail.PlatSerDetailId)), new { PlatSerDetailId = items.PlatSerDetailId }, tasc);
                             if (eta == null)
@@ -341,7 +342,7 @@ namespace CALTAVIA.Servicer
             return result;
         }
         /// <summary>
-        /// Returns one server's detail rows, passing the server ID as PlatServerID.
+        /// Returns one server's detail rows, passing the server ID as PlatServerId.
         /// </summary>
         public virtual Result<List<T_L_PlatSerDetail>> GetPlatSerDetailList(string serverId)
         {
@@ -458,7 +459,7 @@ namespace CALTAVIA.Servicer
             return result;
         }
         /// <summary>
-        /// Returns the symbols of one account, matched through AccountID.
+        /// Returns the symbols of one account, matched through TradeAccountId.
         /// </summary>
         public virtual Result<List<T_L_TradeAccountSymbol>> GetTradeAccountSymbolList(string accountId)
         {
@@ -510,7 +511,7 @@ namespace CALTAVIA.Servicer
                     }
 
 
-                    // Deleting the symbols stored under entity.ID before InsertAll makes the
+                    // Deleting the symbols stored under entity.TradeAccountId before InsertAll makes the
                     // stored list end up equal to entity_symbls. InsertAll writes the symbols as
                     // given; nothing here sets their TradeAccountId to entity.TradeAccountId.
                     throw_if_non_write(result, db_c.Execute(GetDeleteSql<T_L_TradeAccountSymbol>(nameof(T_L_TradeAccountSymbol.TradeAccountId)), new { TradeAccountId = entity.TradeAccountId }, tasc));
@@ -528,7 +529,7 @@ namespace CALTAVIA.Servicer
         }
 
         /// <summary>
-        /// Removes the bindings and binding symbols of a signal or follower account in one
+        /// Removes a signal or follower account with its bindings and binding symbols in one
         /// transaction. It returns the bindings that were read before the deletes ran.
         /// </summary>
         public virtual Result<List<T_L_TradeAccountBind>> DelTradeAccount(string id, EnumTable.T_L_TradeAccount.Type type)
@@ -626,7 +627,7 @@ namespace CALTAVIA.Servicer
         }
 
         /// <summary>
-        /// Replaces an account's symbol list by deleting every row with AccountID = id and then
+        /// Replaces an account's symbol list by deleting every row with TradeAccountId = id and then
         /// running InsertAll with the new list, in one transaction. A failed insert restores the
         /// previous list instead of leaving the account with none.
         /// </summary>
@@ -677,8 +678,8 @@ namespace CALTAVIA.Servicer
         }
 
         /// <summary>
-        /// Sets InnerStatus (cast to int), Remark and UpdateTime on the account whose ID equals
-        /// accountId. The update is keyed through WhereField on ID.
+        /// Sets InnerStatus (cast to int), Remark and UpdateTime on the account whose
+        /// TradeAccountId equals accountId. The update is keyed through WhereField on it.
         /// </summary>
         public virtual Result<object> UpdateTradeAccountStatus(string accountId, EnumTable.T_L_TradeAccount.InnerStatus status, string remark, DateTime updateTime)
         {
@@ -712,7 +713,7 @@ namespace CALTAVIA.Servicer
         }
         /// <summary>
         /// Chooses the filter column from the account type: Signal matches
-        /// TradeAccountBindID_Signal and Follow matches TradeAccountBindID_Follow. For any other
+        /// TradeAccountSignalId and Follow matches TradeAccountFollowId. For any other
         /// type no query runs, entitys stays null, and that null is what strong receives.
         /// </summary>
         public virtual Result<List<T_L_TradeAccountBind>> GetTradeAccountBindList(string accountId, EnumTable.T_L_TradeAccount.Type type)
@@ -736,9 +737,7 @@ namespace CALTAVIA.Servicer
         /// <summary>
         /// Finds bindings by account number instead of account ID, using a scratch
         /// T_L_TradeAccountBind to hold the value. For Signal it goes into
-        /// TradeAccountSignalAccount, for Follow into TradeAccountFollowAccount. Only these two
-        /// account fields are sent as parameters, and the unset one keeps the entity's default
-        /// value. Any other type fails with Err_NotExistType formatted with the type, and no query
+        /// AccountSignal, for Follow into AccountFollow, and that field is the where field. Any other type fails with Err_NotExistType formatted with the type, and no query
         /// runs.
         /// </summary>
         public virtual Result<List<T_L_TradeAccountBind>> GetTradeAccountBindListByAccount(int account, EnumTable.T_L_TradeAccount.Type type)
@@ -771,8 +770,8 @@ namespace CALTAVIA.Servicer
 
         /// <summary>
         /// Lists binding-symbol rows for an account. For Follow it is a plain filter on
-        /// TradeAccountBindID_Follow. For Signal it first checks whether any binding names this
-        /// account as TradeAccountBindID_Signal, then picks one of two joins. Any other type leaves
+        /// TradeAccountFollowId. For Signal it first checks whether any binding names this
+        /// account as TradeAccountSignalId, then picks one of two joins. Any other type leaves
         /// entitys null. This read uses Database._blwc but opens no transaction.
         /// </summary>
         public virtual Result<List<T_L_TradeAccountBindSyb>> GetTradeAccountBindSymbolAllList(string accountId, EnumTable.T_L_TradeAccount.Type type)
@@ -797,14 +796,15 @@ namespace CALTAVIA.Servicer
                             // B.MarkerID equals D1.MarkerID and the binding's signal account
                             // number equals D1.SrcMarkerID, and it limits S to accountId. The
                             // fallback keeps only the account joins, with no accountId filter.
-                            // Both queries require A and A1 to have the passed Type. The (object)
+                            // Both queries require A1 to have the passed Type and the follower A
+                            // another. The (object)
                             // cast gives the two anonymous parameter types a common type for the
                             // ternary.
                             entitys = db_c.Query<T_L_TradeAccountBindSyb>(binds.Count() != 0 ? "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId INNER JOIN T_L_PlatServer P1 ON A1.PlatServerId = P1.PlatServerId INNER JOIN T_L_PlatSerDetail D1 ON P1.PlatServerId = D1.PlatServerId AND " + BracketsWhere("B", nameof(T_L_TradeAccountBindSyb.MarkerID), true) + " ANd S." + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " = @" + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " AND B." + nameof(T_L_TradeAccountBindSyb.MarkerID) + " = D1.MarkerID AND S." + nameof(T_L_TradeAccountBind.AccountSignal) + " = D1.SrcMarkerID WHERE A.Type <> @Type AND A1.Type = @Type" : "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId WHERE A.Type <> @Type AND A1.Type = @Type", binds.Count() != 0 ? (object)new { TradeAccountSignalId = accountId, Type = type } : new { Type = type }).ToList();
                         }
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:
-                        // Literal query on TradeAccountBindID_Follow, with accountId as its only
+                        // Literal query on TradeAccountFollowId, with accountId as its only
                         // parameter.
                         entitys = db_c.Query<T_L_TradeAccountBindSyb>("SELECT * FROM T_L_TradeAccountBindSyb WHERE TradeAccountFollowId = @TradeAccountFollowId", new { TradeAccountFollowId = accountId }).ToList();
                         break;
@@ -829,9 +829,9 @@ namespace CALTAVIA.Servicer
         }
 
         /// <summary>
-        /// Rebuilds a follower's bindings in one transaction. First every binding-symbol row with
-        /// TradeAccountBindID_Follow = id_follow is deleted, then the new bindings are inserted,
-        /// then their symbol rows. A failure at any step keeps the old symbol rows.
+        /// Rebuilds a follower's bindings in one transaction. First every binding and
+        /// binding-symbol row with TradeAccountFollowId = id_follow is deleted, then the new
+        /// bindings are inserted, then their symbol rows. A failure at any step keeps the old rows.
         /// </summary>
         public virtual Result<object> ExTradeAccountBind(string id_follow, List<T_L_TradeAccountBind> newAccountBindSignals, List<T_L_TradeAccountBindSyb> newAccountBindSignalsSymbols)
         {
@@ -879,8 +879,7 @@ namespace CALTAVIA.Servicer
         #region 订单管理
 
         /// <summary>
-        /// For Signal, ExecuteScalar runs the statement from GetSelectSql&lt;T_L_OrderSignal&gt;
-        /// and converts the first column of the first row to int. For Follow the count is always 0
+        /// For Signal, ExecuteScalar counts the rows of T_L_OrderSignal. For Follow the count is always 0
         /// without touching the database. Other types fail with Err_NotExistType.
         /// </summary>
         public virtual Result<int> GetTradeOrderCount(EnumTable.T_L_TradeAccount.Type type)
@@ -922,8 +921,9 @@ namespace CALTAVIA.Servicer
         }
         /// <summary>
         /// Looks up one signal order by order ID and ticket, holding both values in a scratch
-        /// T_L_OrderSignal. The ticket is also sent as the string ID: ticket 1024 gives ID "1024",
-        /// OrderID orderId, Ticket 1024 and ZTai true. No row gives Err_NotExistObject, and several
+        /// T_L_OrderSignal; OrderSignalId and Ticket are the where fields. The ticket is also sent
+        /// as the string ID: ticket 1024 gives ID "1024", OrderSignalId orderId, Ticket 1024 and
+        /// ZTai true. No row gives Err_NotExistObject, and several
         /// rows make QuerySingleOrDefault throw to the caller.
         /// </summary>
         public virtual Result<T_L_OrderSignal> GetTradeOrder_Signal(string orderId, int ticket)
