@@ -17,7 +17,7 @@ public class PlatAccountHelperTests : IClassFixture<MT4ServerFixture>
 
     ServerDetail Live => new ServerDetail { ServerName = "Live 2", ServerHost = MT4ServerFixture.Host, ServerPort = _server.Port, Delay = 80 };
 
-    static int ClosedPort()
+    internal static int ClosedPort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -65,5 +65,32 @@ public class PlatAccountHelperTests : IClassFixture<MT4ServerFixture>
         Assert.NotEqual("signal1001", encrypted.data);
         Assert.Equal("signal1001", PlatAccountHelper.Decrypt_AccountPwd(encrypted.data).data);
         Assert.False(PlatAccountHelper.Decrypt_AccountPwd("bm90IG91cnM=").isSuccess);
+    }
+}
+
+[Collection("Global")]
+public class PlatAccountHelperDelayTests : IClassFixture<CenterDbFixture>
+{
+    public PlatAccountHelperDelayTests(CenterDbFixture db)
+    {
+        System.SystemData_.ServerInfo.Database.Master_Local_Base_Biz = db.Path;
+    }
+
+    [Fact]
+    public async Task ExServerDelayAttach_CopiesGroupsWithADelay_AndRetestsTheOthers()
+    {
+        T_L_PlatSerDetail Det(string id, string server, string name, bool delayed) =>
+            new T_L_PlatSerDetail { PlatSerDetailId = id, PlatServerId = server, ServerName = name, IsHasDelay = delayed, ServerHost = MT4ServerFixture.Host, ServerPort = PlatAccountHelperTests.ClosedPort() };
+        new CALTAVIA.Servicer.LocalService().ImportPlatServerPartial("p",
+            new List<T_L_PlatServer> { new T_L_PlatServer { PlatServerId = "s1" }, new T_L_PlatServer { PlatServerId = "s2" } },
+            new List<T_L_PlatSerDetail> { Det("d1", "s1", "Broker-Live 1", true), Det("d2", "s1", "Broker-Live 2", false), Det("d3", "s2", "Other-Demo 1", false) });
+        CALTAVIA.Buffer.Cache.BuffLocalUtil.Buff_ServerDetail.Reload();
+        var toUpdate = new List<T_L_PlatSerDetail>();
+        var notices = new List<string>();
+
+        await PlatAccountHelper.ExServerDelayAttach(toUpdate, notices.Add);
+
+        Assert.Equal(("d2", true), (toUpdate.Single().PlatSerDetailId, toUpdate.Single().IsHasDelay));
+        Assert.Equal(new[] { "第[1/1]个服务器" }, notices);
     }
 }
