@@ -121,7 +121,7 @@ namespace CALTAVIA.Center
 		/// FirstOrDefault gives srvIndex 0 when nothing succeeded, the same as the first server, so
 		/// check isOK first.
 		/// </summary>
-		static (bool isOK, QuoteClientReal? qc_result, int successCount, int srvIndex, Exception? exception) TestLoginAccount_ServerInner(
+		internal static (bool isOK, QuoteClientReal? qc_result, int successCount, int srvIndex, Exception? exception) TestLoginAccount_ServerInner(
 			int account,
 			string password,
 			List<CALTAVIA.Entity.ServerDetail> serverDetailList,

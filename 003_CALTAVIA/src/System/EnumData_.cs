@@ -141,7 +141,9 @@ public class EnumData_
         {
             /// <summary>
             /// Codes run from 0 to 8 in the order of the labels: initial, starting, running,
-            /// stopping, paused, stopped, login pending, opened (notice), opened (active).
+            /// stopping, paused, stopped, login pending, opened (notice), opened (active); a start's
+            /// steps follow from 9 on (connecting, logged in, connected), then its failures. The
+            /// stored status only moves forward, except for the two Opened_ steps.
             /// </summary>
             public enum InnerStatus
             {
@@ -153,7 +155,14 @@ public class EnumData_
                 [CALTAVIA.Infrastructure.Display("已停止")] STOPPED = 5,
                 [CALTAVIA.Infrastructure.Display("登录中")] Opened_Login_Pendding = 6,
                 [CALTAVIA.Infrastructure.Display("已开启-通知")] Opened_Notice = 7,
-                [CALTAVIA.Infrastructure.Display("已开启-活络中")] Opened_Sub_Start = 8
+                [CALTAVIA.Infrastructure.Display("已开启-活络中")] Opened_Sub_Start = 8,
+                [CALTAVIA.Infrastructure.Display("连接中")] Connecting = 9,
+                [CALTAVIA.Infrastructure.Display("已登录")] Logedin = 10,
+                [CALTAVIA.Infrastructure.Display("已连接-无跟随")] ConnectedButNoTrade = 11,
+                [CALTAVIA.Infrastructure.Display("已连接")] ConnectedWithTraging = 12,
+                [CALTAVIA.Infrastructure.Display("密码错误")] PwdInvalid = 13,
+                [CALTAVIA.Infrastructure.Display("服务器错误")] ServerInvalid = 14,
+                [CALTAVIA.Infrastructure.Display("错误停止")] ErrorAndStop = 15
             }
 
             public enum Type
