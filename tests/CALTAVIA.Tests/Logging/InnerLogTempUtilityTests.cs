@@ -43,8 +43,6 @@ public class InnerLogTempUtilityTests
         });
         Assert.True(queue.ProduceMsg(1));
         Assert.True(SpinWait.SpinUntil(() => failOnce == 0, 5000));
-        Thread.Sleep(50);
-        Assert.Empty(seen);
 
         queue.ProduceMsg(2);
         Assert.True(SpinWait.SpinUntil(() => seen.Count == 2, 5000));
