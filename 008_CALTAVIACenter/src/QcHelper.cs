@@ -337,10 +337,11 @@ namespace CALTAVIA.Center
 				}
 				else
 				{
-					// Counts whole steps up from the minimum, truncating toward zero in double:
-					// custom 0.25, minimum 0.1, step 0.1 gives 0.15/0.1 truncated to 1, so 0.2;
-					// custom 0.05 truncates -0.5 to 0 and gives the minimum 0.1.
-					result = (decimal)((double)symbol_lot_min + (double)((int)(((double)custom_lot - (double)symbol_lot_min) / (double)symbol_lot_step)) * (double)symbol_lot_step);
+					// Counts whole steps up from the minimum, truncating toward zero in decimal (in
+					// double, 0.3 with minimum and step 0.01 gave 0.29): custom 0.25, minimum 0.1,
+					// step 0.1 gives 0.15/0.1 truncated to 1, so 0.2; custom 0.05 truncates -0.5 to 0
+					// and gives the minimum 0.1.
+					result = symbol_lot_min + (int)((custom_lot - symbol_lot_min) / symbol_lot_step) * symbol_lot_step;
 				}
 			}
 			return result;

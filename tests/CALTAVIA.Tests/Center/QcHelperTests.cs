@@ -75,7 +75,7 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
 
     [Theory]
     [InlineData(0.3, 5, 1, 0.4)]      // minimum >= 2: rounded count of minimums
-    [InlineData(0.25, 0.1, 0.1, 0.2)] // whole steps above the minimum
+    [InlineData(0.3, 0.01, 0.01, 0.3)] // whole steps above the minimum, counted without a float slip
     [InlineData(0.05, 0.1, 0.1, 0.1)] // below the minimum: the minimum
     public void GetCorrectPrice_Open_NormalisesLots(double lots, double min, double step, double expected)
     {
