@@ -36,6 +36,14 @@ namespace CALTAVIA.Entity
         /// srv 文件中的登录帐号
         /// </summary>
         public long AccountNo { get; set; }
+        /// <summary>
+        /// 服务器文件一行的地址、端口、加密方式、备注与 srv 文件名
+        /// </summary>
+        public string F_Address { get; set; }
+        public int F_Port { get; set; }
+        public string F_EncryptionType { get; set; }
+        public string F_Remarks { get; set; }
+        public string F_SetFileName { get; set; }
 
         public D_SrvServerConfig()
         {

@@ -36,11 +36,12 @@ namespace CALTAVIA.Servicer
         /// <summary>
         /// Creates in the local database (Master_Local_Base_Biz) the table of every entity this
         /// service reads or writes, and of the start log rows QuoteClientManage writes
-        /// (T_L_TradeAccountLog), where missing; the program's start calls it once.
+        /// (T_L_TradeAccountLog) and the trader records the platform form writes (T_U_Trader),
+        /// where missing; the program's start calls it once.
         /// </summary>
         public static void EnsureSchema()
         {
-            DbLibrary.EnsureSchema(Database._bind, typeof(T_L_Dictionary), typeof(T_L_Platform), typeof(T_L_PlatServer), typeof(T_L_PlatSerDetail), typeof(T_L_TradeAccount), typeof(T_L_TradeAccountRisk), typeof(T_L_TradeAccountSymbol), typeof(T_L_TradeAccountBind), typeof(T_L_TradeAccountBindSyb), typeof(T_L_OrderSignal), typeof(T_L_OrderFollow), typeof(T_L_TradeAccountLog));
+            DbLibrary.EnsureSchema(Database._bind, typeof(T_L_Dictionary), typeof(T_L_Platform), typeof(T_L_PlatServer), typeof(T_L_PlatSerDetail), typeof(T_L_TradeAccount), typeof(T_L_TradeAccountRisk), typeof(T_L_TradeAccountSymbol), typeof(T_L_TradeAccountBind), typeof(T_L_TradeAccountBindSyb), typeof(T_L_OrderSignal), typeof(T_L_OrderFollow), typeof(T_L_TradeAccountLog), typeof(T_U_Trader));
         }
         #endregion
 

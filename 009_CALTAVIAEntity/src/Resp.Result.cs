@@ -154,5 +154,12 @@ namespace CALTAVIA.Entity
         {
             return new Result<T>(ResultCode.C_SUCCESS);
         }
+        /// <summary>
+        /// 失败结果，带上一步的提示信息（Message 即所给信息）
+        /// </summary>
+        public static Result<T> kS17DetE5Y(string message)
+        {
+            return new Result<T>(false, ResultCode.C_FAILED) { Code = message };
+        }
     }
 }

@@ -56,6 +56,27 @@ namespace CALTAVIA.Entity
             set{ _createTime=value;}
             get{return _createTime;}
         }
+
+        /// <summary>
+        /// 地址（服务器文件导入）
+        /// </summary>
+        public string F_Address { get; set; }
+        /// <summary>
+        /// 端口
+        /// </summary>
+        public int F_Port { get; set; }
+        /// <summary>
+        /// 加密方式
+        /// </summary>
+        public string F_EncryptionType { get; set; }
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string F_Remarks { get; set; }
+        /// <summary>
+        /// srv 文件名
+        /// </summary>
+        public string F_SetFileName { get; set; }
         #endregion
     }
 }

@@ -73,6 +73,16 @@ namespace CALTAVIA.Entity
         /// 帐号当前的风控状态（EnumData_.Table.T_L_TradeAccountRisk.RiskStatus），未风控检查时为 null
         /// </summary>
         public int? riskStatus { get; set; }
+
+        /// <summary>
+        /// 所属 XServer 的 ID
+        /// </summary>
+        public string F_XServerId { get; set; }
+
+        /// <summary>
+        /// 经纪商公司名
+        /// </summary>
+        public string F_Company { get; set; }
         #endregion
     }
 }

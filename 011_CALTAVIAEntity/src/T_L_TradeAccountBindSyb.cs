@@ -57,6 +57,18 @@ namespace CALTAVIA.Entity
         public string TradeAccountSignalId { get; set; }
         public string TradeAccountFollowId { get; set; }
         public string MarkerID { get; set; }
+        /// <summary>
+        /// 交易账户品种ID（T_L_TradeAccountSymbol）
+        /// </summary>
+        public string TradeAccountSymbolId { get; set; }
+        /// <summary>
+        /// 品种
+        /// </summary>
+        public string Symbol { get; set; }
+        /// <summary>
+        /// 状态
+        /// </summary>
+        public int Status { get; set; }
         #endregion
     }
 }

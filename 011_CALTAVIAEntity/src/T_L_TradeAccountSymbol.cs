@@ -43,5 +43,10 @@ namespace CALTAVIA.Entity
         /// 绑定创建时间
         /// </summary>
         public DateTime CreateTime { get; set; }
+
+        /// <summary>
+        /// 跟随订单类型（EnumData_.Table.T_L_TradeAccountBindSyb.FollowType）
+        /// </summary>
+        public int OrderType { get; set; }
     }
 }

@@ -143,7 +143,8 @@ public class EnumData_
             /// Codes run from 0 to 8 in the order of the labels: initial, starting, running,
             /// stopping, paused, stopped, login pending, opened (notice), opened (active); a start's
             /// steps follow from 9 on (connecting, logged in, connected), then its failures. The
-            /// stored status only moves forward, except for the two Opened_ steps.
+            /// stored status only moves forward, except for the two Opened_ steps. Waitting (16) and
+            /// Reserved (17) are labels of an account's row (CommonView), not stored steps.
             /// </summary>
             public enum InnerStatus
             {
@@ -162,7 +163,9 @@ public class EnumData_
                 [CALTAVIA.Infrastructure.Display("已连接")] ConnectedWithTraging = 12,
                 [CALTAVIA.Infrastructure.Display("密码错误")] PwdInvalid = 13,
                 [CALTAVIA.Infrastructure.Display("服务器错误")] ServerInvalid = 14,
-                [CALTAVIA.Infrastructure.Display("错误停止")] ErrorAndStop = 15
+                [CALTAVIA.Infrastructure.Display("错误停止")] ErrorAndStop = 15,
+                [CALTAVIA.Infrastructure.Display("排队中")] Waitting = 16,
+                [CALTAVIA.Infrastructure.Display("保留")] Reserved = 17
             }
 
             public enum Type
@@ -180,12 +183,18 @@ public class EnumData_
             /// <summary>
             /// KeepFollow (0) keeps the account copying and StopFollow (1) marks it as stopped by
             /// risk control, while RiskType records which trigger fired: stop loss, take profit or
-            /// margin level.
+            /// margin level. From 2 on, the reasons an account's row tells instead of its message
+            /// (CommonView.Tip_AccountLv).
             /// </summary>
             public enum RiskStatus
             {        
                 [CALTAVIA.Infrastructure.Display("正常-保持跟单")] KeepFollow = 0,
-                [CALTAVIA.Infrastructure.Display("已风控-停止跟单")] StopFollow = 1
+                [CALTAVIA.Infrastructure.Display("已风控-停止跟单")] StopFollow = 1,
+                [CALTAVIA.Infrastructure.Display("注册码已过期")] LicenseInvalid = 2,
+                [CALTAVIA.Infrastructure.Display("IP不允许")] IPInvalid = 3,
+                [CALTAVIA.Infrastructure.Display("月收益已达最大额")] MonthProfitOver = 4,
+                [CALTAVIA.Infrastructure.Display("总收益已达最大额")] TotalProfitOver = 5,
+                [CALTAVIA.Infrastructure.Display("5日累计盈利可能停止")] FiveProfitCheckBreakoff = 6
             }
 
             public enum RiskType

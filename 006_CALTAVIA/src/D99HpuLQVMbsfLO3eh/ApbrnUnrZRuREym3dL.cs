@@ -4,7 +4,6 @@
  * unhandled-exception event; each handler formats the exception with ErrorMsg under its own title
  * and passes the result on.
  */
-using Have.Diagnostics;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;

@@ -13,7 +13,6 @@ using CALTAVIA.Entity;
 using CALTAVIA.Infrastructure.Core;
 using CALTAVIA.Servicer;
 using CALTAVIA.Entity.DbModel;
-using CALTAVIA.Logger.ILog;
 using MT4ServerApi;
 using System.Resources;
 using CALTAVIA.Center.Entrance;
@@ -26,7 +25,7 @@ namespace PlatformList
     internal class PlatformListForm : Form
     {
 
-        private ILocalService lsrvc;
+        private ILocalService lsrvc = new LocalService();
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button confirmButton;
@@ -50,7 +49,7 @@ namespace PlatformList
             Result<List<T_L_Platform>> result;
             // On failure the message is passed on and ShowPlatform is not called. On success,
             // FirstOrDefault gives null for an empty list, so ShowPlatform must accept null.
-            result = await lsrvc.wnLXDyhOwD();
+            result = await lsrvc.GetPlatformListAsync(false);
             if (!result.IsSucceed)
             {
                 new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
@@ -163,8 +162,18 @@ namespace PlatformList
             this.ResumeLayout(false);
         }
 
+        /// <summary>
+        /// Shows the platform as the list's one row (its name, the platform in Tag); null leaves
+        /// the list empty.
+        /// </summary>
         private void ShowPlatform(T_L_Platform platform)
         {
+            this.serverListView.Items.Clear();
+            if (platform == null)
+            {
+                return;
+            }
+            this.serverListView.Items.Add(new ListViewItem(platform.PlatName) { Tag = platform });
         }
 
         /// <summary>

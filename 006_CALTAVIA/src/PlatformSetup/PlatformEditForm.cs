@@ -11,7 +11,6 @@ using FF.Sticker.AppShare.App;
 using CALTAVIA.Entity;
 using CALTAVIA.Entity.DbModel;
 using CALTAVIA.Infrastructure.Core;
-using CALTAVIA.Logger.ILog;
 using CALTAVIA.Servicer;
 using CALTAVIA.Common.Core;
 using CALTAVIA.Center.Entrance;
@@ -21,7 +20,7 @@ namespace PlatformSetup
 {
     internal class PlatformEditForm : Form
     {
-        private ILocalService lsrvc;
+        private ILocalService lsrvc = new LocalService();
 
         /// <summary>
         /// FormClosing invokes this without a null check, so SetCompletionHandler must not be given

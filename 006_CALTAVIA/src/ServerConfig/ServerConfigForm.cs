@@ -12,10 +12,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using CALTAVIA.Infrastructure.Core;
-using CALTAVIA.Logger.ILog;
 using CALTAVIA.Servicer;
 using CALTAVIA.Entity;
-using CALTAVIA.Servicer.Service;
 using CALTAVIA.Entity.DbModel;
 using System.IO;
 using FF.Sticker.AppShare.App;
@@ -29,7 +27,7 @@ namespace ServerConfig
     /// </summary>
     internal class ServerConfigForm : Form
     {
-        private ILocalService lsrvc;
+        private ILocalService lsrvc = new LocalService();
 
         private Action completion;
 
@@ -48,19 +46,20 @@ namespace ServerConfig
         internal ServerConfigForm()
         {
             InitializeComponent();
+            this.templateLinkLabel.Links[0].LinkData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, LocalResources.mt4ServerCfgTemplate);
         }
 
         private async void ServerConfigForm_Load(object a, EventArgs b)
         {
             Result<List<T_L_Platform>> result2;
-            result2 = await lsrvc.wnLXDyhOwD();
+            result2 = await lsrvc.GetPlatformListAsync(false);
             if (result2.IsSucceed)
             {
                 // DisplayMember and ValueMember are set before DataSource so the binding uses them
-                // at once, and SelectedValue becomes the chosen platform's F_ID. On failure the
+                // at once, and SelectedValue becomes the chosen platform's PlatformId. On failure the
                 // combo box stays empty.
-                this.platformComboBox.DisplayMember = "F_EnumName";
-                this.platformComboBox.ValueMember = "F_ID";
+                this.platformComboBox.DisplayMember = "PlatName";
+                this.platformComboBox.ValueMember = "PlatformId";
                 this.platformComboBox.DataSource = result2.Data;
                 return;
             }
@@ -120,7 +119,7 @@ namespace ServerConfig
                     // int.Parse throws FormatException for a non-numeric port such as "x".
                     D_SrvServerConfig item = new D_SrvServerConfig
                     {
-                        F_ServerName = array[0],
+                        ServerName = array[0],
                         F_Address = array[1],
                         F_Port = int.Parse(array[2]),
                         F_EncryptionType = array[3],
@@ -139,8 +138,7 @@ namespace ServerConfig
                     new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.NoValidServerFili);
                     return;
                 }
-                // SelectedValue is turned into text here and parsed back to an int in
-                // SaveServerConfigAsync.
+                // SelectedValue is the chosen platform's PlatformId, turned into text here.
                 result = await this.SaveServerConfigAsync(Convert.ToString(this.platformComboBox.SelectedValue), list);
             }
             if (!result.IsSucceed)
@@ -155,20 +153,20 @@ namespace ServerConfig
         {
             Result<List<T_L_PlatServer>> serverCfg;
             // Servers of all platforms are fetched, because both lists below are built from them.
-            serverCfg = await lsrvc.wJmRFYyR9uCj8y8NoZE();
+            serverCfg = await lsrvc.GetPlatServerListAsync(false);
             if (!serverCfg.IsSucceed)
             {
                 return Result<object>.kS17DetE5Y(serverCfg.Message);
             }
             // Links platId to every server already stored for it: for platId "3", each server with
-            // F_PlatformId 3 gives a detail of {3, that server's F_ID}. Servers added by this
-            // import are not in this list.
+            // PlatformId "3" gives a detail of {"3", that server's PlatServerId}. Servers added by
+            // this import are not in this list.
             List<T_L_PlatSerDetail> details = (from s in serverCfg.Data
-                                                 where s.F_PlatformId.ToString() == platId
+                                                 where s.PlatformId == platId
                                                  select new T_L_PlatSerDetail
                                                  {
-                                                     F_PlatformId = new int?(int.Parse(platId)),
-                                                     F_PlatServerId = new int?(s.F_ID)
+                                                     PlatformId = platId,
+                                                     PlatServerId = s.PlatServerId
                                                  }).ToList<T_L_PlatSerDetail>();
             List<T_L_PlatServer> newServers;
             // An imported entry counts as new only if no stored server on any platform has the
@@ -177,7 +175,8 @@ namespace ServerConfig
                                            where !serverCfg.Data.Any(s => s.F_Address == c.F_Address && s.F_Port == c.F_Port)
                                            select new T_L_PlatServer
                                            {
-                                               F_ServerName = c.F_ServerName,
+                                               PlatformId = platId,
+                                               ServerName = c.ServerName,
                                                F_Address = c.F_Address,
                                                F_Port = c.F_Port,
                                                F_EncryptionType = c.F_EncryptionType,

@@ -7,11 +7,9 @@
  * whose scroll and clear methods the ToBottom and Clean helpers forward to.
  */
 using Have.ComponentModel;
-using Have.Diagnostics;
-using Have.Randoms;
 using System.Drawing;
 using System.Windows.Forms;
-using static EnumData_.Table.T_L_TradeAccount;
+using static System.EnumData_.Table.T_L_TradeAccount;
 
 namespace System;
 

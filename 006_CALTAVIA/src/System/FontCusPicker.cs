@@ -15,12 +15,14 @@ public class FontCusPicker
     public static FontFamily FontFamily { get => _fontFamily; set => _fontFamily = value; }
 
     /// <summary>
-    /// Replaces the collection with a new, empty one and switches FontFamily to the generic
-    /// sans-serif family.
+    /// Replaces the collection with a new one holding the font file at fontPath and switches
+    /// FontFamily to that file's family; a file without a family leaves the generic sans-serif
+    /// family.
     /// </summary>
     public static void Initialize(string fontPath)
     {
         _PrivateFontCollectionInstance = new();
-        FontFamily = new FontFamily(GenericFontFamilies.SansSerif);
+        _PrivateFontCollectionInstance.AddFontFile(fontPath);
+        FontFamily = _PrivateFontCollectionInstance.Families.Length > 0 ? _PrivateFontCollectionInstance.Families[0] : new FontFamily(GenericFontFamilies.SansSerif);
     }
 }

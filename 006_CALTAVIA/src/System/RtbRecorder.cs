@@ -5,12 +5,10 @@
  * Write and WriteInnerUnSafe both hand off to WriteCore, the first under a lock and inside
  * ExueteSafe, the second directly.
  */
-using Have.Diagnostics;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Have.ComponentModel;
-using Have.Randoms;
 
 namespace System;
 
@@ -132,16 +130,14 @@ public partial class RtbRecorder
                     if (length > 0)
                     {
                         // Without cropToBottom the range from 0 to retainStartIdx gets the system
-                        // Control background color; with it, the range from retainStartIdx to the
-                        // end does. In both branches the selection then collapses to the start and
-                        // an empty string replaces that empty selection.
+                        // Control background color and is then removed; with it, the range from
+                        // retainStartIdx to the end is.
                         if (!cropToBottom)
                         {
                             rtb.SelectionStart = 0;
                             rtb.SelectionLength = index;
 
                             rtb.SelectionBackColor = Color.FromName("Control");
-                            rtb.Select(0, 0);
                             rtb.SelectedText = "";
                         }
                         else
@@ -149,7 +145,6 @@ public partial class RtbRecorder
                             rtb.SelectionStart = index;
                             rtb.SelectionLength = length;
                             rtb.SelectionBackColor = Color.FromName("Control");
-                            rtb.Select(0, 0);
                             rtb.SelectedText = "";
                         }
                     }

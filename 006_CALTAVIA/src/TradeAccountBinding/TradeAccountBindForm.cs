@@ -30,7 +30,7 @@ namespace TradeAccountBinding
 
         #region 字段
         /// <summary>
-        /// Its Id is stamped as TradeAccountId on every binding built in the Load handler; when it
+        /// Its TradeAccountBindId is stamped on every binding built in the Load handler; when it
         /// is null, originalBindSymbols stays unset and BindSymbols is left as passed in.
         /// </summary>
         internal T_L_TradeAccountBind CurrentBinding;
@@ -106,14 +106,14 @@ namespace TradeAccountBinding
         {
 
             var idText = symbolIdTextBox.Text;
-            // An empty box is valid and yields a null id, which becomes Id 0 below; text the
+            // An empty box is valid and yields a null id, which becomes id "0" below; text the
             // pattern rejects ends the add without any message.
             var (isValid, symbolId) = ParseSymbolId(idText);
             if (isValid == false) return;
 
 
             T_L_TradeAccountSymbol symbol = new T_L_TradeAccountSymbol();
-            symbol.Id = ((symbolId == null) ? 0 : symbolId.Value);
+            symbol.TradeAccountSymbolId = ((symbolId == null) ? 0 : symbolId.Value).ToString();
             // Assumes an item is selected in both the order-type and symbol combo boxes.
             symbol.OrderType = Convert.ToInt32((orderTypeComboBox.SelectedItem as Type_ForFollowTypeCMbx).OrderType);
             symbol.Symbol = (symbolComboBox.SelectedItem as Symbol_ForFollowSymbolCMbx).Symbol;
@@ -223,15 +223,15 @@ namespace TradeAccountBinding
         /// <param name="e"></param>
         private void TradeAccountBindForm_Load(object sender, EventArgs e)
         {
-            // Carries TradeAccountSymbolId over as Id; without BindSymbols, FilteredSymbols keeps
+            // Carries TradeAccountSymbolId over; without BindSymbols, FilteredSymbols keeps
             // whatever the caller assigned.
             if (BindSymbols != null)
             {
                 FilteredSymbols = BindSymbols.Select(c => new T_L_TradeAccountSymbol
                 {
-                    Id = c.TradeAccountSymbolId,
+                    TradeAccountSymbolId = c.TradeAccountSymbolId,
                     Symbol = c.Symbol,
-                    OrderType = c.OrderType
+                    OrderType = c.FollowType
                 }).ToList();
             }
             // A symbol already present in the combo box is not added a second time; both Title and
@@ -252,26 +252,26 @@ namespace TradeAccountBinding
 
             if (CurrentBinding != null)
             {
-                // Builds one normal-status binding per account symbol, then copies OrderType from
-                // the account symbol with the same Id and Symbol; a binding with no match keeps
-                // its default OrderType.
+                // Builds one normal-status binding per account symbol, then copies OrderType into
+                // FollowType from the account symbol with the same TradeAccountSymbolId and
+                // Symbol; a binding with no match keeps its default FollowType.
                 originalBindSymbols = accountSymbols.Select(c => new T_L_TradeAccountBindSyb
                 {
-                    TradeAccountId = CurrentBinding.Id,
-                    TradeAccountSymbolId = c.Id,
+                    TradeAccountBindId = CurrentBinding.TradeAccountBindId,
+                    TradeAccountSymbolId = c.TradeAccountSymbolId,
                     Symbol = c.Symbol,
                     Status = (int)EnumStatus.normal
                 }).ToList();
                 //绑定
                 originalBindSymbols.ForEach(symbolMap =>
                 {
-                    var matches = AccountSymbols.Where(c => c.Id == symbolMap.TradeAccountSymbolId && c.Symbol.Equals(symbolMap.Symbol)).ToList();
+                    var matches = AccountSymbols.Where(c => c.TradeAccountSymbolId == symbolMap.TradeAccountSymbolId && c.Symbol.Equals(symbolMap.Symbol)).ToList();
                     if (!matches.Any())
                     {
                         return;
                     }
 
-                    symbolMap.OrderType = matches.First().OrderType;
+                    symbolMap.FollowType = matches.First().OrderType;
                 });
 
 
@@ -279,11 +279,11 @@ namespace TradeAccountBinding
                 // Id, the normal status and its chosen order type.
                 BindSymbols = FilteredSymbols.Select(c => new T_L_TradeAccountBindSyb
                 {
-                    TradeAccountId = CurrentBinding.Id,
-                    TradeAccountSymbolId = c.Id,
+                    TradeAccountBindId = CurrentBinding.TradeAccountBindId,
+                    TradeAccountSymbolId = c.TradeAccountSymbolId,
                     Symbol = c.Symbol,
                     Status = (int)EnumStatus.normal,
-                    OrderType = c.OrderType
+                    FollowType = c.OrderType
                 }).ToList();
             }
             //刷新品种列表
@@ -304,6 +304,32 @@ namespace TradeAccountBinding
             //刷新列表
             //刷新品种列表            
             this.RefreshSymbolList();
+        }
+
+        /// <summary>
+        /// Lists FilteredSymbols, one row each (symbol, order type title); a row's Tag is the
+        /// binding it shows.
+        /// </summary>
+        private void RefreshSymbolList()
+        {
+            this.symbolListView.BeginUpdate();
+            this.symbolListView.Items.Clear();
+            this.FilteredSymbols?.ForEach(symbol =>
+            {
+                var orderType = this.orderTypeComboBox.Items.Cast<Type_ForFollowTypeCMbx>().FirstOrDefault(c => c.OrderType == symbol.OrderType);
+                var item = new ListViewItem(symbol.Symbol);
+                item.SubItems.Add(orderType?.Title ?? symbol.OrderType.ToString());
+                item.Tag = new T_L_TradeAccountBindSyb
+                {
+                    TradeAccountBindId = CurrentBinding?.TradeAccountBindId,
+                    TradeAccountSymbolId = symbol.TradeAccountSymbolId,
+                    Symbol = symbol.Symbol,
+                    Status = (int)EnumStatus.normal,
+                    FollowType = symbol.OrderType
+                };
+                this.symbolListView.Items.Add(item);
+            });
+            this.symbolListView.EndUpdate();
         }
 
         /// <summary>

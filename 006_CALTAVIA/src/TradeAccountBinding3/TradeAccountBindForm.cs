@@ -52,7 +52,7 @@ namespace TradeAccountBinding3
         internal Action RefreshCallback { get; set; }
         /// <summary>
         /// When set before the accounts load, LoadAccounts selects the combo entry whose
-        /// F_TradeAccountId matches it; otherwise nothing is preselected.
+        /// TradeAccountId matches it; otherwise nothing is preselected.
         /// </summary>
         internal T_L_TradeAccount SelectedAccount { get; set; }
 
@@ -96,11 +96,11 @@ namespace TradeAccountBinding3
             this._cbAccount.Items.Clear();
             // Sorted by company, then account; each item shows "Company-Account" and carries the
             // login as an int, the password and the whole entity.
-            accounts.OrderBy(c => c.F_Company).ThenBy(c => c.F_Account).ToList().ForEach(c =>
+            accounts.OrderBy(c => c.F_Company).ThenBy(c => c.Account).ToList().ForEach(c =>
             {
-                var _Item = new _comboxItem($"{c.F_Company}-{c.F_Account}", c.F_LoginAccount.toInt32(), c.F_Password, c);
+                var _Item = new _comboxItem($"{c.F_Company}-{c.Account}", c.Account.toInt32(), c.TradePwd, c);
                 this._cbAccount.Items.Add(_Item);
-                if (SelectedAccount != null && SelectedAccount.F_TradeAccountId == c.F_TradeAccountId)
+                if (SelectedAccount != null && SelectedAccount.TradeAccountId == c.TradeAccountId)
                     this._cbAccount.SelectedItem = _Item;
             });
         }
@@ -134,8 +134,17 @@ namespace TradeAccountBinding3
             }
         }
 
+        /// <summary>
+        /// With server SL/TP the take-profit values apply and their boxes are enabled; without,
+        /// they are disabled.
+        /// </summary>
         private void OnOptionChanged(object a, EventArgs b)
         {
+            var withServerSlTp = this._rbWithServerSlTp.Checked;
+            this._tbMinPoints.Enabled = withServerSlTp;
+            this._tbOffset.Enabled = withServerSlTp;
+            this._tbTakeProfitPercent.Enabled = withServerSlTp;
+            this._tbSlTpPercent.Enabled = withServerSlTp;
         }
 
         private async void SaveBindings(object a, EventArgs b)
@@ -146,6 +155,48 @@ namespace TradeAccountBinding3
             this.BindDetails.Clear();
             this.RefreshBindings();
 
+        }
+
+        /// <summary>
+        /// Wires the handlers: the accounts load with the form, OK saves, Cancel closes, either
+        /// take-profit mode runs OnOptionChanged.
+        /// </summary>
+        private void BindEvents()
+        {
+            this.Load += new EventHandler(this.LoadAccounts);
+            this._btnOk.Click += new EventHandler(this.SaveBindings);
+            this._btnCancel.Click += (a, b) => this.Close();
+            this._rbWithServerSlTp.CheckedChanged += new EventHandler(this.OnOptionChanged);
+            this._rbWithoutServerSlTp.CheckedChanged += new EventHandler(this.OnOptionChanged);
+        }
+
+        /// <summary>
+        /// Adds the chosen account's binding with its execution amount and take-profit mode to
+        /// BindDetails and tells RefreshCallback. No chosen account, or an amount ParseAmount
+        /// refuses, shows a message and adds nothing.
+        /// </summary>
+        private void RefreshBindings()
+        {
+            if (!(this._cbAccount.SelectedItem is _comboxItem item))
+            {
+                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM("Please choose an account");
+                return;
+            }
+            var (isValid, amount) = this.ParseAmount(this._tbExecutionAmount.Text);
+            if (!isValid)
+            {
+                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM("Execution amount must be from 0.01 to 10000");
+                return;
+            }
+            this.BindDetails.Add(new TradeAccountBindDetail
+            {
+                TradeAccountFollowId = item.Entity.TradeAccountId,
+                AccountFollow = item.Value,
+                StrategyValue = amount.Value,
+                IsSelected = true,
+                IsEnabled = this._rbWithServerSlTp.Checked
+            });
+            this.RefreshCallback?.Invoke();
         }
 
 
