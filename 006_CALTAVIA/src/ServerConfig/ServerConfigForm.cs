@@ -83,8 +83,14 @@ namespace ServerConfig
         {
             string filePath = this.filePathTextBox.Text;
             Result<object> result;
-            // FileMode.Open needs an existing file. The stream stays open until the save has
-            // finished, because that await is inside the using block.
+            // FileMode.Open needs an existing file, so a missing one is refused with its message
+            // first. The stream stays open until the save has finished, because that await is
+            // inside the using block.
+            if (!File.Exists(filePath))
+            {
+                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.mt4ServerCfgNotFound + filePath);
+                return;
+            }
             using (FileStream input = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 Result<List<string>> result2 = wXgFbCB5VWEKUlmS6WQ.SNXb1LL5Ogt(input);

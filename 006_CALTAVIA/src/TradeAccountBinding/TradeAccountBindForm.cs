@@ -209,7 +209,10 @@ namespace TradeAccountBinding
             // that list holds at disposal.
             OnBindingsChanged?.Invoke(originalBindSymbols);
 
-            this.Close();
+            // Closing disposes the form again (with disposing true): only the Clear path's
+            // Dispose(false) closes, else the two would call each other without end.
+            if (!disposing)
+                this.Close();
 
             base.Dispose(disposing);
         }

@@ -14,7 +14,7 @@ namespace TradeAccountBinding3
 {
     internal partial class TradeAccountBindForm : Form
     {
-        private ILocalService _localService;
+        private ILocalService _localService = new LocalService();
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label _lblExecutionAmount;
         private System.Windows.Forms.Label _lblRangeHint;

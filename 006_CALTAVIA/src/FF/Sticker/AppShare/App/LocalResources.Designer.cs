@@ -66,6 +66,11 @@ namespace FF.Sticker.AppShare.App
         internal static string mt4ServerCfgHead => ResourceManager.GetString("mt4ServerCfgHead", Culture);
 
         /// <summary>
+        /// ServerConfigForm: a missing file, followed by its path
+        /// </summary>
+        internal static string mt4ServerCfgNotFound => ResourceManager.GetString("mt4ServerCfgNotFound", Culture);
+
+        /// <summary>
         /// ServerConfigForm: a read failure, followed by its message
         /// </summary>
         internal static string mt4ServerCfgFormatError => ResourceManager.GetString("mt4ServerCfgFormatError", Culture);
