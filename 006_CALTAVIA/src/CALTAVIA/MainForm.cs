@@ -120,17 +120,46 @@ namespace CALTAVIA
             }
         }
 
-        ListViewItem SelectedItem() => signallerListView.SelectedItems.Cast<ListViewItem>().Concat(followerListView.SelectedItems.Cast<ListViewItem>()).FirstOrDefault();
+        static ListViewItem Selected(ListView lv) => lv.SelectedItems.Cast<ListViewItem>().FirstOrDefault();
+
+        ListViewItem SelectedItem() => Selected(signallerListView) ?? Selected(followerListView);
 
         T_L_TradeAccount SelectedAccount() => SelectedItem()?.Tag as T_L_TradeAccount;
 
-        void OpenSymbolBinding()
+        /// <summary>
+        /// Opens the symbol binding form on the selected account's symbols. With a signal and a
+        /// follower selected, the follower is bound to the signal lot for lot, and the symbols the
+        /// form hands back on close are stored with that binding.
+        /// </summary>
+        internal TradeAccountBinding.TradeAccountBindForm OpenSymbolBinding()
         {
-            var account = SelectedAccount();
-            var form = new TradeAccountBinding.TradeAccountBindForm();
-            if (account != null)
-                form.AccountSymbols = lsrvc.GetTradeAccountSymbolList(account.TradeAccountId).Data;
+            var signal = Selected(signallerListView)?.Tag as T_L_TradeAccount;
+            var follow = Selected(followerListView)?.Tag as T_L_TradeAccount;
+            var account = follow ?? signal;
+            var form = new TradeAccountBinding.TradeAccountBindForm
+            {
+                AccountSymbols = account == null ? new List<T_L_TradeAccountSymbol>() : lsrvc.GetTradeAccountSymbolList(account.TradeAccountId).Data,
+                BindSymbols = new List<T_L_TradeAccountBindSyb>(),
+            };
+            if (signal != null && follow != null)
+            {
+                var bind = new T_L_TradeAccountBind { TradeAccountBindId = Guid.NewGuid().ToString("N"), TradeAccountSignalId = signal.TradeAccountId, AccountSignal = signal.Account, TradeAccountFollowId = follow.TradeAccountId, AccountFollow = follow.Account, StrategyValue = 1 };
+                form.CurrentBinding = bind;
+                form.OnBindingsChanged = symbols =>
+                {
+                    symbols.ForEach(c =>
+                    {
+                        c.TradeAccountBindSybId = Guid.NewGuid().ToString("N");
+                        (c.TradeAccountSignalId, c.AccountSignal, c.TradeAccountFollowId, c.AccountFollow) = (signal.TradeAccountId, signal.Account, follow.TradeAccountId, follow.Account);
+                        c.SignalSymbol = c.FollowSymbol = c.Symbol;
+                    });
+                    var saved = lsrvc.ExTradeAccountBind(follow.TradeAccountId, new List<T_L_TradeAccountBind> { bind }, symbols);
+                    ServiceCacheHelper.Abandon_AccountBinds(signal.TradeAccountId);
+                    CommonView.Tip_Tracing(saved.isSuccess ? $"跟随帐号[{follow.Account}]已绑定信号帐号[{signal.Account}]" : saved.desc, saved.isSuccess ? Color.Green : Color.Red);
+                };
+            }
             form.Show(this);
+            return form;
         }
 
         /// <summary>

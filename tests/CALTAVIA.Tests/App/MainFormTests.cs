@@ -1,0 +1,170 @@
+using System.Windows.Forms;
+using CALTAVIA.Center;
+using CALTAVIA.Entity;
+using CALTAVIA.Repository.IDatabase;
+using CALTAVIA.Servicer;
+using CALTAVIA.Tests.Center;
+using CALTAVIA.Tests.Servicer;
+using FF.Sticker.AppShare.App;
+using ServerConfig;
+using Xunit;
+using static CALTAVIA.Tests.Forms.FormsUi;
+using static System.EnumData_.Free;
+using Info = System.SystemData_.ServerInfo;
+using AccType = System.EnumData_.Table.T_L_TradeAccount.Type;
+
+namespace CALTAVIA.Tests.App;
+
+/// <summary>
+/// The main window (jobs A1-A3) on a temporary database, its platform's server being the stand-in
+/// MT4 server.
+/// </summary>
+[Collection("Global")]
+public class MainFormTests : IClassFixture<MT4ServerFixture>, IClassFixture<LocalDbFixture>
+{
+    readonly ILocalService _svc = new LocalService();
+    readonly T_L_Platform _platform = new T_L_Platform { PlatformId = Guid.NewGuid().ToString("N"), PlatName = "Stand-in", CreateTime = DateTime.Now };
+
+    readonly MT4ServerFixture _server;
+
+    public MainFormTests(MT4ServerFixture server, LocalDbFixture db)
+    {
+        _server = server;
+        Info.Database.Master_Local_Base_Biz = db.Path;
+        var srv = new T_L_PlatServer { PlatServerId = Guid.NewGuid().ToString("N"), PlatformId = _platform.PlatformId, ServerName = "Live", CreateTime = DateTime.Now };
+        using var c = DbLibrary.CreateConnection(DbLibrary.Database._bind);
+        c.Insert(_platform);
+        c.Insert(srv);
+        c.Insert(new T_L_PlatSerDetail { PlatSerDetailId = Guid.NewGuid().ToString("N"), PlatServerId = srv.PlatServerId, ServerName = "Live", ServerHost = MT4ServerFixture.Host, ServerPort = server.Port, Delay = 10 });
+    }
+
+    static MainForm Open(out RichTextBox tracing)
+    {
+        var form = new MainForm(new LocalService());
+        form.Show();
+        tracing = form.tracingBox;
+        return form;
+    }
+
+    async Task<Result<object>> Add(MainForm form, int login, string password, AccType type, string platformId = null)
+    {
+        platformId ??= _platform.PlatformId;
+        form.accountBox.Text = login.ToString();
+        form.passwordBox.Text = password;
+        form.typeBox.SelectedItem = type;
+        form.platformBox.SelectedItem = form.platformBox.Items.Cast<T_L_Platform>().Single(p => p.PlatformId == platformId);
+        return await form.AddAccountAsync();
+    }
+
+    [Fact]
+    public void A1_MainWindow_ListsTheStoredAccountsByType()
+    {
+        using (var c = DbLibrary.CreateConnection(DbLibrary.Database._bind))
+            c.Insert(new T_L_TradeAccount { TradeAccountId = Guid.NewGuid().ToString("N"), Account = 7001, Type = (int)AccType.Follow, Remark = "stored" });
+        Run(async msgs =>
+        {
+            var form = Open(out _);
+            await Until(() => form.followerListView.Items.Count > 0);
+            var row = form.followerListView.Items.Cast<ListViewItem>().Single(i => i.Text == "7001");
+            Assert.Equal("stored", row.SubItems[2].Text);
+            Assert.DoesNotContain(form.signallerListView.Items.Cast<ListViewItem>(), i => i.Text == "7001");
+            Assert.Same(form.signallerListView, CommonView.SignallerLv);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void A2_AddAccount_StoresItWithRiskAndSymbols_AndAWrongPasswordStoresNothing()
+    {
+        var (login, password, _) = MT4ServerFixture.Accounts[1];
+        Run(async msgs =>
+        {
+            var form = Open(out var tracing);
+            var refused = await Add(form, login, password + "x", AccType.Signal);
+            Assert.False(refused.isSuccess);
+            Assert.DoesNotContain(_svc.GetTradeAccountList().Data, a => a.Account == login);
+
+            Assert.True((await Add(form, login, password, AccType.Signal)).isSuccess, tracing.Text);
+            var stored = _svc.GetTradeAccountList(AccType.Signal).Data.Single(a => a.Account == login);
+            Assert.Equal(password, PlatAccountHelper.Decrypt_AccountPwd(stored.TradePwd).data);
+            Assert.Contains(_svc.GetTradeAccountSymbolList(stored.TradeAccountId).Data, s => s.Symbol == "EURUSD");
+            Assert.True(_svc.GetTradeAccountRisk(login).isSuccess);
+            Assert.Contains(form.signallerListView.Items.Cast<ListViewItem>(), i => i.Text == login.ToString());
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void A3_StartAndPause_TheSelectedAccount_ShowStatusOnItsRow()
+    {
+        var (login, password, _) = MT4ServerFixture.Accounts[3];
+        Run(async msgs =>
+        {
+            var form = Open(out var tracing);
+            Assert.True((await Add(form, login, password, AccType.Follow)).isSuccess, tracing.Text);
+            var row = form.followerListView.Items.Cast<ListViewItem>().Single(i => i.Text == login.ToString());
+            row.Selected = true;
+
+            Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
+            Assert.Equal("已连接-无跟随", row.SubItems[1].Text);
+            Assert.Contains("已连接", row.SubItems[2].Text);
+
+            Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
+            Assert.NotEqual("已连接-无跟随", row.SubItems[1].Text);
+            form.Close();
+        });
+    }
+
+    static ListViewItem Select(ListView lv, int login)
+    {
+        var row = lv.Items.Cast<ListViewItem>().Single(i => i.Text == login.ToString());
+        row.Selected = true;
+        return row;
+    }
+
+    /// <summary>The README's walk-through: import the server, add, bind, start, a typed trade copied.</summary>
+    [Fact]
+    public void Walkthrough_ServerImported_AccountsAddedAndBound_ATypedTradeIsCopied()
+    {
+        var (signal, signalPwd, _) = MT4ServerFixture.Accounts[0];
+        var (follow, followPwd, _) = MT4ServerFixture.Accounts[2];
+        var plat = new T_L_Platform { PlatName = "Walk", CreateTime = DateTime.Now };
+        Assert.True(_svc.AddPlatform(plat).IsSucceed);
+        var file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllLines(file, new[] { LocalResources.mt4ServerCfgHead, $"StandIn,{MT4ServerFixture.Host},{_server.Port},none,stand-in,StandIn.srv" });
+        Run(async msgs =>
+        {
+            var import = new ServerConfigForm();
+            import.Show();
+            var combo = Field<ComboBox>(import, "platformComboBox");
+            await Until(() => combo.Items.Count > 0);
+            combo.SelectedValue = plat.PlatformId;
+            var imported = false;
+            import.Completion = () => imported = true;
+            Field<TextBox>(import, "filePathTextBox").Text = file;
+            Field<Button>(import, "importButton").PerformClick();
+            await Until(() => imported);
+            import.Close();
+
+            var form = Open(out var tracing);
+            Assert.True((await Add(form, signal, signalPwd, AccType.Signal, plat.PlatformId)).isSuccess, tracing.Text);
+            Assert.True((await Add(form, follow, followPwd, AccType.Follow, plat.PlatformId)).isSuccess, tracing.Text);
+            Select(form.signallerListView, signal);
+            var followRow = Select(form.followerListView, follow);
+            form.OpenSymbolBinding().Close();
+            await Until(() => tracing.Text.Contains("已绑定"));
+
+            Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
+            form.signallerListView.SelectedItems.Clear();
+            Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
+            _server.Send($"open {signal} EURUSD buy 0.1");
+            await Until(() => tracing.Text.Contains("跟单开仓"));
+
+            Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
+            Select(form.signallerListView, signal);
+            followRow.Selected = false;
+            Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
+            form.Close();
+        });
+    }
+}
