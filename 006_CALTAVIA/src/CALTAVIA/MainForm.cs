@@ -52,11 +52,17 @@ namespace CALTAVIA
             body.Panel2.Controls.Add(tracingBox);
 
             var menu = new MenuStrip();
-            menu.Items.Add("平台设置", null, (s, e) => new PlatformSetup.PlatformEditForm().Show(this));
-            menu.Items.Add("平台列表", null, (s, e) => new PlatformList.PlatformListForm().Show(this));
-            menu.Items.Add("服务器导入", null, (s, e) => new ServerConfig.ServerConfigForm().Show(this));
+            // The platforms and accounts are read again when a setup form closes.
+            void Open(Form form)
+            {
+                form.FormClosed += (s, e) => LoadLists();
+                form.Show(this);
+            }
+            menu.Items.Add("平台设置", null, (s, e) => Open(new PlatformSetup.PlatformEditForm()));
+            menu.Items.Add("平台列表", null, (s, e) => Open(new PlatformList.PlatformListForm()));
+            menu.Items.Add("服务器导入", null, (s, e) => Open(new ServerConfig.ServerConfigForm()));
             menu.Items.Add("品种绑定", null, (s, e) => OpenSymbolBinding());
-            menu.Items.Add("账户绑定", null, (s, e) => new TradeAccountBinding3.TradeAccountBindForm { SelectedAccount = SelectedAccount() }.Show(this));
+            menu.Items.Add("账户绑定", null, (s, e) => Open(new TradeAccountBinding3.TradeAccountBindForm { SelectedAccount = SelectedAccount() }));
 
             Controls.Add(body);
             Controls.Add(inputs);
@@ -80,6 +86,8 @@ namespace CALTAVIA
             QuoteClientManage.progressNotice_order = m => CommonView.Tip_Tracing(m.msg,
                 m.sign == QuoteClientManage.TracingSign.Error ? Color.Red : m.sign == QuoteClientManage.TracingSign.Warn ? Color.DarkOrange : Color.Blue);
 
+            signallerListView.SelectedIndexChanged += (s, e) => lastSelected = Selected(signallerListView) ?? lastSelected;
+            followerListView.SelectedIndexChanged += (s, e) => lastSelected = Selected(followerListView) ?? lastSelected;
             addButton.Click += async (s, e) => await AddAccountAsync();
             startButton.Click += async (s, e) => await StartSelectedAsync(LoginExeType.Start);
             pauseButton.Click += async (s, e) => await StartSelectedAsync(LoginExeType.PauseAccount);
@@ -122,7 +130,12 @@ namespace CALTAVIA
 
         static ListViewItem Selected(ListView lv) => lv.SelectedItems.Cast<ListViewItem>().FirstOrDefault();
 
-        ListViewItem SelectedItem() => Selected(signallerListView) ?? Selected(followerListView);
+        /// <summary>
+        /// The row selected last, in either list, while it is still selected.
+        /// </summary>
+        ListViewItem lastSelected;
+
+        ListViewItem SelectedItem() => lastSelected is { Selected: true, ListView: not null } ? lastSelected : Selected(signallerListView) ?? Selected(followerListView);
 
         T_L_TradeAccount SelectedAccount() => SelectedItem()?.Tag as T_L_TradeAccount;
 

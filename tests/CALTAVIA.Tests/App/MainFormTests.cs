@@ -154,15 +154,20 @@ public class MainFormTests : IClassFixture<MT4ServerFixture>, IClassFixture<Loca
             form.OpenSymbolBinding().Close();
             await Until(() => tracing.Text.Contains("已绑定"));
 
+            // Start and Pause act on the row selected last.
             Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
-            form.signallerListView.SelectedItems.Clear();
+            Assert.Equal("已连接", followRow.SubItems[1].Text);
+            var signalRow = Select(form.signallerListView, signal);
+            signalRow.Selected = false;
+            signalRow.Selected = true;
             Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
+            Assert.Equal("已连接", signalRow.SubItems[1].Text);
             _server.Send($"open {signal} EURUSD buy 0.1");
             await Until(() => tracing.Text.Contains("跟单开仓"));
 
             Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
-            Select(form.signallerListView, signal);
             followRow.Selected = false;
+            followRow.Selected = true;
             Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
             form.Close();
         });
