@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using CALTAVIA.Center;
 using CALTAVIA.Entity;
+using CALTAVIA.Tests.Servicer;
 using Xunit;
 
 namespace CALTAVIA.Tests.Center;
@@ -69,9 +70,9 @@ public class PlatAccountHelperTests : IClassFixture<MT4ServerFixture>
 }
 
 [Collection("Global")]
-public class PlatAccountHelperDelayTests : IClassFixture<CenterDbFixture>
+public class PlatAccountHelperDelayTests : IClassFixture<LocalDbFixture>
 {
-    public PlatAccountHelperDelayTests(CenterDbFixture db)
+    public PlatAccountHelperDelayTests(LocalDbFixture db)
     {
         System.SystemData_.ServerInfo.Database.Master_Local_Base_Biz = db.Path;
     }

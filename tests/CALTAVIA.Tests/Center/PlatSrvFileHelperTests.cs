@@ -4,15 +4,16 @@ using CALTAVIA.Buffer.Cache;
 using CALTAVIA.Center;
 using CALTAVIA.Entity;
 using CALTAVIA.Servicer;
+using CALTAVIA.Tests.Servicer;
 using Xunit;
 using Info = System.SystemData_.ServerInfo;
 
 namespace CALTAVIA.Tests.Center;
 
 [Collection("Global")]
-public class PlatSrvFileHelperTests : IClassFixture<CenterDbFixture>
+public class PlatSrvFileHelperTests : IClassFixture<LocalDbFixture>
 {
-    public PlatSrvFileHelperTests(CenterDbFixture db)
+    public PlatSrvFileHelperTests(LocalDbFixture db)
     {
         Info.Database.Master_Local_Base_Biz = db.Path;
         // Accounts starting with 8 belong to the broker "Broker".

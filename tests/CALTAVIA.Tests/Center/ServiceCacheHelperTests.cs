@@ -1,17 +1,18 @@
 using CALTAVIA.Center;
 using CALTAVIA.Entity;
 using CALTAVIA.Servicer;
+using CALTAVIA.Tests.Servicer;
 using Xunit;
 using Info = System.SystemData_.ServerInfo;
 
 namespace CALTAVIA.Tests.Center;
 
 [Collection("Global")]
-public class ServiceCacheHelperTests : IClassFixture<CenterDbFixture>
+public class ServiceCacheHelperTests : IClassFixture<LocalDbFixture>
 {
     readonly ILocalService _svc = new LocalService();
 
-    public ServiceCacheHelperTests(CenterDbFixture db)
+    public ServiceCacheHelperTests(LocalDbFixture db)
     {
         Info.Database.Master_Local_Base_Biz = db.Path;
     }
