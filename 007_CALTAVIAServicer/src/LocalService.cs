@@ -1183,8 +1183,6 @@ namespace CALTAVIA.Servicer
         public virtual Result<Object> Close()
         {
             Result<object> result = new Result<object>();
-            dbConnection?.Dispose();
-            dbConnection = null;
             ClearPool();
             result.strong(null);
             return result;
