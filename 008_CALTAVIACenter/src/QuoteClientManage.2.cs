@@ -70,7 +70,6 @@ namespace CALTAVIA.Center
                         return Failed(InnerStatus.PwdInvalid, ResultCode.C_PASSWORD_ERROR, "密码无法解密");
 
                     progressNotice((InnerStatus.Opened_Notice, $"帐号[{account}]开启：{serverList.Count}个服务器"));
-                    loginLoopStart?.Invoke((clientMap.Pending_login_TK, clientMap.Pending_login_TK_SYS_LOOP_MAX));
                     var errors = new List<Exception>();
                     var login = await Task.Run(() => PlatAccountHelper.TestLoginAccount_ServerInner(account, pwd.data, serverList, clientMap.Pending_login_TK_SYS_LOOP_MAX,
                         s => progressNotice((InnerStatus.Connecting, $"帐号[{account}]连接第[{s.sIndex}/{s.serverCount}]个服务器 {serverList[s.sIndex - 1].ServerName}")),
