@@ -46,6 +46,7 @@ public class InnerLogTempUtilityTests
 
         queue.ProduceMsg(2);
         Assert.True(SpinWait.SpinUntil(() => seen.Count == 2, 5000));
-        Assert.Equal(new[] { 1, 2 }, seen);
+        // The put-back may land behind 2 (the failure is seen before the message is queued again).
+        Assert.Equal(new[] { 1, 2 }, seen.OrderBy(m => m));
     }
 }
