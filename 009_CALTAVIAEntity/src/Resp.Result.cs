@@ -1,6 +1,6 @@
 /*
- * Wraps any response payload with a status flag, a code and an optional remark. Either constructor
- * sets Status and stores code.ToString() as Code, and the second constructor also sets Data.
+ * Wraps any response payload with a status flag, a code and an optional remark. Each constructor
+ * given a code sets Status and stores code.ToString() as Code, and those given data also set Data.
  * Success and Message are computed when read: Success maps Status to "Success" or "Error", and
  * Message just returns Code.
  */
