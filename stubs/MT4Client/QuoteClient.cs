@@ -24,16 +24,6 @@ namespace TradingAPI.MT4Server
         volatile bool _loggedIn;
         OrderClient _orderClient;
 
-        public QuoteClient() { }
-
-        public QuoteClient(int user, string password, string host, int port)
-        {
-            User = user;
-            Password = password;
-            Connection.Host = host;
-            Connection.Port = port;
-        }
-
         /// <summary>Account number to log in with.</summary>
         public int User { get; set; }
         public string Password { get; set; }
@@ -51,9 +41,6 @@ namespace TradingAPI.MT4Server
         internal IPAddress RemoteAddress { get; private set; }
 
         public event EventHandler<OrderUpdateEventArgs> OnOrderUpdate;
-        public event EventHandler<QuoteEventArgs> OnQuote;
-        /// <summary>Raised when the connection is lost (not on Disconnect).</summary>
-        public event EventHandler<DisconnectEventArgs> OnDisconnect;
 
         /// <summary>The TCP connection to the server is open.</summary>
         public bool Connected() => _tcp?.Client?.Connected == true;
@@ -121,9 +108,6 @@ namespace TradingAPI.MT4Server
         public Order CloseOrder(int ticket, double lots) => Orders.CloseOrder(ticket, lots);
 
         OrderClient Orders => _orderClient ??= new OrderClient(this);
-
-        /// <summary>All open orders of the logged-in account.</summary>
-        public Order[] GetOpenedOrders() => ToOrders(Request("orders", User));
 
         /// <summary>Orders of the account (it must be the logged-in one) closed between from and to (server time).</summary>
         public Order[] GetOrdersHistory(int account, DateTime from, DateTime to) => ToOrders(Request("history", account, from, to));
@@ -210,8 +194,6 @@ namespace TradingAPI.MT4Server
                 _loggedIn = false;
                 _tcp = null;
                 tcp.Close();
-                var args = new DisconnectEventArgs { Exception = new ConnectException("Connection lost", error) };
-                Raise(() => OnDisconnect?.Invoke(this, args));
             }
         }
 
@@ -241,9 +223,6 @@ namespace TradingAPI.MT4Server
                         known.Ask = s.Ask;
                         known.LastBidTime = s.LastBidTime;
                         LastOnTick = DateTime.Now;
-                        var args = new QuoteEventArgs { Symbol = s.Symbol, Bid = s.Bid, Ask = s.Ask, Time = ServerTime };
-                        if (OnQuote != null)
-                            Raise(() => OnQuote?.Invoke(this, args));
                     }
                     else
                         (fresh ??= new Dictionary<string, SymbolInfo>(Symbols.ToDictionary(p => p.Key, p => p.Value)))[s.Symbol] = s;

@@ -82,19 +82,6 @@ namespace TradingAPI.MT4Server
         public int? srcToken { get; internal set; }
     }
 
-    public class QuoteEventArgs : EventArgs
-    {
-        public string Symbol { get; internal set; }
-        public double Bid { get; internal set; }
-        public double Ask { get; internal set; }
-        public DateTime Time { get; internal set; }
-    }
-
-    public class DisconnectEventArgs : EventArgs
-    {
-        public Exception Exception { get; internal set; }
-    }
-
     /// <summary>The server refused a request; Message is the server's reason (e.g. "Invalid password", "Invalid ticket").</summary>
     public class ServerException : Exception
     {
