@@ -210,9 +210,13 @@ namespace TradeAccountBinding
             OnBindingsChanged?.Invoke(originalBindSymbols);
 
             // Closing disposes the form again (with disposing true): only the Clear path's
-            // Dispose(false) closes, else the two would call each other without end.
+            // Dispose(false) closes, else the two would call each other without end, and the
+            // caller, told already, is not told again.
             if (!disposing)
+            {
+                bindingsChangedHandler = null;
                 this.Close();
+            }
 
             base.Dispose(disposing);
         }

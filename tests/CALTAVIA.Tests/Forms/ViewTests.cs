@@ -28,12 +28,13 @@ public class ViewTests
         Run(async msgs =>
         {
             List<T_L_TradeAccountBindSyb> handedBack = null;
+            var told = 0;
             var form = new SymbolForm
             {
                 AccountSymbols = new List<T_L_TradeAccountSymbol> { Sym("s1", "EURUSD"), Sym("s2", "GBPUSD") },
                 BindSymbols = new List<T_L_TradeAccountBindSyb> { new T_L_TradeAccountBindSyb { TradeAccountSymbolId = "s1", Symbol = "EURUSD", FollowType = 3 } },
                 CurrentBinding = new T_L_TradeAccountBind { TradeAccountBindId = "b1" },
-                OnBindingsChanged = list => handedBack = list
+                OnBindingsChanged = list => { handedBack = list; told++; }
             };
             form.Show();
             var symbols = Field<ComboBox>(form, "symbolComboBox");
@@ -64,6 +65,7 @@ public class ViewTests
             Field<Button>(form, "clearButton").PerformClick();
             Assert.Empty(form.FilteredSymbols);
             Assert.Equal(new[] { "EURUSD" }, handedBack.Select(c => c.Symbol));
+            Assert.Equal(1, told);
             Assert.True(form.IsDisposed);
         });
     }
