@@ -1,6 +1,6 @@
 /*
  * The XServer this program runs as: its id is the setting XServerId of the program's config file
- * (appSettings), read on first use; the start or a test may set it.
+ * (appSettings), read on first use; a test may set it.
  */
 using System.Configuration;
 
