@@ -25,12 +25,13 @@ public class LoggingTests
         CommonHelper.Logger.FinalShutdown();
 
         var root = Path.Combine(dir, "logs");
+        // Tests of other classes running meanwhile may log too: only this test's lines are looked at.
         var log = Lines(root, "Log");
-        Assert.Single(log);
-        Assert.Matches(@"^\[\d{4}-\d\d-\d\d [\d:.]+\] \[WARN\] started \{0\}$", log[0]);
-        Assert.EndsWith("[INFO] a text", Lines(root, "Text").Single());
-        Assert.EndsWith("[INFO] inner", Lines(root, "Inner_Server").Single());
-        Assert.EndsWith("[ERROR] from the helpers", Lines(root, "AppRuntime").Single());
+        Assert.DoesNotContain(log, l => l.EndsWith(" hidden"));
+        Assert.Matches(@"^\[\d{4}-\d\d-\d\d [\d:.]+\] \[WARN\] started \{0\}$", Assert.Single(log, l => l.Contains("started")));
+        Assert.Contains(Lines(root, "Text"), l => l.EndsWith("[INFO] a text"));
+        Assert.Contains(Lines(root, "Inner_Server"), l => l.EndsWith("[INFO] inner"));
+        Assert.Contains(Lines(root, "AppRuntime"), l => l.EndsWith("[ERROR] from the helpers"));
     }
 
     [Fact]
@@ -51,7 +52,7 @@ public class LoggingTests
 
         Assert.False(File.Exists(old));
         Assert.True(File.Exists(young));
-        Assert.Matches(@"^detail \[\d{4}-\d\d-\d\d [\d:.]+\] \[DEBUG\]$", File.ReadAllLines(Directory.GetFiles(dir, "Log_*.log").Single(f => f != young)).Single());
+        Assert.Matches(@"^detail \[\d{4}-\d\d-\d\d [\d:.]+\] \[DEBUG\]$", File.ReadAllLines(Directory.GetFiles(dir, "Log_*.log").Single(f => f != young)).Single(l => l.StartsWith("detail")));
     }
 
     [Fact]
