@@ -23,6 +23,7 @@ using EnumTable = System.EnumData_.Table;
 using InnerStatus = System.EnumData_.Table.T_L_TradeAccount.InnerStatus;
 using AccountType = System.EnumData_.Table.T_L_TradeAccount.Type;
 using OrderType = System.EnumData_.Table.T_L_OrderCommon.Type;
+using FollowType = System.EnumData_.Table.T_L_TradeAccountBindSyb.FollowType;
 
 namespace CALTAVIA.Center
 {
@@ -302,6 +303,12 @@ namespace CALTAVIA.Center
                 if (map == null || !follow.Symbols.ContainsKey(map.FollowSymbol))
                 {
                     progressNotice_order?.Invoke(($"{info} {ResultCode.C_NO_MAPPING_SYMBOL}: 品种没有映射", TracingSign.Warn));
+                    continue;
+                }
+                // The symbol's follow type (ALL = ONLY_BUY | ONLY_SELL) names the sides that are copied.
+                if ((map.FollowType & (int)(s.Type == Op.Buy ? FollowType.ONLY_BUY : FollowType.ONLY_SELL)) == 0)
+                {
+                    progressNotice_order?.Invoke(($"{info} 跟随类型为{(FollowType)map.FollowType}，不跟此方向", TracingSign.Warn));
                     continue;
                 }
                 if (!QcHelper.BeTradeTime_Symbol(follow, follow.ServerTime, map.FollowSymbol))

@@ -7,6 +7,7 @@
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using CALTAVIA.AppShare.App;
 using CALTAVIA.Center;
 using CALTAVIA.Entity;
 using CALTAVIA.Infrastructure.Core;
@@ -14,6 +15,7 @@ using CALTAVIA.Servicer;
 using static System.EnumData_.Free;
 using AccountType = System.EnumData_.Table.T_L_TradeAccount.Type;
 using InnerStatus = System.EnumData_.Table.T_L_TradeAccount.InnerStatus;
+using FollowType = System.EnumData_.Table.T_L_TradeAccountBindSyb.FollowType;
 
 namespace CALTAVIA
 {
@@ -62,7 +64,7 @@ namespace CALTAVIA
             menu.Items.Add("平台列表", null, (s, e) => Open(new PlatformList.PlatformListForm()));
             menu.Items.Add("服务器导入", null, (s, e) => Open(new ServerConfig.ServerConfigForm()));
             menu.Items.Add("品种绑定", null, (s, e) => OpenSymbolBinding());
-            menu.Items.Add("账户绑定", null, (s, e) => Open(new TradeAccountBinding3.TradeAccountBindForm { SelectedAccount = SelectedAccount() }));
+            menu.Items.Add("账户绑定", null, (s, e) => OpenAccountBinding());
 
             Controls.Add(body);
             Controls.Add(inputs);
@@ -86,8 +88,13 @@ namespace CALTAVIA
             QuoteClientManage.progressNotice_order = m => CommonView.Tip_Tracing(m.msg,
                 m.sign == QuoteClientManage.TracingSign.Error ? Color.Red : m.sign == QuoteClientManage.TracingSign.Warn ? Color.DarkOrange : Color.Blue);
 
-            signallerListView.SelectedIndexChanged += (s, e) => lastSelected = Selected(signallerListView) ?? lastSelected;
-            followerListView.SelectedIndexChanged += (s, e) => lastSelected = Selected(followerListView) ?? lastSelected;
+            foreach (var lv in new[] { signallerListView, followerListView })
+            {
+                // A click on a row makes it the one Start / Pause act on, even when it was selected already.
+                EventHandler pick = (s, e) => lastSelected = Selected(lv) ?? lastSelected;
+                lv.SelectedIndexChanged += pick;
+                lv.Click += pick;
+            }
             addButton.Click += async (s, e) => await AddAccountAsync();
             startButton.Click += async (s, e) => await StartSelectedAsync(LoginExeType.Start);
             pauseButton.Click += async (s, e) => await StartSelectedAsync(LoginExeType.PauseAccount);
@@ -131,7 +138,7 @@ namespace CALTAVIA
         static ListViewItem Selected(ListView lv) => lv.SelectedItems.Cast<ListViewItem>().FirstOrDefault();
 
         /// <summary>
-        /// The row selected last, in either list, while it is still selected.
+        /// The row selected or clicked last, in either list, while it is still selected.
         /// </summary>
         ListViewItem lastSelected;
 
@@ -166,11 +173,29 @@ namespace CALTAVIA
                         (c.TradeAccountSignalId, c.AccountSignal, c.TradeAccountFollowId, c.AccountFollow) = (signal.TradeAccountId, signal.Account, follow.TradeAccountId, follow.Account);
                         c.SignalSymbol = c.FollowSymbol = c.Symbol;
                     });
+                    // The follower leaves the signals it followed before: their cached bindings go too.
+                    var before = lsrvc.GetTradeAccountBindList(follow.TradeAccountId, AccountType.Follow).Data ?? new List<T_L_TradeAccountBind>();
                     var saved = lsrvc.ExTradeAccountBind(follow.TradeAccountId, new List<T_L_TradeAccountBind> { bind }, symbols);
-                    ServiceCacheHelper.Abandon_AccountBinds(signal.TradeAccountId);
+                    before.Select(c => c.TradeAccountSignalId).Append(signal.TradeAccountId).Distinct().ToList().ForEach(id => ServiceCacheHelper.Abandon_AccountBinds(id));
                     CommonView.Tip_Tracing(saved.isSuccess ? $"跟随帐号[{follow.Account}]已绑定信号帐号[{signal.Account}]" : saved.desc, saved.isSuccess ? Color.Green : Color.Red);
                 };
             }
+            form.Show(this);
+            return form;
+        }
+
+        /// <summary>
+        /// Opens the account binding form on the selected account; what its OK stores is read
+        /// again, and the copier's cached bindings are dropped so that it uses the new amount.
+        /// </summary>
+        internal TradeAccountBinding3.TradeAccountBindForm OpenAccountBinding()
+        {
+            var form = new TradeAccountBinding3.TradeAccountBindForm { SelectedAccount = SelectedAccount() };
+            form.RefreshCallback = () =>
+            {
+                LoadLists();
+                lsrvc.GetTradeAccountBindList().Data?.ForEach(c => ServiceCacheHelper.Abandon_AccountBinds(c.TradeAccountSignalId));
+            };
             form.Show(this);
             return form;
         }
@@ -206,6 +231,9 @@ namespace CALTAVIA
                     TradeAccountId = Guid.NewGuid().ToString("N"),
                     PlatServerId = server.PlatServerId,
                     ServerName = server.ServerName,
+                    // The account binding form lists the current XServer's accounts by their broker.
+                    F_XServerId = XServer.Instance.Id,
+                    F_Company = platform.PlatName,
                     Account = account,
                     TradePwd = PlatAccountHelper.Encrypt_AccountPwd(password).data,
                     Type = (int)type,
@@ -215,7 +243,7 @@ namespace CALTAVIA
                     UpdateTime = DateTime.Now,
                 };
                 var risk = new T_L_TradeAccountRisk { TradeAccountRiskId = Guid.NewGuid().ToString("N"), TradeAccountId = accountEn.TradeAccountId, Account = account, LimitUpdateTime = DateTime.Now, RiskTime = DateTime.Now };
-                var symbols = qc.Symbols.Keys.Select(s => new T_L_TradeAccountSymbol { TradeAccountSymbolId = Guid.NewGuid().ToString("N"), TradeAccountId = accountEn.TradeAccountId, Account = account, Type = (int)type, Symbol = s, CreateTime = DateTime.Now }).ToList();
+                var symbols = qc.Symbols.Keys.Select(s => new T_L_TradeAccountSymbol { TradeAccountSymbolId = Guid.NewGuid().ToString("N"), TradeAccountId = accountEn.TradeAccountId, Account = account, Type = (int)type, Symbol = s, OrderType = (int)FollowType.ALL, CreateTime = DateTime.Now }).ToList();
                 PlatAccountHelper.TryDisConnectInner(qc, 0);
                 result = lsrvc.AddTradeAccountWithExSymbols(accountEn, risk, symbols);
                 CommonView.Tip_Tracing(result.isSuccess ? $"{login.desc} {server.ServerName}" : result.desc, result.isSuccess ? Color.Green : Color.Red);

@@ -205,8 +205,14 @@ namespace TradeAccountBinding
             }
             //强制垃圾回收
             GC.Collect();
-            // Passes originalBindSymbols, not FilteredSymbols, so the caller receives whatever
-            // that list holds at disposal.
+            // Passes originalBindSymbols, not FilteredSymbols: a symbol the user picked takes the
+            // order types picked for it (BUY and SELL together make ALL), the others keep theirs.
+            originalBindSymbols?.ForEach(symbolMap =>
+            {
+                var picked = FilteredSymbols?.Where(c => c.Symbol.Equals(symbolMap.Symbol)).ToList();
+                if (picked?.Any() == true)
+                    symbolMap.FollowType = picked.Aggregate(0, (type, c) => type | c.OrderType);
+            });
             OnBindingsChanged?.Invoke(originalBindSymbols);
 
             // Closing disposes the form again (with disposing true): only the Clear path's

@@ -172,8 +172,9 @@ namespace TradeAccountBinding3
 
         /// <summary>
         /// Adds the chosen account's binding with its execution amount and take-profit mode to
-        /// BindDetails and tells RefreshCallback. No chosen account, or an amount ParseAmount
-        /// refuses, shows a message and adds nothing.
+        /// BindDetails, stores the amount on the account's bindings as a follower (their signal
+        /// and symbols stay) and tells RefreshCallback. No chosen account, or an amount
+        /// ParseAmount refuses, shows a message and stores nothing.
         /// </summary>
         private void RefreshBindings()
         {
@@ -196,6 +197,15 @@ namespace TradeAccountBinding3
                 IsSelected = true,
                 IsEnabled = this._rbWithServerSlTp.Checked
             });
+            var binds = this._localService.GetTradeAccountBindList(item.Entity.TradeAccountId, System.EnumData_.Table.T_L_TradeAccount.Type.Follow).Data ?? new List<T_L_TradeAccountBind>();
+            binds.ForEach(c => c.StrategyValue = amount.Value);
+            var symbols = binds.SelectMany(c => this._localService.GetTradeAccountBindSymbolList(c.TradeAccountBindId).Data).ToList();
+            var saved = this._localService.ExTradeAccountBind(item.Entity.TradeAccountId, binds, symbols);
+            if (!saved.isSuccess)
+            {
+                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(saved.desc);
+                return;
+            }
             this.RefreshCallback?.Invoke();
         }
 

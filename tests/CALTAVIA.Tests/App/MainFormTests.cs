@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CALTAVIA.Center;
 using CALTAVIA.Entity;
@@ -122,13 +123,43 @@ public class MainFormTests : IClassFixture<MT4ServerFixture>, IClassFixture<Loca
         return row;
     }
 
+    /// <summary>A click on the row, whether it was selected already or not.</summary>
+    static ListViewItem Click(ListView lv, int login)
+    {
+        var row = Select(lv, login);
+        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(lv, new object[] { EventArgs.Empty });
+        return row;
+    }
+
+    [Fact]
+    public void A7_RebindingAFollower_DropsTheCachedBindingsOfItsOldSignal()
+    {
+        var accounts = new[] { (9101, AccType.Signal), (9102, AccType.Signal), (9201, AccType.Follow) }
+            .Select(a => new T_L_TradeAccount { TradeAccountId = Guid.NewGuid().ToString("N"), Account = a.Item1, Type = (int)a.Item2 }).ToList();
+        using (var c = DbLibrary.CreateConnection(DbLibrary.Database._bind))
+            accounts.ForEach(a => c.Insert(a));
+        Run(async msgs =>
+        {
+            var form = Open(out _);
+            await Until(() => form.followerListView.Items.Count > 0);
+            Select(form.signallerListView, 9101);
+            Select(form.followerListView, 9201);
+            form.OpenSymbolBinding().Close();
+            Assert.Single((await ServiceCacheHelper.Search_AccountBindsAsync(accounts[0].TradeAccountId, false)).data);
+            Select(form.signallerListView, 9102);
+            form.OpenSymbolBinding().Close();
+            Assert.Empty((await ServiceCacheHelper.Search_AccountBindsAsync(accounts[0].TradeAccountId, false)).data);
+            form.Close();
+        });
+    }
+
     /// <summary>The README's walk-through: import the server, add, bind, start, a typed trade copied.</summary>
     [Fact]
     public void Walkthrough_ServerImported_AccountsAddedAndBound_ATypedTradeIsCopied()
     {
         var (signal, signalPwd, _) = MT4ServerFixture.Accounts[0];
         var (follow, followPwd, _) = MT4ServerFixture.Accounts[2];
-        var plat = new T_L_Platform { PlatName = "Walk", CreateTime = DateTime.Now };
+        var plat = new T_L_Platform { PlatName = "MTradium", CreateTime = DateTime.Now };
         Assert.True(_svc.AddPlatform(plat).IsSucceed);
         var file = System.IO.Path.GetTempFileName();
         System.IO.File.WriteAllLines(file, new[] { LocalResources.mt4ServerCfgHead, $"StandIn,{MT4ServerFixture.Host},{_server.Port},none,stand-in,StandIn.srv" });
@@ -149,25 +180,55 @@ public class MainFormTests : IClassFixture<MT4ServerFixture>, IClassFixture<Loca
             var form = Open(out var tracing);
             Assert.True((await Add(form, signal, signalPwd, AccType.Signal, plat.PlatformId)).isSuccess, tracing.Text);
             Assert.True((await Add(form, follow, followPwd, AccType.Follow, plat.PlatformId)).isSuccess, tracing.Text);
-            Select(form.signallerListView, signal);
-            var followRow = Select(form.followerListView, follow);
-            form.OpenSymbolBinding().Close();
+            var signalRow = Click(form.signallerListView, signal);
+            var followRow = Click(form.followerListView, follow);
+            // GBPUSD follows sells only, the other symbols both sides.
+            var symbolForm = form.OpenSymbolBinding();
+            var symbols = Field<ComboBox>(symbolForm, "symbolComboBox");
+            symbols.SelectedItem = symbols.Items.Cast<CALTAVIA.AppShare.App.Symbol_ForFollowSymbolCMbx>().Single(c => c.Symbol == "GBPUSD");
+            Field<ComboBox>(symbolForm, "orderTypeComboBox").SelectedIndex = 1;
+            Field<Button>(symbolForm, "addSymbolButton").PerformClick();
+            symbolForm.Close();
             await Until(() => tracing.Text.Contains("已绑定"));
+            var followId = ((T_L_TradeAccount)followRow.Tag).TradeAccountId;
+            var bindId = _svc.GetTradeAccountBindList(followId, AccType.Follow).Data.Single().TradeAccountBindId;
+            var followTypes = _svc.GetTradeAccountBindSymbolList(bindId).Data.ToDictionary(c => c.Symbol, c => c.FollowType);
+            Assert.Equal((2, 3), (followTypes["GBPUSD"], followTypes["EURUSD"]));
 
-            // Start and Pause act on the row selected last.
-            Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
-            Assert.Equal("已连接", followRow.SubItems[1].Text);
-            var signalRow = Select(form.signallerListView, signal);
-            signalRow.Selected = false;
-            signalRow.Selected = true;
+            // Start and Pause act on the row clicked last, selected already or not.
+            Click(form.signallerListView, signal);
             Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
             Assert.Equal("已连接", signalRow.SubItems[1].Text);
-            _server.Send($"open {signal} EURUSD buy 0.1");
-            await Until(() => tracing.Text.Contains("跟单开仓"));
+            Click(form.followerListView, follow);
+            Assert.True((await form.StartSelectedAsync(LoginExeType.Start)).isSuccess, tracing.Text);
+            Assert.Equal("已连接", followRow.SubItems[1].Text);
 
+            // The account binding form lists the follower, added under the platform MTradium; OK stores the amount.
+            var bindForm = form.OpenAccountBinding();
+            var account = Field<ComboBox>(bindForm, "_cbAccount");
+            await Until(() => account.SelectedItem != null);
+            Assert.Equal($"MTradium-{follow}", account.SelectedItem.ToString());
+            Field<TextBox>(bindForm, "_tbExecutionAmount").Text = "0.005";
+            Field<Button>(bindForm, "_btnOk").PerformClick();
+            await Until(() => msgs.Count == 1);
+            Assert.Equal(1, _svc.GetTradeAccountBindList(followId, AccType.Follow).Data.Single().StrategyValue);
+            Field<TextBox>(bindForm, "_tbExecutionAmount").Text = "0.5";
+            Field<Button>(bindForm, "_btnOk").PerformClick();
+            Assert.Equal(0.5m, _svc.GetTradeAccountBindList(followId, AccType.Follow).Data.Single().StrategyValue);
+            Assert.Equal(followTypes, _svc.GetTradeAccountBindSymbolList(bindId).Data.ToDictionary(c => c.Symbol, c => c.FollowType));
+            bindForm.Close();
+
+            _server.Send($"open {signal} EURUSD buy 0.2");
+            await Until(() => tracing.Text.Contains("跟单开仓"));
+            Assert.Contains(" 0.1手", tracing.Text);
+            _server.Send($"open {signal} GBPUSD buy 0.2");
+            await Until(() => tracing.Text.Contains("不跟此方向"));
+            _server.Send($"open {signal} GBPUSD sell 0.2");
+            await Until(() => Regex.Matches(tracing.Text, "跟单开仓").Count == 2);
+
+            Click(form.signallerListView, signal);
             Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
-            followRow.Selected = false;
-            followRow.Selected = true;
+            Click(form.followerListView, follow);
             Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
             form.Close();
         });

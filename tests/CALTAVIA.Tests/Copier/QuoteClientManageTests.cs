@@ -61,7 +61,7 @@ public class QuoteClientManageTests : IClassFixture<MT4ServerFixture>, IClassFix
     void Bind(T_L_TradeAccount signal, T_L_TradeAccount follow, Strategy strategy, decimal value, Direction direction, string symbol, string followSymbol)
     {
         var bind = new T_L_TradeAccountBind { TradeAccountBindId = NewId(), TradeAccountSignalId = signal.TradeAccountId, AccountSignal = signal.Account, TradeAccountFollowId = follow.TradeAccountId, AccountFollow = follow.Account, StrategyType = (int)strategy, StrategyValue = value, StrategyDirection = (int)direction };
-        var map = new T_L_TradeAccountBindSyb { TradeAccountBindId = bind.TradeAccountBindId, TradeAccountFollowId = follow.TradeAccountId, SignalSymbol = symbol, FollowSymbol = followSymbol };
+        var map = new T_L_TradeAccountBindSyb { TradeAccountBindId = bind.TradeAccountBindId, TradeAccountFollowId = follow.TradeAccountId, SignalSymbol = symbol, FollowSymbol = followSymbol, FollowType = 3 };
         Assert.True(_svc.ExTradeAccountBind(follow.TradeAccountId, new List<T_L_TradeAccountBind> { bind }, new List<T_L_TradeAccountBindSyb> { map }).IsSucceed);
     }
 
