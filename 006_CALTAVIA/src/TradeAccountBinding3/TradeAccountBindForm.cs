@@ -357,7 +357,7 @@ namespace TradeAccountBinding3
             this._panelMain.Controls.Add(this._gbTakeProfitMode);
             this._panelMain.Location = new System.Drawing.Point(2, 2);
             this._panelMain.Name = "_panelMain";
-            this._panelMain.Size = new System.Drawing.Size(451, 490);
+            this._panelMain.Size = new System.Drawing.Size(451, 530);
             this._panelMain.TabIndex = 0;
             this._panelMain.Paint += new System.Windows.Forms.PaintEventHandler(this.OnPanelPaint);
             // 
