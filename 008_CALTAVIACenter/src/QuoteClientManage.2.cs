@@ -72,7 +72,7 @@ namespace CALTAVIA.Center
                     progressNotice((InnerStatus.Opened_Notice, $"帐号[{account}]开启：{serverList.Count}个服务器"));
                     var errors = new List<Exception>();
                     var login = await Task.Run(() => PlatAccountHelper.TestLoginAccount_ServerInner(account, pwd.data, serverList, clientMap.Pending_login_TK_SYS_LOOP_MAX,
-                        s => progressNotice((InnerStatus.Connecting, $"帐号[{account}]连接第[{s.sIndex}/{s.serverCount}]个服务器 {serverList[s.sIndex - 1].ServerName}")),
+                        s => { if (clientMap.GetMapOrPending(account, type) != null) progressNotice((InnerStatus.Connecting, $"帐号[{account}]连接第[{s.sIndex}/{s.serverCount}]个服务器 {serverList[s.sIndex - 1].ServerName}")); },//暂停了的不再告知
                         null,
                         f => { errors.Add(f.exception); return false; }));//失败不留: 第一项即成功的连线
                     if (!login.isOK)
@@ -87,7 +87,6 @@ namespace CALTAVIA.Center
                     qc = login.qc_result!;
                     qc.__AccountId = accountEn.TradeAccountId;
                     qc.__Type = type;
-                    progressNotice((InnerStatus.Logedin, $"帐号[{account}]已登录 {serverList[login.srvIndex].ServerName}，余额{qc.Account.Balance}，净值{qc.Account.Equity}"));
 
                     /*登录中 -> 连线*/
                     qc.OnOrderUpdate += OnOrderUpdated_Group;
@@ -101,6 +100,7 @@ namespace CALTAVIA.Center
                         Logout(qc);
                         return new Result<object>($"帐号[{account}]登录中已暂停", ResultCode.C_ACCOUNT_STATUS_PAUSE);
                     }
+                    progressNotice((InnerStatus.Logedin, $"帐号[{account}]已登录 {serverList[login.srvIndex].ServerName}，余额{qc.Account.Balance}，净值{qc.Account.Equity}"));
 
                     var binds = type == (int)AccountType.Signal
                         ? await ServiceCacheHelper.Search_AccountBindsAsync(accountEn.TradeAccountId, false)

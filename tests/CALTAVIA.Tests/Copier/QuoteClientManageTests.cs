@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using CALTAVIA.Center;
 using CALTAVIA.Entity;
@@ -46,13 +48,13 @@ public class QuoteClientManageTests : IClassFixture<MT4ServerFixture>, IClassFix
 
     static string NewId() => Guid.NewGuid().ToString("N");
 
-    /// <summary>An account on its own platform server: a dead address (fastest) and the stand-in (slower).</summary>
-    T_L_TradeAccount Add(int login, string pwd, AccType type, decimal balance = 0)
+    /// <summary>An account on its own platform server: a dead address or firstPort (fastest) and the stand-in (slower).</summary>
+    T_L_TradeAccount Add(int login, string pwd, AccType type, decimal balance = 0, int? firstPort = null)
     {
         var srv = NewId();
         var acc = new T_L_TradeAccount { TradeAccountId = NewId(), PlatServerId = srv, ServerName = "Live", Account = login, TradePwd = PlatAccountHelper.Encrypt_AccountPwd(pwd).data, Type = (int)type, Balance = balance };
         using var c = DbLibrary.CreateConnection(DbLibrary.Database._bind);
-        c.Insert(new T_L_PlatSerDetail { PlatServerId = srv, ServerName = "Dead", ServerHost = MT4ServerFixture.Host, ServerPort = PlatAccountHelperTests.ClosedPort(), Delay = 10 });
+        c.Insert(new T_L_PlatSerDetail { PlatServerId = srv, ServerName = "Dead", ServerHost = MT4ServerFixture.Host, ServerPort = firstPort ?? PlatAccountHelperTests.ClosedPort(), Delay = 10 });
         c.Insert(new T_L_PlatSerDetail { PlatServerId = srv, ServerName = "Live", ServerHost = MT4ServerFixture.Host, ServerPort = _server.Port, Delay = 50 });
         c.Insert(acc);
         return acc;
@@ -193,6 +195,22 @@ public class QuoteClientManageTests : IClassFixture<MT4ServerFixture>, IClassFix
             await Run(signal, LoginExeType.PauseAccount);
             await Run(follow, LoginExeType.PauseAccount);
         }
+    }
+
+    [Fact]
+    public async Task Pause_WhileTheFirstServerHangs_KeepsThePausedStatus()
+    {
+        var hang = new TcpListener(IPAddress.Loopback, 0);
+        hang.Start();
+        // The only Follow row of 1002: the pause of a pending login finds its row by number and type.
+        var acc = Add(1002, "signal1002", AccType.Follow, firstPort: ((IPEndPoint)hang.LocalEndpoint).Port);
+        var start = Run(acc, LoginExeType.Start);
+        using (await hang.AcceptTcpClientAsync())
+            await Run(acc, LoginExeType.PauseAccount);
+        hang.Stop();
+
+        Assert.Equal(ResultCode.C_ACCOUNT_STATUS_PAUSE, (await start).result.code);
+        Assert.Equal(Status.PAUSED, Stored(acc));
     }
 
     [Fact]
