@@ -91,7 +91,8 @@ namespace CALTAVIA.Center
 
 			// Needs, in turn, a leading number from ParseCommentNo, a comma followed by + or -
 			// (its sign is kept), and then the dotted or space-separated form; any failure returns
-			// status false with all nulls, and account and ticket must both be positive.
+			// status false with all nulls; the account (a mask, 0 for some accounts) must not be
+			// negative and the ticket must be positive.
 			var orderCmtInfo = ParseCommentNo(comment);
 			if(orderCmtInfo.status == false)
 				return (false, null, null, null, null);
@@ -121,7 +122,7 @@ namespace CALTAVIA.Center
 				account = Convert.ToInt32(commentAry[2]);
 				ticket = Convert.ToInt32(commentAry[3].Split(',')[0]);
 
-				if(account > 0 && ticket > 0)
+				if(account >= 0 && ticket > 0)
 					return (true, orderCmtInfo.orderCommentNo, account, ticket, sign);
 			}
 			else

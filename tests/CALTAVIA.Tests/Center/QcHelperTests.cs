@@ -110,6 +110,7 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData("IB+3.c.1234.99", false, null)]
     [InlineData("IB+0.c.1234.99,+", false, null)]
     [InlineData("IB-7.c.1234.99,-", true, 7)]
+    [InlineData("IB+3.c.0.99,+", true, 3)] // a mask of 0 (account 9183, salt 260817)
     public void ParseComment_TakesOnlyItsOwnForm(string comment, bool status, int? no)
     {
         var parsed = QcHelper.ParseComment(comment);
