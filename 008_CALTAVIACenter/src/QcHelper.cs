@@ -332,9 +332,8 @@ namespace CALTAVIA.Center
 				{
 					decimal volume = custom_lot * symbol_lot_min;
 
-					// The digits argument is the step's string length minus 2, e.g. -1 for a step
-					// printed as "1".
-					return volume.MarginRadixMove_Ceiling2(symbol_lot_step.ToString().Length - 2);
+					// Rounded up to a whole number of steps: 2.5 with step 1 gives 3.
+					return Math.Ceiling(volume / symbol_lot_step) * symbol_lot_step;
 				}
 				else
 				{

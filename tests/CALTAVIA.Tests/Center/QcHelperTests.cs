@@ -77,6 +77,7 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData(0.3, 5, 1, 0.4)]      // minimum >= 2: rounded count of minimums
     [InlineData(0.3, 0.01, 0.01, 0.3)] // whole steps above the minimum, counted without a float slip
     [InlineData(0.05, 0.1, 0.1, 0.1)] // below the minimum: the minimum
+    [InlineData(2.5, 1, 1, 3)]         // step 1 or more: rounded up to whole steps
     public void GetCorrectPrice_Open_NormalisesLots(double lots, double min, double step, double expected)
     {
         Assert.Equal((decimal)expected, QcHelper.GetCorrectPrice_Open((decimal)lots, (decimal)min, (decimal)step));

@@ -1,7 +1,7 @@
 /*
  * Small value extensions the trading library calls: text to int, null-or-default tests (of one
- * value or of two), rounding a decimal up at a decimal place, a deep copy through JSON, and a
- * stored server detail as the connection form ServerDetail.
+ * value or of two), a deep copy through JSON, and a stored server detail as the connection form
+ * ServerDetail.
  */
 using System;
 using System.Collections.Generic;
@@ -44,18 +44,6 @@ namespace CALTAVIA.Infrastructure.Core
         public static bool IsNullOrEmpty(this string? src)
         {
             return string.IsNullOrEmpty(src);
-        }
-
-        /// <summary>
-        /// 在第 digits 位小数处向上取整（digits 为负时取整到 10 的 -digits 次方）
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static decimal MarginRadixMove_Ceiling2(this decimal src, int digits)
-        {
-            decimal radix = 1;
-            for (int i = 0; i < Math.Abs(digits); i++)
-                radix *= 10;
-            return digits >= 0 ? Math.Ceiling(src * radix) / radix : Math.Ceiling(src / radix) * radix;
         }
 
         /// <summary>
