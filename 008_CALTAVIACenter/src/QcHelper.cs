@@ -418,16 +418,16 @@ namespace CALTAVIA.Center
 				}
 				else if(timeInfo.Start_DayOfWeek == timeInfo.End_DayOfWeek)
 				{
-					// A same-day window returns false at once when the start hour or start minute
-					// exceeds the end's; otherwise today's inclusive range is tested.
-					if(timeInfo.Start_Hour > timeInfo.End_Hour || timeInfo.Start_Minute > timeInfo.End_Minute)
+					// A same-day window returns false at once when its start is after its end;
+					// otherwise the inclusive range is tested on the window's own day only.
+					if(timeInfo.Start > timeInfo.End)
 					{
 						return false;
 					}
 
 					inTimes = new DateTime(currServerTime.Year, currServerTime.Month, currServerTime.Day, timeInfo.Start_Hour, timeInfo.Start_Minute, timeInfo.Start_Second);
 					outTimes = new DateTime(currServerTime.Year, currServerTime.Month, currServerTime.Day, timeInfo.End_Hour, timeInfo.End_Minute, timeInfo.End_Second);
-					if(currServerTime >= inTimes && currServerTime <= outTimes)
+					if(currServerTime.DayOfWeek == timeInfo.Start_DayOfWeek && currServerTime >= inTimes && currServerTime <= outTimes)
 					{
 						return false;
 					}

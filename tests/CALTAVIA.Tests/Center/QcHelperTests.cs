@@ -87,7 +87,9 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData("", "2024-06-05 23:55", true)]
     [InlineData("Monday 23:50:00-Sunday 23:59:59", "2024-06-05 23:55", false)] // daily window
     [InlineData("Monday 23:50:00-Sunday 23:59:59", "2024-06-05 12:00", true)]
-    [InlineData("Friday 21:00:00-Friday 22:00:00", "2024-06-05 21:30", false)] // same-day window, any day
+    [InlineData("Wednesday 10:00:00-Wednesday 12:30:00", "2024-06-05 11:15", false)] // same-day window
+    [InlineData("Wednesday 10:00:00-Wednesday 12:30:00", "2024-06-06 11:15", true)]  // on its own day only
+    [InlineData("Wednesday 09:50:00-Wednesday 10:10:00", "2024-06-05 12:00", true)]  // times compared whole
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-07 23:00", false)] // ends tomorrow: applies on Friday
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-06 23:00", true)]
     public void BeTradeTime_ChecksTheInvalidWindows(string windows, string serverTime, bool expected)
