@@ -5,7 +5,7 @@
  * the pending login and then the live connection, with its order handlers, in clientMap.
  * quoteReal_logout_async logs a connection (live or pending) out and stores the pause. Each order
  * event is first recorded in clientMap's group (OnOrderUpdated_Group): a signal account's orders are
- * stored, an open is handed to its bindings (HandleSignalAsync), and a close brings the followers in
+ * stored, an open starts one comparison (HandleSignalAsync), and a close brings the followers in
  * line before OnOrderUpdated starts the follower risk check. CompareAllFixedOrder_Follow_withSymbol_act
  * opens on each bound follower the copies of a symbol's signal orders it lacks and closes the copies
  * whose signal order has closed; CheckFollowerRiskAsync checks each bound follower's equity against
@@ -215,15 +215,16 @@ namespace CALTAVIA.Center
         }
 
         /// <summary>
-        /// 信号开单交给每个绑定
+        /// 信号开单：比对一次（覆盖每个绑定）
         /// </summary>
         static async Task HandleSignalOrderAsync(QuoteClientReal signal, T_L_OrderSignal orderEn_signal)
         {
             try
             {
                 var binds = await ServiceCacheHelper.Search_AccountBindsAsync(signal.__AccountId, false);
-                foreach (var bind in binds.data ?? new List<T_L_TradeAccountBind>())
-                    await HandleSignalAsync(bind, orderEn_signal, QcOrderMark.SUFFIX.DEFAULT);
+                // One comparison per event: it covers every binding.
+                if (binds.data?.Count > 0)
+                    await HandleSignalAsync(binds.data[0], orderEn_signal, QcOrderMark.SUFFIX.DEFAULT);
             }
             catch (Exception ex)
             {

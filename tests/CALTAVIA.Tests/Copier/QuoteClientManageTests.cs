@@ -214,6 +214,30 @@ public class QuoteClientManageTests : IClassFixture<MT4ServerFixture>, IClassFix
     }
 
     [Fact]
+    public async Task SignalTrade_RunsOneComparison_ForAllItsBindings()
+    {
+        var signal = Add(1002, "signal1002", AccType.Signal);
+        foreach (var follow in new[] { Add(2001, "follow2001", AccType.Follow), Add(2002, "follow2002", AccType.Follow) })
+            Bind(signal, follow, Strategy.RATIO_LOT, 1, Direction.NORMAL, "USDJPY", "USDJPY");
+        int Warned(int follow) { lock (_orders) return _orders.Count(o => o.StartsWith($"Warn 跟随帐号[{follow}]没有连线")); }
+        try
+        {
+            await Run(signal, LoginExeType.Start);
+            _server.Send("open 1002 USDJPY sell 0.3");
+            var ticket = Ticket(l => l.StartsWith("opened #") && l.Contains(" USDJPY sell 0.3 at"));
+
+            await Until(() => Warned(2001) > 0 && Warned(2002) > 0);
+            await Task.Delay(1000);
+            Assert.Equal((1, 1), (Warned(2001), Warned(2002)));
+            _server.Send($"close 1002 {ticket}");
+        }
+        finally
+        {
+            await Run(signal, LoginExeType.PauseAccount);
+        }
+    }
+
+    [Fact]
     public async Task Start_OfAConnectedAccount_IsRefused_AndItsStepDoesNotMoveTheStoredStatusBack()
     {
         var acc = Add(1002, "signal1002", AccType.Signal);
