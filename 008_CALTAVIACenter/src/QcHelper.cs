@@ -91,7 +91,8 @@ namespace CALTAVIA.Center
 
 			// Needs, in turn, a leading number from ParseCommentNo, a comma followed by + or -
 			// (its sign is kept), and then the dotted or space-separated form; any failure returns
-			// status false with all nulls, and account and ticket must both be positive.
+			// status false with all nulls; the account (a mask, 0 for some accounts) must not be
+			// negative and the ticket must be positive.
 			var orderCmtInfo = ParseCommentNo(comment);
 			if(orderCmtInfo.status == false)
 				return (false, null, null, null, null);
@@ -121,7 +122,7 @@ namespace CALTAVIA.Center
 				account = Convert.ToInt32(commentAry[2]);
 				ticket = Convert.ToInt32(commentAry[3].Split(',')[0]);
 
-				if(account > 0 && ticket > 0)
+				if(account >= 0 && ticket > 0)
 					return (true, orderCmtInfo.orderCommentNo, account, ticket, sign);
 			}
 			else
@@ -331,9 +332,8 @@ namespace CALTAVIA.Center
 				{
 					decimal volume = custom_lot * symbol_lot_min;
 
-					// The digits argument is the step's string length minus 2, e.g. -1 for a step
-					// printed as "1".
-					return volume.MarginRadixMove_Ceiling2(symbol_lot_step.ToString().Length - 2);
+					// Rounded up to a whole number of steps: 2.5 with step 1 gives 3.
+					return Math.Ceiling(volume / symbol_lot_step) * symbol_lot_step;
 				}
 				else
 				{
@@ -418,16 +418,16 @@ namespace CALTAVIA.Center
 				}
 				else if(timeInfo.Start_DayOfWeek == timeInfo.End_DayOfWeek)
 				{
-					// A same-day window returns false at once when the start hour or start minute
-					// exceeds the end's; otherwise today's inclusive range is tested.
-					if(timeInfo.Start_Hour > timeInfo.End_Hour || timeInfo.Start_Minute > timeInfo.End_Minute)
+					// A same-day window returns false at once when its start is after its end;
+					// otherwise the inclusive range is tested on the window's own day only.
+					if(timeInfo.Start > timeInfo.End)
 					{
 						return false;
 					}
 
 					inTimes = new DateTime(currServerTime.Year, currServerTime.Month, currServerTime.Day, timeInfo.Start_Hour, timeInfo.Start_Minute, timeInfo.Start_Second);
 					outTimes = new DateTime(currServerTime.Year, currServerTime.Month, currServerTime.Day, timeInfo.End_Hour, timeInfo.End_Minute, timeInfo.End_Second);
-					if(currServerTime >= inTimes && currServerTime <= outTimes)
+					if(currServerTime.DayOfWeek == timeInfo.Start_DayOfWeek && currServerTime >= inTimes && currServerTime <= outTimes)
 					{
 						return false;
 					}

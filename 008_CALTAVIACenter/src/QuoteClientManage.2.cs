@@ -5,7 +5,7 @@
  * the pending login and then the live connection, with its order handlers, in clientMap.
  * quoteReal_logout_async logs a connection (live or pending) out and stores the pause. Each order
  * event is first recorded in clientMap's group (OnOrderUpdated_Group): a signal account's orders are
- * stored, an open is handed to its bindings (HandleSignalAsync), and a close brings the followers in
+ * stored, an open starts one comparison (HandleSignalAsync), and a close brings the followers in
  * line before OnOrderUpdated starts the follower risk check. CompareAllFixedOrder_Follow_withSymbol_act
  * opens on each bound follower the copies of a symbol's signal orders it lacks and closes the copies
  * whose signal order has closed; CheckFollowerRiskAsync checks each bound follower's equity against
@@ -73,7 +73,7 @@ namespace CALTAVIA.Center
                     progressNotice((InnerStatus.Opened_Notice, $"帐号[{account}]开启：{serverList.Count}个服务器"));
                     var errors = new List<Exception>();
                     var login = await Task.Run(() => PlatAccountHelper.TestLoginAccount_ServerInner(account, pwd.data, serverList, clientMap.Pending_login_TK_SYS_LOOP_MAX,
-                        s => progressNotice((InnerStatus.Connecting, $"帐号[{account}]连接第[{s.sIndex}/{s.serverCount}]个服务器 {serverList[s.sIndex - 1].ServerName}")),
+                        s => { if (clientMap.GetMapOrPending(account, type) != null) progressNotice((InnerStatus.Connecting, $"帐号[{account}]连接第[{s.sIndex}/{s.serverCount}]个服务器 {serverList[s.sIndex - 1].ServerName}")); },//暂停了的不再告知
                         null,
                         f => { errors.Add(f.exception); return false; }));//失败不留: 第一项即成功的连线
                     if (!login.isOK)
@@ -88,7 +88,6 @@ namespace CALTAVIA.Center
                     qc = login.qc_result!;
                     qc.__AccountId = accountEn.TradeAccountId;
                     qc.__Type = type;
-                    progressNotice((InnerStatus.Logedin, $"帐号[{account}]已登录 {serverList[login.srvIndex].ServerName}，余额{qc.Account.Balance}，净值{qc.Account.Equity}"));
 
                     /*登录中 -> 连线*/
                     qc.OnOrderUpdate += OnOrderUpdated_Group;
@@ -102,6 +101,7 @@ namespace CALTAVIA.Center
                         Logout(qc);
                         return new Result<object>($"帐号[{account}]登录中已暂停", ResultCode.C_ACCOUNT_STATUS_PAUSE);
                     }
+                    progressNotice((InnerStatus.Logedin, $"帐号[{account}]已登录 {serverList[login.srvIndex].ServerName}，余额{qc.Account.Balance}，净值{qc.Account.Equity}"));
 
                     var binds = type == (int)AccountType.Signal
                         ? await ServiceCacheHelper.Search_AccountBindsAsync(accountEn.TradeAccountId, false)
@@ -216,15 +216,16 @@ namespace CALTAVIA.Center
         }
 
         /// <summary>
-        /// 信号开单交给每个绑定
+        /// 信号开单：比对一次（覆盖每个绑定）
         /// </summary>
         static async Task HandleSignalOrderAsync(QuoteClientReal signal, T_L_OrderSignal orderEn_signal)
         {
             try
             {
                 var binds = await ServiceCacheHelper.Search_AccountBindsAsync(signal.__AccountId, false);
-                foreach (var bind in binds.data ?? new List<T_L_TradeAccountBind>())
-                    await HandleSignalAsync(bind, orderEn_signal, QcOrderMark.SUFFIX.DEFAULT);
+                // One comparison per event: it covers every binding.
+                if (binds.data?.Count > 0)
+                    await HandleSignalAsync(binds.data[0], orderEn_signal, QcOrderMark.SUFFIX.DEFAULT);
             }
             catch (Exception ex)
             {

@@ -77,6 +77,7 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData(0.3, 5, 1, 0.4)]      // minimum >= 2: rounded count of minimums
     [InlineData(0.3, 0.01, 0.01, 0.3)] // whole steps above the minimum, counted without a float slip
     [InlineData(0.05, 0.1, 0.1, 0.1)] // below the minimum: the minimum
+    [InlineData(2.5, 1, 1, 3)]         // step 1 or more: rounded up to whole steps
     public void GetCorrectPrice_Open_NormalisesLots(double lots, double min, double step, double expected)
     {
         Assert.Equal((decimal)expected, QcHelper.GetCorrectPrice_Open((decimal)lots, (decimal)min, (decimal)step));
@@ -86,7 +87,9 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData("", "2024-06-05 23:55", true)]
     [InlineData("Monday 23:50:00-Sunday 23:59:59", "2024-06-05 23:55", false)] // daily window
     [InlineData("Monday 23:50:00-Sunday 23:59:59", "2024-06-05 12:00", true)]
-    [InlineData("Friday 21:00:00-Friday 22:00:00", "2024-06-05 21:30", false)] // same-day window, any day
+    [InlineData("Wednesday 10:00:00-Wednesday 12:30:00", "2024-06-05 11:15", false)] // same-day window
+    [InlineData("Wednesday 10:00:00-Wednesday 12:30:00", "2024-06-06 11:15", true)]  // on its own day only
+    [InlineData("Wednesday 09:50:00-Wednesday 10:10:00", "2024-06-05 12:00", true)]  // times compared whole
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-07 23:00", false)] // ends tomorrow: applies on Friday
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-06 23:00", true)]
     public void BeTradeTime_ChecksTheInvalidWindows(string windows, string serverTime, bool expected)
@@ -110,6 +113,7 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData("IB+3.c.1234.99", false, null)]
     [InlineData("IB+0.c.1234.99,+", false, null)]
     [InlineData("IB-7.c.1234.99,-", true, 7)]
+    [InlineData("IB+3.c.0.99,+", true, 3)] // a mask of 0 (account 9183, salt 260817)
     public void ParseComment_TakesOnlyItsOwnForm(string comment, bool status, int? no)
     {
         var parsed = QcHelper.ParseComment(comment);
