@@ -186,7 +186,7 @@ namespace CALTAVIA.Servicer
             return result;
         }
         /// <summary>
-        /// Same read as the overload above, with the platform ID passed as the PlatformID
+        /// Same read as the overload above, with the platform ID passed as the PlatformId
         /// parameter.
         /// </summary>
         public virtual Result<List<T_L_PlatServer>> GetPlatServerList(string platformId)
@@ -798,11 +798,10 @@ namespace CALTAVIA.Servicer
                             // B.MarkerID equals D1.MarkerID and the binding's signal account
                             // number equals D1.SrcMarkerID, and it limits S to accountId. The
                             // fallback keeps only the account joins, with no accountId filter.
-                            // Both queries require A1 to have the passed Type and the follower A
-                            // another. The (object)
+                            // Both queries require A and A1 to have the passed Type. The (object)
                             // cast gives the two anonymous parameter types a common type for the
                             // ternary.
-                            entitys = db_c.Query<T_L_TradeAccountBindSyb>(binds.Count() != 0 ? "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId INNER JOIN T_L_PlatServer P1 ON A1.PlatServerId = P1.PlatServerId INNER JOIN T_L_PlatSerDetail D1 ON P1.PlatServerId = D1.PlatServerId AND " + BracketsWhere("B", nameof(T_L_TradeAccountBindSyb.MarkerID), true) + " ANd S." + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " = @" + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " AND B." + nameof(T_L_TradeAccountBindSyb.MarkerID) + " = D1.MarkerID AND S." + nameof(T_L_TradeAccountBind.AccountSignal) + " = D1.SrcMarkerID WHERE A.Type <> @Type AND A1.Type = @Type" : "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId WHERE A.Type <> @Type AND A1.Type = @Type", binds.Count() != 0 ? (object)new { TradeAccountSignalId = accountId, Type = type } : new { Type = type }).ToList();
+                            entitys = db_c.Query<T_L_TradeAccountBindSyb>(binds.Count() != 0 ? "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId INNER JOIN T_L_PlatServer P1 ON A1.PlatServerId = P1.PlatServerId INNER JOIN T_L_PlatSerDetail D1 ON P1.PlatServerId = D1.PlatServerId AND " + BracketsWhere("B", nameof(T_L_TradeAccountBindSyb.MarkerID), true) + " ANd S." + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " = @" + nameof(T_L_TradeAccountBind.TradeAccountSignalId) + " AND B." + nameof(T_L_TradeAccountBindSyb.MarkerID) + " = D1.MarkerID AND S." + nameof(T_L_TradeAccountBind.AccountSignal) + " = D1.SrcMarkerID WHERE A.Type = @Type AND A1.Type = @Type" : "SELECT " + "B.* FROM T_L_TradeAccountBindSyb B INNER JOIN T_L_TradeAccountBind S ON B.TradeAccountBindId = S.TradeAccountBindId INNER JOIN T_L_TradeAccount A ON B.TradeAccountFollowId = A.TradeAccountId AND S.TradeAccountFollowId = A.TradeAccountId INNER JOIN T_L_TradeAccount A1 ON B.TradeAccountSignalId = A1.TradeAccountId AND S.TradeAccountSignalId = A1.TradeAccountId WHERE A.Type = @Type AND A1.Type = @Type", binds.Count() != 0 ? (object)new { TradeAccountSignalId = accountId, Type = type } : new { Type = type }).ToList();
                         }
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:

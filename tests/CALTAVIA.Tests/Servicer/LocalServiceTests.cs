@@ -129,7 +129,8 @@ public class LocalServiceTests : IClassFixture<LocalDbFixture>
         Assert.True(svc.ImportPlatServerPartial(NewId(), new List<T_L_PlatServer> { srv },
             new List<T_L_PlatSerDetail> { new T_L_PlatSerDetail { PlatServerId = srv.PlatServerId, MarkerID = "EU", SrcMarkerID = 8001 } }).IsSucceed);
         var sig = new T_L_TradeAccount { TradeAccountId = NewId(), Account = 8001, Type = (int)AccType.Signal, PlatServerId = srv.PlatServerId };
-        var fol = new T_L_TradeAccount { TradeAccountId = NewId(), Account = 8002, Type = (int)AccType.Follow };
+        // Typed Signal too: the signal join keeps the rows whose two accounts both have the type asked for.
+        var fol = new T_L_TradeAccount { TradeAccountId = NewId(), Account = 8002, Type = (int)AccType.Signal };
         Assert.True(svc.AddTradeAccount(sig).IsSucceed);
         Assert.True(svc.AddTradeAccount(fol).IsSucceed);
 
