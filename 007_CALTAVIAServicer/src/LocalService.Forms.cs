@@ -10,6 +10,7 @@ using CALTAVIA.Entity;
 using CALTAVIA.Repository.IDatabase;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -90,12 +91,9 @@ namespace CALTAVIA.Servicer
             using var tasc = db_c.BeginTransaction();
             try
             {
-                var now = DateTime.Now;
-                var plat = new T_L_Platform { PlatName = server.Name, CreateTime = now };
+                var plat = new T_L_Platform { PlatName = server.Name, CreateTime = DateTime.Now };
                 throw_if_non_write(result, db_c.Insert(plat, tasc));
-                var srv = new T_L_PlatServer { PlatformId = plat.PlatformId, ServerName = server.Name, F_Address = server.Host, F_Port = server.Port, CreateTime = now };
-                throw_if_non_write(result, db_c.Insert(srv, tasc));
-                throw_if_non_write(result, db_c.Insert(NewServerDetail(srv, now), tasc));
+                InsertServers(db_c, tasc, result, new[] { new T_L_PlatServer { PlatformId = plat.PlatformId, ServerName = server.Name, F_Address = server.Host, F_Port = server.Port } }, plat.CreateTime);
                 tasc.Commit();
             }
             catch (Exception ex)
@@ -133,8 +131,7 @@ namespace CALTAVIA.Servicer
         }, false);
 
         /// <summary>
-        /// Inserts each server and, for its address and port, one detail row of the same platform,
-        /// so that a login finds it among the platform's servers. An empty list adds nothing.
+        /// Adds the servers in one transaction (InsertServers). An empty list adds nothing.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual Task<Result<object>> cqARSGPCHT(List<T_L_PlatServer> servers) => RunAsync(() =>
@@ -144,13 +141,7 @@ namespace CALTAVIA.Servicer
             using var tasc = db_c.BeginTransaction();
             try
             {
-                var now = DateTime.Now;
-                foreach (var items in servers)
-                {
-                    items.CreateTime = now;
-                    throw_if_non_write(result, db_c.Insert(items, tasc));
-                    throw_if_non_write(result, db_c.Insert(NewServerDetail(items, now), tasc));
-                }
+                InsertServers(db_c, tasc, result, servers, DateTime.Now);
                 tasc.Commit();
             }
             catch (Exception ex)
@@ -179,6 +170,20 @@ namespace CALTAVIA.Servicer
             }
             return result;
         }, false);
+
+        /// <summary>
+        /// Inserts each server and, for its address and port, one detail row of the same platform,
+        /// so that a login finds it among the platform's servers.
+        /// </summary>
+        static void InsertServers(IDbConnection db_c, IDbTransaction tasc, Result<object> result, IEnumerable<T_L_PlatServer> servers, DateTime now)
+        {
+            foreach (var items in servers)
+            {
+                items.CreateTime = now;
+                throw_if_non_write(result, db_c.Insert(items, tasc));
+                throw_if_non_write(result, db_c.Insert(NewServerDetail(items, now), tasc));
+            }
+        }
 
         /// <summary>
         /// 服务器的地址详情（主服务器、交易）

@@ -17,25 +17,13 @@ namespace System
     {
         /// <summary>
         /// The new() constraint requires T to have a public parameterless constructor; column i
-        /// fills the entity's property i, a DBNull leaves it as the constructor set it.
+        /// fills the entity's property i, a DBNull leaves it as the constructor set it
+        /// (DataTableTransform.ToList).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> ToListWithNew<T>(this DataTable dt, bool nocache = false) where T : new()
         {
-            var props = EntityPropColMap_.Get(typeof(T), nocache);
-            int count = Math.Min(props.Count, dt.Columns.Count);
-            var list = new List<T>(dt.Rows.Count);
-            foreach (DataRow row in dt.Rows)
-            {
-                object en = new T();
-                for (int i = 0; i < count; i++)
-                {
-                    if (!row.IsNull(i))
-                        props[i].Prop.SetValue(en, Convert.ChangeType(row[i], props[i].Prop_Type_Col));
-                }
-                list.Add((T)en);
-            }
-            return list;
+            return CALTAVIA.Infrastructure.DataTableTransform.ToList<T>(dt, nocache);
         }
 
         /// <summary>

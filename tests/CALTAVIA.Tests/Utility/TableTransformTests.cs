@@ -18,7 +18,7 @@ public class TableTransformTests
     }
 
     [Fact]
-    public void EntitiesToTableAndBack_ThroughToTableWithNew_ToListWithNew_AndDataTableTransformToList()
+    public void EntitiesToTableAndBack_ThroughToTableWithNew_AndToListWithNew()
     {
         var platforms = new List<T_L_Platform>
         {
@@ -30,8 +30,7 @@ public class TableTransformTests
         Assert.Equal(new[] { "PlatformId", "PlatName", "CreateTime" }, dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
         Assert.Equal(typeof(DateTime), dt.Columns[2].DataType);
 
-        foreach (var back in new[] { dt.ToListWithNew<T_L_Platform>(), DataTableTransform.ToList<T_L_Platform>(dt) })
-            Assert.Equal(platforms.Select(p => (p.PlatformId, p.PlatName, p.CreateTime)), back.Select(p => (p.PlatformId, p.PlatName, p.CreateTime)));
+        Assert.Equal(platforms.Select(p => (p.PlatformId, p.PlatName, p.CreateTime)), dt.ToListWithNew<T_L_Platform>().Select(p => (p.PlatformId, p.PlatName, p.CreateTime)));
     }
 
     [Fact]
@@ -64,7 +63,7 @@ public class TableTransformTests
         dt.Columns.Add("z", typeof(int));
         dt.Rows.Add(7L, "n", DBNull.Value);
 
-        foreach (var back in new[] { dt.ToListWithNew<Row>(), DataTableTransform.ToList<Row>(dt) })
-            Assert.Equal((7, "n", (int?)-1, default(DateTime)), (back[0].Id, back[0].Name, back[0].Score, back[0].At));
+        var back = DataTableTransform.ToList<Row>(dt);
+        Assert.Equal((7, "n", (int?)-1, default(DateTime)), (back[0].Id, back[0].Name, back[0].Score, back[0].At));
     }
 }

@@ -1,8 +1,9 @@
 /*
  * Converts DataTable rows into typed lists. The needed IDataRecord methods are looked up by
  * reflection once, at type initialization; each element type gets one compiled reader delegate,
- * kept in a per-type cache. Column i fills property i of EntityPropColMap_'s list (the order rule
- * of DataTransform_); a DBNull or a missing column leaves the property as the constructor set it.
+ * kept in a per-type cache (nocache builds one afresh, over an uncached property list). Column i
+ * fills property i of EntityPropColMap_'s list (the order rule of DataTransform_); a DBNull or a
+ * missing column leaves the property as the constructor set it.
  */
 using System;
 using System.Collections.Concurrent;
@@ -25,9 +26,9 @@ namespace CALTAVIA.Infrastructure
         private static readonly MethodInfo DataReaderHasColumnMethodInfo = typeof(IDataRecord).GetMethod("get_Item", new Type[] { typeof(int) });
         private static readonly MethodInfo DataReaderIsDBNullMethodInfo = typeof(IDataRecord).GetMethod("IsDBNull", new Type[] { typeof(int) });
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static List<T> ToList<T>(DataTable dt)
+        public static List<T> ToList<T>(DataTable dt, bool nocache = false)
         {
-            var load = (Func<IDataRecord, T>)ListCacheT_.GetOrAdd(typeof(T), _ => BuildLoader<T>());
+            var load = nocache ? BuildLoader<T>(true) : (Func<IDataRecord, T>)ListCacheT_.GetOrAdd(typeof(T), _ => BuildLoader<T>(false));
             var list = new List<T>(dt.Rows.Count);
             using (DataTableReader reader = dt.CreateDataReader())
             {
@@ -40,14 +41,14 @@ namespace CALTAVIA.Infrastructure
         /// <summary>
         /// record => { var en = new T(); if (i &lt; record.FieldCount &amp;&amp; !record.IsDBNull(i)) en.P_i = (P)Convert.ChangeType(record[i], Col_i); ... return en; }
         /// </summary>
-        private static Func<IDataRecord, T> BuildLoader<T>()
+        private static Func<IDataRecord, T> BuildLoader<T>(bool nocache)
         {
             ParameterExpression record = Expression.Parameter(typeof(IDataRecord), "record");
             ParameterExpression en = Expression.Variable(typeof(T), "en");
             var body = new List<Expression> { Expression.Assign(en, Expression.New(typeof(T))) };
             MethodInfo changeType = typeof(Convert).GetMethod(nameof(Convert.ChangeType), new Type[] { typeof(object), typeof(Type) });
             Expression fieldCount = Expression.Property(record, typeof(IDataRecord).GetProperty(nameof(IDataRecord.FieldCount)));
-            List<EntityPropColMap_.EntityPropCol> props = EntityPropColMap_.Get(typeof(T));
+            List<EntityPropColMap_.EntityPropCol> props = EntityPropColMap_.Get(typeof(T), nocache);
             for (int i = 0; i < props.Count; i++)
             {
                 Expression index = Expression.Constant(i);

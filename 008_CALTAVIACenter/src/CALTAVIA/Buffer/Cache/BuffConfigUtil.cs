@@ -1,7 +1,8 @@
 /*
- * Trading settings read once from the program's config file (AppSettingUtil): the salt of the
- * account mask in order comments, how far back open orders are fetched, and the windows in which
- * no order may be placed (TimeInfo). Each can be replaced at run time.
+ * Trading settings read once from the program's config file, else AppSettingDefin's defaults
+ * (AppSettingUtil): the salt of the account mask in order comments, how far back open orders are
+ * fetched, and the windows in which no order may be placed (TimeInfo). Each can be replaced at
+ * run time.
  */
 using System.Globalization;
 using System.Runtime.CompilerServices;
@@ -19,7 +20,7 @@ namespace CALTAVIA.Buffer.Cache
         /// <summary>
         /// 帐号掩码的盐（数字文本）
         /// </summary>
-        public string AccountSalt { get; set; } = "0";
+        public string AccountSalt { get; set; }
 
         /// <summary>
         /// 取持仓订单的回溯时长
@@ -49,8 +50,8 @@ namespace CALTAVIA.Buffer.Cache
         {
             return new SdkConfig
             {
-                AccountSalt = AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_AccountSalt) ?? "0",
-                GetOrderLastDuration = TimeSpan.Parse(AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_GetOrderLastDuration) ?? "30.00:00:00", CultureInfo.InvariantCulture),
+                AccountSalt = AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_AccountSalt),
+                GetOrderLastDuration = TimeSpan.Parse(AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_GetOrderLastDuration), CultureInfo.InvariantCulture),
                 OrderMarketInvalidTimes = TimeInfo.ParseList(AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_OrderMarketInvalidTimes)),
             };
         }

@@ -1,9 +1,9 @@
 /*
- * AES-256 over text: the key is the SHA-256 of the given key text, each encryption draws a fresh
- * IV, and the Base64 answer holds the IV followed by the CBC cipher text.
+ * AES-256 over text through EncryptUtility's AES (CFB-8): the key is the MD5 hex (32 characters) of
+ * the given key text, each encryption draws a fresh 16-character IV, and the answer is that IV
+ * followed by the Base64 cipher text.
  */
 using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
 using System.Text;
 using CALTAVIA.Entity;
 
@@ -17,12 +17,8 @@ namespace CALTAVIA.Common.Core
             var result = new Result<string>();
             try
             {
-                using var aes = Create(key);
-                aes.GenerateIV();
-                var plain = Encoding.UTF8.GetBytes(src);
-                using var enc = aes.CreateEncryptor();
-                var cipher = enc.TransformFinalBlock(plain, 0, plain.Length);
-                result.data = Convert.ToBase64String(aes.IV.Concat(cipher).ToArray());
+                var iv = Guid.NewGuid().ToString("N").Substring(0, 16);
+                result.data = iv + Convert.ToBase64String(EncryptUtility.AESEncrypt(src, EncryptUtility.GenerateMD5(key), iv));
                 result.isSuccess = true;
             }
             catch (Exception ex)
@@ -38,11 +34,8 @@ namespace CALTAVIA.Common.Core
             var result = new Result<string>();
             try
             {
-                using var aes = Create(key);
-                var all = Convert.FromBase64String(src);
-                aes.IV = all.Take(16).ToArray();
-                using var dec = aes.CreateDecryptor();
-                result.data = Encoding.UTF8.GetString(dec.TransformFinalBlock(all, 16, all.Length - 16));
+                var hex = EncryptUtility.AESDecrypt(Convert.FromBase64String(src.Substring(16)), EncryptUtility.GenerateMD5(key), src.Substring(0, 16));
+                result.data = Encoding.UTF8.GetString(EncryptUtility.HexStringToByte(hex));
                 result.isSuccess = true;
             }
             catch (Exception ex)
@@ -50,16 +43,6 @@ namespace CALTAVIA.Common.Core
                 result.SetErr("解密失败", ResultCode.C_FAILED, ex);
             }
             return result;
-        }
-
-        static Aes Create(string key)
-        {
-            var aes = Aes.Create();
-            aes.Mode = CipherMode.CBC;
-            aes.Padding = PaddingMode.PKCS7;
-            using (var sha = SHA256.Create())
-                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key));
-            return aes;
         }
     }
 }
