@@ -22,7 +22,6 @@ namespace TradingAPI.MT4Server
         StreamWriter _writer;
         Task _events = Task.CompletedTask;
         volatile bool _loggedIn;
-        OrderClient _orderClient;
 
         /// <summary>Account number to log in with.</summary>
         public int User { get; set; }
@@ -45,7 +44,7 @@ namespace TradingAPI.MT4Server
         /// <summary>The TCP connection to the server is open.</summary>
         public bool Connected() => _tcp?.Client?.Connected == true;
 
-        /// <summary>Connects to Connection.Host:Port and logs in as User; a refused login throws ServerException, an unreachable server ConnectException.</summary>
+        /// <summary>Connects to Connection.Host:Port and logs in as User; a refused login throws ServerException, an unreachable server IOException.</summary>
         public void Connect()
         {
             Disconnect();
@@ -54,18 +53,13 @@ namespace TradingAPI.MT4Server
             {
                 var ar = tcp.BeginConnect(Connection.Host, Connection.Port, null, null);
                 if (!ar.AsyncWaitHandle.WaitOne(ConnectTimeoutMs))
-                    throw new ConnectException($"Cannot connect to {Connection.Host}:{Connection.Port}: timeout");
+                    throw new TimeoutException("timeout");
                 tcp.EndConnect(ar);
             }
-            catch (Exception ex) when (!(ex is ConnectException))
+            catch (Exception ex)
             {
                 tcp.Close();
-                throw new ConnectException($"Cannot connect to {Connection.Host}:{Connection.Port}: {ex.Message}", ex);
-            }
-            catch
-            {
-                tcp.Close();
-                throw;
+                throw new IOException($"Cannot connect to {Connection.Host}:{Connection.Port}: {ex.Message}", ex);
             }
             tcp.NoDelay = true;
             _tcp = tcp;
@@ -99,15 +93,24 @@ namespace TradingAPI.MT4Server
             tcp.Close();
         }
 
+        /// <summary>
+        /// Opens a market order at the current Ask (buy) or Bid (sell); price and slippage are taken in
+        /// the caller's form but not checked. Refusals: "Invalid symbol", "Invalid volume" (below the
+        /// symbol's minimum or off its step).
+        /// </summary>
         public Order OpenOrder(string symbol, Op type, double volume, decimal price, int slippage, double stoploss, double takeprofit, string comment)
-            => Orders.OpenOrder(symbol, type, volume, price, slippage, stoploss, takeprofit, comment);
+            => ToOrders(Request("open", symbol, type, volume, stoploss, takeprofit, comment ?? "")).First();
 
+        /// <summary>Sets the stop loss and take profit of an open order (symbol, type, volume and price name the order as the caller knows it).</summary>
         public Order ModifyOrder(int ticket, string symbol, Op type, double volume, double price, double stoploss, double takeprofit)
-            => Orders.ModifyOrder(ticket, symbol, type, volume, price, stoploss, takeprofit);
+            => ToOrders(Request("modify", ticket, stoploss, takeprofit)).First();
 
-        public Order CloseOrder(int ticket, double lots) => Orders.CloseOrder(ticket, lots);
-
-        OrderClient Orders => _orderClient ??= new OrderClient(this);
+        /// <summary>
+        /// Closes lots of an open order at the current Bid (buy) or Ask (sell) and returns the closed
+        /// order. Fewer lots than the order holds close that part under the same ticket and leave the
+        /// rest open under a new ticket (comment "from #ticket"). Refusal: "Invalid ticket".
+        /// </summary>
+        public Order CloseOrder(int ticket, double lots) => ToOrders(Request("close", ticket, lots)).First();
 
         /// <summary>Orders of the account (it must be the logged-in one) closed between from and to (server time).</summary>
         public Order[] GetOrdersHistory(int account, DateTime from, DateTime to) => ToOrders(Request("history", account, from, to));
@@ -124,7 +127,7 @@ namespace TradingAPI.MT4Server
         internal List<string[]> Request(params object[] args)
         {
             if (!Connected())
-                throw new ConnectException("Not connected");
+                throw new IOException("Not connected");
             var id = Interlocked.Increment(ref _lastId);
             var tcs = new TaskCompletionSource<List<string[]>>();
             lock (_pending) _pending[id] = tcs;
@@ -132,7 +135,7 @@ namespace TradingAPI.MT4Server
             {
                 lock (_sendLock) _writer.WriteLine(Wire.Line(new object[] { id }.Concat(args).ToArray()));
                 if (!tcs.Task.Wait(RequestTimeoutMs))
-                    throw new ConnectException($"Timeout waiting for the reply to {args[0]}");
+                    throw new TimeoutException($"Timeout waiting for the reply to {args[0]}");
                 return tcs.Task.Result;
             }
             catch (AggregateException ae)
@@ -141,7 +144,7 @@ namespace TradingAPI.MT4Server
             }
             catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
             {
-                throw new ConnectException("Connection lost", ex);
+                throw new IOException("Connection lost", ex);
             }
             finally
             {
@@ -187,7 +190,7 @@ namespace TradingAPI.MT4Server
             List<TaskCompletionSource<List<string[]>>> waiting;
             lock (_pending) waiting = _pending.Values.ToList();
             foreach (var t in waiting)
-                t.TrySetException(new ConnectException("Connection lost", error));
+                t.TrySetException(new IOException("Connection lost", error));
             // A connection still current here was lost rather than closed by Disconnect.
             if (_tcp == tcp)
             {

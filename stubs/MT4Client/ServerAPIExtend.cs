@@ -20,7 +20,7 @@ namespace ServerAPIExtend
 
             public Trans Trans => new Trans(qc);
 
-            /// <summary>Asks the server for the account and symbol data again; throws ConnectException when the connection is gone.</summary>
+            /// <summary>Asks the server for the account and symbol data again; throws IOException when the connection is gone.</summary>
             public void ReSendData() => qc.Refresh();
 
             /// <summary>Open orders of the account (it must be the logged-in one) opened between from and to (server time).</summary>

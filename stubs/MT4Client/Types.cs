@@ -41,14 +41,9 @@ namespace TradingAPI.MT4Server
     /// <summary>The logged-in account as the server last reported it.</summary>
     public class Account
     {
-        public int Login { get; internal set; }
         public double Balance { get; internal set; }
         public double Equity { get; internal set; }
         public double Margin { get; internal set; }
-        public double FreeMargin { get; internal set; }
-        /// <summary>Floating profit of the open orders.</summary>
-        public double Profit { get; internal set; }
-        public int Leverage { get; internal set; }
     }
 
     /// <summary>A symbol's trading settings and its last quote.</summary>
@@ -86,11 +81,5 @@ namespace TradingAPI.MT4Server
     public class ServerException : Exception
     {
         public ServerException(string message) : base(message) { }
-    }
-
-    /// <summary>No answer from the server: it cannot be reached, the connection is lost or a request timed out.</summary>
-    public class ConnectException : Exception
-    {
-        public ConnectException(string message, Exception inner = null) : base(message, inner) { }
     }
 }

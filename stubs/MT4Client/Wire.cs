@@ -43,12 +43,9 @@ namespace TradingAPI.MT4Server
             StopLoss = D(f[i + 6]), TakeProfit = D(f[i + 7]), CloseTime = T(f[i + 8]), ClosePrice = D(f[i + 9]), Profit = D(f[i + 10]), Comment = f[i + 11],
         };
 
-        public static string Record(Account a) => Line("account", a.Login, a.Balance, a.Equity, a.Margin, a.FreeMargin, a.Profit, a.Leverage);
+        public static string Record(Account a) => Line("account", a.Balance, a.Equity, a.Margin);
 
-        public static Account ToAccount(string[] f) => new Account
-        {
-            Login = I(f[1]), Balance = D(f[2]), Equity = D(f[3]), Margin = D(f[4]), FreeMargin = D(f[5]), Profit = D(f[6]), Leverage = I(f[7]),
-        };
+        public static Account ToAccount(string[] f) => new Account { Balance = D(f[1]), Equity = D(f[2]), Margin = D(f[3]) };
 
         public static string Record(SymbolInfo s) => Line("symbol", s.Symbol, s.Digits, s.Point, s.ContractSize, s.LOTS_MIN, s.LOTS_STEP, s.Bid, s.Ask, s.LastBidTime);
 

@@ -318,8 +318,7 @@ namespace MT4Server
                 margin += o.Lots * s.ContractSize / Leverage * (o.Symbol.StartsWith("USD") ? 1 : s.Bid);
             }
             var equity = Math.Round(a.Balance + profit, 2);
-            margin = Math.Round(margin, 2);
-            return new Account { Login = a.Login, Balance = a.Balance, Equity = equity, Margin = margin, FreeMargin = Math.Round(equity - margin, 2), Profit = Math.Round(profit, 2), Leverage = Leverage };
+            return new Account { Balance = a.Balance, Equity = equity, Margin = Math.Round(margin, 2) };
         }
 
         string OrderRecord(Order o)
@@ -380,7 +379,7 @@ namespace MT4Server
                     {
                         var acc = Find(p[1]);
                         var a = AccountOf(acc);
-                        var lines = new List<string> { FormattableString.Invariant($"account {a.Login}: balance {a.Balance} equity {a.Equity} margin {a.Margin} free margin {a.FreeMargin}") };
+                        var lines = new List<string> { FormattableString.Invariant($"account {acc.Login}: balance {a.Balance} equity {a.Equity} margin {a.Margin} free margin {Math.Round(a.Equity - a.Margin, 2)}") };
                         lines.AddRange(acc.Open.Select(o => FormattableString.Invariant($"#{o.Ticket} {o.Symbol} {o.Type.ToString().ToLowerInvariant()} {o.Lots} open {o.OpenPrice} now {o.ClosePrice} profit {o.Profit} {o.Comment}")));
                         return string.Join(Environment.NewLine, lines);
                     }

@@ -85,7 +85,6 @@ public class PlatAccountHelperDelayTests : IClassFixture<LocalDbFixture>
         new CALTAVIA.Servicer.LocalService().ImportPlatServerPartial("p",
             new List<T_L_PlatServer> { new T_L_PlatServer { PlatServerId = "s1" }, new T_L_PlatServer { PlatServerId = "s2" } },
             new List<T_L_PlatSerDetail> { Det("d1", "s1", "Broker-Live 1", true), Det("d2", "s1", "Broker-Live 2", false), Det("d3", "s2", "Other-Demo 1", false) });
-        CALTAVIA.Buffer.Cache.BuffLocalUtil.Buff_ServerDetail.Reload();
         var toUpdate = new List<T_L_PlatSerDetail>();
         var notices = new List<string>();
 

@@ -18,7 +18,6 @@ public class PlatSrvFileHelperTests : IClassFixture<LocalDbFixture>
         Info.Database.Master_Local_Base_Biz = db.Path;
         // Accounts starting with 8 belong to the broker "Broker".
         new LocalService().UpdateSysSetting(BuffLocalUtil.SysKey_CenterConfig, "[{\"SInt0\":1,\"SText3\":\"Broker\",\"SText4\":\"8\"}]");
-        BuffLocalUtil.Buff_CenterConfig.Reload();
     }
 
     static Result<D_SrvServerConfig> Read(params string[] lines)

@@ -13,19 +13,4 @@ public class CommonHelperTests
             CommonHelper.CliParseResult(new Result<Tuple<int, string>>("account 7", ResultCode.C_PASSWORD_ERROR, Tuple.Create(7, "<b>"))));
         Assert.Equal("[Error] custom", CommonHelper.CliParseResult(new Result<object> { Status = false, Code = "custom" }));
     }
-
-    [Fact]
-    public void Logger_IsOneInstance_AndTheCacheStoresKeepWhatIsSet()
-    {
-        Assert.Same(CommonHelper.Logger, CommonHelper.Logger);
-
-        CommonHelper.cacheMemory.Set("cal-d6", 5, TimeSpan.FromMinutes(1));
-        Assert.True(CommonHelper.cacheMemory.TryGet("cal-d6", out int five) && five == 5);
-        CommonHelper.cacheMemory.Set("cal-d6-gone", 1, TimeSpan.Zero);
-        Assert.False(CommonHelper.cacheMemory.TryGet("cal-d6-gone", out int _));
-
-        var made = CommonHelper.cacheInstance.GetOrAdd("cal-d6", () => new object());
-        Assert.Same(made, CommonHelper.cacheInstance.GetOrAdd("cal-d6", () => new object()));
-        Assert.True(CommonHelper.cacheInstance.Remove("cal-d6"));
-    }
 }

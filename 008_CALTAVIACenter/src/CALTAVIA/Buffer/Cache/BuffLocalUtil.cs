@@ -2,7 +2,7 @@
  * Local buffers of data the trading library reads often: the server details of every platform
  * server (Buff_ServerDetail, by detail id) and the broker config rows (Buff_CenterConfig, the JSON
  * list held in the system setting "CenterConfig"). Each is loaded from the local service on first
- * use; Reload makes the next read load it again.
+ * use.
  */
 using System.Runtime.CompilerServices;
 using System.Text.Json;
@@ -81,16 +81,6 @@ namespace CALTAVIA.Buffer.Cache
         {
             lock (_lock)
                 return Items().Values.ToList();
-        }
-
-        /// <summary>
-        /// 丢弃已载入的数据，下次读取时重新载入
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Reload()
-        {
-            lock (_lock)
-                _items = null;
         }
     }
 }
