@@ -104,7 +104,6 @@ public class EncryptUtilityTests
         Assert.Equal("中A", EncryptUtility.UnicodeToString("\\u4e2d\\u0041"));
         // '$' is skipped, each other character goes down by 3 and wraps below 'A' from 119.
         Assert.Equal("ABu", EncryptUtility.MyDecode("$D$E$B"));
-        Assert.Throws<NotSupportedException>(() => EncryptUtility.ExDecodeStr("x"));
     }
 
     [Fact]

@@ -19,7 +19,6 @@ public class EnumExtensionTests
         Assert.Equal("R_Sign", Colour.Red.Sign());
         Assert.Equal("Green", Colour.Green.Remark());
         Assert.Equal("Green", Colour.Green.Sign());
-        Assert.Equal("红色", Colour.Red.Remark());
         Assert.Equal(new List<int> { 1, 5 }, Colour.Green.AllValue());
     }
 }

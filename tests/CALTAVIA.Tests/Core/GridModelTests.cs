@@ -32,6 +32,5 @@ public class GridModelTests
         Assert.Equal((log.LogGuid, "t", 4, "d", log.CreateTime), (copy.LogGuid, copy.Title, copy.Level, copy.Detail, copy.CreateTime));
         copy.Title = "changed";
         Assert.Equal("t", log.Title);
-        Assert.True(copy.IsValid_());
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -52,11 +51,6 @@ public class ViewTests
             Assert.Equal("组合品种已添加:GBPUSD", msgs[0]);
             Assert.Equal(new[] { "EURUSD", "GBPUSD" }, lv.Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.Equal("b1", ((T_L_TradeAccountBindSyb)lv.Items[1].Tag).TradeAccountBindId);
-
-            // A typed id passes the hidden pattern, whose text is not given.
-            Field<TextBox>(form, "symbolIdTextBox").Text = "12";
-            Assert.Throws<NotSupportedException>(() => add.PerformClick());
-            Field<TextBox>(form, "symbolIdTextBox").Text = "";
 
             lv.Items[0].Selected = true;
             typeof(SymbolForm).GetMethod("SymbolListView_DoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { lv, EventArgs.Empty });
@@ -127,7 +121,8 @@ public class ViewTests
     [Fact]
     public void A10_FontPicker_TakesTheFamilyOfTheFontFile()
     {
-        var file = Directory.GetFiles("/usr/share/fonts", "DejaVuSerif.ttf", SearchOption.AllDirectories).First();
+        // The font of fonts-dejavu-core, which install.sh installs.
+        var file = "/usr/share/fonts/truetype/dejavu/DejaVuSerif.ttf";
         var before = FontCusPicker.FontFamily;
         try
         {

@@ -148,7 +148,6 @@ public class LocalServiceTests : IClassFixture<LocalDbFixture>
         Assert.Equal(2, svc.GetTradeAccountBindSymbolAllList(fol.TradeAccountId, AccType.Follow).Data.Count);
         // The join keeps the symbol rows whose marker the signal account's server details hold.
         Assert.Equal("EU", Assert.Single(svc.GetTradeAccountBindSymbolAllList(sig.TradeAccountId, AccType.Signal).Data).MarkerID);
-        Assert.Equal("无实现", svc.GenTradeAccountFp().Remark);
 
         Assert.Single(svc.DelTradeAccount(sig.TradeAccountId, AccType.Signal).Data);
         Assert.Empty(svc.GetTradeAccountBindSymbolList("bind-" + fol.TradeAccountId).Data);

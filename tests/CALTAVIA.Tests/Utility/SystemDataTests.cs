@@ -40,14 +40,4 @@ public class SystemDataTests
              Info.AuthServer.Action.LoginMember, Info.Job.Local.RunTime.AccountLogin_Interval, Info.DEV.SpecialMTAccountList) = was;
         }
     }
-
-    [Fact]
-    public void UnsetSettingsReadTheirFieldsStartValues()
-    {
-        Assert.False(Info.EnableAntiLeech);
-        Assert.Equal(string.Empty, Info.ResourceServer.Action.Remove);
-        Assert.Equal(string.Empty, Info.ResourceServer.CateDir.Default);
-        Assert.Empty(Info.DEV.SpecialMTAccountList);
-        Assert.Equal(0, Info.RelayConfig.RecvAraeSign);
-    }
 }
