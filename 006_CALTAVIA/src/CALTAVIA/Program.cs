@@ -17,6 +17,15 @@ namespace CALTAVIA
         [STAThread]
         internal static void Main()
         {
+            Application.Run(Start());
+            CommonHelper.Logger.FinalShutdown();
+        }
+
+        /// <summary>
+        /// Everything of the start up to the main window, which it returns (Main runs it).
+        /// </summary>
+        internal static MainForm Start()
+        {
             // A relative database path lies in the program's folder.
             SystemData_.ServerInfo.Database.Master_Local_Base_Biz = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["Master_Local_Base_Biz"]);
             CommonHelper.Logger.Initialize();
@@ -28,8 +37,7 @@ namespace CALTAVIA
             LocalService.EnsureSchema();
 
             Application.EnableVisualStyles();
-            Application.Run(new MainForm(new LocalService()));
-            CommonHelper.Logger.FinalShutdown();
+            return new MainForm(new LocalService());
         }
     }
 }

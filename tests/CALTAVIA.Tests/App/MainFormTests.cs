@@ -12,8 +12,18 @@ using static CALTAVIA.Tests.Forms.FormsUi;
 using static System.EnumData_.Free;
 using Info = System.SystemData_.ServerInfo;
 using AccType = System.EnumData_.Table.T_L_TradeAccount.Type;
+using InnerStatus = System.EnumData_.Table.T_L_TradeAccount.InnerStatus;
 
 namespace CALTAVIA.Tests.App;
+
+/// <summary>
+/// The tests that set process-wide state (the database setting, the forms' statics, the logging the
+/// start sets up): one at a time, and not beside the other collections.
+/// </summary>
+[CollectionDefinition("Global", DisableParallelization = true)]
+public class GlobalCollection
+{
+}
 
 /// <summary>
 /// The main window (jobs A1-A3) on a temporary database, its platform's server being the stand-in
@@ -56,21 +66,35 @@ public class MainFormTests : IClassFixture<MT4ServerFixture>, IClassFixture<Loca
         return await form.AddAccountAsync();
     }
 
+    /// <summary>
+    /// The start on the config file's database (created afresh), with logging and the error report set up.
+    /// </summary>
     [Fact]
-    public void A1_MainWindow_ListsTheStoredAccountsByType()
+    public void A1_Start_CreatesTheDatabase_ListsTheStoredAccountsByType_AndReportsUnhandledErrors()
     {
-        using (var c = DbLibrary.CreateConnection(DbLibrary.Database._bind))
-            c.Insert(new T_L_TradeAccount { TradeAccountId = Guid.NewGuid().ToString("N"), Account = 7001, Type = (int)AccType.Follow, Remark = "stored" });
+        var dir = AppDomain.CurrentDomain.BaseDirectory;
+        System.IO.File.Delete(System.IO.Path.Combine(dir, "caltavia.db"));
+        var error = "a1-" + Guid.NewGuid().ToString("N");
         Run(async msgs =>
         {
-            var form = Open(out _);
+            var form = CALTAVIA.Program.Start();
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dir, "caltavia.db")));
+            using (var c = DbLibrary.CreateConnection(DbLibrary.Database._bind))
+                c.Insert(new T_L_TradeAccount { TradeAccountId = Guid.NewGuid().ToString("N"), Account = 7001, Type = (int)AccType.Follow, Remark = "stored" });
+            form.Show();
             await Until(() => form.followerListView.Items.Count > 0);
             var row = form.followerListView.Items.Cast<ListViewItem>().Single(i => i.Text == "7001");
             Assert.Equal("stored", row.SubItems[2].Text);
             Assert.DoesNotContain(form.signallerListView.Items.Cast<ListViewItem>(), i => i.Text == "7001");
             Assert.Same(form.signallerListView, CommonView.SignallerLv);
+
+            // What the UI thread does not catch goes to Application.ThreadException.
+            Application.OnThreadException(new InvalidOperationException(error));
+            await Until(() => form.tracingBox.Text.Contains(error));
             form.Close();
         });
+        CommonHelper.Logger.FinalShutdown();
+        Assert.Contains(System.IO.Directory.GetFiles(System.IO.Path.Combine(dir, "logs"), "Log_*.log"), f => System.IO.File.ReadAllText(f).Contains(error));
     }
 
     [Fact]
@@ -111,6 +135,8 @@ public class MainFormTests : IClassFixture<MT4ServerFixture>, IClassFixture<Loca
 
             Assert.True((await form.StartSelectedAsync(LoginExeType.PauseAccount)).isSuccess, tracing.Text);
             Assert.NotEqual("已连接-无跟随", row.SubItems[1].Text);
+            _server.WaitForLine(l => l.StartsWith($"logout {login} "));
+            Assert.Equal((int)InnerStatus.PAUSED, _svc.GetTradeAccountList(AccType.Follow).Data.Single(a => a.Account == login).InnerStatus);
             form.Close();
         });
     }
