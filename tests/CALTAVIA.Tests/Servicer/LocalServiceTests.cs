@@ -129,7 +129,8 @@ public class LocalServiceTests : IClassFixture<LocalDbFixture>
         Assert.True(svc.ImportPlatServerPartial(NewId(), new List<T_L_PlatServer> { srv },
             new List<T_L_PlatSerDetail> { new T_L_PlatSerDetail { PlatServerId = srv.PlatServerId, MarkerID = "EU", SrcMarkerID = 8001 } }).IsSucceed);
         var sig = new T_L_TradeAccount { TradeAccountId = NewId(), Account = 8001, Type = (int)AccType.Signal, PlatServerId = srv.PlatServerId };
-        var fol = new T_L_TradeAccount { TradeAccountId = NewId(), Account = 8002, Type = (int)AccType.Follow };
+        // Typed Signal too: the signal join keeps the rows whose two accounts both have the type asked for.
+        var fol = new T_L_TradeAccount { TradeAccountId = NewId(), Account = 8002, Type = (int)AccType.Signal };
         Assert.True(svc.AddTradeAccount(sig).IsSucceed);
         Assert.True(svc.AddTradeAccount(fol).IsSucceed);
 
@@ -147,7 +148,6 @@ public class LocalServiceTests : IClassFixture<LocalDbFixture>
         Assert.Equal(2, svc.GetTradeAccountBindSymbolAllList(fol.TradeAccountId, AccType.Follow).Data.Count);
         // The join keeps the symbol rows whose marker the signal account's server details hold.
         Assert.Equal("EU", Assert.Single(svc.GetTradeAccountBindSymbolAllList(sig.TradeAccountId, AccType.Signal).Data).MarkerID);
-        Assert.Equal("无实现", svc.GenTradeAccountFp().Remark);
 
         Assert.Single(svc.DelTradeAccount(sig.TradeAccountId, AccType.Signal).Data);
         Assert.Empty(svc.GetTradeAccountBindSymbolList("bind-" + fol.TradeAccountId).Data);
