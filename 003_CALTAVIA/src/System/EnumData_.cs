@@ -35,7 +35,7 @@ public class EnumData_
                 DEMO_XX_A = 1,
 
                 [CALTAVIA.Infrastructure.Display("模式B")]
-                DEMO_XX_B = 1,
+                DEMO_XX_B = 2,
             }
         }
 

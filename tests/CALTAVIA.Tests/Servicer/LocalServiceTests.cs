@@ -151,6 +151,7 @@ public class LocalServiceTests : IClassFixture<LocalDbFixture>
 
         Assert.Single(svc.DelTradeAccount(sig.TradeAccountId, AccType.Signal).Data);
         Assert.Empty(svc.GetTradeAccountBindSymbolList("bind-" + fol.TradeAccountId).Data);
+        Assert.Empty(svc.GetTradeAccountBindList(fol.TradeAccountId, AccType.Follow).Data);
     }
 
     [Fact]
