@@ -111,10 +111,16 @@ namespace TradeAccountBinding
             var (isValid, symbolId) = ParseSymbolId(idText);
             if (isValid == false) return;
 
+            // A symbol and an order type must be chosen; else the add ends with the reason.
+            var (isChosen, reason) = ValidateForm(new List<string> { (symbolComboBox.SelectedItem as Symbol_ForFollowSymbolCMbx)?.Symbol }, "请选择订单类型");
+            if (!isChosen)
+            {
+                MessageBox.Show(reason);
+                return;
+            }
 
             T_L_TradeAccountSymbol symbol = new T_L_TradeAccountSymbol();
             symbol.TradeAccountSymbolId = ((symbolId == null) ? 0 : symbolId.Value).ToString();
-            // Assumes an item is selected in both the order-type and symbol combo boxes.
             symbol.OrderType = Convert.ToInt32((orderTypeComboBox.SelectedItem as Type_ForFollowTypeCMbx).OrderType);
             symbol.Symbol = (symbolComboBox.SelectedItem as Symbol_ForFollowSymbolCMbx).Symbol;
             symbol.Status = 0;
@@ -184,7 +190,7 @@ namespace TradeAccountBinding
             }
 
             // The row's Tag is read as the binding it shows; RemoveSymbol matches on its Symbol
-            // alone.
+            // and FollowType.
             T_L_TradeAccountBindSyb binding = (T_L_TradeAccountBindSyb)symbolListView.SelectedItems[0].Tag;
 
             //删除
@@ -214,15 +220,8 @@ namespace TradeAccountBinding
                     symbolMap.FollowType = picked.Aggregate(0, (type, c) => type | c.OrderType);
             });
             OnBindingsChanged?.Invoke(originalBindSymbols);
-
-            // Closing disposes the form again (with disposing true): only the Clear path's
-            // Dispose(false) closes, else the two would call each other without end, and the
-            // caller, told already, is not told again.
-            if (!disposing)
-            {
-                bindingsChangedHandler = null;
-                this.Close();
-            }
+            // The caller is told once, even when the form is disposed again.
+            bindingsChangedHandler = null;
 
             base.Dispose(disposing);
         }
@@ -310,10 +309,10 @@ namespace TradeAccountBinding
         /// <param name="binding"></param>
         private void RemoveSymbol(T_L_TradeAccountBindSyb binding)
         {
-            // Removes only the first entry with a matching symbol, whatever its order type; with
-            // no match, null is passed to Remove and the list stays unchanged.
+            // Removes the entry with the row's symbol and order type; with no match, null is
+            // passed to Remove and the list stays unchanged.
             if (this.FilteredSymbols != null)
-                this.FilteredSymbols.Remove(this.FilteredSymbols.Where(symbolMap => symbolMap.Symbol.Equals(binding.Symbol)).ToList().FirstOrDefault());
+                this.FilteredSymbols.Remove(this.FilteredSymbols.Where(symbolMap => symbolMap.Symbol.Equals(binding.Symbol) && symbolMap.OrderType == binding.FollowType).ToList().FirstOrDefault());
             //刷新列表
             //刷新品种列表            
             this.RefreshSymbolList();
@@ -347,19 +346,19 @@ namespace TradeAccountBinding
 
         /// <summary>
         /// Removes each cleared symbol from originalBindSymbols as well as from FilteredSymbols,
-        /// then disposes the form so OnBindingsChanged receives the reduced list.
+        /// then closes the form, whose disposal hands OnBindingsChanged the reduced list.
         /// </summary>
         private void ClearButton_Click(object sender, EventArgs e)
         {
             //取消所有组合品种
-            FilteredSymbols?.ForEach(symbolMap => originalBindSymbols.RemoveAll(item => item.Symbol.Equals(symbolMap.Symbol)));
+            FilteredSymbols?.ForEach(symbolMap => originalBindSymbols?.RemoveAll(item => item.Symbol.Equals(symbolMap.Symbol)));
             FilteredSymbols?.Clear();
 
             //刷新列表，以便系统检测到FilteredSymbols有更改
             RefreshSymbolList();
 
             //触发关闭事件
-            Dispose(false);
+            Close();
         }
         #endregion
     }

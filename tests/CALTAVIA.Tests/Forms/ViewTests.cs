@@ -43,12 +43,13 @@ public class ViewTests
             Assert.Equal(new[] { "EURUSD", "GBPUSD" }, symbols.Items.Cast<Symbol_ForFollowSymbolCMbx>().Select(c => c.Symbol));
             Assert.Equal(new[] { "EURUSD BUY & SELL" }, lv.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text));
 
+            add.PerformClick();
             symbols.SelectedIndex = 1;
             orderType.SelectedIndex = 0;
             add.PerformClick();
             add.PerformClick();
-            await Until(() => msgs.Count == 1);
-            Assert.Equal("组合品种已添加:GBPUSD", msgs[0]);
+            await Until(() => msgs.Count == 2);
+            Assert.Equal(new[] { "绑定品种列表不能为空", "组合品种已添加:GBPUSD" }, msgs);
             Assert.Equal(new[] { "EURUSD", "GBPUSD" }, lv.Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.Equal("b1", ((T_L_TradeAccountBindSyb)lv.Items[1].Tag).TradeAccountBindId);
 
@@ -61,6 +62,20 @@ public class ViewTests
             Assert.Equal(new[] { "EURUSD" }, handedBack.Select(c => c.Symbol));
             Assert.Equal(1, told);
             Assert.True(form.IsDisposed);
+
+            // Without a binding Clear empties and closes too; a form closed, then disposed, tells once.
+            foreach (var button in new[] { "clearButton", "closeButton" })
+            {
+                var other = new SymbolForm { AccountSymbols = new List<T_L_TradeAccountSymbol> { Sym("s1", "EURUSD") }, BindSymbols = new List<T_L_TradeAccountBindSyb>(), OnBindingsChanged = _ => told++ };
+                other.Show();
+                Field<ComboBox>(other, "symbolComboBox").SelectedIndex = 0;
+                Field<ComboBox>(other, "orderTypeComboBox").SelectedIndex = 0;
+                Field<Button>(other, "addSymbolButton").PerformClick();
+                Field<Button>(other, button).PerformClick();
+                other.Dispose();
+                Assert.Equal(button == "clearButton" ? 0 : 1, other.FilteredSymbols.Count);
+            }
+            Assert.Equal(3, told);
         });
     }
 
