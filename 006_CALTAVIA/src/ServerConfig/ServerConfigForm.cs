@@ -115,19 +115,18 @@ namespace ServerConfig
                     {
                         ","
                     }, StringSplitOptions.RemoveEmptyEntries);
-                    // The first row without exactly 6 fields ends the loop, so every later row is
-                    // ignored even when it is valid.
-                    if (array.Count<string>() != 6)
+                    // The first row without exactly 6 fields or with a non-numeric port ends the
+                    // loop, so every later row is ignored even when it is valid.
+                    if (array.Count<string>() != 6 || !int.TryParse(array[2], out int port))
                     {
                         break;
                     }
                     // For "a,h,443,x,r,f" the item gets F_Port 443 and F_SetFileName "f".
-                    // int.Parse throws FormatException for a non-numeric port such as "x".
                     D_SrvServerConfig item = new D_SrvServerConfig
                     {
                         ServerName = array[0],
                         F_Address = array[1],
-                        F_Port = int.Parse(array[2]),
+                        F_Port = port,
                         F_EncryptionType = array[3],
                         F_Remarks = array[4],
                         F_SetFileName = array[5]

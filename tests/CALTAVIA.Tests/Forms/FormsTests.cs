@@ -139,12 +139,14 @@ public class FormsTests : IClassFixture<LocalDbFixture>
     [Theory]
     [InlineData("bad header", "MtNkSvHBOOKOhslVObA")]
     [InlineData("no valid row", "NoValidServerFili")]
+    [InlineData("bad port", "NoValidServerFili")]
     [InlineData("missing file", "mt4ServerCfgNotFound")]
     public void A6_ServerImport_RefusesAFileWithItsMessage(string refusal, string messageKey)
     {
         var file = Path.Combine(Path.GetTempPath(), "caltavia-servers-" + Guid.NewGuid().ToString("N") + ".txt");
         if (refusal == "bad header") File.WriteAllLines(file, new[] { "servername,address,port,encryptiontype,remarks,setfilename", "A,h.test,443,x,r,f" });
         if (refusal == "no valid row") File.WriteAllLines(file, new[] { LocalResources.mt4ServerCfgHead, "A,h.test,443,x,f" });
+        if (refusal == "bad port") File.WriteAllLines(file, new[] { LocalResources.mt4ServerCfgHead, "A,h.test,44x,x,r,f" });
         var plat = new T_L_Platform { PlatName = "A6-Refusals", CreateTime = DateTime.Now };
         Assert.True(svc.AddPlatform(plat).IsSucceed);
         try
