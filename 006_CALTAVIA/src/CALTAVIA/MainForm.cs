@@ -263,10 +263,8 @@ namespace CALTAVIA
             var item = SelectedItem();
             if (item?.Tag is not T_L_TradeAccount account)
                 return null;
-            // Tip_AccountLv writes the status column only while its Tag is unset: each step clears it.
             var result = await QuoteClientManage.AccountStartAsync(account, exeType, m =>
             {
-                item.SubItems[1].Tag = null;
                 CommonView.Tip_AccountLv(item, (AccountType)account.Type, m.innerStatus, m.progressMsg, null);
             });
             CommonView.Tip_Tracing(result.desc ?? result.Message, result.isSuccess ? Color.Green : Color.Red);

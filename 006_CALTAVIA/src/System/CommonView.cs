@@ -91,13 +91,12 @@ public class CommonView
                     {
                         var innerStatus = status.Value;
                         var statusTxt = GetInnerStatusStr(innerStatus, out var color);
-                        // Tag on column 1 acts as a written-once flag: Convert.ToBoolean on a null
-                        // Tag gives false, so only the first status that reaches this row sets its
-                        // text and color, and later statuses leave column 1 as it is.
-                        if (!Convert.ToBoolean(item.SubItems[1].Tag))
+                        // Tag on column 1 holds the status written last, so each new status that
+                        // reaches this row sets its text and color.
+                        if (!Equals(item.SubItems[1].Tag, innerStatus))
                         {
                             item.SubItems[1].Text = statusTxt;
-                            item.SubItems[1].Tag = true;
+                            item.SubItems[1].Tag = innerStatus;
                             item.SubItems[1].ForeColor = color;
                         }
 
@@ -146,7 +145,7 @@ public class CommonView
 
 
                         // Column 2 gets the message on every call that has a status, even when
-                        // column 1 was left alone.
+                        // column 1 keeps the same status.
                         item.SubItems[2].Text = msg;
                     }
                     catch { }

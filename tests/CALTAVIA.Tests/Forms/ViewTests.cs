@@ -120,7 +120,7 @@ public class ViewTests
                 lv.Items.Add(row);
                 CommonView.Tip_AccountLv(row, EnumTable.T_L_TradeAccount.Type.Follow, EnumTable.T_L_TradeAccount.InnerStatus.Logedin, "ok", EnumTable.T_L_TradeAccountRisk.RiskStatus.IPInvalid);
                 CommonView.Tip_AccountLv(row, EnumTable.T_L_TradeAccount.Type.Follow, EnumTable.T_L_TradeAccount.InnerStatus.PwdInvalid, "bad", null);
-                Assert.Equal(("已登录", "bad"), (row.SubItems[1].Text, row.SubItems[2].Text));
+                Assert.Equal(("密码错误", "bad", Color.Red), (row.SubItems[1].Text, row.SubItems[2].Text, row.SubItems[1].ForeColor));
                 Assert.Equal("排队中", CommonView.GetInnerStatusStr(EnumTable.T_L_TradeAccount.InnerStatus.Waitting, out var gray));
                 Assert.Equal(Color.Gray, gray);
             }
