@@ -24,7 +24,7 @@ public class InnerLogTempUtilityTests
             log.WriteLogAsync("queued " + i, "orders");
         log.WriteLogStandard("standard");
         var plain = Path.Combine(dir, "logs", $"{DateTime.Now:yyyyMMdd}.log");
-        Assert.True(SpinWait.SpinUntil(() => File.Exists(plain) && File.ReadAllLines(file).Length == 21, 5000));
+        Assert.True(SpinWait.SpinUntil(() => File.Exists(plain) && File.ReadAllLines(plain).Length == 1 && File.ReadAllLines(file).Length == 21, 5000));
         Assert.Equal(Enumerable.Range(0, 20).Select(i => "queued " + i), File.ReadAllLines(file).Skip(1));
         Assert.Matches(@"^\[\d{4}-\d\d-\d\d [\d:.]+\] standard$", File.ReadAllLines(plain).Single());
     }
