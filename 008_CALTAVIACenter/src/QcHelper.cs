@@ -490,14 +490,17 @@ namespace CALTAVIA.Center
 		{
 			// USD symbols are sent at the current Bid, others with price 0. "Invalid price" gets
 			// one retry after a blocking ten-second wait, and that retry's exception is recorded,
-			// not thrown. Other errors wait three seconds, call ReSendData and loop. If ReSendData
-			// throws, "NoReOrder" is recorded as an error, "Invalid price" counts as success with
-			// ticket "0" and no order, and anything else removes the client and records the error.
+			// not thrown. Other errors wait three seconds, call ReSendData and try once more; a
+			// second refusal (a lasting one: no money, a bad volume) is recorded with its message as
+			// the ticket. If ReSendData throws, "NoReOrder" is recorded as an error, "Invalid price"
+			// counts as success with ticket "0" and no order, and anything else removes the client
+			// and records the error.
 			var result = new CALTAVIA.Entity.Result<(string ticket, Order order)>();
 
 			SymbolType symbolType = GetSymbolType(symbol);
 
 			decimal price = 0;
+			bool resent = false;
 			while(true)
 			{
 				try
@@ -559,6 +562,13 @@ namespace CALTAVIA.Center
 					}
 					else
 					{
+						if(resent)
+						{
+							result.data.ticket = ex.Message;
+							result.SetErr("Refused after re-sending data", Enum.TryParse<ResultCode>(ex.Message, out var lastCode) ? lastCode : ResultCode.ServerError, ex);
+							break;
+						}
+						resent = true;
 						Thread.Sleep(3000);
 						try
 						{
@@ -645,6 +655,7 @@ namespace CALTAVIA.Center
 			)
 		{
 			var result = new CALTAVIA.Entity.Result<(string ticket, Order order)>();
+			bool resent = false;
 			while(true)
 			{
 				try
@@ -700,6 +711,13 @@ namespace CALTAVIA.Center
 					}
 					else
 					{
+						if(resent)
+						{
+							result.data.ticket = ex.Message;
+							result.SetErr("Refused after re-sending data", Enum.TryParse<ResultCode>(ex.Message, out var lastCode) ? lastCode : ResultCode.ServerError, ex);
+							break;
+						}
+						resent = true;
 						Thread.Sleep(3000);
 						try
 						{
@@ -768,6 +786,7 @@ namespace CALTAVIA.Center
 			// lots may be less than the open lots to close part of the order; errors are handled
 			// as in ModifyOpenOrder.
 			var result = new CALTAVIA.Entity.Result<(string ticket, Order order)>();
+			bool resent = false;
 			while(true)
 			{
 				try
@@ -813,6 +832,13 @@ namespace CALTAVIA.Center
 					}
 					else
 					{
+						if(resent)
+						{
+							result.data.ticket = ex.Message;
+							result.SetErr("Refused after re-sending data", Enum.TryParse<ResultCode>(ex.Message, out var lastCode) ? lastCode : ResultCode.ServerError, ex);
+							break;
+						}
+						resent = true;
 						Thread.Sleep(3000);
 						try
 						{

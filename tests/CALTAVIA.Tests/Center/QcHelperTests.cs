@@ -53,6 +53,12 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
             var again = QcHelper.CloseOrder(qc, "EURUSD", ticket, 0.1, false);
             Assert.False(again.isSuccess);
             Assert.Equal(ResultCode.C_ORDER_CLOSE_QC_ERROR, again.code);
+
+            // A lasting refusal is answered after one re-send of the data, not retried for ever.
+            T Answered<T>(Func<T> call) { var t = Task.Run(call); Assert.True(t.Wait(20000), "no answer"); return t.Result; }
+            var refused = Answered(() => QcHelper.OpenOrder(qc, "EURUSD", Op.Buy, 0.001, comment));
+            Assert.Equal((false, "Invalid volume"), (refused.isSuccess, refused.data.ticket));
+            Assert.False(Answered(() => QcHelper.CloseOrder(qc, "EURUSD", ticket, 0.1, true)).isSuccess);
         }
         finally
         {
