@@ -337,9 +337,9 @@ namespace CALTAVIA.Center
                         if (progressNotice_order != null)
                         {
                             // The log entry takes its source ticket, order type, symbol, direction
-                            // and price from the grouped order found above, and its token from the
-                            // event's srcToken.
-                            var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow.source_ticket, orderNow.order_type, orderNow.Symbol, orderNow.Cmd, orderNow.OpenPrice,
+                            // and price from the grouped order found above (left empty for a ticket
+                            // in no group), and its token from the event's srcToken.
+                            var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                 fromPage: $"帳號{sender.__AccountUser}之開單事件");
                             progressNotice_order((info, TracingSign.Normal_SIGNALLER));
                         }
@@ -347,7 +347,7 @@ namespace CALTAVIA.Center
                     else
                     {/*跟單 開單*/
                         // Fixed-position follower orders produce no log entry when they open.
-                        if (orderNow.groupManageType == GroupMap.GroupManageType.Fixed)
+                        if (orderNow?.groupManageType == GroupMap.GroupManageType.Fixed)
                         {
                             /*📱固倉單 👉本來就沒有想到，要再激進的再補倉 
                              * 2022.12.14補充: 反正訂閱者的邏輯已經改成優先"開單". 沒有開單前，重複接收發送也不妨礙*/
@@ -357,7 +357,7 @@ namespace CALTAVIA.Center
                             /*write log*/
                             if (progressNotice_order != null)
                             {
-                                var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow.source_ticket, orderNow.order_type, orderNow.Symbol, orderNow.Cmd, orderNow.OpenPrice,
+                                var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                     fromPage: $"帳號{sender.__AccountUser}之開單事件");
                                 progressNotice_order((info, TracingSign.Normal_FOLLOWER));
                             }

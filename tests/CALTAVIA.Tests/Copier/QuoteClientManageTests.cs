@@ -273,6 +273,28 @@ public class QuoteClientManageTests : IClassFixture<MT4ServerFixture>, IClassFix
     }
 
     [Fact]
+    public async Task Opens_InNoGroup_AreStillLogged()
+    {
+        var accounts = new[] { Add(1001, "signal1001", AccType.Signal), Add(2001, "follow2001", AccType.Follow) };
+        try
+        {
+            foreach (var acc in accounts)
+            {
+                // A comment of the copy form with no ticket fails to parse, so the order joins no group.
+                var qc = (QuoteClientReal)(await Run(acc, LoginExeType.Start)).result.data;
+                var ticket = QcHelper.OpenOrder(qc, "GBPUSD", TradingAPI.MT4Server.Op.Buy, 0.1, "IB+3.c.12345,+").data.order.Ticket;
+                QcHelper.CloseOrder(qc, "GBPUSD", ticket, 0.1, false);
+                await Until(() => { lock (_orders) return _orders.Any(o => o.StartsWith("Normal_") && o.Contains($"ticket:{ticket}(")); });
+            }
+        }
+        finally
+        {
+            foreach (var acc in accounts)
+                await Run(acc, LoginExeType.PauseAccount);
+        }
+    }
+
+    [Fact]
     public async Task SignalTrade_OnAnUnmappedSymbol_IsNotCopied()
     {
         var signal = Add(1001, "signal1001", AccType.Signal);
