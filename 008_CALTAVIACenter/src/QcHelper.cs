@@ -434,15 +434,16 @@ namespace CALTAVIA.Center
 				}
 				else
 				{
-					// Other windows apply only when End_DayOfWeek equals (DayOfWeek)(date_of_week
-					// + 1).
-					if(timeInfo.End_DayOfWeek != (DayOfWeek)(date_of_week + 1))
+					// Other windows apply only when End_DayOfWeek is tomorrow's,
+					// (DayOfWeek)((date_of_week + 1) % 7), and run from today's start time to
+					// tomorrow's end time.
+					if(timeInfo.End_DayOfWeek != (DayOfWeek)((date_of_week + 1) % 7))
 					{
 						continue;
 					}
 
-					inTimes = new DateTime(currServerTime.AddDays(-1.0).Year, currServerTime.AddDays(-1.0).Month, currServerTime.AddDays(-1.0).Day, timeInfo.Start_Hour, timeInfo.Start_Minute, timeInfo.Start_Second);
-					outTimes = new DateTime(currServerTime.AddDays(-1.0).Year, currServerTime.AddDays(-1.0).Month, currServerTime.AddDays(1.0).Day, timeInfo.End_Hour, timeInfo.End_Minute, timeInfo.End_Second);
+					inTimes = new DateTime(currServerTime.Year, currServerTime.Month, currServerTime.Day, timeInfo.Start_Hour, timeInfo.Start_Minute, timeInfo.Start_Second);
+					outTimes = new DateTime(currServerTime.AddDays(1.0).Year, currServerTime.AddDays(1.0).Month, currServerTime.AddDays(1.0).Day, timeInfo.End_Hour, timeInfo.End_Minute, timeInfo.End_Second);
 					if(currServerTime >= inTimes && currServerTime <= outTimes)
 					{
 						return false;

@@ -98,6 +98,9 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData("Wednesday 09:50:00-Wednesday 10:10:00", "2024-06-05 12:00", true)]  // times compared whole
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-07 23:00", false)] // ends tomorrow: applies on Friday
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-06 23:00", true)]
+    [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-05-31 23:00", false)] // ends in the next month
+    [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-07 12:00", true)]  // starts today, not yesterday
+    [InlineData("Saturday 22:00:00-Sunday 02:00:00", "2024-06-08 23:00", false)] // Sunday follows Saturday
     public void BeTradeTime_ChecksTheInvalidWindows(string windows, string serverTime, bool expected)
     {
         var saved = BuffConfigUtil.SdkConfig;
