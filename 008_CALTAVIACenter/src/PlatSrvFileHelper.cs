@@ -156,7 +156,7 @@ namespace CALTAVIA.Center
 						// carrying it is kept.
 						ips.RemoveAll(i =>
 						{
-							if(infos[0].Split(':')[0].Contains(i))
+							if(infos[0].Split(':')[0] == i)
 							{
 								qdList.Add(
 									new D_ServerDetail

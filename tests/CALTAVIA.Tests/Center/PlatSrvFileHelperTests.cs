@@ -45,6 +45,10 @@ public class PlatSrvFileHelperTests : IClassFixture<LocalDbFixture>
         Assert.Equal(new[] { ("192.0.2.10", "Broker-Live 1", 443), ("198.51.100.7", "Broker-Live 2", 443) },
             r.data.ServerDetailList.Select(d => (d.Host, d.ServerName, d.Port)));
 
+        // An IP that starts another one is a server of its own.
+        var near = Read("<login>812345</login>", "<ip>192.0.2.10:443 Broker-Live 1</ip>", "<ip>192.0.2.1:443 Broker-Live 2</ip>");
+        Assert.Equal(new[] { ("192.0.2.10", "Broker-Live 1"), ("192.0.2.1", "Broker-Live 2") }, near.data.ServerDetailList.Select(d => (d.Host, d.ServerName)));
+
         var dmz = Read("<login>812345</login>", "<dmzftt>mt4.example.net<port>1950</port></dmzftt>");
         Assert.Equal(("Broker-Demo", "mt4.example.net", 1950), (dmz.data.ServerName, dmz.data.ServerDetailList.Single().Host, dmz.data.ServerDetailList.Single().Port));
     }
