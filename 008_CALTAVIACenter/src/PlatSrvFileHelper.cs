@@ -44,8 +44,9 @@ namespace CALTAVIA.Center
 
 			#region Match
 
-			// Group 1 captures the host as any non-whitespace run and group 2 the numeric port.
-			var pattern_domainInfo = $@"<dmzftt>([\S]+)<port>([\d]+)</port></dmzftt>";
+			// Group 1 captures the host as the shortest non-whitespace run before <port> (so it
+			// stays inside one entry when lines are joined) and group 2 the numeric port.
+			var pattern_domainInfo = $@"<dmzftt>([\S]+?)<port>([\d]+)</port></dmzftt>";
 			#endregion
 
 			var longArr = allData.Where(c => c.Contains("<login>")).ToList();
