@@ -321,10 +321,11 @@ namespace CALTAVIA.Center
 		/// <returns></returns>
 		public static Result<string> Encrypt_AccountPwd(string src)
 		{
-			// The AES key is the integer setting AppSetKey_XorKey written as a decimal string;
-			// Decrypt_AccountPwd reads the same setting, so changing it makes stored passwords
-			// undecryptable.
-			return CALTAVIA.Common.Core.SecurityUtils.Encrypt_AES256(src, Convert.ToString(AppSettingUtil.GetValue_Int(AppSettingDefin.AppSetKey_XorKey)));
+			// The AES key is derived from the text of the setting AppSetKey_XorKey, which may hold a
+			// full-length key; its default is the decimal text the key always had, so passwords
+			// stored under it still decrypt. Decrypt_AccountPwd reads the same setting, so changing
+			// it makes stored passwords undecryptable.
+			return CALTAVIA.Common.Core.SecurityUtils.Encrypt_AES256(src, AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_XorKey)!);
 		}
 		/// <summary>
 		/// 解密
@@ -333,7 +334,7 @@ namespace CALTAVIA.Center
 		/// <returns></returns>
 		public static Result<string> Decrypt_AccountPwd(string src)
 		{
-			return CALTAVIA.Common.Core.SecurityUtils.Decrypt_AES256(src, Convert.ToString(AppSettingUtil.GetValue_Int(AppSettingDefin.AppSetKey_XorKey)));
+			return CALTAVIA.Common.Core.SecurityUtils.Decrypt_AES256(src, AppSettingUtil.GetValue(AppSettingDefin.AppSetKey_XorKey)!);
 		}
 	}
 }

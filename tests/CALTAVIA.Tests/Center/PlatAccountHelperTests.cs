@@ -65,6 +65,8 @@ public class PlatAccountHelperTests : IClassFixture<MT4ServerFixture>
         var encrypted = PlatAccountHelper.Encrypt_AccountPwd("signal1001");
         Assert.NotEqual("signal1001", encrypted.data);
         Assert.Equal("signal1001", PlatAccountHelper.Decrypt_AccountPwd(encrypted.data).data);
+        // Written before the key setting was read as text: stored passwords still decrypt.
+        Assert.Equal("signal1001", PlatAccountHelper.Decrypt_AccountPwd("cd52578c32a24efeHx7Lg6o3D+lwcg==").data);
         Assert.False(PlatAccountHelper.Decrypt_AccountPwd("bm90IG91cnM=").isSuccess);
     }
 }

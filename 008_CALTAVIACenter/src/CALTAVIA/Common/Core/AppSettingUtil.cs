@@ -12,7 +12,7 @@ namespace CALTAVIA.Common.Core
     /// </summary>
     public static class AppSettingDefin
     {
-        /// <summary>帐号密码加密的密钥（整数）</summary>
+        /// <summary>帐号密码加密的密钥（文本，可为全长密钥；默认值为原来的整数）</summary>
         public const string AppSetKey_XorKey = "XorKey";
         /// <summary>订单备注中帐号掩码的盐</summary>
         public const string AppSetKey_AccountSalt = "AccountSalt";
