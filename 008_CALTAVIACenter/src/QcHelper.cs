@@ -434,15 +434,16 @@ namespace CALTAVIA.Center
 				}
 				else
 				{
-					// Other windows apply only when End_DayOfWeek equals (DayOfWeek)(date_of_week
-					// + 1).
-					if(timeInfo.End_DayOfWeek != (DayOfWeek)(date_of_week + 1))
+					// Other windows apply only when End_DayOfWeek is tomorrow's,
+					// (DayOfWeek)((date_of_week + 1) % 7), and run from today's start time to
+					// tomorrow's end time.
+					if(timeInfo.End_DayOfWeek != (DayOfWeek)((date_of_week + 1) % 7))
 					{
 						continue;
 					}
 
-					inTimes = new DateTime(currServerTime.AddDays(-1.0).Year, currServerTime.AddDays(-1.0).Month, currServerTime.AddDays(-1.0).Day, timeInfo.Start_Hour, timeInfo.Start_Minute, timeInfo.Start_Second);
-					outTimes = new DateTime(currServerTime.AddDays(-1.0).Year, currServerTime.AddDays(-1.0).Month, currServerTime.AddDays(1.0).Day, timeInfo.End_Hour, timeInfo.End_Minute, timeInfo.End_Second);
+					inTimes = new DateTime(currServerTime.Year, currServerTime.Month, currServerTime.Day, timeInfo.Start_Hour, timeInfo.Start_Minute, timeInfo.Start_Second);
+					outTimes = new DateTime(currServerTime.AddDays(1.0).Year, currServerTime.AddDays(1.0).Month, currServerTime.AddDays(1.0).Day, timeInfo.End_Hour, timeInfo.End_Minute, timeInfo.End_Second);
 					if(currServerTime >= inTimes && currServerTime <= outTimes)
 					{
 						return false;
@@ -490,14 +491,17 @@ namespace CALTAVIA.Center
 		{
 			// USD symbols are sent at the current Bid, others with price 0. "Invalid price" gets
 			// one retry after a blocking ten-second wait, and that retry's exception is recorded,
-			// not thrown. Other errors wait three seconds, call ReSendData and loop. If ReSendData
-			// throws, "NoReOrder" is recorded as an error, "Invalid price" counts as success with
-			// ticket "0" and no order, and anything else removes the client and records the error.
+			// not thrown. Other errors wait three seconds, call ReSendData and try once more; a
+			// second refusal (a lasting one: no money, a bad volume) is recorded with its message as
+			// the ticket. If ReSendData throws, "NoReOrder" is recorded as an error, "Invalid price"
+			// counts as success with ticket "0" and no order, and anything else removes the client
+			// and records the error.
 			var result = new CALTAVIA.Entity.Result<(string ticket, Order order)>();
 
 			SymbolType symbolType = GetSymbolType(symbol);
 
 			decimal price = 0;
+			bool resent = false;
 			while(true)
 			{
 				try
@@ -559,6 +563,13 @@ namespace CALTAVIA.Center
 					}
 					else
 					{
+						if(resent)
+						{
+							result.data.ticket = ex.Message;
+							result.SetErr("Refused after re-sending data", Enum.TryParse<ResultCode>(ex.Message, out var lastCode) ? lastCode : ResultCode.ServerError, ex);
+							break;
+						}
+						resent = true;
 						Thread.Sleep(3000);
 						try
 						{
@@ -645,6 +656,7 @@ namespace CALTAVIA.Center
 			)
 		{
 			var result = new CALTAVIA.Entity.Result<(string ticket, Order order)>();
+			bool resent = false;
 			while(true)
 			{
 				try
@@ -700,6 +712,13 @@ namespace CALTAVIA.Center
 					}
 					else
 					{
+						if(resent)
+						{
+							result.data.ticket = ex.Message;
+							result.SetErr("Refused after re-sending data", Enum.TryParse<ResultCode>(ex.Message, out var lastCode) ? lastCode : ResultCode.ServerError, ex);
+							break;
+						}
+						resent = true;
 						Thread.Sleep(3000);
 						try
 						{
@@ -768,6 +787,7 @@ namespace CALTAVIA.Center
 			// lots may be less than the open lots to close part of the order; errors are handled
 			// as in ModifyOpenOrder.
 			var result = new CALTAVIA.Entity.Result<(string ticket, Order order)>();
+			bool resent = false;
 			while(true)
 			{
 				try
@@ -813,6 +833,13 @@ namespace CALTAVIA.Center
 					}
 					else
 					{
+						if(resent)
+						{
+							result.data.ticket = ex.Message;
+							result.SetErr("Refused after re-sending data", Enum.TryParse<ResultCode>(ex.Message, out var lastCode) ? lastCode : ResultCode.ServerError, ex);
+							break;
+						}
+						resent = true;
 						Thread.Sleep(3000);
 						try
 						{

@@ -53,6 +53,12 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
             var again = QcHelper.CloseOrder(qc, "EURUSD", ticket, 0.1, false);
             Assert.False(again.isSuccess);
             Assert.Equal(ResultCode.C_ORDER_CLOSE_QC_ERROR, again.code);
+
+            // A lasting refusal is answered after one re-send of the data, not retried for ever.
+            T Answered<T>(Func<T> call) { var t = Task.Run(call); Assert.True(t.Wait(20000), "no answer"); return t.Result; }
+            var refused = Answered(() => QcHelper.OpenOrder(qc, "EURUSD", Op.Buy, 0.001, comment));
+            Assert.Equal((false, "Invalid volume"), (refused.isSuccess, refused.data.ticket));
+            Assert.False(Answered(() => QcHelper.CloseOrder(qc, "EURUSD", ticket, 0.1, true)).isSuccess);
         }
         finally
         {
@@ -92,6 +98,9 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData("Wednesday 09:50:00-Wednesday 10:10:00", "2024-06-05 12:00", true)]  // times compared whole
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-07 23:00", false)] // ends tomorrow: applies on Friday
     [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-06 23:00", true)]
+    [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-05-31 23:00", false)] // ends in the next month
+    [InlineData("Friday 22:00:00-Saturday 02:00:00", "2024-06-07 12:00", true)]  // starts today, not yesterday
+    [InlineData("Saturday 22:00:00-Sunday 02:00:00", "2024-06-08 23:00", false)] // Sunday follows Saturday
     public void BeTradeTime_ChecksTheInvalidWindows(string windows, string serverTime, bool expected)
     {
         var saved = BuffConfigUtil.SdkConfig;
