@@ -46,11 +46,5 @@ namespace CALTAVIA.Common.Core
                 return value;
             return AppSettingDefin.Defaults.TryGetValue(key, out var def) ? def : null;
         }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static int GetValue_Int(string key)
-        {
-            return Convert.ToInt32(GetValue(key));
-        }
     }
 }
