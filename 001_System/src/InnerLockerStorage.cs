@@ -99,13 +99,14 @@ public partial class InnerLockerStorage
             if (_lockers[i] == null)
             {
                 // The new Locker is built from this storage, the key and the poll ID, and it takes
-                // the first empty slot, so freed slots are reused in array order.
+                // the first empty slot, so freed slots are reused in array order. With every slot
+                // held, the caller waits until one is freed.
                 var item = (Locker)Activator.CreateInstance(typeof(Locker), args: new object[] { this, key, pollID });
                 _lockers[i] = item;
-                break;
+                return true;
             }
         }
-        return true;
+        return false;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

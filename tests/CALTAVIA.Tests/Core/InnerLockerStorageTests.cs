@@ -44,6 +44,20 @@ public class InnerLockerStorageTests
     }
 
     [Fact]
+    public void WithEverySlotHeld_ANewKeyWaitsForAFreeSlot()
+    {
+        var storage = new InnerLockerStorage();
+        var release = new TaskCompletionSource<int>();
+        var held = Enumerable.Range(0, 128).Select(i => storage.LockAsync("k" + i, () => release.Task)).ToList();
+        var late = storage.LockAsync("new", () => Task.FromResult(1));
+        Assert.False(late.IsCompleted);
+
+        release.SetResult(0);
+        Assert.True(late.Wait(5000));
+        storage.Shutdown();
+    }
+
+    [Fact]
     public void AnExpiredLock_IsCleared_AndTheCallbackIsTold_UntilShutdown()
     {
         var calls = 0;
