@@ -110,12 +110,16 @@ public class PersistentTaskWorker
             {
                 this.LastRunId = Guid.NewGuid();
                 // The timer is read once and skipped if Execute already set it to null, so a tick
-                // that was running when the entry stopped does not restart it.
-                var timer = this.TickTimer;
-                if (timer != null)
+                // that was running when the entry stopped does not restart it. Execute takes the
+                // same lock, so it cannot dispose the timer between this check and the restart.
+                lock (this)
                 {
-                    timer.Interval = this.IntervalMS;
-                    timer.Start();
+                    var timer = this.TickTimer;
+                    if (timer != null)
+                    {
+                        timer.Interval = this.IntervalMS;
+                        timer.Start();
+                    }
                 }
             }
         }
@@ -123,14 +127,17 @@ public class PersistentTaskWorker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Execute()
         {
-            if (TickTimer != null)
+            lock (this)
             {
-                TickTimer.Stop();
-                TickTimer.Dispose();
+                if (TickTimer != null)
+                {
+                    TickTimer.Stop();
+                    TickTimer.Dispose();
 
+                }
+                // Setting this to null is what keeps RunTick's finally from rearming the timer.
+                TickTimer = (null);
             }
-            // Setting this to null is what keeps RunTick's finally from rearming the timer.
-            TickTimer = (null);
 
             if (TickLock != null)
                 TickLock.Dispose();
