@@ -35,14 +35,15 @@ public class PersistentTaskWorker
             //this timer is not a high-resolution timer
             this.IntervalMS = _intervalMS;
             // AutoReset is off because RunTick rearms the timer after the work is done. A start
-            // time only decides whether the timer starts here: when one is given, the timer is
-            // left stopped.
+            // time sets the first wait (at least 1 ms, so a past time runs at once); RunTick then
+            // rearms with the interval.
             TickTimer = new Timer(_intervalMS);
             TickTimer.AutoReset = false;
             TickTimer.Elapsed += OnTimerElapsed;
 
-            if (_startTime == null)
-                TickTimer.Start();
+            if (_startTime != null)
+                TickTimer.Interval = Math.Max(1, (_startTime.Value.ToUniversalTime() - DateTime.UtcNow).TotalMilliseconds);
+            TickTimer.Start();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -24,6 +24,15 @@ public class PersistentTaskWorkerTests
     }
 
     [Fact]
+    public void Queue_WithAStartTime_RunsFirstAtThatTime()
+    {
+        var runs = 0;
+        var id = PersistentTaskWorker.Queue(() => { Interlocked.Increment(ref runs); }, 60000, DateTime.Now.AddMilliseconds(50));
+        try { Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref runs) == 1, 5000)); }
+        finally { PersistentTaskWorker.Dequeue(id); }
+    }
+
+    [Fact]
     public void AFailingAsyncTick_IsLoggedAsAnError_AndRunsAgain()
     {
         var target = new MemoryTarget("ptw") { Layout = "${level}|${message}" };
