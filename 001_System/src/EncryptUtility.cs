@@ -509,9 +509,9 @@ public partial class EncryptUtility
             var data = new byte[read.Length];
             while (read.Read(data, 0, data.Length) > 0)
             {
-                // The destination opens in Append mode, so copying onto an existing file adds to
-                // its end instead of replacing it.
-                using (FileStream write = new FileStream(PathB, FileMode.Append, FileAccess.Write, FileShare.Write))
+                // The destination opens in Create mode, so copying onto an existing file replaces
+                // its content.
+                using (FileStream write = new FileStream(PathB, FileMode.Create, FileAccess.Write, FileShare.Write))
                 {
                     write.Write(data, 0, data.Length);
                 }

@@ -107,7 +107,7 @@ public class EncryptUtilityTests
     }
 
     [Fact]
-    public void MyIOCopy_CreatesTheFolder_AndAppendsToAnExistingFile()
+    public void MyIOCopy_CreatesTheFolder_AndReplacesAnExistingFile()
     {
         var dir = Path.Combine(Path.GetTempPath(), "caltavia-iocopy-" + Guid.NewGuid().ToString("N"));
         try
@@ -118,8 +118,9 @@ public class EncryptUtilityTests
             File.WriteAllText(src, "abc");
             EncryptUtility.MyIOCopy(src, dest);
             Assert.Equal("abc", File.ReadAllText(dest));
+            File.WriteAllText(src, "xy");
             EncryptUtility.MyIOCopy(src, dest);
-            Assert.Equal("abcabc", File.ReadAllText(dest));
+            Assert.Equal("xy", File.ReadAllText(dest));
         }
         finally
         {
