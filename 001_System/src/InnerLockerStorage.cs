@@ -39,13 +39,17 @@ public partial class InnerLockerStorage
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    void Release(string key)
+    void Release(string key, string pollID)
     {
-        // Only the first slot with the key is cleared, whatever its poll ID.
-        var @lock = FindLocker(key, out int index);
-        if (@lock != null)
+        // The slot is cleared under the monitor, and only while this call's poll ID still holds
+        // it, so a holder that outlived its expiry does not free a later owner's lock.
+        lock (_lockers)
         {
-            _lockers[index] = null;
+            var @lock = FindLocker(key, out int index);
+            if (@lock != null && @lock.PollID == pollID)
+            {
+                _lockers[index] = null;
+            }
         }
     }
 
@@ -163,7 +167,7 @@ public partial class InnerLockerStorage
         {
             // Release runs in finally, so the slot is freed even when the worker throws, and the
             // exception still reaches the caller.
-            this.Release(key);
+            this.Release(key, pollID);
         }
     }
 
@@ -204,7 +208,7 @@ public partial class InnerLockerStorage
         }
         finally
         {
-            this.Release(key);
+            this.Release(key, pollID);
         }
     }
 
