@@ -260,7 +260,7 @@ public partial class InnerLockerStorage
                             }
 
                             // Searches for an ExtraData item of lo that equals, by ==, an item of
-                            // any locker still in the array. On a hit it nulls an entry of
+                            // any other locker still in the array. On a hit it nulls that item of
                             // lo.ExtraData, compacts the array and returns true, and the while
                             // loop repeats until nothing matches.
                             bool RemoveSharedData()
@@ -270,7 +270,7 @@ public partial class InnerLockerStorage
                                     for (var i = 0; i < _lockers.Length; i++)
                                     {
                                         var lo2 = _lockers[i] as Locker;
-                                        if (lo2 != null && lo2.ExtraData != null)
+                                        if (lo2 != null && lo2 != lo && lo2.ExtraData != null)
                                         {
                                             for (var n = 0; n < lo2.ExtraData.Length; n++)
                                             {
@@ -280,7 +280,7 @@ public partial class InnerLockerStorage
                                                     {
                                                         if (lo.ExtraData.Length >= li + 1)
                                                         {
-                                                            lo.ExtraData[k] = null;
+                                                            lo.ExtraData[li] = null;
                                                             var transfer = lo.ExtraData.ToList();
                                                             lo.ExtraData = transfer.Where(item =>
                                                             {
