@@ -102,10 +102,8 @@ public class PersistentTaskWorker
             {
                 var errorMessage = $"PersistentTaskWorker.TaskEntry id={TaskId} ex={ex}";
 
-                // Errors from both paths are caught so the timer still rearms, but only async
-                // failures are logged.
-                if (TickMethodAsync != null)
-                    AppRuntime.Log.Error(errorMessage);
+                // Errors from both paths are caught and logged, so the timer still rearms.
+                AppRuntime.Log.Error(errorMessage);
             }
             finally
             {
