@@ -502,9 +502,9 @@ public partial class EncryptUtility
         {
             Directory.CreateDirectory(targetDir);
         }
-        // OpenOrCreate creates a missing source file as empty instead of failing, and then nothing
-        // is written. The source is read into one buffer sized to its length.
-        using (FileStream read = new FileStream(pathA, FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read))
+        // A missing source file throws FileNotFoundException. The source is read into one buffer
+        // sized to its length.
+        using (FileStream read = new FileStream(pathA, FileMode.Open, FileAccess.Read, FileShare.Read))
         {
             var data = new byte[read.Length];
             while (read.Read(data, 0, data.Length) > 0)

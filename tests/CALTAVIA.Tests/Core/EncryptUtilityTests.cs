@@ -121,6 +121,7 @@ public class EncryptUtilityTests
             File.WriteAllText(src, "xy");
             EncryptUtility.MyIOCopy(src, dest);
             Assert.Equal("xy", File.ReadAllText(dest));
+            Assert.Throws<FileNotFoundException>(() => EncryptUtility.MyIOCopy(Path.Combine(dir, "none.txt"), dest));
         }
         finally
         {
