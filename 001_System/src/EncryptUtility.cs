@@ -502,16 +502,16 @@ public partial class EncryptUtility
         {
             Directory.CreateDirectory(targetDir);
         }
-        // OpenOrCreate creates a missing source file as empty instead of failing, and then nothing
-        // is written. The source is read into one buffer sized to its length.
-        using (FileStream read = new FileStream(pathA, FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read))
+        // A missing source file throws FileNotFoundException. The source is read into one buffer
+        // sized to its length.
+        using (FileStream read = new FileStream(pathA, FileMode.Open, FileAccess.Read, FileShare.Read))
         {
             var data = new byte[read.Length];
             while (read.Read(data, 0, data.Length) > 0)
             {
-                // The destination opens in Append mode, so copying onto an existing file adds to
-                // its end instead of replacing it.
-                using (FileStream write = new FileStream(PathB, FileMode.Append, FileAccess.Write, FileShare.Write))
+                // The destination opens in Create mode, so copying onto an existing file replaces
+                // its content.
+                using (FileStream write = new FileStream(PathB, FileMode.Create, FileAccess.Write, FileShare.Write))
                 {
                     write.Write(data, 0, data.Length);
                 }

@@ -39,13 +39,17 @@ public partial class InnerLockerStorage
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    void Release(string key)
+    void Release(string key, string pollID)
     {
-        // Only the first slot with the key is cleared, whatever its poll ID.
-        var @lock = FindLocker(key, out int index);
-        if (@lock != null)
+        // The slot is cleared under the monitor, and only while this call's poll ID still holds
+        // it, so a holder that outlived its expiry does not free a later owner's lock.
+        lock (_lockers)
         {
-            _lockers[index] = null;
+            var @lock = FindLocker(key, out int index);
+            if (@lock != null && @lock.PollID == pollID)
+            {
+                _lockers[index] = null;
+            }
         }
     }
 
@@ -99,13 +103,14 @@ public partial class InnerLockerStorage
             if (_lockers[i] == null)
             {
                 // The new Locker is built from this storage, the key and the poll ID, and it takes
-                // the first empty slot, so freed slots are reused in array order.
+                // the first empty slot, so freed slots are reused in array order. With every slot
+                // held, the caller waits until one is freed.
                 var item = (Locker)Activator.CreateInstance(typeof(Locker), args: new object[] { this, key, pollID });
                 _lockers[i] = item;
-                break;
+                return true;
             }
         }
-        return true;
+        return false;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -162,7 +167,7 @@ public partial class InnerLockerStorage
         {
             // Release runs in finally, so the slot is freed even when the worker throws, and the
             // exception still reaches the caller.
-            this.Release(key);
+            this.Release(key, pollID);
         }
     }
 
@@ -203,7 +208,7 @@ public partial class InnerLockerStorage
         }
         finally
         {
-            this.Release(key);
+            this.Release(key, pollID);
         }
     }
 
@@ -255,7 +260,7 @@ public partial class InnerLockerStorage
                             }
 
                             // Searches for an ExtraData item of lo that equals, by ==, an item of
-                            // any locker still in the array. On a hit it nulls an entry of
+                            // any other locker still in the array. On a hit it nulls that item of
                             // lo.ExtraData, compacts the array and returns true, and the while
                             // loop repeats until nothing matches.
                             bool RemoveSharedData()
@@ -265,7 +270,7 @@ public partial class InnerLockerStorage
                                     for (var i = 0; i < _lockers.Length; i++)
                                     {
                                         var lo2 = _lockers[i] as Locker;
-                                        if (lo2 != null && lo2.ExtraData != null)
+                                        if (lo2 != null && lo2 != lo && lo2.ExtraData != null)
                                         {
                                             for (var n = 0; n < lo2.ExtraData.Length; n++)
                                             {
@@ -275,7 +280,7 @@ public partial class InnerLockerStorage
                                                     {
                                                         if (lo.ExtraData.Length >= li + 1)
                                                         {
-                                                            lo.ExtraData[k] = null;
+                                                            lo.ExtraData[li] = null;
                                                             var transfer = lo.ExtraData.ToList();
                                                             lo.ExtraData = transfer.Where(item =>
                                                             {

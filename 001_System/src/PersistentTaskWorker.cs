@@ -35,14 +35,15 @@ public class PersistentTaskWorker
             //this timer is not a high-resolution timer
             this.IntervalMS = _intervalMS;
             // AutoReset is off because RunTick rearms the timer after the work is done. A start
-            // time only decides whether the timer starts here: when one is given, the timer is
-            // left stopped.
+            // time sets the first wait (at least 1 ms, so a past time runs at once); RunTick then
+            // rearms with the interval.
             TickTimer = new Timer(_intervalMS);
             TickTimer.AutoReset = false;
             TickTimer.Elapsed += OnTimerElapsed;
 
-            if (_startTime == null)
-                TickTimer.Start();
+            if (_startTime != null)
+                TickTimer.Interval = Math.Max(1, (_startTime.Value.ToUniversalTime() - DateTime.UtcNow).TotalMilliseconds);
+            TickTimer.Start();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -101,21 +102,23 @@ public class PersistentTaskWorker
             {
                 var errorMessage = $"PersistentTaskWorker.TaskEntry id={TaskId} ex={ex}";
 
-                // Errors from both paths are caught so the timer still rearms, but only async
-                // failures are logged.
-                if (TickMethodAsync != null)
-                    AppRuntime.Log.Error(errorMessage);
+                // Errors from both paths are caught and logged, so the timer still rearms.
+                AppRuntime.Log.Error(errorMessage);
             }
             finally
             {
                 this.LastRunId = Guid.NewGuid();
                 // The timer is read once and skipped if Execute already set it to null, so a tick
-                // that was running when the entry stopped does not restart it.
-                var timer = this.TickTimer;
-                if (timer != null)
+                // that was running when the entry stopped does not restart it. Execute takes the
+                // same lock, so it cannot dispose the timer between this check and the restart.
+                lock (this)
                 {
-                    timer.Interval = this.IntervalMS;
-                    timer.Start();
+                    var timer = this.TickTimer;
+                    if (timer != null)
+                    {
+                        timer.Interval = this.IntervalMS;
+                        timer.Start();
+                    }
                 }
             }
         }
@@ -123,14 +126,17 @@ public class PersistentTaskWorker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Execute()
         {
-            if (TickTimer != null)
+            lock (this)
             {
-                TickTimer.Stop();
-                TickTimer.Dispose();
+                if (TickTimer != null)
+                {
+                    TickTimer.Stop();
+                    TickTimer.Dispose();
 
+                }
+                // Setting this to null is what keeps RunTick's finally from rearming the timer.
+                TickTimer = (null);
             }
-            // Setting this to null is what keeps RunTick's finally from rearming the timer.
-            TickTimer = (null);
 
             if (TickLock != null)
                 TickLock.Dispose();
