@@ -44,7 +44,7 @@ public class InnerLockerStorageTests
     }
 
     [Fact]
-    public void WithEverySlotHeld_ANewKeyWaitsForAFreeSlot()
+    public async Task WithEverySlotHeld_ANewKeyWaitsForAFreeSlot()
     {
         var storage = new InnerLockerStorage();
         var release = new TaskCompletionSource<int>();
@@ -53,7 +53,7 @@ public class InnerLockerStorageTests
         Assert.False(late.IsCompleted);
 
         release.SetResult(0);
-        Assert.True(late.Wait(5000));
+        Assert.Same(late, await Task.WhenAny(late, Task.Delay(5000)));
         storage.Shutdown();
     }
 
