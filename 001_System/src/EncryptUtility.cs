@@ -122,10 +122,8 @@ public partial class EncryptUtility
             aes.IV = Encoding.UTF8.GetBytes(iv);
             aes.Padding = PaddingMode.None;
             var bytes_out = aes.DecryptCfb(cipherText, aes.IV, PaddingMode.None, 8);
-            // The decrypted bytes are returned as uppercase hex, not as text: plaintext bytes 0x48
-            // 0x69 come back as "4869". To get the string, a caller must turn the hex back into
-            // bytes and decode them as UTF-8.
-            return Convert.ToHexString(bytes_out);
+            // The decrypted bytes are decoded as UTF-8, as AESEncrypt encoded the text.
+            return Encoding.UTF8.GetString(bytes_out);
         }
     }
 

@@ -19,7 +19,7 @@ public class EncryptUtilityTests
     }
 
     [Fact]
-    public void Aes_IsCfb8WithoutPadding_AndDecryptGivesThePlaintextAsHex()
+    public void Aes_IsCfb8WithoutPadding_AndDecryptGivesThePlaintextBack()
     {
         const string key = "0123456789abcdef0123456789abcdef", iv = "fedcba9876543210", text = "账户 pwd-123";
         var plain = Encoding.UTF8.GetBytes(text);
@@ -32,7 +32,7 @@ public class EncryptUtilityTests
             cfb8.ProcessBlock(plain, i, expected, i);
 
         Assert.Equal(expected, cipher);
-        Assert.Equal(BitConverter.ToString(plain).Replace("-", ""), EncryptUtility.AESDecrypt(cipher, key, iv));
+        Assert.Equal(text, EncryptUtility.AESDecrypt(cipher, key, iv));
         Assert.Throws<ArgumentNullException>(() => EncryptUtility.AESEncrypt("", key, iv));
     }
 

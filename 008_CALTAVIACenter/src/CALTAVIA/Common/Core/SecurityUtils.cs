@@ -4,7 +4,6 @@
  * followed by the Base64 cipher text.
  */
 using System.Runtime.CompilerServices;
-using System.Text;
 using CALTAVIA.Entity;
 
 namespace CALTAVIA.Common.Core
@@ -34,8 +33,7 @@ namespace CALTAVIA.Common.Core
             var result = new Result<string>();
             try
             {
-                var hex = EncryptUtility.AESDecrypt(Convert.FromBase64String(src.Substring(16)), EncryptUtility.GenerateMD5(key), src.Substring(0, 16));
-                result.data = Encoding.UTF8.GetString(EncryptUtility.HexStringToByte(hex));
+                result.data = EncryptUtility.AESDecrypt(Convert.FromBase64String(src.Substring(16)), EncryptUtility.GenerateMD5(key), src.Substring(0, 16));
                 result.isSuccess = true;
             }
             catch (Exception ex)
