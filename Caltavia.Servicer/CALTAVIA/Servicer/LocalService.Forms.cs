@@ -1,5 +1,5 @@
 /*
- * The calls the program's forms make (part 006): linking a platform by its serial number, a trader
+ * The calls the program's forms make: linking a platform by its serial number, a trader
  * record, an MT4 server added as a platform, the server file import's two steps (link a platform to
  * its stored servers, add the new servers with their addresses) and a list read by a condition.
  * Each runs off the caller's thread like the other ...Async members; writes of several rows share
