@@ -124,23 +124,18 @@ public class T_Channel : BaseEntity<T_Channel>
     /// </summary>
 	public override object? IsValid_(T_Channel filter,ref bool isCloned)
 	{
-        // Invalid_ keeps its null start all the way to the return, so this overload yields null
+        // This overload yields null
         // for any filter and never changes isCloned.
-        object? Invalid_ = null;
-        T_Channel filter_ = this;
-
-        return Invalid_;
+        return null;
 	}
     /// <summary>
     /// 验证
     /// </summary>
     public override bool IsValid_()
     {
-        T_Channel filter = this;
-
         // Passes this instance itself as the filter to the one-argument overload that takes a
         // T_Channel; the ref overload declared here cannot match that call.
-        return IsValid_(filter);
+        return IsValid_(this);
     }
 
     /// <summary>

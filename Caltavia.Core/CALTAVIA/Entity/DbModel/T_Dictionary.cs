@@ -86,23 +86,18 @@ public class T_Dictionary : BaseEntity<T_Dictionary>
     /// </summary>
 	public override object? IsValid_(T_Dictionary filter,ref bool isCloned)
 	{
-        // Every call returns null, since Invalid_ is never reassigned, and isCloned is left as the
+        // Every call returns null, and isCloned is left as the
         // caller passed it.
-        object? Invalid_ = null;
-        T_Dictionary filter_ = this;
-
-        return Invalid_;
+        return null;
 	}
     /// <summary>
     /// 验证
     /// </summary>
     public override bool IsValid_()
     {
-        T_Dictionary filter = this;
-
         // Hands this instance to the one-argument overload that takes a T_Dictionary; the ref
         // overload declared here cannot match that call.
-        return IsValid_(filter);
+        return IsValid_(this);
     }
 
     /// <summary>

@@ -87,22 +87,17 @@ public class T_Log : BaseEntity<T_Log>
     /// </summary>
 	public override object? IsValid_(T_Log filter,ref bool isCloned)
 	{
-        // Invalid_ stays null, so this overload returns null for every filter and leaves isCloned
+        // This overload returns null for every filter and leaves isCloned
         // unchanged.
-        object? Invalid_ = null;
-        T_Log filter_ = this;
-
-        return Invalid_;
+        return null;
 	}
     /// <summary>
     /// 验证
     /// </summary>
     public override bool IsValid_()
     {
-        T_Log filter = this;
-
         // Passes this instance to the one-argument overload that takes a T_Log.
-        return IsValid_(filter);
+        return IsValid_(this);
     }
 
     /// <summary>
