@@ -1,7 +1,7 @@
 /*
  * The ...Async members of ILocalService: each runs its synchronous namesake off the caller's
  * thread, on a pool thread, or on a thread of its own when useManualThread is set. The ...D
- * methods that LocalService.2.cs's wrappers await are the same calls under the wrappers' names.
+ * methods that LocalService.Wrappers.cs's wrappers await are the same calls under the wrappers' names.
  */
 using System;
 using System.Collections.Generic;
@@ -95,7 +95,7 @@ namespace CALTAVIA.Servicer
 
         #endregion
 
-        #region LocalService.2 的 D 方法
+        #region LocalService.Wrappers 的 D 方法
 
         /// <summary>
         /// Locates the signal order (the link of its follow orders) by order ID and ticket.
