@@ -76,7 +76,7 @@ namespace PlatformList
             // This runs only if testButton is made visible, because InitializeComponent hides it.
             // On success the list is reloaded and DialogResult is set to OK without an explicit
             // Close.
-            Result<object> result = await this.lsrvc.PUjwhD8JgUCA057rwET(new L_Server());
+            Result<object> result = await this.lsrvc.AddMt4ServerAsync(new L_Server());
             if (result.IsSucceed)
             {
                 await this.LoadPlatformsAsync();

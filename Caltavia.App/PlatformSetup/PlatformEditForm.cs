@@ -57,7 +57,7 @@ namespace PlatformSetup
         private async void Mt4Button_Click(object a, EventArgs b)
         {
             Result<T_L_Platform> result;
-            result = await lsrvc.fsJnUvbwcu(serialTextBox.Text);
+            result = await lsrvc.GetOrAddPlatformBySerialAsync(serialTextBox.Text);
             if (!result.IsSucceed)
             {
                 new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
@@ -75,7 +75,7 @@ namespace PlatformSetup
             try
             {
                 Result<object> saveResult =
-                    await lsrvc.o63InNU0J7obSGrdmMe(new T_U_Trader() { F_State = 2 });
+                    await lsrvc.AddTraderAsync(new T_U_Trader() { F_State = 2 });
                 if (saveResult.IsSucceed)
                 {
                     base.Close();

@@ -189,13 +189,13 @@ namespace ServerConfig
                                                F_SetFileName = c.F_SetFileName
                                            }).ToList<T_L_PlatServer>();
             // The details are saved first; if that fails, the new servers are not saved.
-            Result<object> result = await lsrvc.moROt1WsS6MSy4rh9SU(platId, details);
+            Result<object> result = await lsrvc.LinkPlatformServersAsync(platId, details);
             if (!result.IsSucceed)
             {
                 return Result<object>.kS17DetE5Y(result.Message);
             }
             Result<object> result2;
-            result2 = await lsrvc.cqARSGPCHT(newServers);
+            result2 = await lsrvc.AddPlatServersAsync(newServers);
             return result2;
         }
 

@@ -887,32 +887,32 @@ namespace CALTAVIA.Servicer
         /// 按序列号关联平台：序列号即平台ID，已有则返回该平台，没有则新建（名称同序列号）后返回
         /// </summary>
         /// <param name="serialNo">交易序列号</param>
-        Task<Result<T_L_Platform>> fsJnUvbwcu(string serialNo);
+        Task<Result<T_L_Platform>> GetOrAddPlatformBySerialAsync(string serialNo);
 
         /// <summary>
         /// 保存交易者记录
         /// </summary>
         /// <param name="entity">交易者实体模型</param>
-        Task<Result<object>> o63InNU0J7obSGrdmMe(T_U_Trader entity);
+        Task<Result<object>> AddTraderAsync(T_U_Trader entity);
 
         /// <summary>
         /// 新增 MT4 服务器：以服务器名建平台、平台服务器及其地址（服务器详情）
         /// </summary>
         /// <param name="server">MT4 服务器（名称、地址、端口）</param>
-        Task<Result<object>> PUjwhD8JgUCA057rwET(MT4ServerApi.L_Server server);
+        Task<Result<object>> AddMt4ServerAsync(MT4ServerApi.L_Server server);
 
         /// <summary>
         /// 关联平台与其已有服务器：各服务器的详情记为该平台
         /// </summary>
         /// <param name="platformId">平台ID</param>
         /// <param name="details">平台-服务器关联（PlatformId、PlatServerId）</param>
-        Task<Result<object>> moROt1WsS6MSy4rh9SU(string platformId, List<T_L_PlatSerDetail> details);
+        Task<Result<object>> LinkPlatformServersAsync(string platformId, List<T_L_PlatSerDetail> details);
 
         /// <summary>
         /// 新增平台服务器（服务器文件导入），每个服务器带一条地址详情
         /// </summary>
         /// <param name="servers">服务器列表</param>
-        Task<Result<object>> cqARSGPCHT(List<T_L_PlatServer> servers);
+        Task<Result<object>> AddPlatServersAsync(List<T_L_PlatServer> servers);
 
         /// <summary>
         /// 获取满足条件的记录列表

@@ -28,7 +28,7 @@ namespace CALTAVIA.Servicer
         /// named after the number is added and returned. An empty number fails with C_PARAM_ERROR.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual Task<Result<T_L_Platform>> fsJnUvbwcu(string serialNo) => RunAsync(() =>
+        public virtual Task<Result<T_L_Platform>> GetOrAddPlatformBySerialAsync(string serialNo) => RunAsync(() =>
         {
             Result<T_L_Platform> result = new Result<T_L_Platform>();
             if (string.IsNullOrWhiteSpace(serialNo))
@@ -59,7 +59,7 @@ namespace CALTAVIA.Servicer
         }, false);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual Task<Result<object>> o63InNU0J7obSGrdmMe(T_U_Trader entity) => RunAsync(() =>
+        public virtual Task<Result<object>> AddTraderAsync(T_U_Trader entity) => RunAsync(() =>
         {
             Result<object> result = new Result<object>();
             try
@@ -79,7 +79,7 @@ namespace CALTAVIA.Servicer
         /// transaction. A server without a name or address fails with C_PARAM_ERROR.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual Task<Result<object>> PUjwhD8JgUCA057rwET(L_Server server) => RunAsync(() =>
+        public virtual Task<Result<object>> AddMt4ServerAsync(L_Server server) => RunAsync(() =>
         {
             Result<object> result = new Result<object>();
             if (string.IsNullOrWhiteSpace(server?.Name) || string.IsNullOrWhiteSpace(server.Host))
@@ -109,7 +109,7 @@ namespace CALTAVIA.Servicer
         /// get the platform's ID. Rows of servers not named stay as they are.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual Task<Result<object>> moROt1WsS6MSy4rh9SU(string platformId, List<T_L_PlatSerDetail> details) => RunAsync(() =>
+        public virtual Task<Result<object>> LinkPlatformServersAsync(string platformId, List<T_L_PlatSerDetail> details) => RunAsync(() =>
         {
             Result<object> result = new Result<object>();
             using var db_c = CreateConnection(Database._blwc);
@@ -134,7 +134,7 @@ namespace CALTAVIA.Servicer
         /// Adds the servers in one transaction (InsertServers). An empty list adds nothing.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual Task<Result<object>> cqARSGPCHT(List<T_L_PlatServer> servers) => RunAsync(() =>
+        public virtual Task<Result<object>> AddPlatServersAsync(List<T_L_PlatServer> servers) => RunAsync(() =>
         {
             Result<object> result = new Result<object>();
             using var db_c = CreateConnection(Database._blwc);
