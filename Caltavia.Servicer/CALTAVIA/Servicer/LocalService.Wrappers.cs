@@ -25,10 +25,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<T_L_OrderSignal>> Insert_OrderSign(string orderId, int ticket, bool useManualThread = false)
         {
-            var result = await OrderFollowRelationAddD(orderId, ticket, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await OrderFollowRelationAddD(orderId, ticket, useManualThread);
         }
         /// <summary>
         /// Unlike Insert_OrderSign, the link is located by an int account and a ticket rather than
@@ -36,10 +33,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<T_L_OrderSignal>> Update_OrderSign(int account, int ticket, bool useManualThread = false)
         {
-            var result = await OrderFollowRelationUpdateD(account, ticket, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await OrderFollowRelationUpdateD(account, ticket, useManualThread);
         }
         
         #endregion
@@ -52,18 +46,12 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Insert_DataSource(string platformId, List<T_L_PlatServer> serverList, List<T_L_PlatSerDetail> serverDetailList, bool useManualThread = false)
         {
-            var result = await DataSourceAddD(platformId, serverList, serverDetailList, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await DataSourceAddD(platformId, serverList, serverDetailList, useManualThread);
         }
 
         public async Task<Result<object>> Insert_Platform(T_L_Platform entity, bool useManualThread = false)
         {
-            var result = await PlatformAddD(entity, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await PlatformAddD(entity, useManualThread);
         }
 
         /// <summary>
@@ -71,10 +59,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Insert_SetConfig(string key, string value, bool useManualThread = false)
         {
-            var result = await SetConfigAddD(key, value, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await SetConfigAddD(key, value, useManualThread);
         }
 
         /// <summary>
@@ -83,10 +68,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Insert_IDMap(string id, string pwd, bool useManualThread = false)
         {
-            var result = await IDMappingAddD(id, pwd, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await IDMappingAddD(id, pwd, useManualThread);
         }
         #endregion
 
@@ -97,10 +79,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Insert_RiskStatus(int account, decimal limitTakeProfit, decimal limitStopLoss, decimal limitMarginLevel, DateTime limitUpdateTime,bool useManualThread = false)
         {
-            var result = await RiskRecordAddD(account, limitTakeProfit, limitStopLoss, limitMarginLevel, limitUpdateTime, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await RiskRecordAddD(account, limitTakeProfit, limitStopLoss, limitMarginLevel, limitUpdateTime, useManualThread);
         }
 
         /// <summary>
@@ -109,10 +88,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Insert_RiskSailRecord(int account,  decimal limitTakeProfit, decimal limitStopLoss, decimal limitMarginLevel, DateTime limitUpdateTime, Table.T_L_TradeAccountRisk.RiskStatus riskStatus ,bool useManualThread = false)
         {
-            var result = await RiskSaleRecordAddD( account, limitTakeProfit, limitStopLoss, limitMarginLevel,  limitUpdateTime, riskStatus,useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await RiskSaleRecordAddD( account, limitTakeProfit, limitStopLoss, limitMarginLevel,  limitUpdateTime, riskStatus,useManualThread);
         }
 
         /// <summary>
@@ -121,10 +97,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Insert_RiskRecordTrigger(int account, Table.T_L_TradeAccountRisk.RiskStatus riskStatus, Table.T_L_TradeAccountRisk.RiskType riskType, DateTime riskTime, decimal snap_Value, string snap_Remark, decimal snap_LimitTakeProfit, decimal snap_LimitStopLoss, decimal snap_LimitMarginLevel,bool useManualThread = false)
         {
-            var result = await RiskRecordTriggerAddD(  account,  riskStatus,  riskType,  riskTime,  snap_Value,  snap_Remark,  snap_LimitTakeProfit,  snap_LimitStopLoss,  snap_LimitMarginLevel,useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await RiskRecordTriggerAddD(  account,  riskStatus,  riskType,  riskTime,  snap_Value,  snap_Remark,  snap_LimitTakeProfit,  snap_LimitStopLoss,  snap_LimitMarginLevel,useManualThread);
         }
         #endregion
 
@@ -134,10 +107,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Trade_AccountInsertAndUpdate(string accountId, Table.T_L_TradeAccount.InnerStatus status, string remark, DateTime updateTime, bool useManualThread = false)
         {
-            var result = await AccountInsertAndUpdateD(accountId, status, remark, updateTime, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await AccountInsertAndUpdateD(accountId, status, remark, updateTime, useManualThread);
         }
 
         /// <summary>
@@ -145,10 +115,7 @@ namespace CALTAVIA.Servicer
         /// </summary>
         public async Task<Result<object>> Trade_AccountResultInsertAndUpdate(string accountId, Table.T_L_TradeAccount.InnerStatus status, string remark, decimal equity, decimal balance, DateTime updateTime, bool useManualThread = false)
         {
-            var result = await AccountResultInsertAndUpdateD(accountId, status, remark, equity, balance, updateTime, useManualThread);
-            if (!result.IsSucceed)
-                return result;
-            return result;
+            return await AccountResultInsertAndUpdateD(accountId, status, remark, equity, balance, updateTime, useManualThread);
         }
         #endregion
     }
