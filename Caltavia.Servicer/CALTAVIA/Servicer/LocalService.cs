@@ -921,8 +921,8 @@ namespace CALTAVIA.Servicer
             return result;
         }
         /// <summary>
-        /// Looks up one signal order by order ID and ticket, holding both values in a scratch
-        /// T_L_OrderSignal; OrderSignalId and Ticket are the where fields. The ticket is also sent
+        /// Looks up one signal order by order ID and ticket;
+        /// OrderSignalId and Ticket are the where fields. The ticket is also sent
         /// as the string ID: ticket 1024 gives ID "1024", OrderSignalId orderId, Ticket 1024 and
         /// ZTai true. No row gives Err_NotExistObject, and several
         /// rows make QuerySingleOrDefault throw to the caller.
@@ -930,11 +930,10 @@ namespace CALTAVIA.Servicer
         public virtual Result<T_L_OrderSignal> GetTradeOrder_Signal(string orderId, int ticket)
         {
             Result<T_L_OrderSignal> result = new Result<T_L_OrderSignal>();
-            var signalx = new T_L_OrderSignal() { OrderSignalId = orderId, Ticket = ticket };
 
             T_L_OrderSignal entity = null;
             using (var db_c = CreateConnection(Database._bind))
-                entity = db_c.QuerySingleOrDefault<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(null, nameof(T_L_OrderSignal.OrderSignalId), nameof(T_L_OrderSignal.Ticket)), new { ID = signalx.Ticket.ToString(), OrderSignalId = signalx.OrderSignalId, Ticket = signalx.Ticket, ZTai = true });
+                entity = db_c.QuerySingleOrDefault<T_L_OrderSignal>(GetSelectSql<T_L_OrderSignal>(null, nameof(T_L_OrderSignal.OrderSignalId), nameof(T_L_OrderSignal.Ticket)), new { ID = ticket.ToString(), OrderSignalId = orderId, Ticket = ticket, ZTai = true });
 
             if (entity == null)
             {
