@@ -500,15 +500,15 @@ namespace CALTAVIA.Servicer
                 using var tasc = db_c.BeginTransaction();
                 try
                 {
-                    var eta_uta = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(null, nameof(T_L_TradeAccountRisk.Account)), new { Account = entity_risk.Account }, tasc);
+                    var storedRisk = db_c.QuerySingleOrDefault<T_L_TradeAccountRisk>(GetSelectSql<T_L_TradeAccountRisk>(null, nameof(T_L_TradeAccountRisk.Account)), new { Account = entity_risk.Account }, tasc);
                     throw_if_non_write(result, db_c.Insert(entity, tasc));
 
-                    if (eta_uta == null)
+                    if (storedRisk == null)
                         throw_if_non_write(result, db_c.Insert(entity_risk, tasc));
                     else
                     {
                         // The stored row keeps its key, so the update lands on it.
-                        entity_risk.TradeAccountRiskId = eta_uta.TradeAccountRiskId;
+                        entity_risk.TradeAccountRiskId = storedRisk.TradeAccountRiskId;
                         throw_if_non_write(result, db_c.LightUpdate(entity_risk, tasc));
                     }
 
@@ -749,22 +749,22 @@ namespace CALTAVIA.Servicer
             List<T_L_TradeAccountBind> entitys = null;
             using (var db_c = CreateConnection(Database._bind))
             {
-                var eta_ptea = new T_L_TradeAccountBind();
+                var filter = new T_L_TradeAccountBind();
                 switch (type)
                 {
                     case EnumTable.T_L_TradeAccount.Type.Signal:
-                        eta_ptea.AccountSignal = account;
-                        eta_ptea.TradeAccountFollowId = string.Empty;
+                        filter.AccountSignal = account;
+                        filter.TradeAccountFollowId = string.Empty;
                         break;
                     case EnumTable.T_L_TradeAccount.Type.Follow:
-                        eta_ptea.AccountFollow = account;
-                        eta_ptea.TradeAccountSignalId = string.Empty;
+                        filter.AccountFollow = account;
+                        filter.TradeAccountSignalId = string.Empty;
                         break;
                     default:
                         result.fail(Lang.Err_NotExistType.GetDescription(new { type }));
                         return result;
                 }
-                entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, type == EnumTable.T_L_TradeAccount.Type.Signal ? nameof(T_L_TradeAccountBind.AccountSignal) : nameof(T_L_TradeAccountBind.AccountFollow)), new { eta_ptea.AccountSignal, eta_ptea.AccountFollow }).ToList();
+                entitys = db_c.Query<T_L_TradeAccountBind>(GetSelectSql<T_L_TradeAccountBind>(null, type == EnumTable.T_L_TradeAccount.Type.Signal ? nameof(T_L_TradeAccountBind.AccountSignal) : nameof(T_L_TradeAccountBind.AccountFollow)), new { filter.AccountSignal, filter.AccountFollow }).ToList();
             }
             result.strong(entitys);
             return result;
