@@ -20,13 +20,13 @@ public class BaseService<T> where T : class, new()
     /// Assigned only in the static constructor, which runs before any static member is read, so the
     /// getters never see it unset.
     /// </summary>
-    private static ISqlSelect_ _DS;
+    private static ISqlSelect_ _selector;
     public static ISqlSelect_ Selector
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return _DS;
+            return _selector;
         }
     }
 
@@ -85,7 +85,7 @@ public class BaseService<T> where T : class, new()
     {
         #region BaseService构造实例
 
-        _DS = new SqlSelect();
+        _selector = new SqlSelect();
 
         _MasterDB = new DatabaseContext();
         _MasterDB.DefaultDbType = DatabaseType.SqlServer;
