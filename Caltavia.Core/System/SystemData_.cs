@@ -431,7 +431,7 @@ namespace System
 
                     /// <summary>
                     /// actionKeyPrimary sits behind Save and actionKeySecondary behind Remove; the
-                    /// static constructor in SystemData_.2.cs starts both as empty strings.
+                    /// static constructor in SystemData_.AuthExchangeJobs.cs starts both as empty strings.
                     /// </summary>
                     public static string Save
                     {
