@@ -27,8 +27,8 @@ namespace System
                     /// </summary>
                     static Action()
                     {
-                        actionKeyPrimary = string.Empty;
-                        actionKeySecondary = string.Empty;
+                        saveAction = string.Empty;
+                        removeAction = string.Empty;
                     }
                 }
                 /// <summary>

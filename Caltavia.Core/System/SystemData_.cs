@@ -427,24 +427,24 @@ namespace System
                     /// to this class rather than the System.Action delegate, so delegate uses in
                     /// that scope must be written as System.Action.
                     /// </summary>
-                    private static string actionKeyPrimary;
+                    private static string saveAction;
 
                     /// <summary>
-                    /// actionKeyPrimary sits behind Save and actionKeySecondary behind Remove; the
+                    /// saveAction sits behind Save and removeAction behind Remove; the
                     /// static constructor in SystemData_.AuthExchangeJobs.cs starts both as empty strings.
                     /// </summary>
                     public static string Save
                     {
-                        get { return actionKeyPrimary; }
-                        set { actionKeyPrimary = value; }
+                        get { return saveAction; }
+                        set { saveAction = value; }
                     }
 
-                    private static string actionKeySecondary;
+                    private static string removeAction;
 
                     public static string Remove
                     {
-                        get { return actionKeySecondary; }
-                        set { actionKeySecondary = value; }
+                        get { return removeAction; }
+                        set { removeAction = value; }
                     }
                 }
             }
