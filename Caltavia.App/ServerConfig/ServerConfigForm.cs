@@ -161,7 +161,7 @@ namespace ServerConfig
             serverCfg = await lsrvc.GetPlatServerListAsync(false);
             if (!serverCfg.IsSucceed)
             {
-                return Result<object>.kS17DetE5Y(serverCfg.Message);
+                return Result<object>.CreateFailedResult(serverCfg.Message);
             }
             // Links platId to every server already stored for it: for platId "3", each server with
             // PlatformId "3" gives a detail of {"3", that server's PlatServerId}. Servers added by
@@ -192,7 +192,7 @@ namespace ServerConfig
             Result<object> result = await lsrvc.moROt1WsS6MSy4rh9SU(platId, details);
             if (!result.IsSucceed)
             {
-                return Result<object>.kS17DetE5Y(result.Message);
+                return Result<object>.CreateFailedResult(result.Message);
             }
             Result<object> result2;
             result2 = await lsrvc.cqARSGPCHT(newServers);

@@ -157,7 +157,7 @@ namespace CALTAVIA.Entity
         /// <summary>
         /// 失败结果，带上一步的提示信息（Message 即所给信息）
         /// </summary>
-        public static Result<T> kS17DetE5Y(string message)
+        public static Result<T> CreateFailedResult(string message)
         {
             return new Result<T>(false, ResultCode.C_FAILED) { Code = message };
         }
