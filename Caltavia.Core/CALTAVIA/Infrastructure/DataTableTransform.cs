@@ -23,7 +23,7 @@ namespace CALTAVIA.Infrastructure
         /// <summary>
         /// Holds the getter of the int indexer of IDataRecord.
         /// </summary>
-        private static readonly MethodInfo DataReaderHasColumnMethodInfo = typeof(IDataRecord).GetMethod("get_Item", new Type[] { typeof(int) });
+        private static readonly MethodInfo DataReaderGetItemMethodInfo = typeof(IDataRecord).GetMethod("get_Item", new Type[] { typeof(int) });
         private static readonly MethodInfo DataReaderIsDBNullMethodInfo = typeof(IDataRecord).GetMethod("IsDBNull", new Type[] { typeof(int) });
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> ToList<T>(DataTable dt, bool nocache = false)
@@ -52,7 +52,7 @@ namespace CALTAVIA.Infrastructure
             for (int i = 0; i < props.Count; i++)
             {
                 Expression index = Expression.Constant(i);
-                Expression value = Expression.Call(changeType, Expression.Call(record, DataReaderHasColumnMethodInfo, index), Expression.Constant(props[i].Prop_Type_Col));
+                Expression value = Expression.Call(changeType, Expression.Call(record, DataReaderGetItemMethodInfo, index), Expression.Constant(props[i].Prop_Type_Col));
                 body.Add(Expression.IfThen(
                     Expression.AndAlso(Expression.LessThan(index, fieldCount), Expression.Not(Expression.Call(record, DataReaderIsDBNullMethodInfo, index))),
                     Expression.Assign(Expression.Property(en, props[i].Prop), Expression.Convert(value, props[i].Prop.PropertyType))));
