@@ -200,7 +200,7 @@ namespace CALTAVIA.Center
 					return (1, c.AsEnumerable());
 				}
 
-				var serverDetail_selected = c.FirstOrDefault(c => c.IsHasDelay).IsNullOrDefault_B(c.FirstOrDefault());//如果有的话，默认缓存里的都是正确的
+				var serverDetail_selected = c.FirstOrDefault(c => c.IsHasDelay).IfBothSet(c.FirstOrDefault());//如果有的话，默认缓存里的都是正确的
 				if(serverDetail_selected == null)
 				{
 					return (0, c.AsEnumerable());//说明这所有的都是错误的，全部重查

@@ -35,7 +35,7 @@ namespace CALTAVIA.Infrastructure.Core
         /// src 与 other 都有值（非 null、非默认值）时为 src，否则为默认值
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static T IsNullOrDefault_B<T>(this T src, T other)
+        public static T IfBothSet<T>(this T src, T other)
         {
             return src.IsNullOrDefault() || other.IsNullOrDefault() ? default! : src;
         }
