@@ -74,10 +74,10 @@ namespace System
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static List<EntityPropColMap_.EntityPropCol> EntityProp_Register(Type o)
+        private static List<EntityPropColMap_.EntityPropCol> EntityProp_Register(Type type)
         {
             var list = new List<EntityPropColMap_.EntityPropCol>();
-            foreach (PropertyInfo p in o.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (!p.CanRead || !p.CanWrite || p.GetIndexParameters().Length > 0)
                     continue;
