@@ -3,7 +3,7 @@
  * count. Callers set PageIndex, PageSize, TotalCount and PageData. total mirrors TotalCount, and
  * pages is worked out from TotalCount and PageSize each time it is read. Package copies PageData
  * into Extension as a list, optionally passing each row through a selector first. PageData must
- * therefore be set before Package is called, or Select throws on the null source.
+ * therefore be set before Package is called, or ToList and Select throw on the null source.
  */
 using System;
 using System.Collections;
@@ -64,7 +64,7 @@ namespace CALTAVIA.Entity
         public void Package()
         {
             //数据包
-            this.Extension = this.PageData.Select(s=>s).ToList();
+            this.Extension = this.PageData.ToList();
         }
         /// <summary>
         /// 打包原始数据
