@@ -108,8 +108,8 @@ public class PersistentTaskWorker
             finally
             {
                 this.LastRunId = Guid.NewGuid();
-                // The timer is read once and skipped if Execute already set it to null, so a tick
-                // that was running when the entry stopped does not restart it. Execute takes the
+                // The timer is read once and skipped if Stop already set it to null, so a tick
+                // that was running when the entry stopped does not restart it. Stop takes the
                 // same lock, so it cannot dispose the timer between this check and the restart.
                 lock (this)
                 {
@@ -124,7 +124,7 @@ public class PersistentTaskWorker
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Execute()
+        public void Stop()
         {
             lock (this)
             {
@@ -182,7 +182,7 @@ public class PersistentTaskWorker
         TaskEntry wf;
         lock (SyncRoot)
         {
-            // An unknown ID matches nothing and the call does nothing; Execute runs outside the
+            // An unknown ID matches nothing and the call does nothing; Stop runs outside the
             // lock.
             wf = _entries.FirstOrDefault(x => x.TaskId == _id);
             if (wf != null)
@@ -190,7 +190,7 @@ public class PersistentTaskWorker
         }
 
         if (wf != null)
-            wf.Execute();
+            wf.Stop();
 
     }
 
@@ -213,7 +213,7 @@ public class PersistentTaskWorker
         {
             foreach (var item in wfs)
             {
-                item.Execute();
+                item.Stop();
             }
         }
     }
