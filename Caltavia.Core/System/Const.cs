@@ -8,5 +8,5 @@ public static class Const
     /// <summary>
     /// InnerLockerStorage 的锁槽数量
     /// </summary>
-    public const int N_128 = 128;
+    public const int LockerSlotCount = 128;
 }

@@ -215,8 +215,8 @@ public partial class InnerLockerStorage
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Initialize(double lockExpirationMS = 1800000, double intervalMS = 600000, Action<bool, string, Exception> call = null)
     {
-        // Const.N_128 fixes the number of slots, and the array is never resized.
-        _lockers = new object[Const.N_128];
+        // Const.LockerSlotCount fixes the number of slots, and the array is never resized.
+        _lockers = new object[Const.LockerSlotCount];
         _lockExpirationMS = lockExpirationMS;
         _cleanupTimer = new Timer(intervalMS);
         _cleanupTimer.Elapsed += delegate (object s, ElapsedEventArgs evt)
