@@ -239,8 +239,8 @@ public partial class EncryptUtility
             // the key size minus 11 bytes.
             var cipher = new Pkcs1Encoding(rsaEngine);
             cipher.Init(true, rsaPublicKeyParameters);
-            var test = Encoding.UTF8.GetBytes(content);
-            var encryptedData = cipher.ProcessBlock(test, 0, test.Length);
+            var bytes_in = Encoding.UTF8.GetBytes(content);
+            var encryptedData = cipher.ProcessBlock(bytes_in, 0, bytes_in.Length);
             return Convert.ToBase64String(encryptedData);
         }
         catch (Exception ex)
@@ -275,8 +275,8 @@ public partial class EncryptUtility
 
             var cipher = new Pkcs1Encoding(rsaEngine);
             cipher.Init(false, rsaPrivateKeyParameters);
-            var test = Convert.FromBase64String(content);
-            var bytes_out = cipher.ProcessBlock(test, 0, test.Length);
+            var bytes_in = Convert.FromBase64String(content);
+            var bytes_out = cipher.ProcessBlock(bytes_in, 0, bytes_in.Length);
             // This reverses RsaEncrypt_Base64, or RsaEncrypt_XML with its matching padding, and
             // decodes UTF-8. A wrong key or bad padding throws, and the catch turns that into
             // null.
@@ -354,8 +354,8 @@ public partial class EncryptUtility
         // is returned. Because . does not cross line breaks, a value must sit on one line with its
         // tags.
         var regx = $"(?<=<{param}>)(.*)(?=<\\/{param}>)";
-        Match pares = Regex.Match(content, regx);
-        return pares.Value;
+        Match match = Regex.Match(content, regx);
+        return match.Value;
     }
 
     /// <summary>
@@ -407,15 +407,15 @@ public partial class EncryptUtility
         // The greedy .* then stretches it to the last matching closing tag on that line, and
         // everything outside that span is dropped.
         var regx = "<(Modulus|Exponent)>(.*)<\\/(Modulus|Exponent)>";
-        var prem = Regex.Match(content, regx);
-        return prem.Value;
+        var match = Regex.Match(content, regx);
+        return match.Value;
     }
     private static string PublicXml_use_Regex(string param, string content)
     {
         // Same lookaround pattern as PubXml, applied to the span PublicXml_Regex returned.
         var regx = $"(?<=<{param}>)(.*)(?=<\\/{param}>)";
-        Match pares = Regex.Match(content, regx);
-        return pares.Value;
+        Match match = Regex.Match(content, regx);
+        return match.Value;
     }
 
     #endregion

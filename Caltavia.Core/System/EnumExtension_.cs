@@ -68,11 +68,11 @@ public static class EnumExtension_
         var result = em.ToString();
         try
         {
-            var name = enumType.GetField(result);
-            if (name != null)
+            var field = enumType.GetField(result);
+            if (field != null)
             {
                 // 获取特性
-                var customAttributes = name.GetCustomAttributes(inherit);
+                var customAttributes = field.GetCustomAttributes(inherit);
                 if (!sign)
                 {
                     // 备注
@@ -83,9 +83,9 @@ public static class EnumExtension_
                 else
                 {
                     // 备注 追加 _Sign  AffirmAttribute 
-                    var remark = customAttributes.OfType<AffirmAttribute>().FirstOrDefault();
-                    if (remark != null)
-                        result = remark.AffirmValue;
+                    var affirm = customAttributes.OfType<AffirmAttribute>().FirstOrDefault();
+                    if (affirm != null)
+                        result = affirm.AffirmValue;
                 }
             }
         }

@@ -230,9 +230,9 @@ public partial class InnerLockerStorage
                     // This snapshot serves both the expiry pass and the callback, so the callback
                     // lists the keys of every locker present at the start of the tick, not only
                     // the expired ones.
-                    var caches = _lockers.OfType<Locker>().ToList();
+                    var snapshot = _lockers.OfType<Locker>().ToList();
                     bool hasRelease = false;
-                    foreach (var locker in caches)
+                    foreach (var locker in snapshot)
                     {
                         // A locker is dropped once the current time is at least lockExpirationMS
                         // past its ReleaseTime. With the defaults, ReleaseTime T is removed by the
@@ -252,7 +252,7 @@ public partial class InnerLockerStorage
                     }
                     if (hasRelease && call != null)
                     {
-                        caches.ForEach(delegate (Locker lo)
+                        snapshot.ForEach(delegate (Locker lo)
                         {
                             if (lo.ExtraData == null)
                             {
@@ -307,7 +307,7 @@ public partial class InnerLockerStorage
                         // The callback runs on its own task, outside the monitor, with false, the
                         // key list and a null exception; an error while scheduling it is
                         // swallowed.
-                        try { Task.Factory.StartNew(() => call(false, "LockID:" + string.Join(",", caches.OfType<Locker>().Select(x => x.LockKey)), null)); } catch { }
+                        try { Task.Factory.StartNew(() => call(false, "LockID:" + string.Join(",", snapshot.OfType<Locker>().Select(x => x.LockKey)), null)); } catch { }
                     }
                 }
             }
