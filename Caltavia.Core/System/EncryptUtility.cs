@@ -92,8 +92,7 @@ public partial class EncryptUtility
             // CFB with 8-bit feedback works byte by byte, so no padding is needed and the output
             // is as long as the UTF-8 plaintext (5 bytes in, 5 bytes out). The one-shot call takes
             // its own padding argument and IV.
-            var bytes_out = aes.EncryptCfb(bytes_in, aes.IV, PaddingMode.None,8);
-            return bytes_out;
+            return aes.EncryptCfb(bytes_in, aes.IV, PaddingMode.None,8);
         }
     }
 
@@ -397,8 +396,7 @@ public partial class EncryptUtility
 
         // PemReader returns a block labelled RSA PRIVATE KEY as an AsymmetricCipherKeyPair, the
         // type RsaDecrypt_Base64 casts to.
-        string returnStr = sb.ToString().Replace("BEGIN PRIVATE KEY", "BEGIN RSA PRIVATE KEY").Replace("END PRIVATE KEY", "END RSA PRIVATE KEY");
-        return returnStr;
+        return sb.ToString().Replace("BEGIN PRIVATE KEY", "BEGIN RSA PRIVATE KEY").Replace("END PRIVATE KEY", "END RSA PRIVATE KEY");
     }
 
     private static string PublicXml_Regex(string content)
@@ -617,10 +615,9 @@ public partial class EncryptUtility
     {
 
         string returnStr = "";
-        byte[] array = bytes;
-        foreach (byte b in array)
+        foreach (byte b in bytes)
         {
-            int decNum = (int)b;
+            int decNum = b;
             // Each byte is split into its high half (b / 16) and low half (b % 16), high first:
             // 171 gives 10, then 11, and each is passed to ByteToChar.
             int yushu = decNum % 16;

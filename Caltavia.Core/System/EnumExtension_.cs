@@ -49,7 +49,7 @@ public static class EnumExtension_
     /// <param name="em"></param>
     /// <returns></returns>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static List<int> AllValue(this Enum em) => (em.GetType() as Type).GetEnumValues().OfType<Enum>().Select(x => x.GetHashCode()).ToList();
+    public static List<int> AllValue(this Enum em) => em.GetType().GetEnumValues().OfType<Enum>().Select(x => x.GetHashCode()).ToList();
 
 
     private static string GetEnumText(Enum em, bool sign, bool inherit = true)

@@ -105,8 +105,7 @@ public partial class InnerLockerStorage
                 // The new Locker is built from this storage, the key and the poll ID, and it takes
                 // the first empty slot, so freed slots are reused in array order. With every slot
                 // held, the caller waits until one is freed.
-                var item = (Locker)Activator.CreateInstance(typeof(Locker), args: new object[] { this, key, pollID });
-                _lockers[i] = item;
+                _lockers[i] = new Locker(this, key, pollID);
                 return true;
             }
         }
@@ -307,7 +306,7 @@ public partial class InnerLockerStorage
                         // The callback runs on its own task, outside the monitor, with false, the
                         // key list and a null exception; an error while scheduling it is
                         // swallowed.
-                        try { Task.Factory.StartNew(() => call(false, "LockID:" + string.Join(",", snapshot.OfType<Locker>().Select(x => x.LockKey)), null)); } catch { }
+                        try { Task.Factory.StartNew(() => call(false, "LockID:" + string.Join(",", snapshot.Select(x => x.LockKey)), null)); } catch { }
                     }
                 }
             }

@@ -135,12 +135,12 @@ public class PersistentTaskWorker
 
                 }
                 // Setting this to null is what keeps RunTick's finally from rearming the timer.
-                TickTimer = (null);
+                TickTimer = null;
             }
 
             if (TickLock != null)
                 TickLock.Dispose();
-            TickLock = (null);
+            TickLock = null;
         }
     }
 
