@@ -1,6 +1,6 @@
 /*
  * Keeps one static, shared logging state for the whole process, with a separate LogFileEntry for
- * each severity level. The static constructor creates those entries once, and GetKsv finds the
+ * each severity level. The static constructor creates those entries once, and GetEntry finds the
  * entry for a level by that level's numeric value. Settings such as the root path, the split sign
  * and the expiry and cleaner intervals are static fields shared by every caller. FileDivType picks
  * whether log files are split by day, hour or minute, and KindSign picks the level a line is
@@ -35,19 +35,19 @@ public partial class TempLogger_
     private static string div_sign = null;
 
     /// <summary>
-    /// The clean Expire time-span ticks.
+    /// The clean Expire time-span minutes.
     /// </summary>
-    private static int expTk;
+    private static int expireMinutes;
 
     /// <summary>
-    /// The Isruning cleaner task time-span ticks.
+    /// The Isruning cleaner task time-span milliseconds.
     /// </summary>
-    private static int cleanTk;
+    private static int cleanIntervalMS;
 
     /// <summary>
-    /// The thread-id of this processor.
+    /// The id of this process.
     /// </summary>
-    public static string CurrentThreadId = null;
+    public static string CurrentProcessId = null;
 
     /// <summary>
     /// Initialize all logger access.
@@ -63,10 +63,10 @@ public partial class TempLogger_
         // A rooted _subRoot is taken as it is (Path.Combine drops the base).
         root_th = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _subRoot ?? "logs");
         div_sign = _fileDivType.ToString();
-        expTk = _expireMinutes;
-        cleanTk = _cleanIntervalMS;
+        expireMinutes = _expireMinutes;
+        cleanIntervalMS = _cleanIntervalMS;
         debug_on = _debugLogger;
-        CurrentThreadId = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+        CurrentProcessId = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
         Directory.CreateDirectory(root_th);
         m_cpath = false;
         m_runrunning = 1;
@@ -88,7 +88,7 @@ public partial class TempLogger_
         root_th_ok = false;
         m_runrunning = 0;
         // Queued writers are served first in order, so taking each level's semaphore waits for them.
-        foreach (var m in isyst)
+        foreach (var m in levelEntries)
         {
             m.FileLocker.WaitAsync().Wait();
             m.FileLocker.Release();
@@ -130,7 +130,7 @@ public partial class TempLogger_
     public enum KindSign
     {
         /// <summary>
-        /// The members are numbered 0 to 5 in this order, and Extra_U_P is 6. GetKsv uses these
+        /// The members are numbered 0 to 5 in this order, and Extra_U_P is 6. GetEntry uses these
         /// numbers as array indexes, so reordering members, giving one an explicit value or leaving
         /// a gap moves levels onto the wrong entries.
         /// </summary>
@@ -155,7 +155,7 @@ public partial class TempLogger_
     /// Holds one entry per KindSign value, indexed by the level's number. In the shown code only
     /// the static constructor assigns it.
     /// </summary>
-    private static LogFileEntry[] isyst { get; set; }
+    private static LogFileEntry[] levelEntries { get; set; }
 
     /// <summary>
     /// Runs once, before any static member of the class is first used. The array is therefore
@@ -173,21 +173,21 @@ public partial class TempLogger_
             lis.Add(new LogFileEntry());
         }
         // With seven KindSign members this gives entries at indexes 0 to 6.
-        isyst = lis.ToArray();
+        levelEntries = lis.ToArray();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static LogFileEntry GetKsv(KindSign kind)
+    private static LogFileEntry GetEntry(KindSign kind)
     {
-        // For example, KindSign.Error has the value 4 and maps to isyst[4]. A cast value outside 0
+        // For example, KindSign.Error has the value 4 and maps to levelEntries[4]. A cast value outside 0
         // to 6 throws IndexOutOfRangeException.
-        return isyst[(int)kind];
+        return levelEntries[(int)kind];
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static string MakeShowFormat(string p)
     {
-        return $"[{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}] [{CurrentThreadId}] {p}";
+        return $"[{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}] [{CurrentProcessId}] {p}";
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -228,7 +228,7 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void WriteLogInFile(KindSign sign, string content)
     {
-        WriteFileFrameDo(GetKsv(sign), MakeFilePath(sign.ToString()), MakeShowFormat(content));
+        WriteFileFrameDo(GetEntry(sign), MakeFilePath(sign.ToString()), MakeShowFormat(content));
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static async Task WriteLogInFileAsync(KindSign sign, string content)
     {
-        await WriteLogInFileAsync(GetKsv(sign).FileLocker, MakeFilePath(sign.ToString()), MakeShowFormat(content)).ConfigureAwait(false);
+        await WriteLogInFileAsync(GetEntry(sign).FileLocker, MakeFilePath(sign.ToString()), MakeShowFormat(content)).ConfigureAwait(false);
     }
 
     /// <summary>
@@ -266,9 +266,9 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void RunCleaner()
     {
-        if (expTk <= 0 || cleanTk <= 0)
+        if (expireMinutes <= 0 || cleanIntervalMS <= 0)
             return;
-        lock (isyst)
+        lock (levelEntries)
         {
             // One cleaner at a time.
             if (m_cleanrunning == 1)
@@ -282,7 +282,7 @@ public partial class TempLogger_
                 while (m_runrunning == 1)
                 {
                     Cleaner();
-                    await Task.Delay(cleanTk).ConfigureAwait(false);
+                    await Task.Delay(cleanIntervalMS).ConfigureAwait(false);
                 }
             }
             finally
@@ -295,7 +295,7 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void Cleaner()
     {
-        var deadline = DateTime.Now.AddMinutes(-expTk);
+        var deadline = DateTime.Now.AddMinutes(-expireMinutes);
         try
         {
             foreach (var file in Directory.GetFiles(root_th, "*.log", SearchOption.AllDirectories))
@@ -317,14 +317,14 @@ public partial class TempLogger_
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void AppendSignLog(KindSign kind, string content)
     {
-        ProduceMsgTeskFileFrame(GetKsv(kind), content);
+        ProduceMsgTeskFileFrame(GetEntry(kind), content);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void ProduceMsgTeskFileFrame(LogFileEntry m, string content)
     {
-        // The entry's index in isyst is its level (see GetKsv). The writer takes its place in the
+        // The entry's index in levelEntries is its level (see GetEntry). The writer takes its place in the
         // semaphore's queue before this returns, so lines keep their order.
-        _ = WriteLogInFileAsync((KindSign)Array.IndexOf(isyst, m), content);
+        _ = WriteLogInFileAsync((KindSign)Array.IndexOf(levelEntries, m), content);
     }
 }
