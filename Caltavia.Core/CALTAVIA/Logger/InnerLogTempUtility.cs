@@ -15,9 +15,9 @@ namespace CALTAVIA.Logger
     [Obsolete("Please use the [FixedLogUtility] By:Bing")]
     public class InnerLogTempUtility
     {
-        private object[] __c_lck = new object[] { };
+        private object[] _lock = new object[] { };
         private string root_d;
-        private string r_tid;
+        private string _consumerThreadId;
 
         /// <summary>
         /// The element type is the private nested LogItem, so only this class can create the items
@@ -63,7 +63,7 @@ namespace CALTAVIA.Logger
         {
             // One file per sign and day under the global folder: 20240131_sign.log (20240131.log without a sign).
             var file = Path.Combine(root_path, $"{DateTime.Now:yyyyMMdd}{(string.IsNullOrEmpty(fileNameSign) ? "" : "_" + fileNameSign)}.log");
-            lock (__c_lck)
+            lock (_lock)
             {
                 File.AppendAllText(file, msg + Environment.NewLine, System.Text.Encoding.UTF8);
             }
@@ -75,12 +75,12 @@ namespace CALTAVIA.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RunConsumeTask()
         {
-            lock (__c_lck)
+            lock (_lock)
             {
-                if (r_tid != null)
+                if (_consumerThreadId != null)
                     return;
                 // The thread that started the consumer.
-                r_tid = Environment.CurrentManagedThreadId.ToString();
+                _consumerThreadId = Environment.CurrentManagedThreadId.ToString();
             }
             _queueMsg.ConsumeMsgTask(WriteAsProduceMsgCore);
         }

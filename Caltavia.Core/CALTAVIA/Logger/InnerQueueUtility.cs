@@ -24,14 +24,14 @@ namespace CALTAVIA.Logger
         private Thread _daemonThr = null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void _ConsumeDeal(T msg)
+        private void _Requeue(T msg)
         {
             // A message its consumer failed on goes back to the tail, for the next round.
             _queue.Enqueue(msg);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void _TryDeal(Action<T> call)
+        private void _ConsumeLoop(Action<T> call)
         {
             while (true)
             {
@@ -46,7 +46,7 @@ namespace CALTAVIA.Logger
                     }
                     catch
                     {
-                        _ConsumeDeal(msg);
+                        _Requeue(msg);
                     }
                 }
             }
@@ -77,7 +77,7 @@ namespace CALTAVIA.Logger
                 // One consumer per queue.
                 if (_daemonThr != null)
                     return;
-                _daemonThr = new Thread(() => _TryDeal(call)) { IsBackground = true, Name = nameof(InnerQueueUtility<T>) };
+                _daemonThr = new Thread(() => _ConsumeLoop(call)) { IsBackground = true, Name = nameof(InnerQueueUtility<T>) };
                 _daemonThr.Start();
             }
         }
