@@ -152,7 +152,7 @@ public partial class TempLogger_
     private static int m_runrunning { get; set; } = 0;
     private static int m_cleanrunning { get; set; } = 0;
     /// <summary>
-    /// Holds one entry per KindSign value, indexed by the level's number. In the shown code only
+    /// Holds one entry per KindSign value, indexed by the level's number. Only
     /// the static constructor assigns it.
     /// </summary>
     private static LogFileEntry[] levelEntries { get; set; }
