@@ -1,5 +1,5 @@
 /*
- * Builds a Result whose code is EnumData_.CODE.SUCCESS cast to int.
+ * Builds a Result whose code is ResultCode.C_SUCCESS.
  */
 using CALTAVIA.Entity;
 
@@ -9,6 +9,6 @@ public class CommonCacheHelper
 {
     public static Result<object> ConnectTest()
     {
-        return new Result<object>() { code=(int)EnumData_.CODE.SUCCESS};
+        return new Result<object>() { code=ResultCode.C_SUCCESS};
     }
 }
