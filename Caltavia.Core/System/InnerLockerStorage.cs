@@ -280,11 +280,7 @@ public partial class InnerLockerStorage
                                                         if (lo.ExtraData.Length >= li + 1)
                                                         {
                                                             lo.ExtraData[li] = null;
-                                                            var transfer = lo.ExtraData.ToList();
-                                                            lo.ExtraData = transfer.Where(item =>
-                                                            {
-                                                                return item != null;
-                                                            }).Where(item =>
+                                                            lo.ExtraData = lo.ExtraData.Where(item =>
                                                             {
                                                                 return item != null;
                                                             }).ToArray();
