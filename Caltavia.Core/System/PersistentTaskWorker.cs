@@ -153,11 +153,11 @@ public class PersistentTaskWorker
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string Queue(Action _tickMethod, double _intervalMS, DateTime? _startTime = null)
     {
-        var wf = new TaskEntry(_intervalMS, _startTime);
-        var id = wf.AddTick(_tickMethod);
+        var entry = new TaskEntry(_intervalMS, _startTime);
+        var id = entry.AddTick(_tickMethod);
         lock (SyncRoot)
         {
-            _entries.Add(wf);
+            _entries.Add(entry);
         }
 
         return id;
@@ -166,11 +166,11 @@ public class PersistentTaskWorker
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string Queue(Func<Task> _tickMethodAsync, double _intervalMS, DateTime? _startTime = null)
     {
-        var wf = new TaskEntry(_intervalMS, _startTime);
-        var id = wf.AddAsyncTick(_tickMethodAsync);
+        var entry = new TaskEntry(_intervalMS, _startTime);
+        var id = entry.AddAsyncTick(_tickMethodAsync);
         lock (SyncRoot)
         {
-            _entries.Add(wf);
+            _entries.Add(entry);
         }
 
         return id;
@@ -179,18 +179,18 @@ public class PersistentTaskWorker
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void Dequeue(string _id)
     {
-        TaskEntry wf;
+        TaskEntry entry;
         lock (SyncRoot)
         {
             // An unknown ID matches nothing and the call does nothing; Stop runs outside the
             // lock.
-            wf = _entries.FirstOrDefault(x => x.TaskId == _id);
-            if (wf != null)
-                _entries.Remove(wf);
+            entry = _entries.FirstOrDefault(x => x.TaskId == _id);
+            if (entry != null)
+                _entries.Remove(entry);
         }
 
-        if (wf != null)
-            wf.Stop();
+        if (entry != null)
+            entry.Stop();
 
     }
 
@@ -200,18 +200,18 @@ public class PersistentTaskWorker
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void Shutdown()
     {
-        List<TaskEntry> wfs;
+        List<TaskEntry> oldEntries;
         lock (SyncRoot)
         {
             // The list is swapped for a new one under the lock and the old entries are stopped
             // outside it, so entries queued during shutdown go into the new list and keep running.
-            wfs = _entries;
+            oldEntries = _entries;
             _entries = new List<TaskEntry>();
         }
 
-        if (wfs != null)
+        if (oldEntries != null)
         {
-            foreach (var item in wfs)
+            foreach (var item in oldEntries)
             {
                 item.Stop();
             }
