@@ -92,8 +92,7 @@ public partial class EncryptUtility
             // CFB with 8-bit feedback works byte by byte, so no padding is needed and the output
             // is as long as the UTF-8 plaintext (5 bytes in, 5 bytes out). The one-shot call takes
             // its own padding argument and IV.
-            var bytes_out = aes.EncryptCfb(bytes_in, aes.IV, PaddingMode.None,8);
-            return bytes_out;
+            return aes.EncryptCfb(bytes_in, aes.IV, PaddingMode.None,8);
         }
     }
 
@@ -239,8 +238,8 @@ public partial class EncryptUtility
             // the key size minus 11 bytes.
             var cipher = new Pkcs1Encoding(rsaEngine);
             cipher.Init(true, rsaPublicKeyParameters);
-            var test = Encoding.UTF8.GetBytes(content);
-            var encryptedData = cipher.ProcessBlock(test, 0, test.Length);
+            var bytes_in = Encoding.UTF8.GetBytes(content);
+            var encryptedData = cipher.ProcessBlock(bytes_in, 0, bytes_in.Length);
             return Convert.ToBase64String(encryptedData);
         }
         catch (Exception ex)
@@ -275,8 +274,8 @@ public partial class EncryptUtility
 
             var cipher = new Pkcs1Encoding(rsaEngine);
             cipher.Init(false, rsaPrivateKeyParameters);
-            var test = Convert.FromBase64String(content);
-            var bytes_out = cipher.ProcessBlock(test, 0, test.Length);
+            var bytes_in = Convert.FromBase64String(content);
+            var bytes_out = cipher.ProcessBlock(bytes_in, 0, bytes_in.Length);
             // This reverses RsaEncrypt_Base64, or RsaEncrypt_XML with its matching padding, and
             // decodes UTF-8. A wrong key or bad padding throws, and the catch turns that into
             // null.
@@ -354,8 +353,8 @@ public partial class EncryptUtility
         // is returned. Because . does not cross line breaks, a value must sit on one line with its
         // tags.
         var regx = $"(?<=<{param}>)(.*)(?=<\\/{param}>)";
-        Match pares = Regex.Match(content, regx);
-        return pares.Value;
+        Match match = Regex.Match(content, regx);
+        return match.Value;
     }
 
     /// <summary>
@@ -397,8 +396,7 @@ public partial class EncryptUtility
 
         // PemReader returns a block labelled RSA PRIVATE KEY as an AsymmetricCipherKeyPair, the
         // type RsaDecrypt_Base64 casts to.
-        string returnStr = sb.ToString().Replace("BEGIN PRIVATE KEY", "BEGIN RSA PRIVATE KEY").Replace("END PRIVATE KEY", "END RSA PRIVATE KEY");
-        return returnStr;
+        return sb.ToString().Replace("BEGIN PRIVATE KEY", "BEGIN RSA PRIVATE KEY").Replace("END PRIVATE KEY", "END RSA PRIVATE KEY");
     }
 
     private static string PublicXml_Regex(string content)
@@ -407,15 +405,15 @@ public partial class EncryptUtility
         // The greedy .* then stretches it to the last matching closing tag on that line, and
         // everything outside that span is dropped.
         var regx = "<(Modulus|Exponent)>(.*)<\\/(Modulus|Exponent)>";
-        var prem = Regex.Match(content, regx);
-        return prem.Value;
+        var match = Regex.Match(content, regx);
+        return match.Value;
     }
     private static string PublicXml_use_Regex(string param, string content)
     {
         // Same lookaround pattern as PubXml, applied to the span PublicXml_Regex returned.
         var regx = $"(?<=<{param}>)(.*)(?=<\\/{param}>)";
-        Match pares = Regex.Match(content, regx);
-        return pares.Value;
+        Match match = Regex.Match(content, regx);
+        return match.Value;
     }
 
     #endregion
@@ -617,10 +615,9 @@ public partial class EncryptUtility
     {
 
         string returnStr = "";
-        byte[] array = bytes;
-        foreach (byte b in array)
+        foreach (byte b in bytes)
         {
-            int decNum = (int)b;
+            int decNum = b;
             // Each byte is split into its high half (b / 16) and low half (b % 16), high first:
             // 171 gives 10, then 11, and each is passed to ByteToChar.
             int yushu = decNum % 16;

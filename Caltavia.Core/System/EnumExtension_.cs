@@ -49,7 +49,7 @@ public static class EnumExtension_
     /// <param name="em"></param>
     /// <returns></returns>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static List<int> AllValue(this Enum em) => (em.GetType() as Type).GetEnumValues().OfType<Enum>().Select(x => x.GetHashCode()).ToList();
+    public static List<int> AllValue(this Enum em) => em.GetType().GetEnumValues().OfType<Enum>().Select(x => x.GetHashCode()).ToList();
 
 
     private static string GetEnumText(Enum em, bool sign, bool inherit = true)
@@ -68,11 +68,11 @@ public static class EnumExtension_
         var result = em.ToString();
         try
         {
-            var name = enumType.GetField(result);
-            if (name != null)
+            var field = enumType.GetField(result);
+            if (field != null)
             {
                 // 获取特性
-                var customAttributes = name.GetCustomAttributes(inherit);
+                var customAttributes = field.GetCustomAttributes(inherit);
                 if (!sign)
                 {
                     // 备注
@@ -83,9 +83,9 @@ public static class EnumExtension_
                 else
                 {
                     // 备注 追加 _Sign  AffirmAttribute 
-                    var remark = customAttributes.OfType<AffirmAttribute>().FirstOrDefault();
-                    if (remark != null)
-                        result = remark.AffirmValue;
+                    var affirm = customAttributes.OfType<AffirmAttribute>().FirstOrDefault();
+                    if (affirm != null)
+                        result = affirm.AffirmValue;
                 }
             }
         }

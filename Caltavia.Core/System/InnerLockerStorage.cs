@@ -105,8 +105,7 @@ public partial class InnerLockerStorage
                 // The new Locker is built from this storage, the key and the poll ID, and it takes
                 // the first empty slot, so freed slots are reused in array order. With every slot
                 // held, the caller waits until one is freed.
-                var item = (Locker)Activator.CreateInstance(typeof(Locker), args: new object[] { this, key, pollID });
-                _lockers[i] = item;
+                _lockers[i] = new Locker(this, key, pollID);
                 return true;
             }
         }
@@ -215,8 +214,8 @@ public partial class InnerLockerStorage
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Initialize(double lockExpirationMS = 1800000, double intervalMS = 600000, Action<bool, string, Exception> call = null)
     {
-        // Const.N_128 fixes the number of slots, and the array is never resized.
-        _lockers = new object[Const.N_128];
+        // Const.LockerSlotCount fixes the number of slots, and the array is never resized.
+        _lockers = new object[Const.LockerSlotCount];
         _lockExpirationMS = lockExpirationMS;
         _cleanupTimer = new Timer(intervalMS);
         _cleanupTimer.Elapsed += delegate (object s, ElapsedEventArgs evt)
@@ -230,9 +229,9 @@ public partial class InnerLockerStorage
                     // This snapshot serves both the expiry pass and the callback, so the callback
                     // lists the keys of every locker present at the start of the tick, not only
                     // the expired ones.
-                    var caches = _lockers.OfType<Locker>().ToList();
+                    var snapshot = _lockers.OfType<Locker>().ToList();
                     bool hasRelease = false;
-                    foreach (var locker in caches)
+                    foreach (var locker in snapshot)
                     {
                         // A locker is dropped once the current time is at least lockExpirationMS
                         // past its ReleaseTime. With the defaults, ReleaseTime T is removed by the
@@ -252,7 +251,7 @@ public partial class InnerLockerStorage
                     }
                     if (hasRelease && call != null)
                     {
-                        caches.ForEach(delegate (Locker lo)
+                        snapshot.ForEach(delegate (Locker lo)
                         {
                             if (lo.ExtraData == null)
                             {
@@ -281,11 +280,7 @@ public partial class InnerLockerStorage
                                                         if (lo.ExtraData.Length >= li + 1)
                                                         {
                                                             lo.ExtraData[li] = null;
-                                                            var transfer = lo.ExtraData.ToList();
-                                                            lo.ExtraData = transfer.Where(item =>
-                                                            {
-                                                                return item != null;
-                                                            }).Where(item =>
+                                                            lo.ExtraData = lo.ExtraData.Where(item =>
                                                             {
                                                                 return item != null;
                                                             }).ToArray();
@@ -307,7 +302,7 @@ public partial class InnerLockerStorage
                         // The callback runs on its own task, outside the monitor, with false, the
                         // key list and a null exception; an error while scheduling it is
                         // swallowed.
-                        try { Task.Factory.StartNew(() => call(false, "LockID:" + string.Join(",", caches.OfType<Locker>().Select(x => x.LockKey)), null)); } catch { }
+                        try { Task.Factory.StartNew(() => call(false, "LockID:" + string.Join(",", snapshot.Select(x => x.LockKey)), null)); } catch { }
                     }
                 }
             }
