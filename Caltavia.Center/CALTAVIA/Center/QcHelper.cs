@@ -309,14 +309,14 @@ namespace CALTAVIA.Center
 			return allCloseOrderList;
 		}
 
-		public static decimal GetCorrectPrice_Open(QuoteClientReal qc, string symbol, decimal custom_lot)
+		public static decimal GetCorrectLots_Open(QuoteClientReal qc, string symbol, decimal custom_lot)
 		{
 			var lots_min = qc.Symbols[symbol].LOTS_MIN;
 			var lots_step = qc.Symbols[symbol].LOTS_STEP;
-			return GetCorrectPrice_Open(custom_lot, (decimal)lots_min, (decimal)lots_step);
+			return GetCorrectLots_Open(custom_lot, (decimal)lots_min, (decimal)lots_step);
 		}
 
-		public static decimal GetCorrectPrice_Open(decimal custom_lot, decimal symbol_lot_min, decimal symbol_lot_step)
+		public static decimal GetCorrectLots_Open(decimal custom_lot, decimal symbol_lot_min, decimal symbol_lot_step)
 		{
 			decimal result;
 			//处理最小下单手数类型值大于等于2

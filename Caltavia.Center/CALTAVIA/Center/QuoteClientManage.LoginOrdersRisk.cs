@@ -327,7 +327,7 @@ namespace CALTAVIA.Center
                     progressNotice_order?.Invoke(($"{info} {ResultCode.C_LIMIT_ORDER_LOT_ZERO}: 手数为0", TracingSign.Warn));
                     continue;
                 }
-                lots = QcHelper.GetCorrectPrice_Open(follow, map.FollowSymbol, lots);
+                lots = QcHelper.GetCorrectLots_Open(follow, map.FollowSymbol, lots);
                 var reverse = bind.StrategyDirection == (int)EnumTable.T_L_TradeAccountBind.StrategyDirection.REVERSE;
                 var side = reverse ? (s.Type == Op.Buy ? Op.Sell : Op.Buy) : s.Type;
                 var comment = QcHelper.GenerateComment(bind.StrategyType.ToString(), signal.__AccountUser, s.Ticket, 1, reverse ? '-' : '+');

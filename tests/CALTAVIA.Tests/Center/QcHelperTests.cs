@@ -32,7 +32,7 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
         {
             Assert.Equal(QcHelper.OnLineStatus.ONLINE, QcHelper.CheckOnlineStatus(qc));
             Assert.True(QcHelper.BeTradeTime_Symbol(qc, qc.ServerTime, "EURUSD"));
-            Assert.Equal(0.23m, QcHelper.GetCorrectPrice_Open(qc, "EURUSD", 0.237m));
+            Assert.Equal(0.23m, QcHelper.GetCorrectLots_Open(qc, "EURUSD", 0.237m));
 
             var comment = QcHelper.GenerateComment("c", 1001, 4321, 3, '+');
             var open = QcHelper.OpenOrder(qc, "EURUSD", Op.Buy, 0.1, comment);
@@ -84,9 +84,9 @@ public class QcHelperTests : IClassFixture<MT4ServerFixture>
     [InlineData(0.3, 0.01, 0.01, 0.3)] // whole steps above the minimum, counted without a float slip
     [InlineData(0.05, 0.1, 0.1, 0.1)] // below the minimum: the minimum
     [InlineData(2.5, 1, 1, 3)]         // step 1 or more: rounded up to whole steps
-    public void GetCorrectPrice_Open_NormalisesLots(double lots, double min, double step, double expected)
+    public void GetCorrectLots_Open_NormalisesLots(double lots, double min, double step, double expected)
     {
-        Assert.Equal((decimal)expected, QcHelper.GetCorrectPrice_Open((decimal)lots, (decimal)min, (decimal)step));
+        Assert.Equal((decimal)expected, QcHelper.GetCorrectLots_Open((decimal)lots, (decimal)min, (decimal)step));
     }
 
     [Theory]
