@@ -272,7 +272,7 @@ namespace CALTAVIA.Center
             /*平: 信号已平的*/
             foreach (var x in copies.Where(x => !signalOrders.Any(s => s.Ticket == x.cmt.ticket)))
             {
-                var info = BuildOrderComment(follow.__AccountUser, x.order.Ticket, null, x.cmt.ticket!.Value, OrderType.CLOSE, x.order.Symbol, ToDire(x.order.Type), (decimal)x.order.OpenPrice, "跟单平仓");
+                var info = BuildOrderLogPrefix(follow.__AccountUser, x.order.Ticket, null, x.cmt.ticket!.Value, OrderType.CLOSE, x.order.Symbol, ToDire(x.order.Type), (decimal)x.order.OpenPrice, "跟单平仓");
                 var closed = QcHelper.CloseOrder(follow, x.order.Symbol, x.order.Ticket, x.order.Lots, false);
                 if (!closed.isSuccess)
                 {
@@ -300,7 +300,7 @@ namespace CALTAVIA.Center
             var map = ServiceCacheHelper.Search_AccountSymbolMapsAsync(bind.TradeAccountBindId, false).Result.data?.FirstOrDefault(c => c.SignalSymbol == symbol);
             foreach (var s in missing)
             {
-                var info = BuildOrderComment(signal.__AccountUser, s.Ticket, null, s.Ticket, OrderType.OPEN, s.Symbol, ToDire(s.Type), (decimal)s.OpenPrice, $"跟随帐号[{follow.__AccountUser}]");
+                var info = BuildOrderLogPrefix(signal.__AccountUser, s.Ticket, null, s.Ticket, OrderType.OPEN, s.Symbol, ToDire(s.Type), (decimal)s.OpenPrice, $"跟随帐号[{follow.__AccountUser}]");
                 if (map == null || !follow.Symbols.ContainsKey(map.FollowSymbol))
                 {
                     progressNotice_order?.Invoke(($"{info} {ResultCode.C_NO_MAPPING_SYMBOL}: 品种没有映射", TracingSign.Warn));
@@ -351,7 +351,7 @@ namespace CALTAVIA.Center
                 var o = opened.data.order;
                 localService.UpdateTradeOrder_Follow(orderEn_follow.OrderFollowId, o.Ticket, (decimal)o.OpenPrice, o.OpenTime, o.OpenTime.Ticks, 0, 0, 0, null, DateTime.Now,
                     (int)EnumTable.T_L_OrderFollow.ExStatus.OPEN_SUCCESS, null, null);
-                progressNotice_order?.Invoke(($"{BuildOrderComment(follow.__AccountUser, o.Ticket, null, s.Ticket, OrderType.OPEN, o.Symbol, ToDire(o.Type), (decimal)o.OpenPrice, "跟单开仓")} {o.Lots}手", TracingSign.Normal_FOLLOWER));
+                progressNotice_order?.Invoke(($"{BuildOrderLogPrefix(follow.__AccountUser, o.Ticket, null, s.Ticket, OrderType.OPEN, o.Symbol, ToDire(o.Type), (decimal)o.OpenPrice, "跟单开仓")} {o.Lots}手", TracingSign.Normal_FOLLOWER));
                 count++;
             }
             return count;

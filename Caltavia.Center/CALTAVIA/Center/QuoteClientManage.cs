@@ -286,7 +286,7 @@ namespace CALTAVIA.Center
         /// <param name="account_user"></param>
         /// <param name="ticketNo"></param>
         /// <returns></returns>
-        static string BuildOrderComment(int account_user, int ticketNo, int? token, int ticketSrc, EnumTable.T_L_OrderCommon.Type? ota_type, string symbol, EnumTable.T_L_OrderCommon.Dire? dire, decimal? openPrice, string fromPage = "")
+        static string BuildOrderLogPrefix(int account_user, int ticketNo, int? token, int ticketSrc, EnumTable.T_L_OrderCommon.Type? ota_type, string symbol, EnumTable.T_L_OrderCommon.Dire? dire, decimal? openPrice, string fromPage = "")
         {
             // Adds the "來自" prefix only when fromPage has a value, so an empty page adds nothing
             // to the text.
@@ -339,7 +339,7 @@ namespace CALTAVIA.Center
                             // The log entry takes its source ticket, order type, symbol, direction
                             // and price from the grouped order found above (left empty for a ticket
                             // in no group), and its token from the event's srcToken.
-                            var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
+                            var info = BuildOrderLogPrefix(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                 fromPage: $"帳號{sender.__AccountUser}之開單事件");
                             progressNotice_order((info, TracingSign.Normal_SIGNALLER));
                         }
@@ -357,7 +357,7 @@ namespace CALTAVIA.Center
                             /*write log*/
                             if (progressNotice_order != null)
                             {
-                                var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
+                                var info = BuildOrderLogPrefix(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                     fromPage: $"帳號{sender.__AccountUser}之開單事件");
                                 progressNotice_order((info, TracingSign.Normal_FOLLOWER));
                             }
