@@ -49,8 +49,8 @@ namespace CALTAVIA.Center
 			var pattern_domainInfo = $@"<dmzftt>([\S]+?)<port>([\d]+)</port></dmzftt>";
 			#endregion
 
-			var longArr = allData.Where(c => c.Contains("<login>")).ToList();
-			if(longArr == null || longArr.Count == 0)
+			var loginLines = allData.Where(c => c.Contains("<login>")).ToList();
+			if(loginLines == null || loginLines.Count == 0)
 			{
 				result.desc = "未找到服务器登录信息";
 				result.code = ResultCode.Not_Data;
@@ -59,7 +59,7 @@ namespace CALTAVIA.Center
 			else
 			{
 				//需要判断如下格式： ip.<login>123456</login><Server>Broker-Demo01</Server><ip>203.0.113.10:443</ip>\r\n
-				long.TryParse(longArr[0]?.Replace("ip.", "")?.Replace("<login>", "")?.Replace("</login>", "")?.Trim(), out var accountNo);
+				long.TryParse(loginLines[0]?.Replace("ip.", "")?.Replace("<login>", "")?.Replace("</login>", "")?.Trim(), out var accountNo);
 				if(accountNo == 0)
 				{
 					result.desc = "未找到服务器的登录帐号";
@@ -69,23 +69,23 @@ namespace CALTAVIA.Center
 
 				// With no matching config row the failure desc is "Not_Data"; on a match desc is
 				// the row's SText3, the name fallback below.
-				var serv_arr = GetBrokerConfig(Convert.ToString(accountNo), 1);
-				if(!serv_arr.status)
-					return new Result<D_SrvServerConfig>(serv_arr.desc, ResultCode.C_FAILED);
+				var brokerConfig = GetBrokerConfig(Convert.ToString(accountNo), 1);
+				if(!brokerConfig.status)
+					return new Result<D_SrvServerConfig>(brokerConfig.desc, ResultCode.C_FAILED);
 
 				// Every entry built from <ip> tags gets port 443; only the <dmzftt> path reads its
 				// port from the file.
 				int port = 443;
 				string server_name;
-				var ServerNameArr = allData.Where(c => c.Contains("<Server>") && c.Contains("</Server>")).FirstOrDefault();
+				var serverNameLine = allData.Where(c => c.Contains("<Server>") && c.Contains("</Server>")).FirstOrDefault();
 
-				if(ServerNameArr.IsNullOrEmpty())
+				if(serverNameLine.IsNullOrEmpty())
 				{
-					server_name = $"{serv_arr.desc}-Demo";
+					server_name = $"{brokerConfig.desc}-Demo";
 				}
 				else
 				{
-					server_name = ServerNameArr!.Replace("<Server>", "").Replace("</Server>", "").Trim();
+					server_name = serverNameLine!.Replace("<Server>", "").Replace("</Server>", "").Trim();
 				}
 
 				//解析服务器数据
@@ -94,16 +94,16 @@ namespace CALTAVIA.Center
 				{
 					// Lines are joined without separators and only the first match is used; the
 					// port group is all digits, so Convert.ToInt32 throws only on overflow.
-					var matchStr1 = MathUtils.RegularMatch(string.Concat(allData.ToArray()), pattern_domainInfo);
-					if(matchStr1 == null || matchStr1.Count == 0)
+					var domainMatches = MathUtils.RegularMatch(string.Concat(allData.ToArray()), pattern_domainInfo);
+					if(domainMatches == null || domainMatches.Count == 0)
 					{
 						result.desc = "找不到服务器信息";
 						result.code = ResultCode.Not_Data;
 						return result;
 					}
 
-					var ip = matchStr1[0].Groups[1].ToString()?.Trim();
-					var port1 = matchStr1[0].Groups[2].ToString()?.Trim();
+					var ip = domainMatches[0].Groups[1].ToString()?.Trim();
+					var portText = domainMatches[0].Groups[2].ToString()?.Trim();
 
 					var detailList = new List<D_ServerDetail>();
 					detailList.Add(
@@ -111,7 +111,7 @@ namespace CALTAVIA.Center
 						{
 							ServerName = server_name,
 							Host = ip ?? "",
-							Port = Convert.ToInt32(port1),
+							Port = Convert.ToInt32(portText),
 						}
 					);
 					result.data = new D_SrvServerConfig(server_name, accountNo, detailList);
@@ -275,23 +275,23 @@ namespace CALTAVIA.Center
 		}
 
 		/// <summary>
-		/// Returns the first cached row with SInt0 equal to m whose SText4, used as an anchored
+		/// Returns the first cached row with SInt0 equal to category whose SText4, used as an anchored
 		/// prefix followed only by digits, matches the account; SText4 "8|9" matches 812345. Desc
-		/// is the row's SText3, and no match gives (false, "Not_Data", m).
+		/// is the row's SText3, and no match gives (false, "Not_Data", category).
 		/// </summary>
-		static (bool status, string desc, int area) GetBrokerConfig(string c, int m)
+		static (bool status, string desc, int area) GetBrokerConfig(string account, int category)
 		{
-			c = c.Trim();
-			var configs = BuffLocalUtil.Buff_CenterConfig.ListAll().Where(s => s.SInt0 == m).ToList();
+			account = account.Trim();
+			var configs = BuffLocalUtil.Buff_CenterConfig.ListAll().Where(s => s.SInt0 == category).ToList();
 			foreach(var item in configs)
 			{
-				if(new Regex($"^({item.SText4})[0-9]*$").IsMatch(c))
+				if(new Regex($"^({item.SText4})[0-9]*$").IsMatch(account))
 				{
 					return (true, item.SText3!, item.SInt0!.Value);
 				}
 			}
 
-			return (false, "Not_Data", m);
+			return (false, "Not_Data", category);
 		}
 	}
 }
