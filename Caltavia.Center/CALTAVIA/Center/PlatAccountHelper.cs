@@ -190,8 +190,8 @@ namespace CALTAVIA.Center
 
 			var srvInfo_list = BuffLocalUtil.Buff_ServerDetail.ListAll();
 			//分组
-			var gpA = srvInfo_list.GroupBy(c => ReadyOpt.Serv_extract_serv_mean(c.ServerName)).ToList();
-			var gpB = gpA.Select(c =>
+			var groupsByName = srvInfo_list.GroupBy(c => ReadyOpt.Serv_extract_serv_mean(c.ServerName)).ToList();
+			var taggedGroups = groupsByName.Select(c =>
 			{
 				// Groups with an empty extracted name are tagged 1 and are neither copied nor
 				// re-tested.
@@ -213,12 +213,12 @@ namespace CALTAVIA.Center
 				}
 			}).ToList();
 
-			var gpB_0 = gpB.Where(c => c.Item1 == 0).Select(c => c.Item2).ToList();//需要重查的
-			var gpB_1 = gpB.Where(c => c.Item1 == 1).Select(c => c.Item2).ToList();//没有匹配的服务器名字
-			var gpB_2 = gpB.Where(c => c.Item1 == 2).Select(c => c.Item2).ToList();
-			var gpB_2_2 = gpB_2.Select(c => c.ToList()).ToList();
+			var groupsToRetest = taggedGroups.Where(c => c.Item1 == 0).Select(c => c.Item2).ToList();//需要重查的
+			var groupsWithoutName = taggedGroups.Where(c => c.Item1 == 1).Select(c => c.Item2).ToList();//没有匹配的服务器名字
+			var groupsWithDelay = taggedGroups.Where(c => c.Item1 == 2).Select(c => c.Item2).ToList();
+			var groupsWithDelayLists = groupsWithDelay.Select(c => c.ToList()).ToList();
 			//写入
-			foreach(var fastDetails in gpB_2_2)
+			foreach(var fastDetails in groupsWithDelayLists)
 			{
 				foreach(var fastDetail in fastDetails)
 				{
@@ -232,7 +232,7 @@ namespace CALTAVIA.Center
 			}
 			//需要重查的
 			List<Task> taskList = new List<Task>();
-			foreach(var group in gpB_0)
+			foreach(var group in groupsToRetest)
 			{
 				// Each group that needs re-testing gets its own task; they run in parallel and are
 				// joined by Task.WaitAll.
@@ -247,9 +247,9 @@ namespace CALTAVIA.Center
 							 "",
 							 group.Select(c => c.ToServerDetail()).ToList(),
 							 int.MaxValue,
-							 (tupleArr) =>
+							 (progress) =>
 							 {
-								 progressNotice?.Invoke($"第[{tupleArr.sIndex}/{tupleArr.serverCount}]个服务器");
+								 progressNotice?.Invoke($"第[{progress.sIndex}/{progress.serverCount}]个服务器");
 							 },
 							 true).Result;
 						 if(!loginData.isSuccess)
@@ -267,14 +267,14 @@ namespace CALTAVIA.Center
 						 // SyncAllTable.
 						 var ret_set = result_ServerDetails.Select((serverDetail, index) =>
 						 {
-							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_xx) && qc_xx != null)
+							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_cached) && qc_cached != null)
 							 {
-								 if(QcOpHelper.CheckConnected(qc_xx))//如果是存在的，就不用操作了
+								 if(QcOpHelper.CheckConnected(qc_cached))//如果是存在的，就不用操作了
 								 {
 									 if(serverDetail_selected == null)
 									 {
 										 serverDetail_selected = serverDetail;//找到最快的那个
-										 qc_old = qc_xx;
+										 qc_old = qc_cached;
 									 }
 
 									 // A live cached client already exists, so the new client is
@@ -307,7 +307,7 @@ namespace CALTAVIA.Center
 					 }
 				);//Task.Run(
 				taskList.Add(actTask);
-			}//foreach(var group in gpB_0)
+			}//foreach(var group in groupsToRetest)
 			// Blocks until every re-test task ends; an exception from any of them surfaces here
 			// wrapped in an AggregateException.
 			Task.WaitAll(taskList.ToArray());
