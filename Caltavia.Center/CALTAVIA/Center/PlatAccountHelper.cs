@@ -32,7 +32,7 @@ namespace CALTAVIA.Center
 		/// attempt yields a client, and Success otherwise, with balance and equity cast to decimal;
 		/// be_success_list holds one (server name, flag) pair per success or failure callback.
 		/// </summary>
-		public static async Task<Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>> TestLoginAccountAsync(
+		public static async Task<Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>> TestLoginAccountAsync(
 			int account,
 			string password,
 			List<CALTAVIA.Entity.ServerDetail> serverDetailList,
@@ -44,7 +44,7 @@ namespace CALTAVIA.Center
 			// caller's thread is free while servers are tried.
 			return await Task.Run(() => TestLoginAccount_sync(account, password, serverDetailList, limitLoginServerCount, loopStart, useManualThread));
 
-			Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)> TestLoginAccount_sync(
+			Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)> TestLoginAccount_sync(
 				int account,
 				string password,
 				List<ServerDetail> serverDetailList_raw,
@@ -55,7 +55,7 @@ namespace CALTAVIA.Center
 				var serverDetailList = serverDetailList_raw;
 				if(serverDetailList.Count == 0)
 				{
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>("没有配置服务器", ResultCode.ServerConfigEmpty);
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>("没有配置服务器", ResultCode.ServerConfigEmpty);
 				}
 				// OrderBy returns a new, stably sorted list, so the caller's list keeps its order
 				// and equal delays keep input order; delays 80, 20 and 50 are tried as 20, 50, 80.
@@ -64,7 +64,7 @@ namespace CALTAVIA.Center
 
 				string ret_desc = $"账号[{account}]设置失败";
 
-				var all_result = new List<(string botip, bool be_success)>();
+				var all_result = new List<(string serverName, bool be_success)>();
 				var loginResultSet = serverDetailList.TryAtLeastOne_Easy(
 					(c, m) =>
 					{
@@ -99,14 +99,14 @@ namespace CALTAVIA.Center
 				if(qc_result == null)
 				{
 					//所有都失败了
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.All_Failed, (false, default, default, all_result, ret_desc, default));
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.All_Failed, (false, default, default, all_result, ret_desc, default));
 				}
 				else
 				{
 					ret_desc = $"账号[{account}]设置成功";
 					// The client stays connected and passes to the caller; ExServerDelayAttach
 					// schedules its disconnect.
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.C_SUCCESS, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.C_SUCCESS, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
 				}
 			}
 		}
