@@ -5,7 +5,7 @@
  * list plus the first connected QuoteClientReal with its balance and equity. ExServerDelayAttach
  * groups cached server details by the name Serv_extract_serv_mean gives and copies groups that
  * already have a delay into the caller's list. The remaining groups are re-tested in parallel:
- * each server either reuses a live cached client or has its time updated and its tables synced
+ * each server either reuses a live cached client or has its time updated and its cache entry set
  * with the new client.
  */
 using System;
@@ -264,7 +264,7 @@ namespace CALTAVIA.Center
 						 // ToList runs the lambda in list order; serverDetail_selected and qc_old
 						 // are set only by the first server with a live cached client, after which
 						 // later servers skip UpdateServerTime and hand that client to
-						 // SyncAllTable.
+						 // CacheServerClient.
 						 var ret_set = result_ServerDetails.Select((serverDetail, index) =>
 						 {
 							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_cached) && qc_cached != null)
@@ -294,9 +294,9 @@ namespace CALTAVIA.Center
 							 }
 
 							 {
-								 // SyncAllTable gets the cached detail with the same
+								 // CacheServerClient gets the cached detail with the same
 								 // PlatSerDetailId, or an empty ServerDetail when none matches.
-								 var exportResult = Common.QcOpHelper.SyncAllTable(serverDetail.PlatServerId,
+								 var exportResult = Common.QcOpHelper.CacheServerClient(serverDetail.PlatServerId,
 									  loginData.data.qc!,
 									  srvInfo_list.FirstOrDefault(c => c.PlatSerDetailId == serverDetail.PlatSerDetailId)?.ToServerDetail() ?? new CALTAVIA.Entity.ServerDetail(),
 									  qc_old,

@@ -82,7 +82,7 @@ namespace CALTAVIA.Common
         /// 服务器的客户端记入缓存（帐号 0 为服务器连接）：已有在线的旧客户端时留用旧的
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Result<object> SyncAllTable(string serverId, QuoteClientReal qc, ServerDetail serverDetail, QuoteClientReal? qc_old, bool hasSelected)
+        public static Result<object> CacheServerClient(string serverId, QuoteClientReal qc, ServerDetail serverDetail, QuoteClientReal? qc_old, bool hasSelected)
         {
             var use = hasSelected && qc_old != null ? qc_old : qc;
             SdkCacheUtil.AddOrSet(serverId, 0, use);
