@@ -68,7 +68,7 @@ namespace CALTAVIA.Center
 				var loginResultSet = serverDetailList.TryAtLeastOne_Easy(
 					(c, m) =>
 					{
-						return QcOpHelper.LoginValidate(out var qc_resut, m, c.ServerName, c.ServerHost, c.ServerPort, account, password);
+						return QcOpHelper.LoginValidate(out _, m, c.ServerName, c.ServerHost, c.ServerPort, account, password);
 					},
 					(o, r, s) =>
 					{
@@ -135,7 +135,7 @@ namespace CALTAVIA.Center
 				loopFailed = (data) => true;
 
 			var result_set = serverDetailList.TryAtLeastOne_Easy(
-				(c, m) => QcOpHelper.LoginValidate(out var qc, m, c.ServerName, c.ServerHost, c.ServerPort, account, password),
+				(c, m) => QcOpHelper.LoginValidate(out _, m, c.ServerName, c.ServerHost, c.ServerPort, account, password),
 				(o, r, s) => !r.isOK,
 				limitLoginServerCount,
 				loopStart,
@@ -265,7 +265,7 @@ namespace CALTAVIA.Center
 						 // are set only by the first server with a live cached client, after which
 						 // later servers skip UpdateServerTime and hand that client to
 						 // CacheServerClient.
-						 var ret_set = result_ServerDetails.Select((serverDetail, index) =>
+						 result_ServerDetails.Select((serverDetail, index) =>
 						 {
 							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_cached) && qc_cached != null)
 							 {
@@ -296,7 +296,7 @@ namespace CALTAVIA.Center
 							 {
 								 // CacheServerClient gets the cached detail with the same
 								 // PlatSerDetailId, or an empty ServerDetail when none matches.
-								 var exportResult = Common.QcOpHelper.CacheServerClient(serverDetail.PlatServerId,
+								 Common.QcOpHelper.CacheServerClient(serverDetail.PlatServerId,
 									  loginData.data.qc!,
 									  srvInfo_list.FirstOrDefault(c => c.PlatSerDetailId == serverDetail.PlatSerDetailId)?.ToServerDetail() ?? new CALTAVIA.Entity.ServerDetail(),
 									  qc_old,

@@ -197,7 +197,7 @@ namespace CALTAVIA.Center
                         Sign = (int)EnumTable.T_L_OrderCommon.Sign.NORMAL, ExTime = DateTime.Now, ExT = DateTime.Now.Ticks, Remark = o.Comment,
                     };
                     localService.AddTradeOrder_Signal(orderEn_signal);
-                    var task = HandleSignalOrderAsync(sender, orderEn_signal);
+                    _ = HandleSignalOrderAsync(sender, orderEn_signal);
                 }
                 else if (m.updateAction == UpdateAction.UA_CLOSE)
                 {

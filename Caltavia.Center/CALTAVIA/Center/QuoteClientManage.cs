@@ -371,7 +371,7 @@ namespace CALTAVIA.Center
                     {/*🔵信號 關單*/
                         // Started without waiting, so the event handler returns before the
                         // follower risk check finishes.
-                        var task = CheckFollowerRiskAsync(sender);
+                        _ = CheckFollowerRiskAsync(sender);
                     }
                 }
             }
@@ -399,7 +399,7 @@ namespace CALTAVIA.Center
                 // comparison for its symbol and returns Success whatever count comes back.
                 if (orderDb_src.Type == (int)EnumTable.T_L_OrderCommon.Type.OPEN)
                 {
-                    var count = await CompareAllFixedOrder_Follow_withSymbol_act(orderDb_src.Symbol);
+                    await CompareAllFixedOrder_Follow_withSymbol_act(orderDb_src.Symbol);
                     return new Result<object>(ResultCode.C_SUCCESS);
                 }
                 // Any other status is rejected as invalid data, and no comparison is run.
