@@ -324,7 +324,7 @@ namespace CALTAVIA.Center
 			{
 				// Convert.ToInt32 rounds half to even: custom 0.3 with minimum 5 gives 1.5,
 				// rounded to 2, then 2/5 = 0.4.
-				result = (decimal)(Convert.ToInt32(custom_lot * symbol_lot_min) / symbol_lot_min);
+				result = Convert.ToInt32(custom_lot * symbol_lot_min) / symbol_lot_min;
 			}
 			else
 			{
@@ -362,9 +362,9 @@ namespace CALTAVIA.Center
 			switch(order.Type)
 			{
 				case Op.Buy:
-					return (double)Math.Sign(qc.Symbols[order.Symbol].Bid - (double)order.OpenPrice) * qc.Trans.GetProfitPoint(order);
+					return Math.Sign(qc.Symbols[order.Symbol].Bid - order.OpenPrice) * qc.Trans.GetProfitPoint(order);
 				case Op.Sell:
-					return (double)Math.Sign((double)order.OpenPrice - qc.Symbols[order.Symbol].Ask) * qc.Trans.GetProfitPoint(order);
+					return Math.Sign(order.OpenPrice - qc.Symbols[order.Symbol].Ask) * qc.Trans.GetProfitPoint(order);
 				default:
 					return 0;
 			}
