@@ -159,8 +159,8 @@ namespace CALTAVIA.Center
 			var match = Regex.Match(str, $@"^{COMMENT_CONST.IB_COMMENT_CST}[+-][0-9]*");
 			if(match.Success)
 			{
-				var tmpTicket = match.Value.Replace('+', '-').Replace(COMMENT_CONST.IB_COMMENT_CST + "-", "");
-				if(int.TryParse(tmpTicket, out var num))
+				var numberText = match.Value.Replace('+', '-').Replace(COMMENT_CONST.IB_COMMENT_CST + "-", "");
+				if(int.TryParse(numberText, out var num))
 				{
 					if(num > 0)
 						return (true, num);
@@ -347,10 +347,10 @@ namespace CALTAVIA.Center
 			return result;
 		}
 
-		static int SelectLastBidOrder(QuoteClientReal c, string m)
+		static int SelectLastBidOrder(QuoteClientReal qc, string symbol)
 		{
-			c.SelectOrder((int)c.Symbols[m].LastBidTime);
-			return (int)c.Symbols[m].LastBidTime;
+			qc.SelectOrder((int)qc.Symbols[symbol].LastBidTime);
+			return (int)qc.Symbols[symbol].LastBidTime;
 		}
 
 		/// <summary>
@@ -382,12 +382,12 @@ namespace CALTAVIA.Center
 			int date_of_week = (((int)currServerTime.DayOfWeek) + 6) % 7 + 1;
 			// Sorts windows by day*100 + hour*10 + minute, e.g. Tuesday 3:20 gives 200+30+20 =
 			// 250; the first window containing the time returns false.
-			var order = BuffConfigUtil.SdkConfig.OrderMarketInvalidTimes.OrderBy(c => (int)c.Start_DayOfWeek * 100 + c.Start_Hour * 10 + c.Start_Minute).ToArray();
+			var windows = BuffConfigUtil.SdkConfig.OrderMarketInvalidTimes.OrderBy(c => (int)c.Start_DayOfWeek * 100 + c.Start_Hour * 10 + c.Start_Minute).ToArray();
 
-			for(int i = 0; i < order.Length; i++)
+			for(int i = 0; i < windows.Length; i++)
 			{
 				DateTime yesterday = currServerTime.AddDays(-1.0);
-				TimeInfo timeInfo = order[i];
+				TimeInfo timeInfo = windows[i];
 				DateTime inTimes = (DateTime)timeInfo.Start;
 				DateTime inTimes2 = DateTime.MinValue;
 				DateTime outTimes = (DateTime)timeInfo.End;
