@@ -196,7 +196,7 @@ namespace CALTAVIA.Center
                     if (m.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
                     {
                         /*如果發送"登出帳號"請求 - 可知登入中的連線還沒有等級.. 必須持久的TK*/
-                        clientMap.UpdateMapPending_login_TK(accountEn.Account, accountEn.Type, account_user: null, mt4ServerHost: accountEn.ServerName);
+                        clientMap.UpdateMapPending_login_TK(accountEn.Account, accountEn.Type, qc: null, mt4ServerHost: accountEn.ServerName);
                         // Registers the account as a pending login in clientMap, so a logout
                         // request arriving during login can find it. The host first gets the
                         // pending token and its loop maximum, then a (0, 0) pair straight after.
@@ -267,12 +267,12 @@ namespace CALTAVIA.Center
         /// <summary>
         /// 一開始的夢魘，必須將系統連線 搶在 用戶第1次連線 之前
         /// </summary>
-        private static Result<object> ValidateClient(QuoteClientReal c)
+        private static Result<object> ValidateClient(QuoteClientReal qc)
         {
             // Logs the connection's user and login type. The result reports Success with data set
             // to "SystemConnect_Priority", so callers can tell this case apart from a real logout
             // by the data value.
-            LogTrace.Log($"account(account_user:{c.__AccountUser}, loginType:{((EnumTable.T_L_TradeAccount.Type)c.__Type).ToName()}), 被系統搶先連線. 讓它先跑一次.");
+            LogTrace.Log($"account(account_user:{qc.__AccountUser}, loginType:{((EnumTable.T_L_TradeAccount.Type)qc.__Type).ToName()}), 被系統搶先連線. 讓它先跑一次.");
             Result<object> res = new Result<object>(ResultCode.C_SUCCESS);
             res.data = "SystemConnect_Priority";
             return res;

@@ -111,12 +111,12 @@ namespace CALTAVIA.Center
 		/// </summary>
 		public int Pending_login_TK_SYS_LOOP_MAX => 10;
 
-		public void UpdateMapPending_login_TK(int account, int type, QuoteClientReal? account_user, string mt4ServerHost)
+		public void UpdateMapPending_login_TK(int account, int type, QuoteClientReal? qc, string mt4ServerHost)
 		{
 			try
 			{
 				_rwFlag.EnterWriteLock();
-				_pending[(account, type)] = account_user ?? new QuoteClientReal { User = account, __AccountUser = account, __Type = type, __IsOnline = false, Connection = { Host = mt4ServerHost } };
+				_pending[(account, type)] = qc ?? new QuoteClientReal { User = account, __AccountUser = account, __Type = type, __IsOnline = false, Connection = { Host = mt4ServerHost } };
 				Interlocked.Increment(ref _pending_login_TK);
 			}
 			catch
