@@ -166,29 +166,29 @@ namespace CALTAVIA.Center
         /// 订单事件(先于 OnOrderUpdated)：记入分组；信号帐号的单存库，开单交给绑定的跟随帐号，平单先让跟随帐号跟上
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static void OnOrderUpdated_Group(object c, OrderUpdateEventArgs m)
+        static void OnOrderUpdated_Group(object source, OrderUpdateEventArgs e)
         {
-            QuoteClientReal sender = (QuoteClientReal)c;
+            QuoteClientReal sender = (QuoteClientReal)source;
             try
             {
-                var cmt = QcHelper.ParseComment(m.Order.Comment);
-                var order = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, m.Ticket), out _) ?? new GroupMap.QC_order(sender.__AccountUser, m.Ticket);
-                order.Symbol = m.Order.Symbol;
-                order.Cmd = ToDire(m.Order.Type);
-                order.OpenPrice = (decimal)m.Order.OpenPrice;
-                order.order_type = m.updateAction == UpdateAction.UA_CLOSE ? OrderType.CLOSE : OrderType.OPEN;
+                var cmt = QcHelper.ParseComment(e.Order.Comment);
+                var order = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, e.Ticket), out _) ?? new GroupMap.QC_order(sender.__AccountUser, e.Ticket);
+                order.Symbol = e.Order.Symbol;
+                order.Cmd = ToDire(e.Order.Type);
+                order.OpenPrice = (decimal)e.Order.OpenPrice;
+                order.order_type = e.updateAction == UpdateAction.UA_CLOSE ? OrderType.CLOSE : OrderType.OPEN;
                 order.source_ticket = cmt.ticket ?? 0;
                 order.groupManageType = cmt.status ? GroupMap.GroupManageType.Fixed : GroupMap.GroupManageType.Manual;
-                if (m.updateAction == UpdateAction.UA_CLOSE)
+                if (e.updateAction == UpdateAction.UA_CLOSE)
                     clientMap.DeleteOrderFromGroup(order);
                 else
                     clientMap.SetOrderToGroup(order);
 
                 if (sender.__Type != (int)AccountType.Signal)
                     return;
-                if (m.updateAction == UpdateAction.UA_OPEN)
+                if (e.updateAction == UpdateAction.UA_OPEN)
                 {
-                    var o = m.Order;
+                    var o = e.Order;
                     var orderEn_signal = new T_L_OrderSignal
                     {
                         TradeAccountId = sender.__AccountId, Account = sender.__AccountUser, Equity = (decimal)(sender.Account?.Equity ?? 0), Ticket = o.Ticket, No = 1,
@@ -199,10 +199,10 @@ namespace CALTAVIA.Center
                     localService.AddTradeOrder_Signal(orderEn_signal);
                     _ = HandleSignalOrderAsync(sender, orderEn_signal);
                 }
-                else if (m.updateAction == UpdateAction.UA_CLOSE)
+                else if (e.updateAction == UpdateAction.UA_CLOSE)
                 {
-                    var o = m.Order;
-                    var stored = localService.GetTradeOrder_Signal(sender.__AccountUser, m.Ticket);
+                    var o = e.Order;
+                    var stored = localService.GetTradeOrder_Signal(sender.__AccountUser, e.Ticket);
                     if (stored.isSuccess)
                         localService.UpdateTradeOrder_Signal(stored.data.OrderSignalId, (decimal)o.ClosePrice, o.CloseTime, o.CloseTime.Ticks, (int)OrderType.CLOSE, 0, 0, (decimal)o.Profit, null, DateTime.Now, (int)OrderType.CLOSE);
                     // The copies are closed before OnOrderUpdated starts the follower risk check.
@@ -211,7 +211,7 @@ namespace CALTAVIA.Center
             }
             catch (Exception ex)
             {
-                progressNotice_order?.Invoke(($"帐号[{sender.__AccountUser}] ticket:{m.Ticket} {ex.Message}", TracingSign.Error));
+                progressNotice_order?.Invoke(($"帐号[{sender.__AccountUser}] ticket:{e.Ticket} {ex.Message}", TracingSign.Error));
             }
         }
 

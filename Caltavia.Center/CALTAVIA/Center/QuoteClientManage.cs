@@ -303,31 +303,31 @@ namespace CALTAVIA.Center
         /// Event handler for a terminal connection. The sender is cast to QuoteClientReal, so it
         /// must be raised by one.
         /// </summary>
-        static void OnOrderUpdated(object c, OrderUpdateEventArgs m)
+        static void OnOrderUpdated(object source, OrderUpdateEventArgs e)
         {
-            QuoteClientReal sender = (QuoteClientReal)c;
+            QuoteClientReal sender = (QuoteClientReal)source;
             /*本機休市*/
             var localCloseMarket = CALTAVIA.Common.Tools.LocalTodayIsCloseMarket();
 
             // Finds the grouped order by the connection's user and the event's ticket. It also
             // yields the index that is stored on the order below.
-            var orderNow = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, m.Ticket), out int index_new);
+            var orderNow = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, e.Ticket), out int index_new);
             if (orderNow != null)
             {/*高中低: 事件回報最新引數*/
                 // Keeps the latest event details on the grouped order, stamping UTC time and
                 // whether the local market is closed today.
                 orderNow.index_onOrderUpateEvent = index_new;
                 orderNow.localCloseMarket = localCloseMarket;
-                orderNow.onOrderUpdateEvent_order = m.Order;
+                orderNow.onOrderUpdateEvent_order = e.Order;
                 orderNow.UpdateTime = DateTime.UtcNow;
-                orderNow.updateAction = m.updateAction;
+                orderNow.updateAction = e.updateAction;
             }
 
             /*只處理開單/平倉*/
-            if (m.updateAction == UpdateAction.UA_OPEN ||
-                  m.updateAction == UpdateAction.UA_CLOSE)
+            if (e.updateAction == UpdateAction.UA_OPEN ||
+                  e.updateAction == UpdateAction.UA_CLOSE)
             {
-                if (m.updateAction == UpdateAction.UA_OPEN)
+                if (e.updateAction == UpdateAction.UA_OPEN)
                 {/*信號 👉打開用戶的開單請求 51351*/
                     // The login type decides whether the connection is a signal account or a
                     // follower.
@@ -339,7 +339,7 @@ namespace CALTAVIA.Center
                             // The log entry takes its source ticket, order type, symbol, direction
                             // and price from the grouped order found above (left empty for a ticket
                             // in no group), and its token from the event's srcToken.
-                            var info = BuildOrderLogPrefix(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
+                            var info = BuildOrderLogPrefix(sender.__AccountUser, e.Ticket, e.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                 fromPage: $"帳號{sender.__AccountUser}之開單事件");
                             progressNotice_order((info, TracingSign.Normal_SIGNALLER));
                         }
@@ -357,7 +357,7 @@ namespace CALTAVIA.Center
                             /*write log*/
                             if (progressNotice_order != null)
                             {
-                                var info = BuildOrderLogPrefix(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
+                                var info = BuildOrderLogPrefix(sender.__AccountUser, e.Ticket, e.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                     fromPage: $"帳號{sender.__AccountUser}之開單事件");
                                 progressNotice_order((info, TracingSign.Normal_FOLLOWER));
                             }
