@@ -183,7 +183,7 @@ namespace CALTAVIA.Center
 
 				// With isLocal true only tags whose text contains area as a string are kept,
 				// otherwise only those that don't.
-				var integralList = matchList.ToList().FindAll(c =>
+				var filteredMatches = matchList.ToList().FindAll(c =>
 				{
 					if(isLocal)
 					{
@@ -197,13 +197,13 @@ namespace CALTAVIA.Center
 					}
 					return false;
 				});
-				if(integralList.Count > 0)
+				if(filteredMatches.Count > 0)
 				{
 					// TryAdd keeps one key per IP even when tags repeat it.
 					Dictionary<string, bool> isLocal_pair = new Dictionary<string, bool>();
 
 					//标记了是否为内网数据
-					foreach(Match item in integralList)
+					foreach(Match item in filteredMatches)
 					{
 						string ip = item.ToString().Replace("<ip>", "").Replace("</ip>", "").Split(' ')[0].Split(':')[0];
 
@@ -212,7 +212,7 @@ namespace CALTAVIA.Center
 
 
 					List<Match> IPMatchs = new();
-					foreach(Match item in integralList)
+					foreach(Match item in filteredMatches)
 					{
 						string ip = item.ToString().Replace("<ip>", "").Replace("</ip>", "").Split(' ')[0].Split(':')[0];
 
@@ -228,7 +228,7 @@ namespace CALTAVIA.Center
 					}
 
 					List<D_ServerDetail> qdList = new List<D_ServerDetail>();
-					foreach(Match item in integralList)
+					foreach(Match item in filteredMatches)
 					{
 						string[] infos = item.ToString().Replace("<ip>", "").Replace("</ip>", "").Trim().Split(' ');
 
