@@ -94,7 +94,7 @@ namespace CALTAVIA.Center
 				{
 					// Lines are joined without separators and only the first match is used; the
 					// port group is all digits, so Convert.ToInt32 throws only on overflow.
-					var domainMatches = MathUtils.RegularMatch(string.Concat(allData.ToArray()), pattern_domainInfo);
+					var domainMatches = MathUtils.RegularMatch(string.Concat(allData), pattern_domainInfo);
 					if(domainMatches == null || domainMatches.Count == 0)
 					{
 						result.desc = "找不到服务器信息";
@@ -183,7 +183,7 @@ namespace CALTAVIA.Center
 
 				// With isLocal true only tags whose text contains area as a string are kept,
 				// otherwise only those that don't.
-				var filteredMatches = matchList.ToList().FindAll(c =>
+				var filteredMatches = matchList.FindAll(c =>
 				{
 					if(isLocal)
 					{
