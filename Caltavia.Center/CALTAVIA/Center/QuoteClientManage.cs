@@ -92,7 +92,7 @@ namespace CALTAVIA.Center
             if (loginExeType == LoginExeType.Start)
             {
                 /*開啟帳號*/
-                Action<(EnumTable.T_L_TradeAccount.InnerStatus innerStatus, string progressMsg)> progressNotice_loginStart = (m) =>
+                Action<(EnumTable.T_L_TradeAccount.InnerStatus innerStatus, string progressMsg)> progressNotice_loginStart = (step) =>
                 {
                     /*更新DB*/
                     if (true)
@@ -100,7 +100,7 @@ namespace CALTAVIA.Center
                         // Caps the stored message at 3000 characters. A 3500-character message
                         // keeps its first 3000, and a 2000-character one is kept whole. The same
                         // capped text goes to the log row, the account row and the global notice.
-                        var progressMsgDb = m.progressMsg.Length >= 3000 ? m.progressMsg.Substring(0, 3000) : m.progressMsg;
+                        var progressMsgDb = step.progressMsg.Length >= 3000 ? step.progressMsg.Substring(0, 3000) : step.progressMsg;
                         using (var db = ThreadLocalDbFactory.Create())
                         {
                             var loginInfo_en = new T_L_TradeAccountLog()
@@ -108,14 +108,14 @@ namespace CALTAVIA.Center
                                 account = accountEn.Account,
                                 type = accountEn.Type,
                                 progressNoticeMsg = progressMsgDb,
-                                innerStatus = m.innerStatus,
+                                innerStatus = step.innerStatus,
                             };
                             // A log row is written for every progress step, whether or not the
                             // account row update below succeeds.
                             DataLoggerMap<T_L_TradeAccountLog>.Add(loginInfo_en, db);
 
                             var account_en = accountEn;
-                            account_en.InnerStatus = (int)m.innerStatus;
+                            account_en.InnerStatus = (int)step.innerStatus;
                             account_en.Remark = progressMsgDb;
                             account_en.TryTime = DateTime.UtcNow;
                             UpdateFieldsResult result = db.Update(account_en, ff => new
@@ -130,7 +130,7 @@ namespace CALTAVIA.Center
                                 // stored status of 3 and a new one of 5 the row is updated, but
                                 // with a stored status of 5 and a new one of 3 no row matches, so
                                 // the result does not report success.
-                                wcc.Where(a => a.TradeAccountId == account_en.TradeAccountId && a.InnerStatus < (int)m.innerStatus);
+                                wcc.Where(a => a.TradeAccountId == account_en.TradeAccountId && a.InnerStatus < (int)step.innerStatus);
                             });
                             // Reaching this branch means the status was not advanced, usually
                             // because a later step has already been written.
@@ -145,7 +145,7 @@ namespace CALTAVIA.Center
                                     if (true)
                                     {
                                         var account_en_new = accountEn;
-                                        account_en_new.InnerStatus = (int)m.innerStatus;
+                                        account_en_new.InnerStatus = (int)step.innerStatus;
                                         account_en_new.Remark = progressMsgDb;
                                         account_en_new.TryTime = DateTime.UtcNow;
                                         UpdateFieldsResult result_final = db.Update(account_en_new, ff => new
@@ -160,7 +160,7 @@ namespace CALTAVIA.Center
                                             // the first argument to Where along with the same
                                             // predicate. Whatever the outcome, it is only logged
                                             // together with the account as JSON.
-                                            wcc.Where(false, a => a.TradeAccountId == account_en_new.TradeAccountId && a.InnerStatus < (int)m.innerStatus);
+                                            wcc.Where(false, a => a.TradeAccountId == account_en_new.TradeAccountId && a.InnerStatus < (int)step.innerStatus);
                                         });
                                         if (result_final == null || !result_final.HasSuccess)
                                         {
@@ -179,12 +179,12 @@ namespace CALTAVIA.Center
                                     /*其餘: 不用特別處理
                                      * 👉因為現狀連線一定是比較晚，所以很可能已經有更後面的狀態了
                                      */
-                                    LogTrace.Log($"id:{account_en.TradeAccountId}, {((EnumTable.T_L_TradeAccount.InnerStatus)account_en.InnerStatus).ToName()} -> {m.innerStatus.ToName()}, false.");
+                                    LogTrace.Log($"id:{account_en.TradeAccountId}, {((EnumTable.T_L_TradeAccount.InnerStatus)account_en.InnerStatus).ToName()} -> {step.innerStatus.ToName()}, false.");
                                 }
                             }
 
                             /*通知給外部的主線程 - 【然後回吐至外面】*/
-                            progressNotice?.Invoke(m);
+                            progressNotice?.Invoke(step);
                             // Forwards the step to the host's global listener, with a title prefix
                             // marking it as opening progress and the account's risk status
                             // attached.
@@ -193,7 +193,7 @@ namespace CALTAVIA.Center
                     }
 
                     /*登入中..並塞暫時的TK- 【然後回吐至外面】*/
-                    if (m.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
+                    if (step.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
                     {
                         /*如果發送"登出帳號"請求 - 可知登入中的連線還沒有等級.. 必須持久的TK*/
                         clientMap.UpdateMapPending_login_TK(accountEn.Account, accountEn.Type, qc: null, mt4ServerHost: accountEn.ServerName);
