@@ -149,7 +149,7 @@ namespace CALTAVIA.Center
 
 					ips = ips.Distinct().ToList();
 
-					List<D_ServerDetail> qdList = new List<D_ServerDetail>();
+					List<D_ServerDetail> detailList = new List<D_ServerDetail>();
 					foreach(Match item in matchList)
 					{
 						string[] infos = item.ToString().Replace("<ip>", "").Replace("</ip>", "").Trim().Split(' ');
@@ -159,7 +159,7 @@ namespace CALTAVIA.Center
 						{
 							if(infos[0].Split(':')[0] == i)
 							{
-								qdList.Add(
+								detailList.Add(
 									new D_ServerDetail
 									{
 										Host = infos[0].Split(':')[0],
@@ -173,7 +173,7 @@ namespace CALTAVIA.Center
 						});
 					}
 
-					result.data = new D_SrvServerConfig(server_name, accountNo, qdList);
+					result.data = new D_SrvServerConfig(server_name, accountNo, detailList);
 					return result;
 				}
 
@@ -227,7 +227,7 @@ namespace CALTAVIA.Center
 						IPMatchs.Add(new Regex(pattern).Match(matchList[0].ToString()));//将matchList的第一位服务器作为参考 判断筛选出的ip是否和参考ip相同
 					}
 
-					List<D_ServerDetail> qdList = new List<D_ServerDetail>();
+					List<D_ServerDetail> detailList = new List<D_ServerDetail>();
 					foreach(Match item in filteredMatches)
 					{
 						string[] infos = item.ToString().Replace("<ip>", "").Replace("</ip>", "").Trim().Split(' ');
@@ -237,12 +237,12 @@ namespace CALTAVIA.Center
 						//本地公司数据
 						{
 							// Each reference match is removed by the first tag whose IP contains
-							// its value, so qdList gets at most one entry per reference match.
+							// its value, so detailList gets at most one entry per reference match.
 							IPMatchs.RemoveAll(i =>
 							{
 								if(ip.Contains(i.Value))
 								{
-									qdList.Add(
+									detailList.Add(
 										new D_ServerDetail
 										{
 											Host = ip,
@@ -259,7 +259,7 @@ namespace CALTAVIA.Center
 						}
 					}//foreach(Match item in matchList)
 
-					result.data = new D_SrvServerConfig(server_name, accountNo, qdList);
+					result.data = new D_SrvServerConfig(server_name, accountNo, detailList);
 					result.code = ResultCode.C_SUCCESS;
 					result.isSuccess = true;
 				}
