@@ -5,7 +5,7 @@
  * list plus the first connected QuoteClientReal with its balance and equity. ExServerDelayAttach
  * groups cached server details by the name Serv_extract_serv_mean gives and copies groups that
  * already have a delay into the caller's list. The remaining groups are re-tested in parallel:
- * each server either reuses a live cached client or has its time updated and its tables synced
+ * each server either reuses a live cached client or has its time updated and its cache entry set
  * with the new client.
  */
 using System;
@@ -32,7 +32,7 @@ namespace CALTAVIA.Center
 		/// attempt yields a client, and Success otherwise, with balance and equity cast to decimal;
 		/// be_success_list holds one (server name, flag) pair per success or failure callback.
 		/// </summary>
-		public static async Task<Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>> TestLoginAccountAsync(
+		public static async Task<Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>> TestLoginAccountAsync(
 			int account,
 			string password,
 			List<CALTAVIA.Entity.ServerDetail> serverDetailList,
@@ -44,7 +44,7 @@ namespace CALTAVIA.Center
 			// caller's thread is free while servers are tried.
 			return await Task.Run(() => TestLoginAccount_sync(account, password, serverDetailList, limitLoginServerCount, loopStart, useManualThread));
 
-			Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)> TestLoginAccount_sync(
+			Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)> TestLoginAccount_sync(
 				int account,
 				string password,
 				List<ServerDetail> serverDetailList_raw,
@@ -55,7 +55,7 @@ namespace CALTAVIA.Center
 				var serverDetailList = serverDetailList_raw;
 				if(serverDetailList.Count == 0)
 				{
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>("没有配置服务器", ResultCode.ServerConfigEmpty);
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>("没有配置服务器", ResultCode.ServerConfigEmpty);
 				}
 				// OrderBy returns a new, stably sorted list, so the caller's list keeps its order
 				// and equal delays keep input order; delays 80, 20 and 50 are tried as 20, 50, 80.
@@ -64,11 +64,11 @@ namespace CALTAVIA.Center
 
 				string ret_desc = $"账号[{account}]设置失败";
 
-				var all_result = new List<(string botip, bool be_success)>();
+				var all_result = new List<(string serverName, bool be_success)>();
 				var loginResultSet = serverDetailList.TryAtLeastOne_Easy(
 					(c, m) =>
 					{
-						return QcOpHelper.LoginValidate(out var qc_resut, m, c.ServerName, c.ServerHost, c.ServerPort, account, password);
+						return QcOpHelper.LoginValidate(out _, m, c.ServerName, c.ServerHost, c.ServerPort, account, password);
 					},
 					(o, r, s) =>
 					{
@@ -99,14 +99,14 @@ namespace CALTAVIA.Center
 				if(qc_result == null)
 				{
 					//所有都失败了
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.All_Failed, (false, default, default, all_result, ret_desc, default));
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.All_Failed, (false, default, default, all_result, ret_desc, default));
 				}
 				else
 				{
 					ret_desc = $"账号[{account}]设置成功";
 					// The client stays connected and passes to the caller; ExServerDelayAttach
 					// schedules its disconnect.
-					return new Result<(bool isOK, decimal balance, decimal equity, List<(string botip, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.C_SUCCESS, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
+					return new Result<(bool isOK, decimal balance, decimal equity, List<(string serverName, bool be_success)> be_success_list, string desc, QuoteClientReal? qc)>(ret_desc, ResultCode.C_SUCCESS, (true, (decimal)qc_result!.Account!.Balance, (decimal)qc_result!.Account!.Equity, all_result, ret_desc, qc_result));
 				}
 			}
 		}
@@ -135,7 +135,7 @@ namespace CALTAVIA.Center
 				loopFailed = (data) => true;
 
 			var result_set = serverDetailList.TryAtLeastOne_Easy(
-				(c, m) => QcOpHelper.LoginValidate(out var qc, m, c.ServerName, c.ServerHost, c.ServerPort, account, password),
+				(c, m) => QcOpHelper.LoginValidate(out _, m, c.ServerName, c.ServerHost, c.ServerPort, account, password),
 				(o, r, s) => !r.isOK,
 				limitLoginServerCount,
 				loopStart,
@@ -190,8 +190,8 @@ namespace CALTAVIA.Center
 
 			var srvInfo_list = BuffLocalUtil.Buff_ServerDetail.ListAll();
 			//分组
-			var gpA = srvInfo_list.GroupBy(c => ReadyOpt.Serv_extract_serv_mean(c.ServerName)).ToList();
-			var gpB = gpA.Select(c =>
+			var groupsByName = srvInfo_list.GroupBy(c => ReadyOpt.Serv_extract_serv_mean(c.ServerName)).ToList();
+			var taggedGroups = groupsByName.Select(c =>
 			{
 				// Groups with an empty extracted name are tagged 1 and are neither copied nor
 				// re-tested.
@@ -213,12 +213,12 @@ namespace CALTAVIA.Center
 				}
 			}).ToList();
 
-			var gpB_0 = gpB.Where(c => c.Item1 == 0).Select(c => c.Item2).ToList();//需要重查的
-			var gpB_1 = gpB.Where(c => c.Item1 == 1).Select(c => c.Item2).ToList();//没有匹配的服务器名字
-			var gpB_2 = gpB.Where(c => c.Item1 == 2).Select(c => c.Item2).ToList();
-			var gpB_2_2 = gpB_2.Select(c => c.ToList()).ToList();
+			var groupsToRetest = taggedGroups.Where(c => c.Item1 == 0).Select(c => c.Item2).ToList();//需要重查的
+			var groupsWithoutName = taggedGroups.Where(c => c.Item1 == 1).Select(c => c.Item2).ToList();//没有匹配的服务器名字
+			var groupsWithDelay = taggedGroups.Where(c => c.Item1 == 2).Select(c => c.Item2).ToList();
+			var groupsWithDelayLists = groupsWithDelay.Select(c => c.ToList()).ToList();
 			//写入
-			foreach(var fastDetails in gpB_2_2)
+			foreach(var fastDetails in groupsWithDelayLists)
 			{
 				foreach(var fastDetail in fastDetails)
 				{
@@ -232,7 +232,7 @@ namespace CALTAVIA.Center
 			}
 			//需要重查的
 			List<Task> taskList = new List<Task>();
-			foreach(var group in gpB_0)
+			foreach(var group in groupsToRetest)
 			{
 				// Each group that needs re-testing gets its own task; they run in parallel and are
 				// joined by Task.WaitAll.
@@ -247,9 +247,9 @@ namespace CALTAVIA.Center
 							 "",
 							 group.Select(c => c.ToServerDetail()).ToList(),
 							 int.MaxValue,
-							 (tupleArr) =>
+							 (progress) =>
 							 {
-								 progressNotice?.Invoke($"第[{tupleArr.sIndex}/{tupleArr.serverCount}]个服务器");
+								 progressNotice?.Invoke($"第[{progress.sIndex}/{progress.serverCount}]个服务器");
 							 },
 							 true).Result;
 						 if(!loginData.isSuccess)
@@ -264,17 +264,17 @@ namespace CALTAVIA.Center
 						 // ToList runs the lambda in list order; serverDetail_selected and qc_old
 						 // are set only by the first server with a live cached client, after which
 						 // later servers skip UpdateServerTime and hand that client to
-						 // SyncAllTable.
-						 var ret_set = result_ServerDetails.Select((serverDetail, index) =>
+						 // CacheServerClient.
+						 result_ServerDetails.Select((serverDetail, index) =>
 						 {
-							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_xx) && qc_xx != null)
+							 if(SdkCacheUtil.TryGet(serverDetail.PlatServerId, 0, out var qc_cached) && qc_cached != null)
 							 {
-								 if(QcOpHelper.CheckConnected(qc_xx))//如果是存在的，就不用操作了
+								 if(QcOpHelper.CheckConnected(qc_cached))//如果是存在的，就不用操作了
 								 {
 									 if(serverDetail_selected == null)
 									 {
 										 serverDetail_selected = serverDetail;//找到最快的那个
-										 qc_old = qc_xx;
+										 qc_old = qc_cached;
 									 }
 
 									 // A live cached client already exists, so the new client is
@@ -294,9 +294,9 @@ namespace CALTAVIA.Center
 							 }
 
 							 {
-								 // SyncAllTable gets the cached detail with the same
+								 // CacheServerClient gets the cached detail with the same
 								 // PlatSerDetailId, or an empty ServerDetail when none matches.
-								 var exportResult = Common.QcOpHelper.SyncAllTable(serverDetail.PlatServerId,
+								 Common.QcOpHelper.CacheServerClient(serverDetail.PlatServerId,
 									  loginData.data.qc!,
 									  srvInfo_list.FirstOrDefault(c => c.PlatSerDetailId == serverDetail.PlatSerDetailId)?.ToServerDetail() ?? new CALTAVIA.Entity.ServerDetail(),
 									  qc_old,
@@ -307,7 +307,7 @@ namespace CALTAVIA.Center
 					 }
 				);//Task.Run(
 				taskList.Add(actTask);
-			}//foreach(var group in gpB_0)
+			}//foreach(var group in groupsToRetest)
 			// Blocks until every re-test task ends; an exception from any of them surfaces here
 			// wrapped in an AggregateException.
 			Task.WaitAll(taskList.ToArray());

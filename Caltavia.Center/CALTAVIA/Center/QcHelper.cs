@@ -159,8 +159,8 @@ namespace CALTAVIA.Center
 			var match = Regex.Match(str, $@"^{COMMENT_CONST.IB_COMMENT_CST}[+-][0-9]*");
 			if(match.Success)
 			{
-				var tmpTicket = match.Value.Replace('+', '-').Replace(COMMENT_CONST.IB_COMMENT_CST + "-", "");
-				if(int.TryParse(tmpTicket, out var num))
+				var numberText = match.Value.Replace('+', '-').Replace(COMMENT_CONST.IB_COMMENT_CST + "-", "");
+				if(int.TryParse(numberText, out var num))
 				{
 					if(num > 0)
 						return (true, num);
@@ -309,14 +309,14 @@ namespace CALTAVIA.Center
 			return allCloseOrderList;
 		}
 
-		public static decimal GetCorrectPrice_Open(QuoteClientReal qc, string symbol, decimal custom_lot)
+		public static decimal GetCorrectLots_Open(QuoteClientReal qc, string symbol, decimal custom_lot)
 		{
 			var lots_min = qc.Symbols[symbol].LOTS_MIN;
 			var lots_step = qc.Symbols[symbol].LOTS_STEP;
-			return GetCorrectPrice_Open(custom_lot, (decimal)lots_min, (decimal)lots_step);
+			return GetCorrectLots_Open(custom_lot, (decimal)lots_min, (decimal)lots_step);
 		}
 
-		public static decimal GetCorrectPrice_Open(decimal custom_lot, decimal symbol_lot_min, decimal symbol_lot_step)
+		public static decimal GetCorrectLots_Open(decimal custom_lot, decimal symbol_lot_min, decimal symbol_lot_step)
 		{
 			decimal result;
 			//处理最小下单手数类型值大于等于2
@@ -324,7 +324,7 @@ namespace CALTAVIA.Center
 			{
 				// Convert.ToInt32 rounds half to even: custom 0.3 with minimum 5 gives 1.5,
 				// rounded to 2, then 2/5 = 0.4.
-				result = (decimal)(Convert.ToInt32(custom_lot * symbol_lot_min) / symbol_lot_min);
+				result = Convert.ToInt32(custom_lot * symbol_lot_min) / symbol_lot_min;
 			}
 			else
 			{
@@ -347,10 +347,10 @@ namespace CALTAVIA.Center
 			return result;
 		}
 
-		static int SelectLastBidOrder(QuoteClientReal c, string m)
+		static int SelectLastBidOrder(QuoteClientReal qc, string symbol)
 		{
-			c.SelectOrder((int)c.Symbols[m].LastBidTime);
-			return (int)c.Symbols[m].LastBidTime;
+			qc.SelectOrder((int)qc.Symbols[symbol].LastBidTime);
+			return (int)qc.Symbols[symbol].LastBidTime;
 		}
 
 		/// <summary>
@@ -362,9 +362,9 @@ namespace CALTAVIA.Center
 			switch(order.Type)
 			{
 				case Op.Buy:
-					return (double)Math.Sign(qc.Symbols[order.Symbol].Bid - (double)order.OpenPrice) * qc.Trans.GetProfitPoint(order);
+					return Math.Sign(qc.Symbols[order.Symbol].Bid - order.OpenPrice) * qc.Trans.GetProfitPoint(order);
 				case Op.Sell:
-					return (double)Math.Sign((double)order.OpenPrice - qc.Symbols[order.Symbol].Ask) * qc.Trans.GetProfitPoint(order);
+					return Math.Sign(order.OpenPrice - qc.Symbols[order.Symbol].Ask) * qc.Trans.GetProfitPoint(order);
 				default:
 					return 0;
 			}
@@ -382,12 +382,12 @@ namespace CALTAVIA.Center
 			int date_of_week = (((int)currServerTime.DayOfWeek) + 6) % 7 + 1;
 			// Sorts windows by day*100 + hour*10 + minute, e.g. Tuesday 3:20 gives 200+30+20 =
 			// 250; the first window containing the time returns false.
-			var order = BuffConfigUtil.SdkConfig.OrderMarketInvalidTimes.OrderBy(c => (int)c.Start_DayOfWeek * 100 + c.Start_Hour * 10 + c.Start_Minute).ToArray();
+			var windows = BuffConfigUtil.SdkConfig.OrderMarketInvalidTimes.OrderBy(c => (int)c.Start_DayOfWeek * 100 + c.Start_Hour * 10 + c.Start_Minute).ToArray();
 
-			for(int i = 0; i < order.Length; i++)
+			for(int i = 0; i < windows.Length; i++)
 			{
 				DateTime yesterday = currServerTime.AddDays(-1.0);
-				TimeInfo timeInfo = order[i];
+				TimeInfo timeInfo = windows[i];
 				DateTime inTimes = (DateTime)timeInfo.Start;
 				DateTime inTimes2 = DateTime.MinValue;
 				DateTime outTimes = (DateTime)timeInfo.End;

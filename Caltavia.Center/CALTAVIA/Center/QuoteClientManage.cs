@@ -92,7 +92,7 @@ namespace CALTAVIA.Center
             if (loginExeType == LoginExeType.Start)
             {
                 /*開啟帳號*/
-                Action<(EnumTable.T_L_TradeAccount.InnerStatus innerStatus, string progressMsg)> progressNotice_loginStart = (m) =>
+                Action<(EnumTable.T_L_TradeAccount.InnerStatus innerStatus, string progressMsg)> progressNotice_loginStart = (step) =>
                 {
                     /*更新DB*/
                     if (true)
@@ -100,7 +100,7 @@ namespace CALTAVIA.Center
                         // Caps the stored message at 3000 characters. A 3500-character message
                         // keeps its first 3000, and a 2000-character one is kept whole. The same
                         // capped text goes to the log row, the account row and the global notice.
-                        var progressMsgDb = m.progressMsg.Length >= 3000 ? m.progressMsg.Substring(0, 3000) : m.progressMsg;
+                        var progressMsgDb = step.progressMsg.Length >= 3000 ? step.progressMsg.Substring(0, 3000) : step.progressMsg;
                         using (var db = ThreadLocalDbFactory.Create())
                         {
                             var loginInfo_en = new T_L_TradeAccountLog()
@@ -108,14 +108,14 @@ namespace CALTAVIA.Center
                                 account = accountEn.Account,
                                 type = accountEn.Type,
                                 progressNoticeMsg = progressMsgDb,
-                                innerStatus = m.innerStatus,
+                                innerStatus = step.innerStatus,
                             };
                             // A log row is written for every progress step, whether or not the
                             // account row update below succeeds.
                             DataLoggerMap<T_L_TradeAccountLog>.Add(loginInfo_en, db);
 
                             var account_en = accountEn;
-                            account_en.InnerStatus = (int)m.innerStatus;
+                            account_en.InnerStatus = (int)step.innerStatus;
                             account_en.Remark = progressMsgDb;
                             account_en.TryTime = DateTime.UtcNow;
                             UpdateFieldsResult result = db.Update(account_en, ff => new
@@ -130,7 +130,7 @@ namespace CALTAVIA.Center
                                 // stored status of 3 and a new one of 5 the row is updated, but
                                 // with a stored status of 5 and a new one of 3 no row matches, so
                                 // the result does not report success.
-                                wcc.Where(a => a.TradeAccountId == account_en.TradeAccountId && a.InnerStatus < (int)m.innerStatus);
+                                wcc.Where(a => a.TradeAccountId == account_en.TradeAccountId && a.InnerStatus < (int)step.innerStatus);
                             });
                             // Reaching this branch means the status was not advanced, usually
                             // because a later step has already been written.
@@ -145,7 +145,7 @@ namespace CALTAVIA.Center
                                     if (true)
                                     {
                                         var account_en_new = accountEn;
-                                        account_en_new.InnerStatus = (int)m.innerStatus;
+                                        account_en_new.InnerStatus = (int)step.innerStatus;
                                         account_en_new.Remark = progressMsgDb;
                                         account_en_new.TryTime = DateTime.UtcNow;
                                         UpdateFieldsResult result_final = db.Update(account_en_new, ff => new
@@ -160,7 +160,7 @@ namespace CALTAVIA.Center
                                             // the first argument to Where along with the same
                                             // predicate. Whatever the outcome, it is only logged
                                             // together with the account as JSON.
-                                            wcc.Where(false, a => a.TradeAccountId == account_en_new.TradeAccountId && a.InnerStatus < (int)m.innerStatus);
+                                            wcc.Where(false, a => a.TradeAccountId == account_en_new.TradeAccountId && a.InnerStatus < (int)step.innerStatus);
                                         });
                                         if (result_final == null || !result_final.HasSuccess)
                                         {
@@ -179,12 +179,12 @@ namespace CALTAVIA.Center
                                     /*其餘: 不用特別處理
                                      * 👉因為現狀連線一定是比較晚，所以很可能已經有更後面的狀態了
                                      */
-                                    LogTrace.Log($"id:{account_en.TradeAccountId}, {((EnumTable.T_L_TradeAccount.InnerStatus)account_en.InnerStatus).ToName()} -> {m.innerStatus.ToName()}, false.");
+                                    LogTrace.Log($"id:{account_en.TradeAccountId}, {((EnumTable.T_L_TradeAccount.InnerStatus)account_en.InnerStatus).ToName()} -> {step.innerStatus.ToName()}, false.");
                                 }
                             }
 
                             /*通知給外部的主線程 - 【然後回吐至外面】*/
-                            progressNotice?.Invoke(m);
+                            progressNotice?.Invoke(step);
                             // Forwards the step to the host's global listener, with a title prefix
                             // marking it as opening progress and the account's risk status
                             // attached.
@@ -193,10 +193,10 @@ namespace CALTAVIA.Center
                     }
 
                     /*登入中..並塞暫時的TK- 【然後回吐至外面】*/
-                    if (m.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
+                    if (step.innerStatus == EnumTable.T_L_TradeAccount.InnerStatus.Opened_Login_Pendding)
                     {
                         /*如果發送"登出帳號"請求 - 可知登入中的連線還沒有等級.. 必須持久的TK*/
-                        clientMap.UpdateMapPending_login_TK(accountEn.Account, accountEn.Type, account_user: null, mt4ServerHost: accountEn.ServerName);
+                        clientMap.UpdateMapPending_login_TK(accountEn.Account, accountEn.Type, qc: null, mt4ServerHost: accountEn.ServerName);
                         // Registers the account as a pending login in clientMap, so a logout
                         // request arriving during login can find it. The host first gets the
                         // pending token and its loop maximum, then a (0, 0) pair straight after.
@@ -267,12 +267,12 @@ namespace CALTAVIA.Center
         /// <summary>
         /// 一開始的夢魘，必須將系統連線 搶在 用戶第1次連線 之前
         /// </summary>
-        private static Result<object> ValidateClient(QuoteClientReal c)
+        private static Result<object> ValidateClient(QuoteClientReal qc)
         {
             // Logs the connection's user and login type. The result reports Success with data set
             // to "SystemConnect_Priority", so callers can tell this case apart from a real logout
             // by the data value.
-            LogTrace.Log($"account(account_user:{c.__AccountUser}, loginType:{((EnumTable.T_L_TradeAccount.Type)c.__Type).ToName()}), 被系統搶先連線. 讓它先跑一次.");
+            LogTrace.Log($"account(account_user:{qc.__AccountUser}, loginType:{((EnumTable.T_L_TradeAccount.Type)qc.__Type).ToName()}), 被系統搶先連線. 讓它先跑一次.");
             Result<object> res = new Result<object>(ResultCode.C_SUCCESS);
             res.data = "SystemConnect_Priority";
             return res;
@@ -286,7 +286,7 @@ namespace CALTAVIA.Center
         /// <param name="account_user"></param>
         /// <param name="ticketNo"></param>
         /// <returns></returns>
-        static string BuildOrderComment(int account_user, int ticketNo, int? token, int ticketSrc, EnumTable.T_L_OrderCommon.Type? ota_type, string symbol, EnumTable.T_L_OrderCommon.Dire? dire, decimal? openPrice, string fromPage = "")
+        static string BuildOrderLogPrefix(int account_user, int ticketNo, int? token, int ticketSrc, EnumTable.T_L_OrderCommon.Type? ota_type, string symbol, EnumTable.T_L_OrderCommon.Dire? dire, decimal? openPrice, string fromPage = "")
         {
             // Adds the "來自" prefix only when fromPage has a value, so an empty page adds nothing
             // to the text.
@@ -303,31 +303,31 @@ namespace CALTAVIA.Center
         /// Event handler for a terminal connection. The sender is cast to QuoteClientReal, so it
         /// must be raised by one.
         /// </summary>
-        static void OnOrderUpdated(object c, OrderUpdateEventArgs m)
+        static void OnOrderUpdated(object source, OrderUpdateEventArgs e)
         {
-            QuoteClientReal sender = (QuoteClientReal)c;
+            QuoteClientReal sender = (QuoteClientReal)source;
             /*本機休市*/
             var localCloseMarket = CALTAVIA.Common.Tools.LocalTodayIsCloseMarket();
 
             // Finds the grouped order by the connection's user and the event's ticket. It also
             // yields the index that is stored on the order below.
-            var orderNow = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, m.Ticket), out int index_new);
+            var orderNow = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, e.Ticket), out int index_new);
             if (orderNow != null)
             {/*高中低: 事件回報最新引數*/
                 // Keeps the latest event details on the grouped order, stamping UTC time and
                 // whether the local market is closed today.
                 orderNow.index_onOrderUpateEvent = index_new;
                 orderNow.localCloseMarket = localCloseMarket;
-                orderNow.onOrderUpdateEvent_order = m.Order;
+                orderNow.onOrderUpdateEvent_order = e.Order;
                 orderNow.UpdateTime = DateTime.UtcNow;
-                orderNow.updateAction = m.updateAction;
+                orderNow.updateAction = e.updateAction;
             }
 
             /*只處理開單/平倉*/
-            if (m.updateAction == UpdateAction.UA_OPEN ||
-                  m.updateAction == UpdateAction.UA_CLOSE)
+            if (e.updateAction == UpdateAction.UA_OPEN ||
+                  e.updateAction == UpdateAction.UA_CLOSE)
             {
-                if (m.updateAction == UpdateAction.UA_OPEN)
+                if (e.updateAction == UpdateAction.UA_OPEN)
                 {/*信號 👉打開用戶的開單請求 51351*/
                     // The login type decides whether the connection is a signal account or a
                     // follower.
@@ -339,7 +339,7 @@ namespace CALTAVIA.Center
                             // The log entry takes its source ticket, order type, symbol, direction
                             // and price from the grouped order found above (left empty for a ticket
                             // in no group), and its token from the event's srcToken.
-                            var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
+                            var info = BuildOrderLogPrefix(sender.__AccountUser, e.Ticket, e.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                 fromPage: $"帳號{sender.__AccountUser}之開單事件");
                             progressNotice_order((info, TracingSign.Normal_SIGNALLER));
                         }
@@ -357,7 +357,7 @@ namespace CALTAVIA.Center
                             /*write log*/
                             if (progressNotice_order != null)
                             {
-                                var info = BuildOrderComment(sender.__AccountUser, m.Ticket, m.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
+                                var info = BuildOrderLogPrefix(sender.__AccountUser, e.Ticket, e.srcToken.Value, orderNow?.source_ticket ?? 0, orderNow?.order_type, orderNow?.Symbol, orderNow?.Cmd, orderNow?.OpenPrice,
                                     fromPage: $"帳號{sender.__AccountUser}之開單事件");
                                 progressNotice_order((info, TracingSign.Normal_FOLLOWER));
                             }
@@ -371,7 +371,7 @@ namespace CALTAVIA.Center
                     {/*🔵信號 關單*/
                         // Started without waiting, so the event handler returns before the
                         // follower risk check finishes.
-                        var task = CheckFollowerRiskAsync(sender);
+                        _ = CheckFollowerRiskAsync(sender);
                     }
                 }
             }
@@ -399,7 +399,7 @@ namespace CALTAVIA.Center
                 // comparison for its symbol and returns Success whatever count comes back.
                 if (orderDb_src.Type == (int)EnumTable.T_L_OrderCommon.Type.OPEN)
                 {
-                    var count = await CompareAllFixedOrder_Follow_withSymbol_act(orderDb_src.Symbol);
+                    await CompareAllFixedOrder_Follow_withSymbol_act(orderDb_src.Symbol);
                     return new Result<object>(ResultCode.C_SUCCESS);
                 }
                 // Any other status is rejected as invalid data, and no comparison is run.

@@ -166,29 +166,29 @@ namespace CALTAVIA.Center
         /// 订单事件(先于 OnOrderUpdated)：记入分组；信号帐号的单存库，开单交给绑定的跟随帐号，平单先让跟随帐号跟上
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static void OnOrderUpdated_Group(object c, OrderUpdateEventArgs m)
+        static void OnOrderUpdated_Group(object source, OrderUpdateEventArgs e)
         {
-            QuoteClientReal sender = (QuoteClientReal)c;
+            QuoteClientReal sender = (QuoteClientReal)source;
             try
             {
-                var cmt = QcHelper.ParseComment(m.Order.Comment);
-                var order = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, m.Ticket), out _) ?? new GroupMap.QC_order(sender.__AccountUser, m.Ticket);
-                order.Symbol = m.Order.Symbol;
-                order.Cmd = ToDire(m.Order.Type);
-                order.OpenPrice = (decimal)m.Order.OpenPrice;
-                order.order_type = m.updateAction == UpdateAction.UA_CLOSE ? OrderType.CLOSE : OrderType.OPEN;
+                var cmt = QcHelper.ParseComment(e.Order.Comment);
+                var order = clientMap.GetOrderFromGroup(new GroupMap.QC_order(sender.__AccountUser, e.Ticket), out _) ?? new GroupMap.QC_order(sender.__AccountUser, e.Ticket);
+                order.Symbol = e.Order.Symbol;
+                order.Cmd = ToDire(e.Order.Type);
+                order.OpenPrice = (decimal)e.Order.OpenPrice;
+                order.order_type = e.updateAction == UpdateAction.UA_CLOSE ? OrderType.CLOSE : OrderType.OPEN;
                 order.source_ticket = cmt.ticket ?? 0;
                 order.groupManageType = cmt.status ? GroupMap.GroupManageType.Fixed : GroupMap.GroupManageType.Manual;
-                if (m.updateAction == UpdateAction.UA_CLOSE)
+                if (e.updateAction == UpdateAction.UA_CLOSE)
                     clientMap.DeleteOrderFromGroup(order);
                 else
                     clientMap.SetOrderToGroup(order);
 
                 if (sender.__Type != (int)AccountType.Signal)
                     return;
-                if (m.updateAction == UpdateAction.UA_OPEN)
+                if (e.updateAction == UpdateAction.UA_OPEN)
                 {
-                    var o = m.Order;
+                    var o = e.Order;
                     var orderEn_signal = new T_L_OrderSignal
                     {
                         TradeAccountId = sender.__AccountId, Account = sender.__AccountUser, Equity = (decimal)(sender.Account?.Equity ?? 0), Ticket = o.Ticket, No = 1,
@@ -197,12 +197,12 @@ namespace CALTAVIA.Center
                         Sign = (int)EnumTable.T_L_OrderCommon.Sign.NORMAL, ExTime = DateTime.Now, ExT = DateTime.Now.Ticks, Remark = o.Comment,
                     };
                     localService.AddTradeOrder_Signal(orderEn_signal);
-                    var task = HandleSignalOrderAsync(sender, orderEn_signal);
+                    _ = HandleSignalOrderAsync(sender, orderEn_signal);
                 }
-                else if (m.updateAction == UpdateAction.UA_CLOSE)
+                else if (e.updateAction == UpdateAction.UA_CLOSE)
                 {
-                    var o = m.Order;
-                    var stored = localService.GetTradeOrder_Signal(sender.__AccountUser, m.Ticket);
+                    var o = e.Order;
+                    var stored = localService.GetTradeOrder_Signal(sender.__AccountUser, e.Ticket);
                     if (stored.isSuccess)
                         localService.UpdateTradeOrder_Signal(stored.data.OrderSignalId, (decimal)o.ClosePrice, o.CloseTime, o.CloseTime.Ticks, (int)OrderType.CLOSE, 0, 0, (decimal)o.Profit, null, DateTime.Now, (int)OrderType.CLOSE);
                     // The copies are closed before OnOrderUpdated starts the follower risk check.
@@ -211,7 +211,7 @@ namespace CALTAVIA.Center
             }
             catch (Exception ex)
             {
-                progressNotice_order?.Invoke(($"帐号[{sender.__AccountUser}] ticket:{m.Ticket} {ex.Message}", TracingSign.Error));
+                progressNotice_order?.Invoke(($"帐号[{sender.__AccountUser}] ticket:{e.Ticket} {ex.Message}", TracingSign.Error));
             }
         }
 
@@ -272,7 +272,7 @@ namespace CALTAVIA.Center
             /*平: 信号已平的*/
             foreach (var x in copies.Where(x => !signalOrders.Any(s => s.Ticket == x.cmt.ticket)))
             {
-                var info = BuildOrderComment(follow.__AccountUser, x.order.Ticket, null, x.cmt.ticket!.Value, OrderType.CLOSE, x.order.Symbol, ToDire(x.order.Type), (decimal)x.order.OpenPrice, "跟单平仓");
+                var info = BuildOrderLogPrefix(follow.__AccountUser, x.order.Ticket, null, x.cmt.ticket!.Value, OrderType.CLOSE, x.order.Symbol, ToDire(x.order.Type), (decimal)x.order.OpenPrice, "跟单平仓");
                 var closed = QcHelper.CloseOrder(follow, x.order.Symbol, x.order.Ticket, x.order.Lots, false);
                 if (!closed.isSuccess)
                 {
@@ -300,7 +300,7 @@ namespace CALTAVIA.Center
             var map = ServiceCacheHelper.Search_AccountSymbolMapsAsync(bind.TradeAccountBindId, false).Result.data?.FirstOrDefault(c => c.SignalSymbol == symbol);
             foreach (var s in missing)
             {
-                var info = BuildOrderComment(signal.__AccountUser, s.Ticket, null, s.Ticket, OrderType.OPEN, s.Symbol, ToDire(s.Type), (decimal)s.OpenPrice, $"跟随帐号[{follow.__AccountUser}]");
+                var info = BuildOrderLogPrefix(signal.__AccountUser, s.Ticket, null, s.Ticket, OrderType.OPEN, s.Symbol, ToDire(s.Type), (decimal)s.OpenPrice, $"跟随帐号[{follow.__AccountUser}]");
                 if (map == null || !follow.Symbols.ContainsKey(map.FollowSymbol))
                 {
                     progressNotice_order?.Invoke(($"{info} {ResultCode.C_NO_MAPPING_SYMBOL}: 品种没有映射", TracingSign.Warn));
@@ -327,7 +327,7 @@ namespace CALTAVIA.Center
                     progressNotice_order?.Invoke(($"{info} {ResultCode.C_LIMIT_ORDER_LOT_ZERO}: 手数为0", TracingSign.Warn));
                     continue;
                 }
-                lots = QcHelper.GetCorrectPrice_Open(follow, map.FollowSymbol, lots);
+                lots = QcHelper.GetCorrectLots_Open(follow, map.FollowSymbol, lots);
                 var reverse = bind.StrategyDirection == (int)EnumTable.T_L_TradeAccountBind.StrategyDirection.REVERSE;
                 var side = reverse ? (s.Type == Op.Buy ? Op.Sell : Op.Buy) : s.Type;
                 var comment = QcHelper.GenerateComment(bind.StrategyType.ToString(), signal.__AccountUser, s.Ticket, 1, reverse ? '-' : '+');
@@ -351,7 +351,7 @@ namespace CALTAVIA.Center
                 var o = opened.data.order;
                 localService.UpdateTradeOrder_Follow(orderEn_follow.OrderFollowId, o.Ticket, (decimal)o.OpenPrice, o.OpenTime, o.OpenTime.Ticks, 0, 0, 0, null, DateTime.Now,
                     (int)EnumTable.T_L_OrderFollow.ExStatus.OPEN_SUCCESS, null, null);
-                progressNotice_order?.Invoke(($"{BuildOrderComment(follow.__AccountUser, o.Ticket, null, s.Ticket, OrderType.OPEN, o.Symbol, ToDire(o.Type), (decimal)o.OpenPrice, "跟单开仓")} {o.Lots}手", TracingSign.Normal_FOLLOWER));
+                progressNotice_order?.Invoke(($"{BuildOrderLogPrefix(follow.__AccountUser, o.Ticket, null, s.Ticket, OrderType.OPEN, o.Symbol, ToDire(o.Type), (decimal)o.OpenPrice, "跟单开仓")} {o.Lots}手", TracingSign.Normal_FOLLOWER));
                 count++;
             }
             return count;
