@@ -52,7 +52,7 @@ namespace PlatformList
             result = await lsrvc.GetPlatformListAsync(false);
             if (!result.IsSucceed)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+                new FormHelper().ShowMessage(result.Message);
                 return;
             }
             this.ShowPlatform(result.Data.FirstOrDefault());
@@ -83,7 +83,7 @@ namespace PlatformList
                 base.DialogResult = DialogResult.OK;
                 return;
             }
-            new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+            new FormHelper().ShowMessage(result.Message);
         }
 
     

@@ -2,7 +2,7 @@
  * Links a trading account by the serial number typed into the text box, or sends a trader record
  * for MT5, through the local service held in lsrvc. Either button closes the form only when the
  * service reports success. On failure the form stays open and the message goes to
- * wXgFbCB5VWEKUlmS6WQ.QEvbD44IBM. Closing the form for any reason runs completionHandler, which by
+ * FormHelper.ShowMessage. Closing the form for any reason runs completionHandler, which by
  * default opens a PlatformListForm.
  */
 using System;
@@ -60,7 +60,7 @@ namespace PlatformSetup
             result = await lsrvc.fsJnUvbwcu(serialTextBox.Text);
             if (!result.IsSucceed)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+                new FormHelper().ShowMessage(result.Message);
                 return;
             }
             base.Close();
@@ -82,7 +82,7 @@ namespace PlatformSetup
                     return;
                 }
 
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(saveResult.Message);
+                new FormHelper().ShowMessage(saveResult.Message);
                 return;
             }
             finally

@@ -63,7 +63,7 @@ namespace ServerConfig
                 this.platformComboBox.DataSource = result2.Data;
                 return;
             }
-            new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result2.Message);
+            new FormHelper().ShowMessage(result2.Message);
         }
         private void TemplateLinkLabel_LinkClicked(object a, LinkLabelLinkClickedEventArgs b)
         {
@@ -75,7 +75,7 @@ namespace ServerConfig
             }
             catch (Exception ex)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(ex.ToString());
+                new FormHelper().ShowMessage(ex.ToString());
             }
         }
 
@@ -88,22 +88,22 @@ namespace ServerConfig
             // inside the using block.
             if (!File.Exists(filePath))
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.mt4ServerCfgNotFound + filePath);
+                new FormHelper().ShowMessage(LocalResources.mt4ServerCfgNotFound + filePath);
                 return;
             }
             using (FileStream input = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
-                Result<List<string>> result2 = wXgFbCB5VWEKUlmS6WQ.SNXb1LL5Ogt(input);
+                Result<List<string>> result2 = FormHelper.ReadLines(input);
                 if (!result2.IsSucceed)
                 {
-                    new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.mt4ServerCfgFormatError + result2.Message);
+                    new FormHelper().ShowMessage(LocalResources.mt4ServerCfgFormatError + result2.Message);
                     return;
                 }
                 // The first entry is a header and must equal LocalResources.mt4ServerCfgHead
                 // exactly, compared ordinally, so case matters.
                 if (result2.Data.Count == 0 || !string.Equals(result2.Data[0], LocalResources.mt4ServerCfgHead, StringComparison.Ordinal))
                 {
-                    new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.MtNkSvHBOOKOhslVObA);
+                    new FormHelper().ShowMessage(LocalResources.MtNkSvHBOOKOhslVObA);
                     return;
                 }
                 List<D_SrvServerConfig> list = new List<D_SrvServerConfig>();
@@ -140,7 +140,7 @@ namespace ServerConfig
                 }
                 if (list.Count == 0)
                 {
-                    new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.NoValidServerFili);
+                    new FormHelper().ShowMessage(LocalResources.NoValidServerFili);
                     return;
                 }
                 // SelectedValue is the chosen platform's PlatformId, turned into text here.
@@ -148,7 +148,7 @@ namespace ServerConfig
             }
             if (!result.IsSucceed)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+                new FormHelper().ShowMessage(result.Message);
                 return;
             }
             this.completion?.Invoke();

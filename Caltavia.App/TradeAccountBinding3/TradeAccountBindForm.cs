@@ -180,13 +180,13 @@ namespace TradeAccountBinding3
         {
             if (!(this._cbAccount.SelectedItem is _comboxItem item))
             {
-                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM("Please choose an account");
+                new CALTAVIA.Center.Entrance.FormHelper().ShowMessage("Please choose an account");
                 return;
             }
             var (isValid, amount) = this.ParseAmount(this._tbExecutionAmount.Text);
             if (!isValid)
             {
-                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM("Execution amount must be from 0.01 to 10000");
+                new CALTAVIA.Center.Entrance.FormHelper().ShowMessage("Execution amount must be from 0.01 to 10000");
                 return;
             }
             this.BindDetails.Add(new TradeAccountBindDetail
@@ -203,7 +203,7 @@ namespace TradeAccountBinding3
             var saved = this._localService.ExTradeAccountBind(item.Entity.TradeAccountId, binds, symbols);
             if (!saved.isSuccess)
             {
-                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(saved.desc);
+                new CALTAVIA.Center.Entrance.FormHelper().ShowMessage(saved.desc);
                 return;
             }
             this.RefreshCallback?.Invoke();

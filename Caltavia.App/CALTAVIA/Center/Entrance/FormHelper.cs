@@ -1,6 +1,6 @@
 /*
- * The forms' one message path (QEvbD44IBM shows a message to the user) and the reader of an
- * imported text file (SNXb1LL5Ogt gives the stream's lines, in order, or the read's failure).
+ * The forms' one message path (ShowMessage shows a message to the user) and the reader of an
+ * imported text file (ReadLines gives the stream's lines, in order, or the read's failure).
  */
 using System.Collections.Generic;
 using System.IO;
@@ -10,13 +10,13 @@ using CALTAVIA.Entity;
 
 namespace CALTAVIA.Center.Entrance
 {
-    internal class wXgFbCB5VWEKUlmS6WQ
+    internal class FormHelper
     {
         /// <summary>
         /// 提示信息
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void QEvbD44IBM(string msg)
+        internal void ShowMessage(string msg)
         {
             MessageBox.Show(msg);
         }
@@ -25,7 +25,7 @@ namespace CALTAVIA.Center.Entrance
         /// 读取流中的各行（编码按 BOM 识别，默认 UTF-8）；读取出错时为失败，说明为出错信息
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Result<List<string>> SNXb1LL5Ogt(Stream input)
+        internal static Result<List<string>> ReadLines(Stream input)
         {
             var result = new Result<List<string>>();
             try
