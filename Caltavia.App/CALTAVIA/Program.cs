@@ -8,7 +8,6 @@ using System.IO;
 using System.Windows.Forms;
 using CALTAVIA.Logger;
 using CALTAVIA.Servicer;
-using D99HpuLQVMbsfLO3eh;
 
 namespace CALTAVIA
 {
@@ -29,7 +28,7 @@ namespace CALTAVIA
             // A relative database path lies in the program's folder.
             SystemData_.ServerInfo.Database.Master_Local_Base_Biz = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["Master_Local_Base_Biz"]);
             CommonHelper.Logger.Initialize();
-            ApbrnUnrZRuREym3dL.SetLogger(msg =>
+            UnhandledExceptionReporter.SetLogger(msg =>
             {
                 CommonHelper.Logger.Log(msg, Sign.ERROR);
                 CommonView.Tip_Tracing(msg, Color.Red);

@@ -8,9 +8,9 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace D99HpuLQVMbsfLO3eh;
+namespace CALTAVIA;
 
-internal class ApbrnUnrZRuREym3dL
+internal class UnhandledExceptionReporter
 {
     static Action<string> _recorder;
     static Action<string> Recorder
