@@ -39,10 +39,10 @@ namespace PlatformSetup
         internal PlatformEditForm()
         {
             InitializeComponent();
-            base.Text = LocalResources.HrcoaeHLAKKrNfXWLwc;
-            serialLabel.Text = LocalResources.yTNYl1ntZ44qHYCRKQM;
-            mt4Button.Text = LocalResources.JAPETzcOAx6BBV1Gfj3;
-            mt5Button.Text = LocalResources.JkHlUwjjGLbP1Br2nVe;
+            base.Text = LocalResources.PlatformEditTitle;
+            serialLabel.Text = LocalResources.PlatformEditSerialLabel;
+            mt4Button.Text = LocalResources.PlatformEditMt4Button;
+            mt5Button.Text = LocalResources.PlatformEditMt5Button;
             // LoadPlatformsAsync is started without being awaited, so the list form is shown
             // before it finishes. Show also raises that form's Load event, which starts a second
             // load.

@@ -103,7 +103,7 @@ namespace ServerConfig
                 // exactly, compared ordinally, so case matters.
                 if (result2.Data.Count == 0 || !string.Equals(result2.Data[0], LocalResources.mt4ServerCfgHead, StringComparison.Ordinal))
                 {
-                    new FormHelper().ShowMessage(LocalResources.MtNkSvHBOOKOhslVObA);
+                    new FormHelper().ShowMessage(LocalResources.mt4ServerCfgHeadError);
                     return;
                 }
                 List<D_SrvServerConfig> list = new List<D_SrvServerConfig>();
@@ -245,7 +245,7 @@ namespace ServerConfig
             this.platformLabel.Location = new System.Drawing.Point(30, 30);
             this.platformLabel.Name = "platformLabel";
             this.platformLabel.TabIndex = 0;
-            this.platformLabel.Text = LocalResources.YeVMPOPRc419U7bWYuD;
+            this.platformLabel.Text = LocalResources.ServerConfigPlatformLabel;
             // 
             // platformComboBox
             // 
@@ -261,7 +261,7 @@ namespace ServerConfig
             this.fileLabel.Location = new System.Drawing.Point(30, 66);
             this.fileLabel.Name = "fileLabel";
             this.fileLabel.TabIndex = 2;
-            this.fileLabel.Text = LocalResources.WFfIVPDvJI4uVMVG64X;
+            this.fileLabel.Text = LocalResources.ServerConfigFileLabel;
             // 
             // filePathTextBox
             // 
@@ -277,7 +277,7 @@ namespace ServerConfig
             this.templateLinkLabel.Name = "templateLinkLabel";
             this.templateLinkLabel.TabIndex = 4;
             this.templateLinkLabel.TabStop = true;
-            this.templateLinkLabel.Text = LocalResources.TOauM32r9T41NSAOi10;
+            this.templateLinkLabel.Text = LocalResources.ServerConfigTemplateLink;
             this.templateLinkLabel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.TemplateLinkLabel_LinkClicked);
             // 
             // importButton
@@ -286,7 +286,7 @@ namespace ServerConfig
             this.importButton.Name = "importButton";
             this.importButton.Size = new System.Drawing.Size(107, 23);
             this.importButton.TabIndex = 5;
-            this.importButton.Text = LocalResources.QZpmXGCbnH4tZZQAivg;
+            this.importButton.Text = LocalResources.ServerConfigImportButton;
             this.importButton.UseVisualStyleBackColor = true;
             this.importButton.Click += new System.EventHandler(this.ImportButton_Click);
             // 

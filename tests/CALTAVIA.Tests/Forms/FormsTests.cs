@@ -137,7 +137,7 @@ public class FormsTests : IClassFixture<LocalDbFixture>
     }
 
     [Theory]
-    [InlineData("bad header", "MtNkSvHBOOKOhslVObA")]
+    [InlineData("bad header", "mt4ServerCfgHeadError")]
     [InlineData("no valid row", "NoValidServerFili")]
     [InlineData("bad port", "NoValidServerFili")]
     [InlineData("missing file", "mt4ServerCfgNotFound")]

@@ -18,42 +18,42 @@ namespace FF.Sticker.AppShare.App
         /// <summary>
         /// PlatformEditForm: title
         /// </summary>
-        internal static string HrcoaeHLAKKrNfXWLwc => ResourceManager.GetString("HrcoaeHLAKKrNfXWLwc", Culture);
+        internal static string PlatformEditTitle => ResourceManager.GetString("PlatformEditTitle", Culture);
 
         /// <summary>
         /// PlatformEditForm: serial number label
         /// </summary>
-        internal static string yTNYl1ntZ44qHYCRKQM => ResourceManager.GetString("yTNYl1ntZ44qHYCRKQM", Culture);
+        internal static string PlatformEditSerialLabel => ResourceManager.GetString("PlatformEditSerialLabel", Culture);
 
         /// <summary>
         /// PlatformEditForm: MT4 button
         /// </summary>
-        internal static string JAPETzcOAx6BBV1Gfj3 => ResourceManager.GetString("JAPETzcOAx6BBV1Gfj3", Culture);
+        internal static string PlatformEditMt4Button => ResourceManager.GetString("PlatformEditMt4Button", Culture);
 
         /// <summary>
         /// PlatformEditForm: MT5 button
         /// </summary>
-        internal static string JkHlUwjjGLbP1Br2nVe => ResourceManager.GetString("JkHlUwjjGLbP1Br2nVe", Culture);
+        internal static string PlatformEditMt5Button => ResourceManager.GetString("PlatformEditMt5Button", Culture);
 
         /// <summary>
         /// ServerConfigForm: platform label
         /// </summary>
-        internal static string YeVMPOPRc419U7bWYuD => ResourceManager.GetString("YeVMPOPRc419U7bWYuD", Culture);
+        internal static string ServerConfigPlatformLabel => ResourceManager.GetString("ServerConfigPlatformLabel", Culture);
 
         /// <summary>
         /// ServerConfigForm: file label
         /// </summary>
-        internal static string WFfIVPDvJI4uVMVG64X => ResourceManager.GetString("WFfIVPDvJI4uVMVG64X", Culture);
+        internal static string ServerConfigFileLabel => ResourceManager.GetString("ServerConfigFileLabel", Culture);
 
         /// <summary>
         /// ServerConfigForm: template link
         /// </summary>
-        internal static string TOauM32r9T41NSAOi10 => ResourceManager.GetString("TOauM32r9T41NSAOi10", Culture);
+        internal static string ServerConfigTemplateLink => ResourceManager.GetString("ServerConfigTemplateLink", Culture);
 
         /// <summary>
         /// ServerConfigForm: import button
         /// </summary>
-        internal static string QZpmXGCbnH4tZZQAivg => ResourceManager.GetString("QZpmXGCbnH4tZZQAivg", Culture);
+        internal static string ServerConfigImportButton => ResourceManager.GetString("ServerConfigImportButton", Culture);
 
         /// <summary>
         /// ServerConfigForm: the template file shipped beside the program
@@ -78,7 +78,7 @@ namespace FF.Sticker.AppShare.App
         /// <summary>
         /// ServerConfigForm: wrong header
         /// </summary>
-        internal static string MtNkSvHBOOKOhslVObA => ResourceManager.GetString("MtNkSvHBOOKOhslVObA", Culture);
+        internal static string mt4ServerCfgHeadError => ResourceManager.GetString("mt4ServerCfgHeadError", Culture);
 
         /// <summary>
         /// ServerConfigForm: no valid row
