@@ -188,9 +188,9 @@ namespace CALTAVIA
         /// Opens the account binding form on the selected account; what its OK stores is read
         /// again, and the copier's cached bindings are dropped so that it uses the new amount.
         /// </summary>
-        internal TradeAccountBinding3.TradeAccountBindForm OpenAccountBinding()
+        internal AccountBinding.TradeAccountBindForm OpenAccountBinding()
         {
-            var form = new TradeAccountBinding3.TradeAccountBindForm { SelectedAccount = SelectedAccount() };
+            var form = new AccountBinding.TradeAccountBindForm { SelectedAccount = SelectedAccount() };
             form.RefreshCallback = () =>
             {
                 LoadLists();

@@ -183,7 +183,7 @@ public class FormsTests : IClassFixture<LocalDbFixture>
         Run(async msgs =>
         {
             var refreshed = 0;
-            var form = new TradeAccountBinding3.TradeAccountBindForm { SelectedAccount = saved, RefreshCallback = () => refreshed++ };
+            var form = new AccountBinding.TradeAccountBindForm { SelectedAccount = saved, RefreshCallback = () => refreshed++ };
             form.Show();
             var combo = Field<ComboBox>(form, "_cbAccount");
             await Until(() => combo.Items.Count == 2);

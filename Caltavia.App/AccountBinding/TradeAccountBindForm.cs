@@ -10,7 +10,7 @@ using CALTAVIA.Entity;
 using CALTAVIA.Servicer;
 using TradeAccountBindingModels;
 
-namespace TradeAccountBinding3
+namespace AccountBinding
 {
     internal partial class TradeAccountBindForm : Form
     {
