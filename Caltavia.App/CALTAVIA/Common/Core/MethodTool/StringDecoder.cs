@@ -1,5 +1,5 @@
 /*
- * StringDecoder hides the code's own strings (DESIGN.md, "Hidden strings"): it decodes nothing and
+ * StringDecoder hides the code's own strings: it decodes nothing and
  * says so. EnumStatus is the status a binding row is written with.
  */
 namespace CALTAVIA.Common.Core.MethodTool
