@@ -73,7 +73,7 @@ namespace AccountBinding
         private List<T_L_TradeAccountSymbol> Symbols { get; set; }
         private List<T_L_TradeAccountSymbol> FilteredSymbols { get; set; }
 
-        private async void LoadAccounts(object a, EventArgs b)
+        private async void LoadAccounts(object sender, EventArgs e)
         {
 
             // Asks for accounts on the current XServer whose company is one of three fixed names;
@@ -138,7 +138,7 @@ namespace AccountBinding
         /// With server SL/TP the take-profit values apply and their boxes are enabled; without,
         /// they are disabled.
         /// </summary>
-        private void OnOptionChanged(object a, EventArgs b)
+        private void OnOptionChanged(object sender, EventArgs e)
         {
             var withServerSlTp = this._rbWithServerSlTp.Checked;
             this._tbMinPoints.Enabled = withServerSlTp;
@@ -147,7 +147,7 @@ namespace AccountBinding
             this._tbSlTpPercent.Enabled = withServerSlTp;
         }
 
-        private async void SaveBindings(object a, EventArgs b)
+        private async void SaveBindings(object sender, EventArgs e)
         {
 
             // BindDetails is emptied before RefreshBindings runs, so that call starts from an
@@ -165,7 +165,7 @@ namespace AccountBinding
         {
             this.Load += new EventHandler(this.LoadAccounts);
             this._btnOk.Click += new EventHandler(this.SaveBindings);
-            this._btnCancel.Click += (a, b) => this.Close();
+            this._btnCancel.Click += (s, e) => this.Close();
             this._rbWithServerSlTp.CheckedChanged += new EventHandler(this.OnOptionChanged);
             this._rbWithoutServerSlTp.CheckedChanged += new EventHandler(this.OnOptionChanged);
         }
@@ -211,7 +211,7 @@ namespace AccountBinding
 
 
 
-        private void OnPanelPaint(object a, EventArgs b)
+        private void OnPanelPaint(object sender, EventArgs e)
         {
 
         }
@@ -220,13 +220,13 @@ namespace AccountBinding
         /// The designer container is disposed only when disposing is true, as from Dispose(), not
         /// from a finalizer.
         /// </summary>
-        protected override void Dispose(bool a)
+        protected override void Dispose(bool disposing)
         {
-            if (a && (this.components != null))
+            if (disposing && (this.components != null))
             {
                 this.components.Dispose();
             }
-            base.Dispose(a);
+            base.Dispose(disposing);
         }
 
 

@@ -39,7 +39,7 @@ namespace PlatformList
         }
 
        
-        private async void PlatformListForm_Load(object a, EventArgs b)
+        private async void PlatformListForm_Load(object sender, EventArgs e)
         {
             await this.LoadPlatformsAsync();
         }
@@ -57,7 +57,7 @@ namespace PlatformList
             }
             this.ShowPlatform(result.Data.FirstOrDefault());
         }
-        private void ConfirmButton_Click(object a, EventArgs b)
+        private void ConfirmButton_Click(object sender, EventArgs e)
         {
             // DialogResult is set before Close so that a caller using ShowDialog reads OK. The
             // cancel handler does the same with Cancel.
@@ -65,13 +65,13 @@ namespace PlatformList
             base.Close();
         }
 
-        private void CancelButton_Click(object a, EventArgs b)
+        private void CancelButton_Click(object sender, EventArgs e)
         {
             base.DialogResult = DialogResult.Cancel;
             base.Close();
         }
 
-        private async void TestButton_Click(object a, EventArgs b)
+        private async void TestButton_Click(object sender, EventArgs e)
         {
             // This runs only if testButton is made visible, because InitializeComponent hides it.
             // On success the list is reloaded and DialogResult is set to OK without an explicit

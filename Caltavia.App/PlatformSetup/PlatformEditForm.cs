@@ -54,7 +54,7 @@ namespace PlatformSetup
             };
         }
 
-        private async void Mt4Button_Click(object a, EventArgs b)
+        private async void Mt4Button_Click(object sender, EventArgs e)
         {
             Result<T_L_Platform> result;
             result = await lsrvc.fsJnUvbwcu(serialTextBox.Text);
@@ -66,7 +66,7 @@ namespace PlatformSetup
             base.Close();
         }
 
-        private async void Mt5Button_Click(object a, EventArgs b)
+        private async void Mt5Button_Click(object sender, EventArgs e)
         {
             // The button stays disabled for the whole await so repeated clicks cannot send
             // overlapping requests. The finally block enables it again on every path, including
@@ -91,7 +91,7 @@ namespace PlatformSetup
             }
         }
 
-        private void PlatformEditForm_FormClosing(object a, EventArgs b)
+        private void PlatformEditForm_FormClosing(object sender, EventArgs e)
         {
             completionHandler();
         }
@@ -172,14 +172,14 @@ this.PerformLayout();
         internal Action GetCompletionHandler(){
              return completionHandler;
         }
-        internal void SetCompletionHandler(Action a){
-            this.completionHandler = a;
+        internal void SetCompletionHandler(Action handler){
+            this.completionHandler = handler;
         }
         internal string GetPlatformName(){
             return this.platformName;
         }
-        internal void SetPlatformName(string a){
-            this.platformName = a;
+        internal void SetPlatformName(string name){
+            this.platformName = name;
         }
     }
 }

@@ -49,7 +49,7 @@ namespace ServerConfig
             this.templateLinkLabel.Links[0].LinkData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, LocalResources.mt4ServerCfgTemplate);
         }
 
-        private async void ServerConfigForm_Load(object a, EventArgs b)
+        private async void ServerConfigForm_Load(object sender, EventArgs e)
         {
             Result<List<T_L_Platform>> result2;
             result2 = await lsrvc.GetPlatformListAsync(false);
@@ -65,13 +65,13 @@ namespace ServerConfig
             }
             new FormHelper().ShowMessage(result2.Message);
         }
-        private void TemplateLinkLabel_LinkClicked(object a, LinkLabelLinkClickedEventArgs b)
+        private void TemplateLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             try
             {
                 // UseShellExecute opens the link data with its default handler, as with a URL. Any
                 // exception from the cast or the start is caught and shown in full.
-                Process.Start(new ProcessStartInfo((string)b.Link.LinkData) { UseShellExecute = true });
+                Process.Start(new ProcessStartInfo((string)e.Link.LinkData) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
@@ -79,7 +79,7 @@ namespace ServerConfig
             }
         }
 
-        private async void ImportButton_Click(object a, EventArgs b)
+        private async void ImportButton_Click(object sender, EventArgs e)
         {
             string filePath = this.filePathTextBox.Text;
             Result<object> result;
@@ -199,7 +199,7 @@ namespace ServerConfig
             return result2;
         }
 
-        private void CloseButton_Click(object a, EventArgs b)
+        private void CloseButton_Click(object sender, EventArgs e)
         {
             base.Close();
         }
