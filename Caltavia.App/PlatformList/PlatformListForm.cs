@@ -31,7 +31,7 @@ namespace PlatformList
         private System.Windows.Forms.Button confirmButton;
         private System.Windows.Forms.Button cancelButton;
         private System.Windows.Forms.Button testButton;
-        private System.Windows.Forms.ListView serverListView;
+        private System.Windows.Forms.ListView platformListView;
 
         internal PlatformListForm()
         {
@@ -101,7 +101,7 @@ namespace PlatformList
         {
 
             this.testButton = new System.Windows.Forms.Button();
-            this.serverListView = new System.Windows.Forms.ListView();
+            this.platformListView = new System.Windows.Forms.ListView();
             this.confirmButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -117,13 +117,13 @@ namespace PlatformList
             this.testButton.Visible = false;
             this.testButton.Click += new System.EventHandler(this.TestButton_Click);
             // 
-            // zbsListView1
+            // platformListView
             // 
-            this.serverListView.Location = new System.Drawing.Point(35, 12);
-            this.serverListView.Name = "zbsListView1";
-            this.serverListView.Size = new System.Drawing.Size(284, 79);
-            this.serverListView.TabIndex = 3;
-            this.serverListView.UseCompatibleStateImageBehavior = false;
+            this.platformListView.Location = new System.Drawing.Point(35, 12);
+            this.platformListView.Name = "platformListView";
+            this.platformListView.Size = new System.Drawing.Size(284, 79);
+            this.platformListView.TabIndex = 3;
+            this.platformListView.UseCompatibleStateImageBehavior = false;
             // 
             // btn_Confirm
             // 
@@ -152,7 +152,7 @@ namespace PlatformList
             this.ClientSize = new System.Drawing.Size(359, 234);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.confirmButton);
-            this.Controls.Add(this.serverListView);
+            this.Controls.Add(this.platformListView);
             this.Controls.Add(this.testButton);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "FormChooseOkex";
@@ -168,12 +168,12 @@ namespace PlatformList
         /// </summary>
         private void ShowPlatform(T_L_Platform platform)
         {
-            this.serverListView.Items.Clear();
+            this.platformListView.Items.Clear();
             if (platform == null)
             {
                 return;
             }
-            this.serverListView.Items.Add(new ListViewItem(platform.PlatName) { Tag = platform });
+            this.platformListView.Items.Add(new ListViewItem(platform.PlatName) { Tag = platform });
         }
 
         /// <summary>

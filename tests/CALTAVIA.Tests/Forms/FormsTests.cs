@@ -52,7 +52,7 @@ public class FormsTests : IClassFixture<LocalDbFixture>
             await Until(() => form.IsDisposed);
             Assert.Equal("SN-4711", svc.GetPlatform("SN-4711").Data.PlatName);
             var list = Application.OpenForms.OfType<PlatformListForm>().Last();
-            await Until(() => Field<ListView>(list, "serverListView").Items.Count == 1);
+            await Until(() => Field<ListView>(list, "platformListView").Items.Count == 1);
 
             var form5 = new PlatformEditForm();
             form5.Show();
@@ -74,7 +74,7 @@ public class FormsTests : IClassFixture<LocalDbFixture>
             {
                 var form = new PlatformListForm();
                 form.Show();
-                var lv = Field<ListView>(form, "serverListView");
+                var lv = Field<ListView>(form, "platformListView");
                 await Until(() => lv.Items.Count == 1);
                 Assert.Equal(first.PlatName, lv.Items[0].Text);
                 Field<Button>(form, button).PerformClick();
