@@ -106,10 +106,10 @@ namespace PlatformList
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // zbsButton3
+            // testButton
             // 
             this.testButton.Location = new System.Drawing.Point(244, 186);
-            this.testButton.Name = "zbsButton3";
+            this.testButton.Name = "testButton";
             this.testButton.Size = new System.Drawing.Size(75, 23);
             this.testButton.TabIndex = 2;
             this.testButton.Text = "test";

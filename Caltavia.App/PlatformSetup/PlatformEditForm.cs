@@ -116,43 +116,43 @@ this.mt4Button = new System.Windows.Forms.Button();
 this.mt5Button = new System.Windows.Forms.Button();
 this.SuspendLayout();
 // 
-// label1
+// serialLabel
 // 
 this.serialLabel.AutoSize = true;
 this.serialLabel.Location = new System.Drawing.Point(54, 61);
-this.serialLabel.Name = "label1";
+this.serialLabel.Name = "serialLabel";
 this.serialLabel.Size = new System.Drawing.Size(68, 12);
 this.serialLabel.TabIndex = 0;
 this.serialLabel.Text = "Trade S/N: ";
 // 
-// textBox1
+// serialTextBox
 // 
 this.serialTextBox.Location = new System.Drawing.Point(128, 57);
-this.serialTextBox.Name = "textBox1";
+this.serialTextBox.Name = "serialTextBox";
 this.serialTextBox.Size = new System.Drawing.Size(280, 21);
 this.serialTextBox.TabIndex = 1;
 // 
-// button1
+// mt4Button
 // 
 this.mt4Button.Location = new System.Drawing.Point(50, 109);
-this.mt4Button.Name = "button1";
+this.mt4Button.Name = "mt4Button";
 this.mt4Button.Size = new System.Drawing.Size(103, 23);
 this.mt4Button.TabIndex = 2;
 this.mt4Button.Text = "MT4 Transaction";
 this.mt4Button.UseVisualStyleBackColor = true;
 this.mt4Button.Click += new System.EventHandler(this.Mt4Button_Click);
 // 
-// button2
+// mt5Button
 // 
 this.mt5Button.Location = new System.Drawing.Point(167, 109);
-this.mt5Button.Name = "button2";
+this.mt5Button.Name = "mt5Button";
 this.mt5Button.Size = new System.Drawing.Size(103, 23);
 this.mt5Button.TabIndex = 3;
 this.mt5Button.Text = "MT5 transaction";
 this.mt5Button.UseVisualStyleBackColor = true;
 this.mt5Button.Click += new System.EventHandler(this.Mt5Button_Click);
 // 
-// Form2
+// PlatformEditForm
 // 
 this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
 this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -162,7 +162,7 @@ this.Controls.Add(this.mt4Button);
 this.Controls.Add(this.serialTextBox);
 this.Controls.Add(this.serialLabel);
 this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
-this.Name = "Form2";
+this.Name = "PlatformEditForm";
 this.Text = "Form2";
 this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PlatformEditForm_FormClosing);
 this.ResumeLayout(false);
