@@ -94,7 +94,6 @@ public partial class RtbRecorder
                 var text = rtb.Text;
 
                 var retainStartIdx = 0;
-                var smplString = text.ToString();
                 var lineCount = 0;
                 // Counts line-feed and carriage-return characters; the newline that brings the
                 // count to toReservedLineCount + 1 marks the boundary, and on the next character
@@ -122,8 +121,7 @@ public partial class RtbRecorder
 
                 try
                 {
-                    var index = retainStartIdx;
-                    var length = smplString.Length - retainStartIdx;
+                    var length = text.Length - retainStartIdx;
 
                     // Length is zero only for empty text, since retainStartIdx never passes the
                     // last index.
@@ -135,14 +133,14 @@ public partial class RtbRecorder
                         if (!cropToBottom)
                         {
                             rtb.SelectionStart = 0;
-                            rtb.SelectionLength = index;
+                            rtb.SelectionLength = retainStartIdx;
 
                             rtb.SelectionBackColor = Color.FromName("Control");
                             rtb.SelectedText = "";
                         }
                         else
                         {
-                            rtb.SelectionStart = index;
+                            rtb.SelectionStart = retainStartIdx;
                             rtb.SelectionLength = length;
                             rtb.SelectionBackColor = Color.FromName("Control");
                             rtb.SelectedText = "";
