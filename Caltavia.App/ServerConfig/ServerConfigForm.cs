@@ -51,19 +51,19 @@ namespace ServerConfig
 
         private async void ServerConfigForm_Load(object sender, EventArgs e)
         {
-            Result<List<T_L_Platform>> result2;
-            result2 = await lsrvc.GetPlatformListAsync(false);
-            if (result2.IsSucceed)
+            Result<List<T_L_Platform>> result;
+            result = await lsrvc.GetPlatformListAsync(false);
+            if (result.IsSucceed)
             {
                 // DisplayMember and ValueMember are set before DataSource so the binding uses them
                 // at once, and SelectedValue becomes the chosen platform's PlatformId. On failure the
                 // combo box stays empty.
                 this.platformComboBox.DisplayMember = "PlatName";
                 this.platformComboBox.ValueMember = "PlatformId";
-                this.platformComboBox.DataSource = result2.Data;
+                this.platformComboBox.DataSource = result.Data;
                 return;
             }
-            new FormHelper().ShowMessage(result2.Message);
+            new FormHelper().ShowMessage(result.Message);
         }
         private void TemplateLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -93,43 +93,43 @@ namespace ServerConfig
             }
             using (FileStream input = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
-                Result<List<string>> result2 = FormHelper.ReadLines(input);
-                if (!result2.IsSucceed)
+                Result<List<string>> readResult = FormHelper.ReadLines(input);
+                if (!readResult.IsSucceed)
                 {
-                    new FormHelper().ShowMessage(LocalResources.mt4ServerCfgFormatError + result2.Message);
+                    new FormHelper().ShowMessage(LocalResources.mt4ServerCfgFormatError + readResult.Message);
                     return;
                 }
                 // The first entry is a header and must equal LocalResources.mt4ServerCfgHead
                 // exactly, compared ordinally, so case matters.
-                if (result2.Data.Count == 0 || !string.Equals(result2.Data[0], LocalResources.mt4ServerCfgHead, StringComparison.Ordinal))
+                if (readResult.Data.Count == 0 || !string.Equals(readResult.Data[0], LocalResources.mt4ServerCfgHead, StringComparison.Ordinal))
                 {
                     new FormHelper().ShowMessage(LocalResources.mt4ServerCfgHeadError);
                     return;
                 }
                 List<D_SrvServerConfig> list = new List<D_SrvServerConfig>();
-                for (int i = 1; i < result2.Data.Count; i++)
+                for (int i = 1; i < readResult.Data.Count; i++)
                 {
                     // Rows are split on commas and empty fields are dropped, so "a,h,443,x,,f"
                     // gives 5 fields, not 6.
-                    string[] array = result2.Data[i].Split(new string[]
+                    string[] fields = readResult.Data[i].Split(new string[]
                     {
                         ","
                     }, StringSplitOptions.RemoveEmptyEntries);
                     // The first row without exactly 6 fields or with a non-numeric port ends the
                     // loop, so every later row is ignored even when it is valid.
-                    if (array.Count<string>() != 6 || !int.TryParse(array[2], out int port))
+                    if (fields.Count<string>() != 6 || !int.TryParse(fields[2], out int port))
                     {
                         break;
                     }
                     // For "a,h,443,x,r,f" the item gets F_Port 443 and F_SetFileName "f".
                     D_SrvServerConfig item = new D_SrvServerConfig
                     {
-                        ServerName = array[0],
-                        F_Address = array[1],
+                        ServerName = fields[0],
+                        F_Address = fields[1],
                         F_Port = port,
-                        F_EncryptionType = array[3],
-                        F_Remarks = array[4],
-                        F_SetFileName = array[5]
+                        F_EncryptionType = fields[3],
+                        F_Remarks = fields[4],
+                        F_SetFileName = fields[5]
                     };
                     // A row that repeats an address and port already in the list is dropped, so
                     // the first occurrence wins.
