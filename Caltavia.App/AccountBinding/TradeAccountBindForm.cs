@@ -98,7 +98,7 @@ namespace AccountBinding
             // login as an int, the password and the whole entity.
             accounts.OrderBy(c => c.F_Company).ThenBy(c => c.Account).ToList().ForEach(c =>
             {
-                var _Item = new _comboxItem($"{c.F_Company}-{c.Account}", c.Account.toInt32(), c.TradePwd, c);
+                var _Item = new _comboxItem($"{c.F_Company}-{c.Account}", c.Account, c.TradePwd, c);
                 this._cbAccount.Items.Add(_Item);
                 if (SelectedAccount != null && SelectedAccount.TradeAccountId == c.TradeAccountId)
                     this._cbAccount.SelectedItem = _Item;

@@ -121,7 +121,7 @@ namespace TradeAccountBinding
 
             T_L_TradeAccountSymbol symbol = new T_L_TradeAccountSymbol();
             symbol.TradeAccountSymbolId = ((symbolId == null) ? 0 : symbolId.Value).ToString();
-            symbol.OrderType = Convert.ToInt32((orderTypeComboBox.SelectedItem as Type_ForFollowTypeCMbx).OrderType);
+            symbol.OrderType = (orderTypeComboBox.SelectedItem as Type_ForFollowTypeCMbx).OrderType;
             symbol.Symbol = (symbolComboBox.SelectedItem as Symbol_ForFollowSymbolCMbx).Symbol;
             symbol.Status = 0;
 
