@@ -31,7 +31,7 @@ namespace PlatformList
         private System.Windows.Forms.Button confirmButton;
         private System.Windows.Forms.Button cancelButton;
         private System.Windows.Forms.Button testButton;
-        private System.Windows.Forms.ListView serverListView;
+        private System.Windows.Forms.ListView platformListView;
 
         internal PlatformListForm()
         {
@@ -39,7 +39,7 @@ namespace PlatformList
         }
 
        
-        private async void PlatformListForm_Load(object a, EventArgs b)
+        private async void PlatformListForm_Load(object sender, EventArgs e)
         {
             await this.LoadPlatformsAsync();
         }
@@ -52,12 +52,12 @@ namespace PlatformList
             result = await lsrvc.GetPlatformListAsync(false);
             if (!result.IsSucceed)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+                new FormHelper().ShowMessage(result.Message);
                 return;
             }
             this.ShowPlatform(result.Data.FirstOrDefault());
         }
-        private void ConfirmButton_Click(object a, EventArgs b)
+        private void ConfirmButton_Click(object sender, EventArgs e)
         {
             // DialogResult is set before Close so that a caller using ShowDialog reads OK. The
             // cancel handler does the same with Cancel.
@@ -65,13 +65,13 @@ namespace PlatformList
             base.Close();
         }
 
-        private void CancelButton_Click(object a, EventArgs b)
+        private void CancelButton_Click(object sender, EventArgs e)
         {
             base.DialogResult = DialogResult.Cancel;
             base.Close();
         }
 
-        private async void TestButton_Click(object a, EventArgs b)
+        private async void TestButton_Click(object sender, EventArgs e)
         {
             // This runs only if testButton is made visible, because InitializeComponent hides it.
             // On success the list is reloaded and DialogResult is set to OK without an explicit
@@ -83,7 +83,7 @@ namespace PlatformList
                 base.DialogResult = DialogResult.OK;
                 return;
             }
-            new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+            new FormHelper().ShowMessage(result.Message);
         }
 
     
@@ -101,15 +101,15 @@ namespace PlatformList
         {
 
             this.testButton = new System.Windows.Forms.Button();
-            this.serverListView = new System.Windows.Forms.ListView();
+            this.platformListView = new System.Windows.Forms.ListView();
             this.confirmButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // zbsButton3
+            // testButton
             // 
             this.testButton.Location = new System.Drawing.Point(244, 186);
-            this.testButton.Name = "zbsButton3";
+            this.testButton.Name = "testButton";
             this.testButton.Size = new System.Drawing.Size(75, 23);
             this.testButton.TabIndex = 2;
             this.testButton.Text = "test";
@@ -117,13 +117,13 @@ namespace PlatformList
             this.testButton.Visible = false;
             this.testButton.Click += new System.EventHandler(this.TestButton_Click);
             // 
-            // zbsListView1
+            // platformListView
             // 
-            this.serverListView.Location = new System.Drawing.Point(35, 12);
-            this.serverListView.Name = "zbsListView1";
-            this.serverListView.Size = new System.Drawing.Size(284, 79);
-            this.serverListView.TabIndex = 3;
-            this.serverListView.UseCompatibleStateImageBehavior = false;
+            this.platformListView.Location = new System.Drawing.Point(35, 12);
+            this.platformListView.Name = "platformListView";
+            this.platformListView.Size = new System.Drawing.Size(284, 79);
+            this.platformListView.TabIndex = 3;
+            this.platformListView.UseCompatibleStateImageBehavior = false;
             // 
             // btn_Confirm
             // 
@@ -152,7 +152,7 @@ namespace PlatformList
             this.ClientSize = new System.Drawing.Size(359, 234);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.confirmButton);
-            this.Controls.Add(this.serverListView);
+            this.Controls.Add(this.platformListView);
             this.Controls.Add(this.testButton);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "FormChooseOkex";
@@ -168,12 +168,12 @@ namespace PlatformList
         /// </summary>
         private void ShowPlatform(T_L_Platform platform)
         {
-            this.serverListView.Items.Clear();
+            this.platformListView.Items.Clear();
             if (platform == null)
             {
                 return;
             }
-            this.serverListView.Items.Add(new ListViewItem(platform.PlatName) { Tag = platform });
+            this.platformListView.Items.Add(new ListViewItem(platform.PlatName) { Tag = platform });
         }
 
         /// <summary>

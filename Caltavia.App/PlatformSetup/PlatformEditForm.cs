@@ -2,7 +2,7 @@
  * Links a trading account by the serial number typed into the text box, or sends a trader record
  * for MT5, through the local service held in lsrvc. Either button closes the form only when the
  * service reports success. On failure the form stays open and the message goes to
- * wXgFbCB5VWEKUlmS6WQ.QEvbD44IBM. Closing the form for any reason runs completionHandler, which by
+ * FormHelper.ShowMessage. Closing the form for any reason runs completionHandler, which by
  * default opens a PlatformListForm.
  */
 using System;
@@ -39,10 +39,10 @@ namespace PlatformSetup
         internal PlatformEditForm()
         {
             InitializeComponent();
-            base.Text = LocalResources.HrcoaeHLAKKrNfXWLwc;
-            serialLabel.Text = LocalResources.yTNYl1ntZ44qHYCRKQM;
-            mt4Button.Text = LocalResources.JAPETzcOAx6BBV1Gfj3;
-            mt5Button.Text = LocalResources.JkHlUwjjGLbP1Br2nVe;
+            base.Text = LocalResources.PlatformEditTitle;
+            serialLabel.Text = LocalResources.PlatformEditSerialLabel;
+            mt4Button.Text = LocalResources.PlatformEditMt4Button;
+            mt5Button.Text = LocalResources.PlatformEditMt5Button;
             // LoadPlatformsAsync is started without being awaited, so the list form is shown
             // before it finishes. Show also raises that form's Load event, which starts a second
             // load.
@@ -54,19 +54,19 @@ namespace PlatformSetup
             };
         }
 
-        private async void Mt4Button_Click(object a, EventArgs b)
+        private async void Mt4Button_Click(object sender, EventArgs e)
         {
             Result<T_L_Platform> result;
             result = await lsrvc.GetOrAddPlatformBySerialAsync(serialTextBox.Text);
             if (!result.IsSucceed)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+                new FormHelper().ShowMessage(result.Message);
                 return;
             }
             base.Close();
         }
 
-        private async void Mt5Button_Click(object a, EventArgs b)
+        private async void Mt5Button_Click(object sender, EventArgs e)
         {
             // The button stays disabled for the whole await so repeated clicks cannot send
             // overlapping requests. The finally block enables it again on every path, including
@@ -82,7 +82,7 @@ namespace PlatformSetup
                     return;
                 }
 
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(saveResult.Message);
+                new FormHelper().ShowMessage(saveResult.Message);
                 return;
             }
             finally
@@ -91,7 +91,7 @@ namespace PlatformSetup
             }
         }
 
-        private void PlatformEditForm_FormClosing(object a, EventArgs b)
+        private void PlatformEditForm_FormClosing(object sender, EventArgs e)
         {
             completionHandler();
         }
@@ -116,43 +116,43 @@ this.mt4Button = new System.Windows.Forms.Button();
 this.mt5Button = new System.Windows.Forms.Button();
 this.SuspendLayout();
 // 
-// label1
+// serialLabel
 // 
 this.serialLabel.AutoSize = true;
 this.serialLabel.Location = new System.Drawing.Point(54, 61);
-this.serialLabel.Name = "label1";
+this.serialLabel.Name = "serialLabel";
 this.serialLabel.Size = new System.Drawing.Size(68, 12);
 this.serialLabel.TabIndex = 0;
 this.serialLabel.Text = "Trade S/N: ";
 // 
-// textBox1
+// serialTextBox
 // 
 this.serialTextBox.Location = new System.Drawing.Point(128, 57);
-this.serialTextBox.Name = "textBox1";
+this.serialTextBox.Name = "serialTextBox";
 this.serialTextBox.Size = new System.Drawing.Size(280, 21);
 this.serialTextBox.TabIndex = 1;
 // 
-// button1
+// mt4Button
 // 
 this.mt4Button.Location = new System.Drawing.Point(50, 109);
-this.mt4Button.Name = "button1";
+this.mt4Button.Name = "mt4Button";
 this.mt4Button.Size = new System.Drawing.Size(103, 23);
 this.mt4Button.TabIndex = 2;
 this.mt4Button.Text = "MT4 Transaction";
 this.mt4Button.UseVisualStyleBackColor = true;
 this.mt4Button.Click += new System.EventHandler(this.Mt4Button_Click);
 // 
-// button2
+// mt5Button
 // 
 this.mt5Button.Location = new System.Drawing.Point(167, 109);
-this.mt5Button.Name = "button2";
+this.mt5Button.Name = "mt5Button";
 this.mt5Button.Size = new System.Drawing.Size(103, 23);
 this.mt5Button.TabIndex = 3;
 this.mt5Button.Text = "MT5 transaction";
 this.mt5Button.UseVisualStyleBackColor = true;
 this.mt5Button.Click += new System.EventHandler(this.Mt5Button_Click);
 // 
-// Form2
+// PlatformEditForm
 // 
 this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
 this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -162,7 +162,7 @@ this.Controls.Add(this.mt4Button);
 this.Controls.Add(this.serialTextBox);
 this.Controls.Add(this.serialLabel);
 this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
-this.Name = "Form2";
+this.Name = "PlatformEditForm";
 this.Text = "Form2";
 this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PlatformEditForm_FormClosing);
 this.ResumeLayout(false);
@@ -172,14 +172,14 @@ this.PerformLayout();
         internal Action GetCompletionHandler(){
              return completionHandler;
         }
-        internal void SetCompletionHandler(Action a){
-            this.completionHandler = a;
+        internal void SetCompletionHandler(Action handler){
+            this.completionHandler = handler;
         }
         internal string GetPlatformName(){
             return this.platformName;
         }
-        internal void SetPlatformName(string a){
-            this.platformName = a;
+        internal void SetPlatformName(string name){
+            this.platformName = name;
         }
     }
 }

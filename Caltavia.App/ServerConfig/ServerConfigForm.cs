@@ -49,37 +49,37 @@ namespace ServerConfig
             this.templateLinkLabel.Links[0].LinkData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, LocalResources.mt4ServerCfgTemplate);
         }
 
-        private async void ServerConfigForm_Load(object a, EventArgs b)
+        private async void ServerConfigForm_Load(object sender, EventArgs e)
         {
-            Result<List<T_L_Platform>> result2;
-            result2 = await lsrvc.GetPlatformListAsync(false);
-            if (result2.IsSucceed)
+            Result<List<T_L_Platform>> result;
+            result = await lsrvc.GetPlatformListAsync(false);
+            if (result.IsSucceed)
             {
                 // DisplayMember and ValueMember are set before DataSource so the binding uses them
                 // at once, and SelectedValue becomes the chosen platform's PlatformId. On failure the
                 // combo box stays empty.
                 this.platformComboBox.DisplayMember = "PlatName";
                 this.platformComboBox.ValueMember = "PlatformId";
-                this.platformComboBox.DataSource = result2.Data;
+                this.platformComboBox.DataSource = result.Data;
                 return;
             }
-            new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result2.Message);
+            new FormHelper().ShowMessage(result.Message);
         }
-        private void TemplateLinkLabel_LinkClicked(object a, LinkLabelLinkClickedEventArgs b)
+        private void TemplateLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             try
             {
                 // UseShellExecute opens the link data with its default handler, as with a URL. Any
                 // exception from the cast or the start is caught and shown in full.
-                Process.Start(new ProcessStartInfo((string)b.Link.LinkData) { UseShellExecute = true });
+                Process.Start(new ProcessStartInfo((string)e.Link.LinkData) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(ex.ToString());
+                new FormHelper().ShowMessage(ex.ToString());
             }
         }
 
-        private async void ImportButton_Click(object a, EventArgs b)
+        private async void ImportButton_Click(object sender, EventArgs e)
         {
             string filePath = this.filePathTextBox.Text;
             Result<object> result;
@@ -88,48 +88,48 @@ namespace ServerConfig
             // inside the using block.
             if (!File.Exists(filePath))
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.mt4ServerCfgNotFound + filePath);
+                new FormHelper().ShowMessage(LocalResources.mt4ServerCfgNotFound + filePath);
                 return;
             }
             using (FileStream input = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
-                Result<List<string>> result2 = wXgFbCB5VWEKUlmS6WQ.SNXb1LL5Ogt(input);
-                if (!result2.IsSucceed)
+                Result<List<string>> readResult = FormHelper.ReadLines(input);
+                if (!readResult.IsSucceed)
                 {
-                    new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.mt4ServerCfgFormatError + result2.Message);
+                    new FormHelper().ShowMessage(LocalResources.mt4ServerCfgFormatError + readResult.Message);
                     return;
                 }
                 // The first entry is a header and must equal LocalResources.mt4ServerCfgHead
                 // exactly, compared ordinally, so case matters.
-                if (result2.Data.Count == 0 || !string.Equals(result2.Data[0], LocalResources.mt4ServerCfgHead, StringComparison.Ordinal))
+                if (readResult.Data.Count == 0 || !string.Equals(readResult.Data[0], LocalResources.mt4ServerCfgHead, StringComparison.Ordinal))
                 {
-                    new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.MtNkSvHBOOKOhslVObA);
+                    new FormHelper().ShowMessage(LocalResources.mt4ServerCfgHeadError);
                     return;
                 }
                 List<D_SrvServerConfig> list = new List<D_SrvServerConfig>();
-                for (int i = 1; i < result2.Data.Count; i++)
+                for (int i = 1; i < readResult.Data.Count; i++)
                 {
                     // Rows are split on commas and empty fields are dropped, so "a,h,443,x,,f"
                     // gives 5 fields, not 6.
-                    string[] array = result2.Data[i].Split(new string[]
+                    string[] fields = readResult.Data[i].Split(new string[]
                     {
                         ","
                     }, StringSplitOptions.RemoveEmptyEntries);
                     // The first row without exactly 6 fields or with a non-numeric port ends the
                     // loop, so every later row is ignored even when it is valid.
-                    if (array.Count<string>() != 6 || !int.TryParse(array[2], out int port))
+                    if (fields.Count<string>() != 6 || !int.TryParse(fields[2], out int port))
                     {
                         break;
                     }
                     // For "a,h,443,x,r,f" the item gets F_Port 443 and F_SetFileName "f".
                     D_SrvServerConfig item = new D_SrvServerConfig
                     {
-                        ServerName = array[0],
-                        F_Address = array[1],
+                        ServerName = fields[0],
+                        F_Address = fields[1],
                         F_Port = port,
-                        F_EncryptionType = array[3],
-                        F_Remarks = array[4],
-                        F_SetFileName = array[5]
+                        F_EncryptionType = fields[3],
+                        F_Remarks = fields[4],
+                        F_SetFileName = fields[5]
                     };
                     // A row that repeats an address and port already in the list is dropped, so
                     // the first occurrence wins.
@@ -140,7 +140,7 @@ namespace ServerConfig
                 }
                 if (list.Count == 0)
                 {
-                    new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(LocalResources.NoValidServerFili);
+                    new FormHelper().ShowMessage(LocalResources.NoValidServerFili);
                     return;
                 }
                 // SelectedValue is the chosen platform's PlatformId, turned into text here.
@@ -148,7 +148,7 @@ namespace ServerConfig
             }
             if (!result.IsSucceed)
             {
-                new wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(result.Message);
+                new FormHelper().ShowMessage(result.Message);
                 return;
             }
             this.completion?.Invoke();
@@ -199,7 +199,7 @@ namespace ServerConfig
             return result2;
         }
 
-        private void CloseButton_Click(object a, EventArgs b)
+        private void CloseButton_Click(object sender, EventArgs e)
         {
             base.Close();
         }
@@ -245,7 +245,7 @@ namespace ServerConfig
             this.platformLabel.Location = new System.Drawing.Point(30, 30);
             this.platformLabel.Name = "platformLabel";
             this.platformLabel.TabIndex = 0;
-            this.platformLabel.Text = LocalResources.YeVMPOPRc419U7bWYuD;
+            this.platformLabel.Text = LocalResources.ServerConfigPlatformLabel;
             // 
             // platformComboBox
             // 
@@ -261,7 +261,7 @@ namespace ServerConfig
             this.fileLabel.Location = new System.Drawing.Point(30, 66);
             this.fileLabel.Name = "fileLabel";
             this.fileLabel.TabIndex = 2;
-            this.fileLabel.Text = LocalResources.WFfIVPDvJI4uVMVG64X;
+            this.fileLabel.Text = LocalResources.ServerConfigFileLabel;
             // 
             // filePathTextBox
             // 
@@ -277,7 +277,7 @@ namespace ServerConfig
             this.templateLinkLabel.Name = "templateLinkLabel";
             this.templateLinkLabel.TabIndex = 4;
             this.templateLinkLabel.TabStop = true;
-            this.templateLinkLabel.Text = LocalResources.TOauM32r9T41NSAOi10;
+            this.templateLinkLabel.Text = LocalResources.ServerConfigTemplateLink;
             this.templateLinkLabel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.TemplateLinkLabel_LinkClicked);
             // 
             // importButton
@@ -286,7 +286,7 @@ namespace ServerConfig
             this.importButton.Name = "importButton";
             this.importButton.Size = new System.Drawing.Size(107, 23);
             this.importButton.TabIndex = 5;
-            this.importButton.Text = LocalResources.QZpmXGCbnH4tZZQAivg;
+            this.importButton.Text = LocalResources.ServerConfigImportButton;
             this.importButton.UseVisualStyleBackColor = true;
             this.importButton.Click += new System.EventHandler(this.ImportButton_Click);
             // 

@@ -10,7 +10,7 @@ using CALTAVIA.Entity;
 using CALTAVIA.Servicer;
 using TradeAccountBindingModels;
 
-namespace TradeAccountBinding3
+namespace AccountBinding
 {
     internal partial class TradeAccountBindForm : Form
     {
@@ -73,7 +73,7 @@ namespace TradeAccountBinding3
         private List<T_L_TradeAccountSymbol> Symbols { get; set; }
         private List<T_L_TradeAccountSymbol> FilteredSymbols { get; set; }
 
-        private async void LoadAccounts(object a, EventArgs b)
+        private async void LoadAccounts(object sender, EventArgs e)
         {
 
             // Asks for accounts on the current XServer whose company is one of three fixed names;
@@ -98,7 +98,7 @@ namespace TradeAccountBinding3
             // login as an int, the password and the whole entity.
             accounts.OrderBy(c => c.F_Company).ThenBy(c => c.Account).ToList().ForEach(c =>
             {
-                var _Item = new _comboxItem($"{c.F_Company}-{c.Account}", c.Account.toInt32(), c.TradePwd, c);
+                var _Item = new _comboxItem($"{c.F_Company}-{c.Account}", c.Account, c.TradePwd, c);
                 this._cbAccount.Items.Add(_Item);
                 if (SelectedAccount != null && SelectedAccount.TradeAccountId == c.TradeAccountId)
                     this._cbAccount.SelectedItem = _Item;
@@ -138,7 +138,7 @@ namespace TradeAccountBinding3
         /// With server SL/TP the take-profit values apply and their boxes are enabled; without,
         /// they are disabled.
         /// </summary>
-        private void OnOptionChanged(object a, EventArgs b)
+        private void OnOptionChanged(object sender, EventArgs e)
         {
             var withServerSlTp = this._rbWithServerSlTp.Checked;
             this._tbMinPoints.Enabled = withServerSlTp;
@@ -147,7 +147,7 @@ namespace TradeAccountBinding3
             this._tbSlTpPercent.Enabled = withServerSlTp;
         }
 
-        private async void SaveBindings(object a, EventArgs b)
+        private async void SaveBindings(object sender, EventArgs e)
         {
 
             // BindDetails is emptied before RefreshBindings runs, so that call starts from an
@@ -165,7 +165,7 @@ namespace TradeAccountBinding3
         {
             this.Load += new EventHandler(this.LoadAccounts);
             this._btnOk.Click += new EventHandler(this.SaveBindings);
-            this._btnCancel.Click += (a, b) => this.Close();
+            this._btnCancel.Click += (s, e) => this.Close();
             this._rbWithServerSlTp.CheckedChanged += new EventHandler(this.OnOptionChanged);
             this._rbWithoutServerSlTp.CheckedChanged += new EventHandler(this.OnOptionChanged);
         }
@@ -180,13 +180,13 @@ namespace TradeAccountBinding3
         {
             if (!(this._cbAccount.SelectedItem is _comboxItem item))
             {
-                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM("Please choose an account");
+                new CALTAVIA.Center.Entrance.FormHelper().ShowMessage("Please choose an account");
                 return;
             }
             var (isValid, amount) = this.ParseAmount(this._tbExecutionAmount.Text);
             if (!isValid)
             {
-                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM("Execution amount must be from 0.01 to 10000");
+                new CALTAVIA.Center.Entrance.FormHelper().ShowMessage("Execution amount must be from 0.01 to 10000");
                 return;
             }
             this.BindDetails.Add(new TradeAccountBindDetail
@@ -203,7 +203,7 @@ namespace TradeAccountBinding3
             var saved = this._localService.ExTradeAccountBind(item.Entity.TradeAccountId, binds, symbols);
             if (!saved.isSuccess)
             {
-                new CALTAVIA.Center.Entrance.wXgFbCB5VWEKUlmS6WQ().QEvbD44IBM(saved.desc);
+                new CALTAVIA.Center.Entrance.FormHelper().ShowMessage(saved.desc);
                 return;
             }
             this.RefreshCallback?.Invoke();
@@ -211,7 +211,7 @@ namespace TradeAccountBinding3
 
 
 
-        private void OnPanelPaint(object a, EventArgs b)
+        private void OnPanelPaint(object sender, EventArgs e)
         {
 
         }
@@ -220,13 +220,13 @@ namespace TradeAccountBinding3
         /// The designer container is disposed only when disposing is true, as from Dispose(), not
         /// from a finalizer.
         /// </summary>
-        protected override void Dispose(bool a)
+        protected override void Dispose(bool disposing)
         {
-            if (a && (this.components != null))
+            if (disposing && (this.components != null))
             {
                 this.components.Dispose();
             }
-            base.Dispose(a);
+            base.Dispose(disposing);
         }
 
 
