@@ -49,7 +49,7 @@ public class PersistentTaskWorkerTests
         }, 10);
         try
         {
-            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref runs) >= 2 && target.Logs.Count > 0, 5000));
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref runs) >= 2 && target.Logs.Any(l => l.Contains(id)), 5000));
         }
         finally
         {
